@@ -1,0 +1,5 @@
+public class ServerConstData
+{
+	public static float constUpgradeGold = 22f;
+	public static float constUpgradeCash = 219f;
+}

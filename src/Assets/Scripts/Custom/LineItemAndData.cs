@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LineItemAndData
+{
+	public ItemLineData data;
+	public FishingItem item;
+}

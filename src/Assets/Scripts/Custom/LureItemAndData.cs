@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LureItemAndData
+{	
+	public ItemBaitData data;
+	public FishingItem item;
+}

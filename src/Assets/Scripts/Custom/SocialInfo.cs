@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SocialInfo
+{
+    public static bool bShowFriendPopup = false;
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using DLC;
+
+/// <summary>
+/// 튜토리얼 끊어짐 구간. 
+/// </summary>
+public sealed class LineBreakingNotiState : FSMState<FishingState>
+{
+	private InGameProc m_InGameProc;
+	public LineBreakingNotiState()
+	{
+		if (D.L) { Debug.Log("LineBreakingNotiState Constructor"); }
+	}
+
+	public override void Enter(FishingState fishingState)
+	{
+		if (D.L) { Debug.Log("LineBreakingNotiState Enter"); }
+
+		m_InGameProc = Singleton<InGameProc>.Instance;
+
+		FishingManager.eFishingState = FISHING_STATE.LineBreakingNoti;
+
+		// 멈추고, 팝업창 띄우기.
+		m_InGameProc.m_FishObject.IsPauseForBeginner = true;
+		m_InGameProc.m_FishObject.Pause();
+		m_InGameProc.m_RodObject.Pause();
+
+		NpcDialogUISytle panelStyle = new NpcDialogUISytle(DialogType.Short, DialogInputType.OtherObject, DescAlignment.Left, NpcType.Rachel_Small, 0);
+		m_InGameProc.m_npcDialog.SetShortPanelPos(new Vector3(0, 0, 5));
+		m_InGameProc.m_npcDialog.ShowCustomDialog("#RealTime_LineBreakNoti", panelStyle);
+
+		PluginManager.LockInputTimer(0.5f);
+	}
+
+	public override void Execute(FishingState fishingState)
+	{
+	}
+
+	public override void Exit(FishingState fishingState)
+	{
+	}
+}
