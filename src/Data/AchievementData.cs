@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Json = MiniJSON.Json;
 
 // 업적 데이터
 [System.Serializable]

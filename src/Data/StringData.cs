@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Json = MiniJSON.Json;
 
 [System.Serializable]
 public class StringData

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Json;
-using UI;
 public class LiveServiceInfo
 {
 	static FishingReqSyncLive.ResFunc wt;

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using UI;
 
 using System.IO;
 
-using Facebook.MiniJSON;
 
 public class UnityUtil {
 // Layout

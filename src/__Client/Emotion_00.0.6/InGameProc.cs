@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 
 public sealed class InGameProc : FSMState<SceneProcedure> {
+	public static InGameProc Instance { get { return Singleton<InGameProc>.Instance; } }
 
 	private static string m_last_state = string.Empty;
 	

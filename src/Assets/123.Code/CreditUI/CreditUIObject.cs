@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum CREDIT_UI_STATE
-{
-	Idle,
-	Scroll,
-	LastCredit,
-	WhiteOut,
-	Ending
-};
-
 public class CreditUIObject : MonoBehaviour {
 	public static CreditUIObject Instance;
 	public PackedSprite m_spriteBlack;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public sealed class iQuariumProc : FSMState<SceneProcedure>
 {
+	public static iQuariumProc Instance { get { return Singleton<iQuariumProc>.Instance; } }
     private const float DEF_FISH_SCALE = 3f;
     private const float BIG_FISH_Z = 6f;
 

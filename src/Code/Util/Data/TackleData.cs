@@ -1,4 +1,3 @@
-using BestHTTP;
 using UnityEngine;
 
 public class TackleData

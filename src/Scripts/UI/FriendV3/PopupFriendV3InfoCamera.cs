@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Cross;
 
 public class PopupFriendV3InfoCamera : MonoBehaviour, IPopupCamera
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using FishingMasterV7;
 
 public class ShopPanel
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /** 아이템 디테일 카메라 */
 public class PopupItemDetailCamera : MonoBehaviour, IPopupCamera

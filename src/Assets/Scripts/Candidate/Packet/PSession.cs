@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fishery.Rod;
 using UnityEngine;
 
 #region packet

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using DLC;
 
 public sealed class InitState : FSMState<FishingState>
 {
+	public static InitState Instance { get { return Singleton<InitState>.Instance; } }
 	public InitState()
 	{
 		if (D.L) Debug.Log("InitState Constructor");

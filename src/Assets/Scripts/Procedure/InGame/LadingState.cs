@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using DLC;
 
 public sealed class LandingState : FSMState<FishingState>
 {
+	public static LandingState Instance { get { return Singleton<LandingState>.Instance; } }
 	public LandingState()
 	{
 		if (D.L) { Debug.Log("LandingState Constructor"); }

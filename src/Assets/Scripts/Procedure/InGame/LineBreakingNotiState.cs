@@ -1,11 +1,11 @@
 using UnityEngine;
-using DLC;
 
 /// <summary>
 /// 튜토리얼 끊어짐 구간. 
 /// </summary>
 public sealed class LineBreakingNotiState : FSMState<FishingState>
 {
+	public static LineBreakingNotiState Instance { get { return Singleton<LineBreakingNotiState>.Instance; } }
 	private InGameProc m_InGameProc;
 	public LineBreakingNotiState()
 	{

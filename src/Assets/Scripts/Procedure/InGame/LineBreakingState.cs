@@ -1,9 +1,9 @@
 using UnityEngine;
 
-using DLC;
 
 public sealed class LineBreakingState : FSMState<FishingState>
 {
+	public static LineBreakingState Instance { get { return Singleton<LineBreakingState>.Instance; } }
     public LineBreakingState()
     {
         if (D.L) { Debug.Log("LineBreakingingState Constructor"); }

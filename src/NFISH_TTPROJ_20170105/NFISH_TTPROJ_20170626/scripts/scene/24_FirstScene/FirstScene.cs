@@ -6,8 +6,6 @@ using System.IO;
 using System.Security;
 using System.Security.Cryptography;
 
-using IPacketV2;
-using ISFS;
 
 
 public class FirstScene : MonoBehaviour

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public sealed class TutBrakingState : FSMState <FishingState>
 {
+	public static TutBrakingState Instance { get { return Singleton<TutBrakingState>.Instance; } }
 	InGameProc  m_InGameProc	= null;
 	InGameTension  m_InGameTension   = null;
 

@@ -2,9 +2,7 @@ delegate void BuffFlashFunc();
 delegate void FireWorksFunc();
 delegate void GameMissionFunc();
 
-public delegate void DelegateEvent(EQUIP_UI_EVENT evt);
 public delegate void DelegatePlay();
-public delegate void DelegateTopbarV2Pause();
 
 public interface DRATADEXOfferwallCallback
 {

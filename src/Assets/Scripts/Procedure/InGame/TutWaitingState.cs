@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// 튜토리얼 입질 기다리기: 반드시 첫 시간표 이후에 입질한다.
+/// </summary>
+public sealed class TutWaitingState : FSMState<FishingState>
+{
+	public static TutWaitingState Instance { get { return Singleton<TutWaitingState>.Instance; } }
+
+	public TutWaitingState()
+	{
+		if (D.L) Debug.Log("TutWaitingState Constructor");
+	}
+
+	public override void Enter(FishingState fishingState)
+	{
+		if (D.L) { Debug.Log("TutWaitingState Enter"); }
+
+		FishingManager.eFishingState = FISHING_STATE.TutWaiting;
+
+		WaitingState.EnterWaiting(Singleton<InGameProc>.Instance, fishingState);
+		fishingState.m_fBiteTime = WaitingProcData.fWaitingTime[0];
+	}
+
+	public override void Execute(FishingState fishingState)
+	{
+		WaitingState.UpdateWaiting(Singleton<InGameProc>.Instance, fishingState);
+	}
+
+	public override void Exit(FishingState fishingState)
+	{
+		if (D.L) { Debug.Log("TutWaitingState Exit"); }
+	}
+}
