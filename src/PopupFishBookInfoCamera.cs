@@ -52,7 +52,7 @@ public class PopupFishBookInfoCamera : MonoBehaviour, IPopupCamera
 		if (TimeAnimation.Ani.BeginShow == ani)
 		{
 			m_imgBlack.gameObject.SetActive(true);
-			UnityUtil.SetFullSizeMore(m_imgBlack);
+			UnityUtil.SetFullSizeMore(m_imgBlack, 1.1f);
 		}
 		else if (TimeAnimation.Ani.EndHide == ani)
 		{

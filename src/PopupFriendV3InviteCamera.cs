@@ -891,7 +891,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 			
 			IUIListObject invite = m_listInvite.CreateItem(m_itemInvite.gameObject);
 			PopupFriendV2InviteItem item = ((MonoBehaviour)invite).gameObject.GetComponent<PopupFriendV2InviteItem>();
-			item.Set(iValue, data);
+			item.Set(iValue, data, false);
 
 			item.ChangeUIState(FriendUIState.Invite);
 			item.m_delSelectItem = DelegateSelectInvitationItem;
@@ -1013,7 +1013,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 			IUIListObject add = m_listAdd.CreateItem(m_itemAdd.gameObject);
 			PopupFriendV2AddItem item = ((MonoBehaviour)add).gameObject.GetComponent<PopupFriendV2AddItem>();
 			item.m_delOnButtonAction	+= OnAddFriend;
-			item.Set(i, data);
+			item.Set(i, data, false);
 			item.ChangeUIState(FriendUIState.Add);
 			item.RequestImage();
 			m_realAddItems.Add (item);
@@ -1315,7 +1315,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 			PopupFriendV2InviteItem item = ((MonoBehaviour)tsr).gameObject.GetComponent<PopupFriendV2InviteItem>();
 			item.m_delSelectItem = DelegateSelectInvitationItem;
 			item.m_delInviteAfter = DelegateInvitationAfter;
-			item.Set(iIndex, m_listInvitationData[iIndex]);
+			item.Set(iIndex, m_listInvitationData[iIndex], false);
 			
 			item.ChangeUIState(FriendUIState.Invite);
 			m_realInviteItems.Add(item);

@@ -405,7 +405,7 @@ public class PopupCashV2Camera : MonoBehaviour, IPopupCamera {
             if(D.L) Debug.LogError("Resources.Load(PopupCashV2Camera) fail");
             return null;
         }
-        GameObject obj = Instantiate(res) as GameObject;
+        GameObject obj = UnityEngine.Object.Instantiate(res) as GameObject;
         PopupCashV2Camera ui = obj.GetComponent<PopupCashV2Camera>();
         if(null == ui) {
             if(D.L) Debug.LogError("Resources.Load(PopupCashV2Camera) -> GetComponent<PopupCashV2Camera>() fail");

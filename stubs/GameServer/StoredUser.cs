@@ -107,7 +107,7 @@ namespace GameServerStandIn
 		public List<StoredItem> items = new List<StoredItem>();
 		public List<StoredAquarium> aquariums = new List<StoredAquarium>();
 		public List<StoredRecord> records = new List<StoredRecord>();
-		public List<StoredKeyValue> fishbook = new List<StoredKeyValue>();
+		public List<StoredKeyValue> fishbook = new List<StoredKeyValue>();      // fish books whose reward was taken
 		public List<StoredKeyValue> events = new List<StoredKeyValue>();
 		public List<StoredFriend> friends = new List<StoredFriend>();
 		public List<StoredFriend> others = new List<StoredFriend>();
@@ -203,8 +203,6 @@ namespace GameServerStandIn
 		public void AddRecord(string fish_id, float length, string date)
 		{
 			records.Add(new StoredRecord { fish_id = fish_id, length = length, date = date });
-			foreach (StoredKeyValue kv in fishbook) if (kv.id == fish_id) return;
-			fishbook.Add(new StoredKeyValue { id = fish_id, value = "1" });
 		}
 
 		public float BestLength(string fish_id)

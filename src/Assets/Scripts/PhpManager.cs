@@ -20,7 +20,7 @@ using UnityEngine;
 public class PhpManager : MonoBehaviour
 {
 	public const string ADBLOON_FILE = "adballoon.png";
-	public static readonly string ADBLOON_URL = ServerURL + "adballoon/" + ADBLOON_FILE;
+	public static string ADBLOON_URL { get { return ServerURL + "adballoon/" + ADBLOON_FILE; } }
 
 	const int TEXT_KEY = 7;
 
@@ -41,19 +41,20 @@ public class PhpManager : MonoBehaviour
 		}
 	}
 
-	/// 서버 주소: 환경변수 GAME_SERVER_URL (한번만 읽음)
-	static string ServerURL
+	/// 서버 주소: 환경변수 GAME_SERVER_URL (한번만 읽음, 기본 http://127.0.0.1:8980/)
+	public static string ServerURL
 	{
 		get
 		{
 			if (s_strServerURL == null)
-			{
-				string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-				if (string.IsNullOrEmpty(url)) url = "http://127.0.0.1:8980/";
-				if (!url.EndsWith("/")) url += "/";
-				s_strServerURL = url;
-			}
+				ServerURL = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 			return s_strServerURL;
+		}
+		set
+		{
+			string url = string.IsNullOrEmpty(value) ? "http://127.0.0.1:8980/" : value;
+			if (!url.EndsWith("/")) url += "/";
+			s_strServerURL = url;
 		}
 	}
 
@@ -175,8 +176,12 @@ public class PhpManager : MonoBehaviour
 
 	public void SendRequest<T>(BProtocolBase req, Action<T> func) where T : BProtocolBase, new()
 	{
-		StartCoroutine(RequestAfter<T>(req, func));
+		StartCoroutine(RequestAfter<T>(req, func, null));
 	}
+
+	/// funcCancel: 서버 응답을 받지 못해 요청이 취소되었을 때 (func 대신) 불린다.
+	public void SendRequest(FishingReqBuyCashItem req, FishingReqBuyCashItem.ResFunc func, PopupDelegateAction funcCancel) { StartCoroutine(RequestAfter<FishingResBuyCashItem>(req, res => { if (func != null) func(res); }, funcCancel)); }
+	public void SendRequest(FishingReqGacha req, FishingReqGacha.ResFunc func, PopupDelegateAction funcCancel) { StartCoroutine(RequestAfter<FishingResGacha>(req, res => { if (func != null) func(res); }, funcCancel)); }
 
 	public void SendRequest(FishingReqAcceptFriend req, FishingReqAcceptFriend.ResFunc func) { SendRequest<FishingResAcceptFriend>(req, res => { if (func != null) func(res); }); }
 	public void SendRequest(FishingReqBuyCashItem req, FishingReqBuyCashItem.ResFunc func) { SendRequest<FishingResBuyCashItem>(req, res => { if (func != null) func(res); }); }
@@ -210,7 +215,7 @@ public class PhpManager : MonoBehaviour
 	public void SendRequest(FishingReqUpdateWorldRecord req, FishingReqUpdateWorldRecord.ResFunc func) { SendRequest<FishingResUpdateWorldRecord>(req, res => { if (func != null) func(res); }); }
 	public void SendRequest(FishingReqVisitFriendAqua req, FishingReqVisitFriendAqua.ResFunc func) { SendRequest<FishingResVisitFriendAqua>(req, res => { if (func != null) func(res); }); }
 
-	IEnumerator RequestAfter<T>(BProtocolBase req, Action<T> func) where T : BProtocolBase, new()
+	IEnumerator RequestAfter<T>(BProtocolBase req, Action<T> func, PopupDelegateAction funcCancel) where T : BProtocolBase, new()
 	{
 		JSONObject jreq = MakeHeader();
 		jreq.SetField("pk", (int)req.PacketID());
@@ -247,6 +252,11 @@ public class PhpManager : MonoBehaviour
 		{
 			res = new T();
 			SetReturnCode(res, BProtocolBase.RETURN_FAIL_NULL);
+			if (funcCancel != null)
+			{
+				funcCancel();
+				yield break;
+			}
 		}
 
 		if (func != null)
@@ -272,6 +282,26 @@ public class PhpManager : MonoBehaviour
 		else if (res is FishingResSellItem) PhpManagerProc.ProcPacket((FishingResSellItem)res, (FishingReqSellItem)req);
 		else if (res is FishingResGacha) PhpManagerProc.ProcPacket((FishingResGacha)res, (FishingReqGacha)req);
 		else if (res is FishingResFish) PhpManagerProc.ProcPacket((FishingResFish)res, (FishingReqFish)req);
+		else if (res is FishingResSyncDevice) ProcSyncDevice((FishingResSyncDevice)res);
+	}
+
+	/// 서버 DB 의 도감, 기록, 업적 완료를 기기로 가져온다.
+	static void ProcSyncDevice(FishingResSyncDevice res)
+	{
+		if (res.IsReturnFail)
+			return;
+
+		UserInfo.Data.m_listFishbook.Clear();
+		foreach (FishingKeyValue kv in res.m_listFishbook)
+			UserInfo.Data.m_listFishbook.Add(kv);
+
+		UserInfo.Data.m_listRecord.Clear();
+		foreach (FishingRecord r in res.m_listRecord)
+			UserInfo.Data.m_listRecord.Add(r);
+
+		UserInfo.Data.m_listAchievementComplete.Clear();
+		foreach (FishingKeyValue kv in res.m_listAchievement)
+			UserInfo.Data.m_listAchievementComplete.Add(kv);
 	}
 
 	#endregion
@@ -343,7 +373,7 @@ public class PhpManager : MonoBehaviour
 			else if (v is long) json.SetField(f.Name, (long)v);
 			else if (v is float) json.SetField(f.Name, (float)v);
 			else if (v is bool) json.SetField(f.Name, (bool)v);
-			else if (v is DateTime) json.SetField(f.Name, ((DateTime)v).ToString("yyyy/MM/dd HH:mm:ss"));
+			else if (v is DateTime) json.SetField(f.Name, ((DateTime)v).ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
 			else if (v is IList)
 			{
 				JSONObject arr = JSONObject.arr;
@@ -390,7 +420,7 @@ public class PhpManager : MonoBehaviour
 		if (t == typeof(DateTime))
 		{
 			DateTime d;
-			if (DateTime.TryParse(j.safeStr, out d)) return d;
+			if (DateTime.TryParseExact(j.safeStr, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d)) return d;
 			return old;
 		}
 		if (typeof(BProtocolBase).IsAssignableFrom(t))

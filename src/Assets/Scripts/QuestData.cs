@@ -4,6 +4,7 @@ using Json;
 //QuestData : csv datas of quest_data.csv.
 public class QuestData
 {
+    public enum EPerformCondition { buying }	// 퀘스트 수행 조건 (m_strPerformCondition 의 값, 소문자)
     public QuestData(Value value)
     {
 		m_strID								= value["m1"].asString();

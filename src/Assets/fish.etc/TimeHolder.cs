@@ -37,6 +37,12 @@ public class TimeHolder
 		get { return m_fElapsed < m_fMax; }
 	}
 
+	// 같은 시간으로 처음부터
+	public void Reset()
+	{
+		Reset(m_fMax);
+	}
+
 	public void Reset(float max)
 	{
 		m_fMax		= max;
@@ -44,9 +50,11 @@ public class TimeHolder
 		m_fLast		= Time.realtimeSinceStartup;
 	}
 
-	public void Update()
+	// 진행하고, 아직 남았으면 true
+	public bool Update()
 	{
 		m_fElapsed += Delta();
+		return IsLive;
 	}
 
 	// skip 이면 바로 끝

@@ -17,6 +17,11 @@ public class UnityUtil {
 	public static uint ScrAnchorLT = ScrAnchorTop | ScrAnchorLeft;
 	public static uint ScrAnchorRT = ScrAnchorTop | ScrAnchorRight;
 
+	// 팝업 카메라가 그리는 3D 오브젝트 레이어 : 13 은 그리고 14 는 그리지 않는다.
+	public const int Layer3DOBJECT_2D = 14;
+	public const int Layer3DOBJECT_2D_RENDER = 13;
+	public enum ReservedLayers { PopupCamera = 13, PopupCameraBlack = 14 }
+
 	public static void SetLayerRecursively(GameObject o, int nLayer) {
 		SetLayerRecursively(o.transform, nLayer);
 	}

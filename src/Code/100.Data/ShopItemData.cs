@@ -5,7 +5,8 @@ public enum ShopSlot
     Normal,
     Add,    
     Max,
-    Empty
+    Empty,
+    Item = Normal,
 }
 
 public class ShopItemData

@@ -7,6 +7,8 @@ public class FishingResBuyCashItem : BProtocolBase
     public const int ReturnCode_Fail_NotEnoughCash	= -2;
     public const int ReturnCode_Fail_NotEnoughGold	= -3;
 
+    public enum RES_CD { INSUFFICIENT_MONEY = ReturnCode_Fail_NotEnoughCash }
+
     private BCryptInt		__iReturnCode						;
     private BCryptInt		__iCash							;
     private BCryptString	__strItemID						;

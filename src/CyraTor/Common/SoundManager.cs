@@ -38,13 +38,6 @@ public class SoundManager : MonoBehaviour {
 	};
 
 
-	public enum UI_SOUND
-	{
-		BUTTON_NORMAL1,
-		BUTTON_NORMAL2,
-		BUTTON_NORMAL3,
-		BUTTON_CANCEL
-	};
 
 	private static SoundManager instance = null;
 	public static SoundManager Instance{

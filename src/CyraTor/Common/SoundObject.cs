@@ -691,4 +691,10 @@ public class SoundObject : MonoBehaviour
 			m_auSourceEffect.PlayOneShot(m_auClipEffect[(int)eSoundIdx]);
 		}
 	}
+	public void PlayEffectSound(global::INTRO_EFFECT_SOUND e){ PlayEffectSound((INTRO_EFFECT_SOUND)(int)e); }
+	public void StopEffectSound(global::INTRO_EFFECT_SOUND e){ StopEffectSound((INTRO_EFFECT_SOUND)(int)e); }
+	public void PlayEffectSound(global::INGAME_EFFECT_SOUND e){ PlayEffectSound((INGAME_EFFECT_SOUND)(int)e); }
+	public void StopEffectSound(global::INGAME_EFFECT_SOUND e){ StopEffectSound((INGAME_EFFECT_SOUND)(int)e); }
+	public void PlayEffectSound(global::AQUA_EFFECT_SOUND e){ PlayEffectSound((AQUA_EFFECT_SOUND)(int)e); }
+	public void PlayEffectSound(global::GACHA_EFFECT_SOUND e){ PlayEffectSound((GACHA_EFFECT_SOUND)(int)e); }
 }

@@ -165,7 +165,7 @@ public class PopupShopV7Item : MonoBehaviour
 		m_data = data;
 
 		// 패키지 이벤트인가
-		if (ShopPanel.s_category == ShopInfo.Category.Package)
+		if (ShopPanel.s_category == Category.Package)
 		{
 			SetPackageItemUI();
 			m_tmTag.gameObject.SetActive(m_data.m_bEvent | m_data.m_bBest);
@@ -228,7 +228,7 @@ public class PopupShopV7Item : MonoBehaviour
 	{
 		m_vBtnSize.x = fWidth;
 
-		if (ShopPanel.s_category == ShopInfo.Category.Package)
+		if (ShopPanel.s_category == Category.Package)
 		{
 			m_buttonLarge.width = fWidth;
 			m_buttonLarge.height = m_button.height * 1.2f;
@@ -331,7 +331,7 @@ public class PopupShopV7Item : MonoBehaviour
 		m_tmTag.localPosition = vec;
 
 		// 컬러 변경
-		if (ShopPanel.s_category == ShopInfo.Category.Package)
+		if (ShopPanel.s_category == Category.Package)
 		{
 			if (m_buttonLarge != null)
 			{
@@ -426,7 +426,7 @@ public class PopupShopV7Item : MonoBehaviour
 			m_imgName.SetCustomMeshResize3x3();
 		}
 
-		if (ShopPanel.s_category == ShopInfo.Category.Package)
+		if (ShopPanel.s_category == Category.Package)
 		{
 			if (m_textEventRemainTime != null)
 			{
@@ -605,7 +605,7 @@ public class PopupShopV7Item : MonoBehaviour
 			UnityUtil.SetLayerRecursively(m_imgCash, 14);
 		}
 
-		if (ShopPanel.s_category == ShopInfo.Category.Package)
+		if (ShopPanel.s_category == Category.Package)
 		{
 			if (m_data.m_bEvent == true)
 			{
@@ -677,7 +677,7 @@ public class PopupShopV7Item : MonoBehaviour
 			}
 			else if (ShopPanel.s_box == Box.Shop)
 			{
-				if (ShopPanel.s_category == ShopInfo.Category.Package)
+				if (ShopPanel.s_category == Category.Package)
 				{
 					UnityUtil.SetLayerRecursively(m_imgTab, 13);
 					m_textTab.LocalizedText = "HOT";

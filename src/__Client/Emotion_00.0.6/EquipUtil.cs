@@ -7,15 +7,17 @@ public class EquipUtil
 {
 	// 낚싯대 정보가 없을 때의 캐스팅 거리
 	public const float fDefaultDrivingDist = 20f;
+	// 낚싯대 길이 1m 당 캐스팅 거리
+	public const float fRodLengthToDrivingDist = 10f;
 
 	public static void SetEquipInfo()
 	{
 		EquipInfo.ResetAbility();
 		EquipAbilityInfo ability = EquipInfo.currentAbility;
 
-		// 캐스팅 거리: 낚싯대 길이 (기준거리 fDrivingStdDist 에 더해진다)
+		// 캐스팅 거리: 낚싯대 길이에 비례 (기준거리 fDrivingStdDist 에 더해진다)
 		ItemRodData rod = EquipInfo.currentRod;
-		float fDrivingDist = (rod != null && rod.m_fLength > 0f) ? rod.m_fLength : fDefaultDrivingDist;
+		float fDrivingDist = (rod != null && rod.m_fLength > 0f) ? rod.m_fLength * fRodLengthToDrivingDist : fDefaultDrivingDist;
 		EquipInfo.m_fDrivingDist = Mathf.Clamp(fDrivingDist, 0f, TackleData.fDrivingMaxDist);
 		EquipInfo.m_fCurrDrivingDist = TackleData.fDrivingStdDist;
 

@@ -164,14 +164,10 @@ public class JSONObject
 		return j;
 	}
 
+	// number of entries of an ARRAY or OBJECT
 	public int Count
 	{
 		get { return list == null ? 0 : list.Count; }
-	}
-
-	public JSONObject this[int index]
-	{
-		get { return (list != null && index >= 0 && index < list.Count) ? list[index] : null; }
 	}
 
 	public JSONObject this[string name]

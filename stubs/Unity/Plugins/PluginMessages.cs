@@ -12,7 +12,9 @@ internal class PluginMessages : MonoBehaviour
 
 	static void Ensure()
 	{
-		if (s_instance != null && s_instance.gameObject != null) return;
+		if (s_instance != null) return;
+		// a new engine world (first use, or after everything was destroyed): answers meant for the old one are dropped
+		s_queue.Clear();
 		GameObject go = new GameObject("@PluginMessages");
 		s_instance = go.AddComponent<PluginMessages>();
 		UnityEngine.Object.DontDestroyOnLoad(go);

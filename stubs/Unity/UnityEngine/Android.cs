@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string m_className;
 		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
@@ -11,7 +11,6 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("AndroidJavaClass " + m_className + "." + methodName + " (no Java VM)"); return default(T); }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write("Warning", message); }
 		public static void LogError(object message) { Write("Error", message); }
 		public static void LogError(object message, Object context) { Write("Error", message); }
-		public static void LogException(Exception e) { Engine.LogException(e); }
 		// Nothing is drawn headless.
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
@@ -66,7 +65,6 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return DataDir; } }
 		public static string temporaryCachePath { get { string d = Path.Combine(DataDir, "cache"); Directory.CreateDirectory(d); return d; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
-		public static int loadedLevel { get { return s_loadedLevel; } }
 		public static bool isEditor { get { return false; } }
 		public static bool HasProLicense() { return false; }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Korean; } }

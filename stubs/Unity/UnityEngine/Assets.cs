@@ -108,7 +108,6 @@ namespace UnityEngine
 		public virtual int height { get { return m_height; } set { m_height = value; } }
 		public FilterMode filterMode = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
@@ -119,8 +118,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { m_width = width; m_height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { m_width = width; m_height = height; this.format = format; }
 		Color[] Pixels { get { if (m_pixels == null || m_pixels.Length != m_width * m_height) m_pixels = new Color[m_width * m_height]; return m_pixels; } }
-		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < m_width && y < m_height ? Pixels[y * m_width + x] : Color.clear; }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) Pixels[y * m_width + x] = c; }
+		void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) Pixels[y * m_width + x] = c; }
 		// Nothing is rendered headless: reading the screen gives black pixels.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -130,7 +128,6 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		// An uncompressed PNG of the pixels (RGBA, no filtering).
 		public byte[] EncodeToPNG()
 		{
@@ -141,8 +138,8 @@ namespace UnityEngine
 				raw.WriteByte(0);
 				for (int x = 0; x < m_width; x++)
 				{
-					Color32 c = px[y * m_width + x];
-					raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+					Color c = px[y * m_width + x];
+					raw.WriteByte(ToByte(c.r)); raw.WriteByte(ToByte(c.g)); raw.WriteByte(ToByte(c.b)); raw.WriteByte(ToByte(c.a));
 				}
 			}
 			MemoryStream z = new MemoryStream();
@@ -156,6 +153,7 @@ namespace UnityEngine
 			Chunk(png, "IHDR", ihdr); Chunk(png, "IDAT", z.ToArray()); Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();
 		}
+		static byte ToByte(float v) { return (byte)Math.Round(Mathf.Clamp01(v) * 255f); }
 		static void WriteBE(byte[] b, int o, uint v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
 		static uint Crc32(byte[] data)
 		{
@@ -188,7 +186,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
 		public bool Create() { m_created = true; return true; }
 		public void Release() { m_created = false; }
-		public bool IsCreated() { return m_created; }
 	}
 
 	public class Shader : Object
@@ -205,9 +202,6 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; m_props = new Dictionary<string, object>(source.m_props); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { object v; return m_props.TryGetValue("_MainTex_ST", out v) ? (Vector2)v : Vector2.one; } set { m_props["_MainTex_ST"] = value; } }
 		public void SetColor(string name, Color c) { m_props[name] = c; }
 		public Color GetColor(string name) { object v; return m_props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetFloat(string name, float f) { m_props[name] = f; }
@@ -231,8 +225,6 @@ namespace UnityEngine
 		public int vertexCount { get { return vertices.Length; } }
 		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; m_indices = new int[0]; }
 		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { m_indices = indices; }
-		public int[] GetIndices(int submesh) { return m_indices; }
-		public void RecalculateBounds() { }
 	}
 
 	public class AudioClip : Object
@@ -248,7 +240,6 @@ namespace UnityEngine
 	// No bundles are shipped: loads give nothing.
 	public class AssetBundle : Object
 	{
-		public Object mainAsset { get { return null; } }
 		public Object Load(string name) { return null; }
 		public Object Load(string name, Type type) { return null; }
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(); }

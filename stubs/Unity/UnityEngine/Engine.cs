@@ -237,10 +237,10 @@ namespace UnityEngine
 		}
 		internal static void LogException(Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
 
-		static readonly Dictionary<string, MethodInfo> s_methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 		static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
-			string key = type.AssemblyQualifiedName + "::" + name + "/" + argCount;
+			(Type, string, int) key = (type, name, argCount);
 			MethodInfo found;
 			if (s_methodCache.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -473,6 +473,7 @@ namespace UnityEngine
 				if (mb != null)
 				{
 					mb.m_awoken = false; mb.m_started = false;
+					OwnCollections(mb);
 					s_behaviours.Add(mb);
 				}
 			}
@@ -488,6 +489,24 @@ namespace UnityEngine
 			return c;
 		}
 
+		// after the shallow copy: the copy gets its own arrays/lists/dictionaries (same elements) and no delegates (Unity does not copy them)
+		static void OwnCollections(MonoBehaviour mb)
+		{
+			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					object v = f.GetValue(mb);
+					if (v == null || f.IsInitOnly) continue;
+					if (v is Delegate) { f.SetValue(mb, null); continue; }
+					if (v is Array) { f.SetValue(mb, ((Array)v).Clone()); continue; }
+					Type vt = v.GetType();
+					if (!vt.IsGenericType) continue;
+					Type g = vt.GetGenericTypeDefinition();
+					if (g == typeof(List<>) || g == typeof(Dictionary<,>) || g == typeof(HashSet<>))
+						f.SetValue(mb, Activator.CreateInstance(vt, v));
+				}
+		}
+
 		static void Remap(Object target, Dictionary<Object, Object> map)
 		{
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -499,16 +518,22 @@ namespace UnityEngine
 					Object mapped;
 					if (o != null) { if (map.TryGetValue(o, out mapped)) f.SetValue(target, mapped); continue; }
 					Array a = v as Array;
-					if (a != null && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()) && a.Rank == 1)
+					if (a != null && a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
 					{
-						Array na = (Array)a.Clone();
-						for (int i = 0; i < na.Length; i++)
+						for (int i = 0; i < a.Length; i++)
 						{
-							Object e = na.GetValue(i) as Object;
-							if (e != null && map.TryGetValue(e, out mapped)) na.SetValue(mapped, i);
+							Object e = a.GetValue(i) as Object;
+							if (e != null && map.TryGetValue(e, out mapped)) a.SetValue(mapped, i);
 						}
-						f.SetValue(target, na);
+						continue;
 					}
+					System.Collections.IList l = v as System.Collections.IList;
+					if (l != null && !l.IsReadOnly && !l.IsFixedSize)
+						for (int i = 0; i < l.Count; i++)
+						{
+							Object e = l[i] as Object;
+							if (e != null && map.TryGetValue(e, out mapped)) l[i] = mapped;
+						}
 				}
 		}
 
@@ -594,7 +619,7 @@ namespace UnityEngine
 				foreach (Type t in types)
 					if (t != null && t.Name == name && baseType.IsAssignableFrom(t) && (found == null || t.Namespace == null)) found = t;
 			}
-			if (found != null) s_typeCache[key] = found;
+			s_typeCache[key] = found;
 			return found;
 		}
 	}

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
-		public bool CompareTag(string t) { return m_tag == t; }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
@@ -65,11 +64,6 @@ namespace UnityEngine
 			m_activeSelf = value;
 			bool after = activeInHierarchy;
 			if (before != after) Engine.ActivationChanged(this, after);
-		}
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in m_transform.m_children.ToArray()) t.m_gameObject.SetActiveRecursively(state);
-			SetActive(state);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -134,6 +128,7 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -183,18 +178,17 @@ namespace UnityEngine
 				if (go.m_name == name) return go;
 			return null;
 		}
+		// The scene files are not written: when no object carries the tag, a placeholder root object stands for the one the
+		// scene had (named and tagged so; it answers GetComponent by adding the component asked for).
 		public static GameObject FindWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.AllSceneObjects(true))
 				if (go.m_tag == tag) return go;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> r = new List<GameObject>();
-			foreach (GameObject go in Engine.AllSceneObjects(true)) if (go.m_tag == tag) r.Add(go);
-			return r.ToArray();
+			if (string.IsNullOrEmpty(tag) || tag == "Untagged") return null;
+			GameObject made = new GameObject(tag);
+			made.m_tag = tag;
+			made.m_placeholder = true;
+			return made;
 		}
 	}
 }

@@ -8,9 +8,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -48,8 +46,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_mouseFrame[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_mouseFrame[button] && !s_mousePrev[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && !s_mouseFrame[button] && s_mousePrev[button]; }
-		public static bool GetKey(KeyCode key) { return s_keysFrame.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_keysFrame.Contains(key) && !s_keysPrev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !s_keysFrame.Contains(key) && s_keysPrev.Contains(key); }
 	}
 

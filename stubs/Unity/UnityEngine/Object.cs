@@ -17,7 +17,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if (c != null) { if (c.m_gameObject != null) c.m_gameObject.m_name = value; } else m_name = value; }
 		}
 
-		public int GetInstanceID() { return m_id; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.m_destroyed; }
 		public static bool operator ==(Object a, Object b)

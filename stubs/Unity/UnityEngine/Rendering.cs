@@ -33,7 +33,8 @@ namespace UnityEngine
 					if (go.m_tag == "MainCamera" && go.activeInHierarchy)
 						foreach (Component c in go.m_components)
 							if (c is Camera && !c.m_destroyed && ((Camera)c).m_enabled) return (Camera)c;
-				return null;
+				GameObject tagged = GameObject.FindWithTag("MainCamera");
+				return tagged != null ? tagged.GetComponent<Camera>() : null;
 			}
 		}
 		public static Camera mainCamera { get { return main; } }
@@ -53,7 +54,6 @@ namespace UnityEngine
 			get { return m_aspect > 0f ? m_aspect : (pixelHeight > 0f ? pixelWidth / pixelHeight : 1f); }
 			set { m_aspect = value; }
 		}
-		public void ResetAspect() { m_aspect = -1f; }
 
 		public Matrix4x4 worldToCameraMatrix
 		{
@@ -106,17 +106,11 @@ namespace UnityEngine
 	{
 		Material[] m_materials = new Material[] { new Material() };
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
 		public Material material
 		{
 			get { return m_materials.Length > 0 ? m_materials[0] : null; }
 			set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; }
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return m_materials; } set { m_materials = value ?? new Material[0]; } }
-		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value ?? new Material[0]; } }
-		public bool isVisible { get { return enabled && m_gameObject.activeInHierarchy; } }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -128,7 +122,6 @@ namespace UnityEngine
 	{
 		Mesh m_mesh;
 		public Mesh mesh { get { if (m_mesh == null) m_mesh = new Mesh(); return m_mesh; } set { m_mesh = value; } }
-		public Mesh sharedMesh { get { return mesh; } set { m_mesh = value; } }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -140,7 +133,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Font font;
-		public int fontSize;
 		public float characterSize = 1f;
 		public float lineSpacing = 1f;
 		public TextAnchor anchor;
@@ -155,7 +147,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public float intensity = 1f;
 		public float range = 10f;
-		public float spotAngle = 30f;
 		public int cullingMask = -1;
 	}
 
@@ -163,9 +154,8 @@ namespace UnityEngine
 	{
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
 		public static bool fog;
-		public static Color fogColor = Color.gray;
+		public static Color fogColor = Color.grey;
 		public static float fogDensity = 0.01f;
-		public static float fogStartDistance, fogEndDistance = 300f;
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
@@ -193,7 +183,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 		string m_playing;
 		float m_startTime;
 		AnimationState State(string name)
@@ -219,11 +208,9 @@ namespace UnityEngine
 		public bool Play(string animation) { m_playing = animation; m_startTime = Time.time; State(animation).enabled = true; return true; }
 		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 		public bool Play(PlayMode mode) { return Play(); }
-		public void CrossFade(string animation) { Play(animation); }
 		public void Stop() { m_playing = null; }
 		public void Stop(string name) { if (m_playing == name) m_playing = null; }
 		public void Sample() { }
-		public void Rewind() { m_startTime = Time.time; }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_states.Values).GetEnumerator(); }
 	}
 
@@ -240,8 +227,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public int priority = 128;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public bool mute;
 		float m_startTime = -1f;
 		public bool isPlaying
 		{
@@ -259,16 +244,9 @@ namespace UnityEngine
 		bool m_playing;
 		public bool loop = true;
 		public float startSize = 1f;
-		public float startSpeed = 5f;
-		public float startLifetime = 5f;
-		public Color startColor = Color.white;
 		public float duration = 5f;
-		public float playbackSpeed = 1f;
 		public bool playOnAwake = true;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
 		public bool isPlaying { get { return m_playing; } }
-		public bool isStopped { get { return !m_playing; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { m_playing = true; if (withChildren) foreach (ParticleSystem p in ChildSystems()) p.m_playing = true; }
 		public void Stop() { Stop(true); }
@@ -280,8 +258,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 	public class BoxCollider : Collider
 	{
@@ -312,7 +288,6 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		// nothing moves it headless: asleep when it has no velocity
 		public bool IsSleeping() { return velocity.sqrMagnitude < 1e-6f && angularVelocity.sqrMagnitude < 1e-6f; }
-		public void AddForce(Vector3 force) { velocity += force / Math.Max(mass, 0.0001f) * Time.deltaTime; }
 	}
 
 	public class Joint : Component
@@ -328,8 +303,6 @@ namespace UnityEngine
 	public class MotionBlur : MonoBehaviour
 	{
 		public Shader shader;
-		public float blurAmount = 0.8f;
-		public bool extraBlur;
 	}
 
 	public static class GL
@@ -337,7 +310,6 @@ namespace UnityEngine
 		public const int LINES = 1, TRIANGLES = 4, QUADS = 7;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
-		public static void LoadOrtho() { }
 		public static void Begin(int mode) { }
 		public static void End() { }
 		public static void Vertex3(float x, float y, float z) { }

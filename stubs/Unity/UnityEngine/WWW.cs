@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		readonly string m_url;
@@ -72,6 +72,5 @@ namespace UnityEngine
 				return m_assetBundle;
 			}
 		}
-		public void Dispose() { }
 	}
 }

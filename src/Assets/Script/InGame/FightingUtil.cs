@@ -12,11 +12,13 @@ public class FightingUtil
 	// 릴을 감을 때 줄이 줄어드는 기준 속도 (m/sec), FishDefData.fReelingDistConst 를 곱한다.
 	public const float fReelingSpeed = 10f;
 	// 릴을 놓았을 때 물고기가 줄을 끌고 가는 기준 속도 (m/sec), FishDefData.fReleasingDistConst 를 곱한다.
-	public const float fReleasingSpeed = 0.5f;
+	public const float fReleasingSpeed = 0.1f;
 	// 릴을 감을 때 장력이 오르는 기준 (초당), FishDefData.fReelingTensionConst 를 곱한다.
-	public const float fReelingTension = 0.25f;
+	public const float fReelingTension = 0.5f;
 	// 릴을 놓았을 때 장력이 빠지는 속도 (초당)
 	public const float fReleaseTension = 0.6f;
+	// 릴링 피해 = 장비 힘 * 이 값 (초당), 파워존에서는 두 배
+	public const float fReelingDamage = 0.25f;
 	// 장력이 이 시간 이상 0 이면 물고기가 빠져나간다.
 	public const float fLooseTensionTime = 3f;
 

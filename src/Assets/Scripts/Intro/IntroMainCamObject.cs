@@ -12,8 +12,13 @@ public enum MAIN_CAM_STATE
 	FishChase,
 	PostFishChase,
 	ZoomInOut,
+	Landing,
+	LandingLookUp,
+	LandingLookDown,
+	Retry,
 
 	EndOfEnum,
+	Num = EndOfEnum,
 	InvalidState = -1,
 }
 

@@ -717,4 +717,17 @@ public class InGameCastingUI : MonoBehaviour
 		computeRangeVector(m_spriteGaugeList[0], out m_vCastingGaugeMin, out m_vCastingGaugeMax, RANGE_ALIGN.Top);		
 		computeRangeVector(m_spriteGaugeList[1], out m_vPerfectZoneMin, out m_vPerfectZoneMax, RANGE_ALIGN.Top);
 	}
+
+	/// <summary>
+	/// 스프라이트의 왼쪽/오른쪽 끝점(Top: 윗변, Center: 가운데 높이)을 캐스팅 버튼 기준 벡터로 구한다.
+	/// </summary>
+	void computeRangeVector(SpriteRoot sprite, out Vector2 vMin, out Vector2 vMax, RANGE_ALIGN eAlign)
+	{
+		Transform tm = sprite.transform;
+		float fY = (eAlign == RANGE_ALIGN.Top) ? sprite.height : sprite.height * 0.5f;
+		Vector3 vLeft = tm.position + tm.rotation * new Vector3(-sprite.width * 0.5f, fY, 0f);
+		Vector3 vRight = tm.position + tm.rotation * new Vector3(sprite.width * 0.5f, fY, 0f);
+		vMin = new Vector2(vLeft.x - m_vOrigin.x, vLeft.y - m_vOrigin.y);
+		vMax = new Vector2(vRight.x - m_vOrigin.x, vRight.y - m_vOrigin.y);
+	}
 }

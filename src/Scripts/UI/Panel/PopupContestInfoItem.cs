@@ -106,22 +106,22 @@ public class PopupContestInfoItem : MonoBehaviour
 		int grade = 0;
 		if(GameData.IsRod(m_strItemId))
 		{
-			ItemRod dataRod = GameData.GetItemRod(m_strItemId);
+			ItemRodData dataRod = GameData.GetItemRod(m_strItemId);
 			grade = dataRod.m_iGrade;
 		}
 		else if(GameData.IsLure(m_strItemId))
 		{
-			ItemLure dataLure = GameData.GetItemLure(m_strItemId);
+			ItemBaitData dataLure = GameData.GetItemLure(m_strItemId);
 			grade = dataLure.m_iGrade;
 		}
 		else if(GameData.IsLine(m_strItemId))
 		{
-			ItemLine dataLine = GameData.GetItemLine(m_strItemId);
+			ItemLineData dataLine = GameData.GetItemLine(m_strItemId);
 			grade = dataLine.m_iGrade;
 		}
 		else if(GameData.IsReel(m_strItemId))
 		{
-			ItemReel dataReel = GameData.GetItemReel(m_strItemId);
+			ItemReelData dataReel = GameData.GetItemReel(m_strItemId);
 			grade = dataReel.m_iGrade;
 		}
 		m_imgItemGrade.Color = ShopInfo.GetGradeColor(grade);

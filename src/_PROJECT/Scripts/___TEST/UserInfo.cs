@@ -26,6 +26,10 @@ public class UserInfo
         InGameStun,             // 5
         InGameTutorialEnd,      // 6
         InGame_Max,             // 7
+
+        None = -1,
+        End = InGameTutorialEnd,
+        Max = InGame_Max,
     }
 
     public enum InGameCastingTutorial
@@ -63,6 +67,7 @@ public class UserInfo
     public enum InGameEquipTutorial
     {
         EnterShop,          //0 상점입장   
+        Ready = EnterShop,
         Introduce,          //1 장비소개
         Select,             //2 선택
         Detail,             //3 상세   

@@ -142,7 +142,7 @@ public class PopupMailBoxV2Camera : MonoBehaviour, IPopupCamera
 	// 슬롯이 모자라 받지 못한 우편 : 내 가방의 슬롯 늘리기로 간다.
 	void DelegateGoMyInven()
 	{
-		ShopPanel.s_box = FishingMasterV7.Box.MyKit;
+		ShopPanel.s_box = Box.MyKit;
 		ShopInfo.Instance.m_delegateHide = delegate() { };
 		ShopInfo.Instance.ShowGotoAddSlot();
 	}

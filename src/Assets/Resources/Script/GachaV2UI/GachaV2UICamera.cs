@@ -496,7 +496,6 @@ public class GachaV2UICamera : MonoBehaviour
 		
 		GachaItemInfo						tempInfo	= null;
 		GachaItemInfo						info		= null;
-		GachaV2ListItem						item		= null;
 
 		Dictionary<string, GachaItemInfo>	dicItemInfo	= new Dictionary<string, GachaItemInfo>();
 		List<GachaV2ListItem>				listItem	= new List<GachaV2ListItem>();
@@ -558,7 +557,7 @@ public class GachaV2UICamera : MonoBehaviour
 			pfGachaItem = Resources.Load("UI/GachaPanel/GachaV2ListItem");
 
 			objPrefab = Instantiate(pfGachaItem) as GameObject;			
-			item = objPrefab.GetComponent<GachaV2ListItem>();
+			GachaV2ListItem item = objPrefab.GetComponent<GachaV2ListItem>();
 			item.LoadItemIcon(v.m_data.m_strItemID);
 
 			objPrefab = item.gameObject;
@@ -966,7 +965,7 @@ public class GachaV2UICamera : MonoBehaviour
 		
 		if (GameData.IsMap(MapInfo.m_strLastLeaveMapID))
 		{
-			LoadingCamera.BringIn();
+			LoadingCamera.BringIn(true);
 			yield return new WaitForSeconds(0.1f);
 			MapInfo.m_strMapID = MapInfo.m_strLastLeaveMapID;
 			UnityScene.GoGame();

@@ -129,7 +129,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 
 
 		//pet 정보를 m_tmRewardItemBG 아래 달아줌!
-		GameObject goPet = Instantiate(objPet) as GameObject;
+		GameObject goPet = UnityEngine.Object.Instantiate(objPet) as GameObject;
 		Transform tmPet = goPet.transform;
 		tmPet.parent = m_tmRewardItemBG;
 		Vector3 vtScale = new Vector3(0.5f, 0.5f, 1f);
@@ -230,7 +230,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 			return null;
 		}
 
-		GameObject go = Instantiate(obj) as GameObject;
+		GameObject go = UnityEngine.Object.Instantiate(obj) as GameObject;
 		PopupBenefitCamera popup = go.GetComponent<PopupBenefitCamera>();
 
 		if (null == popup)
@@ -252,7 +252,7 @@ public class PopupBenefitCamera : MonoBehaviour, IPopupCamera
 			return null;
 		}
 
-		GameObject go = Instantiate(obj) as GameObject;
+		GameObject go = UnityEngine.Object.Instantiate(obj) as GameObject;
 		PopupBenefitCamera popup = go.GetComponent<PopupBenefitCamera>();
 
 		if (null == popup)

@@ -35,7 +35,6 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 	private float m_fAniTime;
 	private bool m_bShow;
 	private long m_nShowFishUID = -1;
-	private int m_iShowIndex = -1;
 	private List<ShowRequest> m_listChain = new List<ShowRequest>();
 
 	void Awake()
@@ -79,7 +78,6 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 		m_bShow = false;
 		m_fAniTime = 0f;
 		m_nShowFishUID = -1;
-		m_iShowIndex = -1;
 	}
 
 	public bool IsEndAnimation()
@@ -121,7 +119,6 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 
 		m_bShow = false;
 		m_nShowFishUID = -1;
-		m_iShowIndex = -1;
 		m_fAniTime = ANI_TIME;
 
 		if (m_panelFishInfo != null)
@@ -134,7 +131,6 @@ public class iQuariumFishInfoCamera : MonoBehaviour
 	{
 		m_bShow = true;
 		m_nShowFishUID = req.m_nAquaFishUID;
-		m_iShowIndex = req.m_iIndex;
 		m_fAniTime = ANI_TIME;
 
 		if (m_panelFishInfo != null)

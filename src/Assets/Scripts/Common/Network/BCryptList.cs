@@ -17,11 +17,6 @@ public class BCryptList<T> : IEnumerable<T> where T : BProtocolBase
 	public T this[int index]
 	{
 		get { return m_list[index]; }
-		set
-		{
-			if (m_bCrypt && value != null) value.SetCrypt();
-			m_list[index] = value;
-		}
 	}
 
 	public T At(int index)
@@ -33,6 +28,11 @@ public class BCryptList<T> : IEnumerable<T> where T : BProtocolBase
 	{
 		if (m_bCrypt && v != null) v.SetCrypt();
 		m_list.Add(v);
+	}
+
+	public bool Remove(T v)
+	{
+		return m_list.Remove(v);
 	}
 
 	public void RemoveAt(int index)

@@ -10,9 +10,9 @@ using System.Text;
 /// </summary>
 public class BProtocolStreamRead
 {
-	public byte[]	m_buf		= null;
-	public int		m_pos;
-	public int		m_end;							// 지금 읽는 범위의 끝 (클래스/배열 안에서는 그 필드의 끝)
+	private byte[]	m_buf		= null;
+	private int		m_pos;
+	private int		m_end;							// 지금 읽는 범위의 끝 (클래스/배열 안에서는 그 필드의 끝)
 
 	public string	m_error		= string.Empty;		// 마지막 에러
 	public string	m_pkname	= string.Empty;		// 읽고 있는 패킷 이름

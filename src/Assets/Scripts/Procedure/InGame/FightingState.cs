@@ -108,7 +108,7 @@ public sealed class FightingState : FSMState<FishingState>
 
 			// 릴링 피해: 파워존에서는 두 배
 			bool bPowerZone = fTension >= InGameData.fPowerZoneRatio;
-			FightingUtil.DecreaseHealth(fDelta * EquipInfo.m_fPower * (bPowerZone ? 2f : 1f));
+			FightingUtil.DecreaseHealth(fDelta * EquipInfo.m_fPower * FightingUtil.fReelingDamage * (bPowerZone ? 2f : 1f));
 
 			UpdateReelingCombo(inGameProc, fDelta, bPowerZone, bTutorial);
 		}

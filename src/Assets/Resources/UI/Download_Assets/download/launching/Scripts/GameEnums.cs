@@ -13,6 +13,8 @@ public enum AquaShopUIType
     Invalid = -1,
     Buy,
     SoldOut,
+    None = Invalid,
+    Initialize = Buy,
 }
 
 public enum AquaV2ListItemType
@@ -72,6 +74,7 @@ public enum CAST_POINT_STATE
     BackAndForth,
     FadeAway,
     FadeAwayAnimate,
+    Max,
 }
 
 public enum COUNTING_STATE
@@ -115,6 +118,8 @@ public enum Category
     Line,
     Etc,
     All,
+    Aim,
+    Package,
 }
 
 public enum CropAnchor
@@ -182,6 +187,7 @@ public enum EQUIP_UI_EVENT
     TapBooster1,
     TapBooster2,
     TapBooster3,
+    TapEquipInfo,
 }
 
 public enum EQUIP_UI_STATE
@@ -347,6 +353,9 @@ public enum FISH_SWIM
     Small,
     Normal,
     Big,
+    SLOW = Small,
+    NORMAL = Normal,
+    FAST = Big,
 }
 
 public enum FISH_TYPE
@@ -383,10 +392,12 @@ public enum GAME_MISSION_STATE
     Success,
     Fail,
     Complete,
+    Max,
 }
 
 public enum GachaBoxName
 {
+    Invalid = -1,
     Ticket,
     Gold,
     Cash,
