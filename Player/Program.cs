@@ -9,15 +9,16 @@ using UnityEngine;
 
 public static class Program
 {
-	// scene name -> the MonoBehaviours on its root objects (by class name, as a Unity scene file names its scripts)
+	// scene name -> its root objects: a class name is an object carrying that MonoBehaviour (as a Unity scene file names
+	// its scripts), any other name a plain object that the code finds by that name
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "LoadingScene", new[] { "LoadingScene" } },
 		{ "FirstScene", new[] { "FirstScene" } },
-		{ "MainTitleScene", new[] { "MainTitleScene" } },
+		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship" } },
 		{ "WorldMapScene", new[] { "WorldMapSceneManager" } },
-		{ "InGameScene", new[] { "InGameSceneManager" } },
-		{ "iQuariumV2Scene", new[] { "iQuariumSceneManager" } },
+		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage" } },
+		{ "iQuariumV2Scene", new[] { "iQuariumSceneManager", "iQuariumV2UICamera", "eff_bubbleup", "eff_bubble_fs", "eff_bubble_L", "AquaBackgroundCamera" } },
 		{ "GachaV2Scene", new[] { "GachaSceneManager" } },
 		{ "MailBoxScene", new[] { "MailBoxSceneManager" } },
 		{ "AchievementScene", new[] { "PopupAchievementCamera" } },
@@ -30,19 +31,32 @@ public static class Program
 		{ "TestAndroidScene", new[] { "TestAndroidScene" } },
 	};
 
+	// the children that the code finds by walking a prefab or scene object (UnityUtil.GetChild), as its file holds them:
+	// Resources folder or path (the prefabs loaded from it), or scene object name -> child paths
+	public static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]>
+	{
+		{ "Map/Prefabs", new[] { "msh_wave000", "msh_all_sky001", "msh_m001_001" } },
+		{ "Map/Prefabs/M_0001_01", new[] { "feb_neon/msh_neon" } },
+		{ "FightingMessage", new[] { "TopMsgPanel/MainMsg", "TopMsgPanel/SubMsg", "TopMsgPanel/ImageStart", "TopMsgPanel/ImageEnd",
+			"MiddleMsgPanel/MainMsg", "MiddleMsgPanel/SubMsg", "MiddleMsgPanel/ImageStart", "MiddleMsgPanel/ImageEnd",
+			"BottomMsgPanel/MainMsg", "BottomMsgPanel/SubMsg", "BottomMsgPanel/ImageStart", "BottomMsgPanel/ImageEnd" } },
+	};
+
 	public static void RegisterScenes()
 	{
+		foreach (KeyValuePair<string, string[]> c in Children) Engine.RegisterChildren(c.Key, c.Value);
 		System.Reflection.Assembly game = System.Reflection.Assembly.Load("Game");
 		foreach (KeyValuePair<string, string[]> scene in Scenes)
 		{
 			List<Type> types = new List<Type>();
+			List<string> plain = new List<string>();
 			foreach (string name in scene.Value)
 			{
 				Type t = game.GetType(name);
 				if (t != null) types.Add(t);
-				else Console.Error.WriteLine("Player: scene " + scene.Key + ": no script " + name + " in the build");
+				else plain.Add(name);
 			}
-			Engine.RegisterScene(scene.Key, types.ToArray());
+			Engine.RegisterScene(scene.Key, types.ToArray(), plain.ToArray());
 		}
 	}
 

@@ -8,7 +8,6 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-[Collection("Engine")]
 public class FishingTests
 {
 	const string MapID = "M_0001_01";
@@ -77,20 +76,21 @@ public class FishingTests
 
 	// ---- the scene
 
+	// the patch files as FirstScene downloads them: what the server's hash.txt lists, into persistentDataPath/patch
+	static void InstallPatch(GameServer server)
+	{
+		string dir = Application.persistentDataPath + "/patch/";
+		System.IO.Directory.CreateDirectory(dir);
+		string hash = System.Text.Encoding.UTF8.GetString(server.Patch.Get(server.Patch.Version, "android", "hash.txt"));
+		foreach (PatchInfo patch in PatchInfo.Decode(hash).Values)
+			System.IO.File.WriteAllBytes(dir + patch.name, server.Patch.Get(server.Patch.Version, "android", patch.name));
+	}
+
 	static GameServer EnterMap()
 	{
-		Engine.Reset();
-		GameData.Load();
-		GameServer server = GameServer.Start(0);
-		PhpManager.ServerURL = server.Url;
-
-		FishingResLogin resLogin = null;
-		PhpManager.Instance.SendRequest(new FishingReqHubSession(), delegate(FishingResHubSession res)
-		{
-			PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin res2) { resLogin = res2; });
-		});
-		Assert.True(Frames(() => resLogin != null, 30f));
-		Assert.False(resLogin.IsReturnFail);
+		GameServer server = TestHost.Login();
+		Engine.Log = s => System.IO.File.AppendAllText("/tmp/fj-test.log", s + "\n");
+		InstallPatch(server);
 
 		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
 		MapInfo.m_strMapID = MapID;
@@ -98,7 +98,6 @@ public class FishingTests
 		entered.m_strID = MapID;
 		UserInfo.Data.m_listFirstEnter.Add(entered);
 
-		Program.RegisterScenes();
 		Engine.LoadScene("InGameScene");
 
 		InGameProc proc = Singleton<InGameProc>.Instance;

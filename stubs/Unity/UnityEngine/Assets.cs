@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine assets (Unity engine): Resources.Load (TextAsset from the copied Resources folders, else placeholder prefabs and blank assets), textures, materials, shaders, meshes, sounds, asset bundles as blank objects that keep their values.
+// Stand-in for UnityEngine assets (Unity engine): Resources.Load (TextAsset from the copied Resources folders, else placeholder prefabs and blank assets), textures, materials, shaders, meshes, sounds, asset bundles as zips of named assets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,7 +64,7 @@ namespace UnityEngine
 			if (s_cache.TryGetValue(key, out cached) && cached) return cached;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			Object made;
-			if (kind == typeof(GameObject)) made = Engine.MakePrefab(name);
+			if (kind == typeof(GameObject)) made = Engine.MakePrefab(name, path);
 			else if (typeof(Component).IsAssignableFrom(kind)) made = Engine.MakePrefab(name).GetComponent(kind);
 			else if (!kind.IsAbstract && kind.GetConstructor(Type.EmptyTypes) != null) { made = (Object)Activator.CreateInstance(kind); made.m_name = name; }
 			else return null;
@@ -77,7 +77,7 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		byte[] m_bytes = new byte[0];
+		internal byte[] m_bytes = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
 		public byte[] bytes { get { return m_bytes; } }
 		internal static TextAsset FromFile(string file, string name)
@@ -234,15 +234,39 @@ namespace UnityEngine
 
 	public class AssetBundleRequest : AsyncOperation
 	{
-		public Object asset { get { return null; } }
+		internal Object m_asset;
+		public Object asset { get { return m_asset; } }
 	}
 
-	// No bundles are shipped: loads give nothing.
+	// An asset bundle is a zip of named assets: a text entry loads as a TextAsset; other kinds are blank assets of that name.
 	public class AssetBundle : Object
 	{
-		public Object Load(string name) { return null; }
-		public Object Load(string name, Type type) { return null; }
-		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(); }
+		internal byte[] m_bytes;
+		public Object Load(string name) { return Load(name, typeof(Object)); }
+		public Object Load(string name, Type type)
+		{
+			if (type == typeof(TextAsset) || type == typeof(Object))
+			{
+				try
+				{
+					using (System.IO.Compression.ZipArchive zip = new System.IO.Compression.ZipArchive(new MemoryStream(m_bytes ?? new byte[0])))
+						foreach (System.IO.Compression.ZipArchiveEntry e in zip.Entries)
+							if (Path.GetFileNameWithoutExtension(e.Name) == name)
+							{
+								MemoryStream ms = new MemoryStream();
+								using (Stream st = e.Open()) st.CopyTo(ms);
+								TextAsset t = new TextAsset();
+								t.m_bytes = ms.ToArray();
+								t.m_name = name;
+								return t;
+							}
+				}
+				catch (InvalidDataException) { }
+				if (type == typeof(TextAsset)) return null;
+			}
+			return Resources.Load(name, type);
+		}
+		public AssetBundleRequest LoadAsync(string name, Type type) { AssetBundleRequest r = new AssetBundleRequest(); r.m_asset = Load(name, type); return r; }
 		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
 	}
 }

@@ -25,7 +25,23 @@ namespace UnityEngine
 
 		public static List<GameObject> Roots { get { return s_roots; } }
 
-		public static void RegisterScene(string name, params Type[] rootBehaviours) { s_scenes[name] = rootBehaviours; }
+		static readonly Dictionary<string, string[]> s_sceneObjects = new Dictionary<string, string[]>();
+		public static void RegisterScene(string name, params Type[] rootBehaviours) { RegisterScene(name, rootBehaviours, new string[0]); }
+		// rootObjects: plain root objects of the scene (no script of their own), named as the code finds them
+		public static void RegisterScene(string name, Type[] rootBehaviours, string[] rootObjects) { s_scenes[name] = rootBehaviours; s_sceneObjects[name] = rootObjects; }
+
+		// the children that a placeholder holds and that the code reaches by walking the hierarchy (not by Find, which a
+		// placeholder answers anyway), as its prefab or scene file has them: key -> child paths; the key is a Resources
+		// folder or path (the prefabs loaded from it) or the name of a scene object (scene table root, found by tag)
+		static readonly Dictionary<string, string[]> s_knownChildren = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+		public static void RegisterChildren(string key, params string[] children) { s_knownChildren[key] = children; }
+		internal static void AddKnownChildren(GameObject go, params string[] keys)
+		{
+			string[] children;
+			foreach (string key in keys)
+				if (s_knownChildren.TryGetValue(key, out children))
+					foreach (string child in children) go.m_transform.Find(child);
+		}
 
 		public static void LoadScene(string name)
 		{
@@ -38,6 +54,12 @@ namespace UnityEngine
 			Application.s_loadedLevel = new List<string>(s_scenes.Keys).IndexOf(name);
 			Time.s_levelLoadTime = Time.s_time;
 			List<GameObject> made = new List<GameObject>();
+			foreach (string plain in s_sceneObjects[name])
+			{
+				GameObject go = new GameObject(plain);
+				go.m_placeholder = true;
+				AddKnownChildren(go, plain);
+			}
 			foreach (Type t in types)
 			{
 				GameObject go = new GameObject(t.Name);
@@ -596,10 +618,11 @@ namespace UnityEngine
 		}
 
 		// a placeholder prefab for Resources.Load: an asset GameObject (not in the scene) with the MonoBehaviour of its name
-		internal static GameObject MakePrefab(string name)
+		internal static GameObject MakePrefab(string name, string path = "")
 		{
 			GameObject go = new GameObject(name, true);
 			go.m_placeholder = true;
+			AddKnownChildren(go, path.Substring(0, Math.Max(0, path.LastIndexOf('/'))), path);
 			Type t = FindType(name, typeof(MonoBehaviour));
 			if (t != null && CanCreate(t)) AddComponentNoLife(go, t, true, 0);
 			return go;

@@ -188,6 +188,7 @@ namespace UnityEngine
 			GameObject made = new GameObject(tag);
 			made.m_tag = tag;
 			made.m_placeholder = true;
+			Engine.AddKnownChildren(made, tag);
 			return made;
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Transform (Unity engine): a real hierarchy with local/world position, rotation and scale, Find by name or path.
+// Stand-in for UnityEngine.Transform (Unity engine): a real hierarchy with local/world position, rotation and scale, Find by name or path (a placeholder answers for the children its prefab had).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,6 +88,16 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform next = null;
 				foreach (Transform c in cur.m_children) if (!c.m_destroyed && c.m_gameObject.m_name == part) { next = c; break; }
+				if (next == null && cur.m_gameObject.m_placeholder && !cur.m_destroyed)
+				{
+					// a placeholder stands for an object made in the editor: it answers for the child that object had
+					GameObject child = new GameObject(part, true);
+					child.m_placeholder = true;
+					child.m_asset = false;
+					child.m_transform.m_parent = cur;
+					cur.m_children.Add(child.m_transform);
+					next = child.m_transform;
+				}
 				if (next == null) return null;
 				cur = next;
 			}

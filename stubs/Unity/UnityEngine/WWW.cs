@@ -29,7 +29,7 @@ namespace UnityEngine
 			{
 				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 				{
-					m_bytes = await File.ReadAllBytesAsync(new Uri(url).LocalPath).ConfigureAwait(false);
+					m_bytes = await File.ReadAllBytesAsync(url.Substring("file://".Length)).ConfigureAwait(false);
 					return;
 				}
 				HttpResponseMessage resp;
@@ -68,7 +68,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_assetBundle == null && isDone && m_error == null) { m_assetBundle = new AssetBundle(); m_assetBundle.m_name = m_url; }
+				if (m_assetBundle == null && isDone && m_error == null) { m_assetBundle = new AssetBundle(); m_assetBundle.m_name = m_url; m_assetBundle.m_bytes = m_bytes; }
 				return m_assetBundle;
 			}
 		}
