@@ -16,20 +16,24 @@ public static class Program
 		{ "LoadingScene", new[] { "LoadingScene" } },
 		{ "FirstScene", new[] { "FirstScene" } },
 		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship" } },
-		{ "WorldMapScene", new[] { "WorldMapSceneManager" } },
-		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage" } },
+		{ "WorldMapScene", new[] { "WorldMapSceneManager", "WorldMapUI", "WorldMapBottomUI", "TopbarV2UI" } },
+		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage", "TopbarV2UI", "PopupInGamePauseCamera" } },
 		{ "iQuariumV2Scene", new[] { "iQuariumSceneManager", "iQuariumV2UICamera", "eff_bubbleup", "eff_bubble_fs", "eff_bubble_L", "AquaBackgroundCamera" } },
-		{ "GachaV2Scene", new[] { "GachaSceneManager" } },
+		{ "GachaV2Scene", new[] { "GachaSceneManager", "GachaV2UICamera" } },
 		{ "MailBoxScene", new[] { "MailBoxSceneManager" } },
 		{ "AchievementScene", new[] { "PopupAchievementCamera" } },
 		{ "CreditScene", new[] { "CreditProc" } },
 		{ "OptionScene", new[] { "OptionSceneManager" } },
-		{ "MainMenuScene", new[] { "MainUI", "UserInfoPanel", "MainMenuFishTank" } },
+		{ "LaunchingScene", new[] { "LaunchingUI" } },
+		{ "MainMenuScene", new[] { "MainUI", "UserInfoPanel", "MainMenuFishTank", "ShopScroll" } },
 		{ "TestFishBook", new[] { "TestFishBook" } },
 		{ "TestAssetBundles", new[] { "TestAssetBundles" } },
 		{ "TestDOF", new[] { "TestDOF" } },
 		{ "TestAndroidScene", new[] { "TestAndroidScene" } },
+		{ "FishWorld", new[] { "FishWorld" } },
 	};
+
+	static readonly string[] WorldMapPage = { "MapBG", "Loc01/DescBG", "Loc01/StateIcon", "Loc01/Lv", "Loc01/Name", "Loc02/DescBG", "Loc02/StateIcon", "Loc02/Lv", "Loc02/Name", "Loc03/DescBG", "Loc03/StateIcon", "Loc03/Lv", "Loc03/Name", "Loc04" };
 
 	// the children that the code finds by walking a prefab or scene object (UnityUtil.GetChild), as its file holds them:
 	// Resources folder or path (the prefabs loaded from it), or scene object name -> child paths
@@ -37,6 +41,19 @@ public static class Program
 	{
 		{ "Map/Prefabs", new[] { "msh_wave000", "msh_all_sky001", "msh_m001_001" } },
 		{ "Map/Prefabs/M_0001_01", new[] { "feb_neon/msh_neon" } },
+		{ "Fish/Prefabs", new[] { "Model/Mesh" } },
+		{ "GachaV2UICamera", new[] { "m_gacha3dBoxUI/m_tmCashBox/Model", "m_gacha3dBoxUI/m_tmTicketBox/Model", "m_gacha3dBoxUI/m_tmGoldBox/Model",
+			"m_gacha3dBoxUI/m_tmCashKey/Model", "m_gacha3dBoxUI/m_tmGoldKey/Model", "m_gacha3dBoxUI/m_tmBasicKey/Model" } },
+		{ "Effect/Prefabs/feb_firew001", new[] { "Emitter" } },
+		{ "Effect/Prefabs/feb_firew002", new[] { "Emitter" } },
+		{ "Effect/Prefabs/feb_firew003", new[] { "Emitter" } },
+		{ "Effect/Prefabs/feb_firew004", new[] { "Emitter" } },
+		{ "Effect/Prefabs/feb_firew005", new[] { "Emitter" } },
+		{ "WorldMapBasePanel", new[] { "IconBG", "QuestBtn", "GachaBtn", "AquaBtn", "StoreBtn", "MapPage01", "MapPage02", "MapPage03", "MapPage04" } },
+		{ "UI/WorldMapPanel/WorldMap1st", WorldMapPage },
+		{ "UI/WorldMapPanel/WorldMap2nd", WorldMapPage },
+		{ "UI/WorldMapPanel/WorldMap3rd", WorldMapPage },
+		{ "UI/WorldMapPanel/WorldMap4th", WorldMapPage },
 		{ "FightingMessage", new[] { "TopMsgPanel/MainMsg", "TopMsgPanel/SubMsg", "TopMsgPanel/ImageStart", "TopMsgPanel/ImageEnd",
 			"MiddleMsgPanel/MainMsg", "MiddleMsgPanel/SubMsg", "MiddleMsgPanel/ImageStart", "MiddleMsgPanel/ImageEnd",
 			"BottomMsgPanel/MainMsg", "BottomMsgPanel/SubMsg", "BottomMsgPanel/ImageStart", "BottomMsgPanel/ImageEnd" } },
@@ -108,6 +125,14 @@ public static class Program
 	public static void Run(string cmd)
 	{
 		string[] w = cmd.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+		// a path with spaces (PopupCameraManager names a popup's camera "popup <level> <type>") is quoted: send "<path>" <method> [arg]
+		int end = cmd.StartsWith("send \"") ? cmd.IndexOf('"', 6) : -1;
+		if (end > 0)
+		{
+			List<string> q = new List<string> { "send", cmd.Substring(6, end - 6) };
+			q.AddRange(cmd.Substring(end + 1).Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries));
+			w = q.ToArray();
+		}
 		try
 		{
 			switch (w[0])
@@ -127,17 +152,28 @@ public static class Program
 		catch (Exception e) { Console.Error.WriteLine("Player: " + e); }
 	}
 
-	// an object by its path from a root ("Root/Child/Leaf"), active or not
+	// an object by its path from a root ("Root/Child/Leaf"), active or not; "Name[n]" is the n-th (from 0) of the
+	// children so named, as `show` lists them (the items of a list all carry their prefab's name)
 	public static GameObject FindPath(string path)
 	{
 		string[] parts = path.Split('/');
 		foreach (GameObject root in Engine.Roots)
 		{
 			if (root == null || root.name != parts[0]) continue;
-			if (parts.Length == 1) return root.gameObject;
-			Transform t = root.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
+			Transform t = root.transform;
+			for (int i = 1; i < parts.Length && t != null; i++) t = FindChild(t, parts[i]);
 			if (t != null) return t.gameObject;
 		}
+		return null;
+	}
+
+	static Transform FindChild(Transform parent, string part)
+	{
+		int open = part.LastIndexOf('['), n;
+		if (open <= 0 || !part.EndsWith("]") || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out n)) return parent.Find(part);
+		string name = part.Substring(0, open);
+		for (int i = 0; i < parent.childCount; i++)
+			if (parent.GetChild(i).name == name && n-- == 0) return parent.GetChild(i);
 		return null;
 	}
 

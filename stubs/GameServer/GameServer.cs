@@ -2,6 +2,7 @@
 // requests (POST /packet: a FishingReq* packet as JSON; POST /simple: an SReq* request) from one stored user,
 // and serving the patch files (GET /patch/<version>/android/<file>).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -24,6 +25,8 @@ namespace GameServerStandIn
 		public int Port { get; private set; }
 		public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
 		public StoredUser User { get; private set; }
+		public bool Maintenance;									// the server is under maintenance: the hub session answers 201
+		public List<string> Notices = new List<string>();			// notices the login answer carries ("notice")
 		public GameTables Tables { get; private set; }
 		public PatchStore Patch { get; private set; }
 
@@ -155,6 +158,7 @@ namespace GameServerStandIn
 			answer.SetField("pk", (int)res.PacketID());
 			answer.SetField("user_uid", User.user_uid);
 			answer.SetField("data", data);
+			m_packets.WriteExtra(answer);
 			return answer;
 		}
 

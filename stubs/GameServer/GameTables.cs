@@ -23,8 +23,34 @@ namespace GameServerStandIn
 			public int growthMinute, growthMax;
 		}
 
+		public class Quest
+		{
+			public string id;
+			public int type, exp, gold, shell;
+			public List<string> items = new List<string>();
+			public List<int> counts = new List<int>();
+			public bool IsDaily { get { return type >= 11 && type <= 13; } }
+		}
+
 		readonly List<MapFish> m_mapFish = new List<MapFish>();
+		readonly Dictionary<string, Quest> m_quest = new Dictionary<string, Quest>();
+
+		public class Battle
+		{
+			public string fishID;
+			public float baseLength, increaseLength;
+			public List<KeyValuePair<string, int>> rewards = new List<KeyValuePair<string, int>>();	// per 5 relays
+		}
+		readonly Dictionary<string, Battle> m_battle = new Dictionary<string, Battle>();
 		readonly Dictionary<string, Fish> m_fish = new Dictionary<string, Fish>();
+
+		// a fish book page (FishBookData row of idx > 0) and the reward its completion gives
+		public class FishBook
+		{
+			public string id, rewardID;
+			public int rewardCount;
+		}
+		readonly Dictionary<string, FishBook> m_fishBook = new Dictionary<string, FishBook>();
 
 		public string Text { get; private set; }
 
@@ -56,8 +82,38 @@ namespace GameServerStandIn
 						t.m_fish[f.id] = f;
 					}
 				}
+				if (root.TryGetProperty("QuestData", out rows))
+				{
+					foreach (JsonElement r in rows.EnumerateArray())
+					{
+						Quest q = new Quest { id = Str(r, "m1"), type = (int)Num(r, "m2"), exp = (int)Num(r, "m5"), gold = (int)Num(r, "m6"), shell = (int)Num(r, "m7") };
+						q.items.AddRange(List(Str(r, "m8")));
+						foreach (string c in List(Str(r, "m9"))) q.counts.Add((int)float.Parse(c, CultureInfo.InvariantCulture));
+						t.m_quest[q.id] = q;
+					}
+				}
+				if (root.TryGetProperty("BattleData", out rows))
+					foreach (JsonElement r in rows.EnumerateArray())
+						t.m_battle[Str(r, "m2")] = new Battle { fishID = Str(r, "m2"), baseLength = Num(r, "m4"), increaseLength = Num(r, "m5") };
+				if (root.TryGetProperty("BattleRewardData", out rows))
+					foreach (JsonElement r in rows.EnumerateArray())
+						if (t.m_battle.ContainsKey(Str(r, "m1")))
+							t.m_battle[Str(r, "m1")].rewards.Add(new KeyValuePair<string, int>(Str(r, "m2"), (int)Num(r, "m3")));
+				if (root.TryGetProperty("FishBookData", out rows))
+					foreach (JsonElement r in rows.EnumerateArray())
+						if (Num(r, "m2") > 0)
+							t.m_fishBook[Str(r, "m1")] = new FishBook { id = Str(r, "m1"), rewardID = Str(r, "m8"), rewardCount = (int)Num(r, "m9") };
 			}
 			return t;
+		}
+
+		// "[a,b]" / "a:b" -> a, b (the table's list cells)
+		static List<string> List(string cell)
+		{
+			List<string> list = new List<string>();
+			foreach (string s in cell.Split('[', ']', ',', ':'))
+				if (s.Trim().Length > 0) list.Add(s.Trim());
+			return list;
 		}
 
 		static string Str(JsonElement r, string key)
@@ -81,6 +137,24 @@ namespace GameServerStandIn
 		{
 			Fish f;
 			return m_fish.TryGetValue(id ?? string.Empty, out f) ? f : null;
+		}
+
+		public Battle GetBattle(string fishID)
+		{
+			Battle b;
+			return m_battle.TryGetValue(fishID ?? string.Empty, out b) ? b : null;
+		}
+
+		public Quest GetQuest(string id)
+		{
+			Quest q;
+			return m_quest.TryGetValue(id ?? string.Empty, out q) ? q : null;
+		}
+
+		public FishBook GetFishBook(string id)
+		{
+			FishBook b;
+			return m_fishBook.TryGetValue(id ?? string.Empty, out b) ? b : null;
 		}
 
 		/// One fish of the map, drawn by the rows' distribution weights.

@@ -22,7 +22,7 @@ namespace GameServerStandIn
 			On<FishingReqHubSession>(HubSession);
 			On<FishingReqLogin>(Login);
 			On<FishingReqSyncDevice>(SyncDevice);
-			On<FishingReqSyncLive>(req => new FishingResSyncLive { m_iReturnCode = SUCCESS });
+			On<FishingReqSyncLive>(SyncLive);
 			On<FishingReqCheck>(req => new FishingResCheck { m_iReturnCode = SUCCESS });
 			On<FishingReqGameReset>(GameReset);
 			On<FishingReqGTP>(req => new FishingResGTP { m_iReturnCode = SUCCESS });
@@ -47,7 +47,7 @@ namespace GameServerStandIn
 			On<FishingReqEventReward>(EventReward);
 			On<FishingReqGacha>(Gacha);
 			On<FishingReqSellItem>(SellItem);
-			On<FishingReqGetFishingBattle>(req => new FishingResGetFishingBattle { m_iReturnCode = SUCCESS });
+			On<FishingReqGetFishingBattle>(GetFishingBattle);
 			On<FishingReqTryFishingBattle>(TryFishingBattle);
 			On<FishingReqRewardFishingBattle>(RewardFishingBattle);
 		}
@@ -60,6 +60,16 @@ namespace GameServerStandIn
 				req.Read(data);
 				return handler(req);
 			};
+		}
+
+		// fields that the answer carries beside the packet (as the PHP server's "reward_levelup_data"): set by a handler
+		readonly Dictionary<string, JSONObject> m_extra = new Dictionary<string, JSONObject>();
+
+		/// Puts the fields the last handler set beside the packet into the answer.
+		public void WriteExtra(JSONObject answer)
+		{
+			foreach (KeyValuePair<string, JSONObject> kv in m_extra) answer.SetField(kv.Key, kv.Value);
+			m_extra.Clear();
 		}
 
 		/// The response to packet `pk` with fields `data`, or null for a packet the server does not know.
@@ -122,13 +132,18 @@ namespace GameServerStandIn
 
 		BProtocolBase HubSession(FishingReqHubSession req)
 		{
-			return new FishingResHubSession { m_iReturnCode = SUCCESS, m_strUpdateUrl = string.Empty };
+			return new FishingResHubSession { m_iReturnCode = m_server.Maintenance ? BProtocolBase.RETURN_FAIL_MAINTENANCE : SUCCESS, m_strUpdateUrl = string.Empty };
 		}
 
 		BProtocolBase Login(FishingReqLogin req)
 		{
 			FishingResLogin res = new FishingResLogin();
 			res.m_iReturnCode = SUCCESS;
+			// the daily bonus (a bronze key, Ie_0001_01) is given at the first login of a day when it is due
+			if (User.daily_bonus_date != null && User.daily_bonus_date != Now8) User.daily_bonus = true;
+			User.daily_bonus_date = Now8;
+			bool bDailyBonus = User.daily_bonus;
+			if (bDailyBonus) { User.daily_bonus = false; User.gacha_ticket += 1; }
 			res.m_nUserUID = User.user_uid;
 			res.m_iCash = User.cash;
 			res.m_iGold = User.gold;
@@ -137,7 +152,10 @@ namespace GameServerStandIn
 			res.m_iGachaGoldTicket = User.gacha_gold_ticket;
 			res.m_iGachaCashTicket = User.gacha_cash_ticket;
 			res.m_strMainAquaID = User.main_aqua_id;
-			res.m_bDailyBonus = User.daily_bonus;
+			res.m_bDailyBonus = bDailyBonus;
+			if (m_server.Notices.Count > 0)
+				m_extra["notice"] = new JSONObject(System.Text.Json.JsonSerializer.Serialize(m_server.Notices,
+					new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 			res.m_bNeedSyncDevice = false;
 			foreach (StoredItem item in User.items) res.m_listItem.Add(ToItem(item));
 			foreach (StoredAquarium aqua in User.aquariums)
@@ -165,6 +183,45 @@ namespace GameServerStandIn
 				res.m_listRecord.Add(rec);
 			}
 			return res;
+		}
+
+		/// The live data beside the packet: the contests ("contest_list"), their times as server seconds (1970 UTC).
+		BProtocolBase SyncLive(FishingReqSyncLive req)
+		{
+			JSONObject list = JSONObject.arr;
+			foreach (StoredContest c in User.contests)
+			{
+				FishingContest contest = new FishingContest();
+				contest.m_strID = c.id;
+				contest.m_iTimeBegin = (int)new DateTimeOffset(ContestTime(c, c.begin)).ToUnixTimeSeconds();
+				contest.m_iTimeEnd = (int)new DateTimeOffset(ContestTime(c, c.end)).ToUnixTimeSeconds();
+				contest.m_strMapID = c.map_id;
+				contest.m_strFishID = c.fish_id;
+				contest.m_strRuleID = c.rule_id;
+				contest.m_iCostGold = c.cost_gold;
+				contest.m_iCostCash = c.cost_cash;
+				contest.m_iLevelMin = c.level_min;
+				contest.m_iLevelMax = c.level_max;
+				contest.m_strGold = c.gold;
+				contest.m_strCash = c.cash;
+				JSONObject j = JSONObject.obj;
+				contest.Write(j);
+				list.Add(j);
+			}
+			m_extra["contest_list"] = list;
+			return new FishingResSyncLive { m_iReturnCode = SUCCESS };
+		}
+
+		public static DateTime ContestTime(StoredContest c, string hhmm)
+		{
+			string[] p = hhmm.Split(':');
+			return DateTime.Today.AddDays(c.day).AddHours(int.Parse(p[0])).AddMinutes(p.Length > 1 ? int.Parse(p[1]) : 0);
+		}
+
+		public static bool ContestOpen(StoredContest c)
+		{
+			DateTime now = DateTime.Now;
+			return ContestTime(c, c.begin) <= now && now < ContestTime(c, c.end);
 		}
 
 		BProtocolBase GameReset(FishingReqGameReset req)
@@ -287,6 +344,24 @@ namespace GameServerStandIn
 			res.m_iRewardExpBefore = res.m_iRewardExp;
 			res.m_fMyOldFishLength = User.BestLength(pick.fishID);
 
+			// fishing in a contest open now: its best three and my rank so far
+			StoredContest contest = User.contests.Find(c => c.id == req.m_strContestID);
+			if (contest != null && ContestOpen(contest))
+			{
+				List<StoredContestEntry> entries = new List<StoredContestEntry>(contest.entries);
+				entries.Sort((a, b) => b.value.CompareTo(a.value));
+				for (int i = 0; i < entries.Count; i++)
+				{
+					if (i < 3)
+					{
+						FishingContestRankData d = new FishingContestRankData();
+						d.m_iRank = i + 1; d.m_fValue = entries[i].value; d.m_nHubUID = entries[i].hub_uid; d.m_strHubID = entries[i].hub_id; d.m_iLevel = entries[i].level;
+						res.m_listContestRank.Add(d);
+					}
+					if (entries[i].hub_uid == User.hub_uid) { res.m_iContestMyRank = i + 1; res.m_fContestMyValue = entries[i].value; }
+				}
+			}
+
 			// the bait used for the cast is spent
 			StoredItem lure = User.GetItem(req.m_equipment.m_nLureUID);
 			if (lure != null && lure.count > 0)
@@ -304,6 +379,16 @@ namespace GameServerStandIn
 			User.exp += req.m_iAddExp;
 			User.cash += req.m_iAddCash;
 			User.AddRecord(req.m_strFishID, req.m_fFishLength, Now8);
+
+			// a catch on the map of a contest open now enters it: one more fish (rule "1") or the longest fish (rule "2")
+			StoredContest contest = User.contests.Find(c => c.id == req.m_strContestID);
+			if (contest != null && contest.map_id == req.m_strMapID && ContestOpen(contest))
+			{
+				StoredContestEntry entry = contest.entries.Find(e => e.hub_uid == User.hub_uid);
+				if (entry == null) contest.entries.Add(entry = new StoredContestEntry { hub_uid = User.hub_uid, hub_id = User.hub_id });
+				entry.level = User.level;
+				entry.value = contest.rule_id == "2" ? Math.Max(entry.value, req.m_fFishLength) : entry.value + 1;
+			}
 
 			if (!string.IsNullOrEmpty(req.m_strAddItemID))
 			{
@@ -433,13 +518,11 @@ namespace GameServerStandIn
 			FishingResAcceptFriend res = new FishingResAcceptFriend();
 			res.m_nFriendHubUID = req.m_nFriendHubUID;
 			StoredFriend other = User.GetFriend(req.m_nFriendHubUID);
-			if (req.m_ok)
-			{
-				if (other == null) other = new StoredFriend { hub_uid = req.m_nFriendHubUID };
-				User.others.Remove(other);
-				if (!User.friends.Contains(other)) User.friends.Add(other);
-				res.m_iFriendLevel = other.level;
-			}
+			// the client asks only after the Hub took the friend request: the user becomes a game friend
+			if (other == null) other = new StoredFriend { hub_uid = req.m_nFriendHubUID };
+			User.others.Remove(other);
+			if (!User.friends.Contains(other)) User.friends.Add(other);
+			res.m_iFriendLevel = other.level;
 			res.m_iReturnCode = SUCCESS;
 			return res;
 		}
@@ -545,14 +628,55 @@ namespace GameServerStandIn
 		{
 			FishingResEventReward res = new FishingResEventReward();
 			if (!Pay(req.m_iCashPrice, 0)) { res.m_iReturnCode = FishingResEventReward.ReturnCode_Fail_NotEnoughCash; return res; }
-			if (User.events.Exists(e => e.id == req.m_strEventID))
+			// a fish book page's reward is its row's item, once (the books whose reward was taken are the user's fishbook rows)
+			GameTables.FishBook book = m_server.Tables.GetFishBook(req.m_strEventID);
+			if (book != null)
+			{
+				if (User.fishbook.Exists(f => f.id == book.id))
+				{
+					User.cash += req.m_iCashPrice;
+					res.m_iReturnCode = FishingResEventReward.ReturnCode_Fail_AlreadyExists;
+					return res;
+				}
+				User.fishbook.Add(new StoredKeyValue { id = book.id, value = "1" });
+				int exp0 = User.exp, gold0 = User.gold, cash0 = User.cash, t0 = User.gacha_ticket, g0 = User.gacha_gold_ticket, c0 = User.gacha_cash_ticket;
+				StoredItem got = User.AddItem(book.rewardID, book.rewardCount, "", 0);
+				if (got != null) res.m_NewItem_Set(ToItem(got));
+				res.m_iAddExp = User.exp - exp0;
+				res.m_iAddGold = User.gold - gold0;
+				res.m_iAddCash = User.cash - cash0 - req.m_iCashPrice;
+				res.m_iAddGachaTicket = User.gacha_ticket - t0;
+				res.m_iAddGachaGoldTicket = User.gacha_gold_ticket - g0;
+				res.m_iAddGachaCashTicket = User.gacha_cash_ticket - c0;
+				res.m_iReturnCode = SUCCESS;
+				return res;
+			}
+			// a quest's reward is its row's (exp, gold, shell, items); a daily quest can be done again on another day
+			GameTables.Quest quest = m_server.Tables.GetQuest(req.m_strEventID);
+			bool daily = quest != null && quest.IsDaily;
+			if (User.events.Exists(e => e.id == req.m_strEventID && (!daily || e.value == Now8)))
 			{
 				User.cash += req.m_iCashPrice;
 				res.m_iReturnCode = FishingResEventReward.ReturnCode_Fail_AlreadyExists;
 				return res;
 			}
+			User.events.RemoveAll(e => e.id == req.m_strEventID);
 			User.events.Add(new StoredKeyValue { id = req.m_strEventID, value = Now8 });
 			res.m_iAddCash = -req.m_iCashPrice;
+			if (quest != null)
+			{
+				User.exp += quest.exp;
+				User.gold += quest.gold;
+				User.cash += quest.shell;
+				res.m_iAddExp = quest.exp;
+				res.m_iAddGold = quest.gold;
+				res.m_iAddCash += quest.shell;
+				for (int i = 0; i < quest.items.Count; i++)
+				{
+					StoredItem item = User.AddItem(quest.items[i], i < quest.counts.Count ? quest.counts[i] : 1, "", 0);
+					if (item != null && i == 0) res.m_NewItem_Set(ToItem(item));
+				}
+			}
 			res.m_iReturnCode = SUCCESS;
 			return res;
 		}
@@ -601,26 +725,86 @@ namespace GameServerStandIn
 			return new FishingResSellItem { m_iReturnCode = SUCCESS, m_iGold = User.gold };
 		}
 
+		StoredBattle GetBattle(long friend)
+		{
+			return User.battles.Find(b => b.hub_uid == friend);
+		}
+
+		/// The battles with friends and their log, beside the packet ("battle_list", "battle_log").
+		BProtocolBase GetFishingBattle(FishingReqGetFishingBattle req)
+		{
+			JSONObject list = JSONObject.arr;
+			foreach (StoredBattle b in User.battles)
+			{
+				JSONObject j = JSONObject.obj;
+				j.SetField("hub_uid", b.hub_uid);
+				j.SetField("state", b.state);
+				j.SetField("fish_id", b.fish_id);
+				j.SetField("target_hubuid", b.target_hubuid);
+				j.SetField("count", b.count);
+				list.Add(j);
+			}
+			JSONObject log = JSONObject.arr;
+			foreach (StoredBattleLog l in User.battle_log)
+			{
+				JSONObject j = JSONObject.obj;
+				j.SetField("hub_uid", l.hub_uid);
+				j.SetField("type", l.type);
+				j.SetField("fish_id", l.fish_id);
+				j.SetField("count", l.count);
+				j.SetField("date", l.date);
+				log.Add(j);
+			}
+			m_extra["battle_list"] = list;
+			m_extra["battle_log"] = log;
+			return new FishingResGetFishingBattle { m_iReturnCode = SUCCESS };
+		}
+
+		/// A relay of the battle with a friend starts (a new battle on the fish asked for): the fish to land is the
+		/// battle table's length for this relay; the battle is being fought until a reward, give-up or fail ends it.
 		BProtocolBase TryFishingBattle(FishingReqTryFishingBattle req)
 		{
 			FishingResTryFishingBattle res = new FishingResTryFishingBattle();
-			StoredFriend friend = User.GetFriend(req.m_nFriendHubUID);
-			if (friend == null) { res.m_iReturnCode = BProtocolBase.RETURN_FAIL_NULL; return res; }
-			float best = 0f;
-			foreach (StoredRecord r in friend.records) if (r.fish_id == req.m_strFishID && r.length > best) best = r.length;
+			StoredBattle battle = GetBattle(req.m_nFriendHubUID);
+			string fishID = battle != null ? battle.fish_id : req.m_strFishID;
+			GameTables.Battle table = m_server.Tables.GetBattle(fishID);
+			if (!User.friends.Exists(f => f.hub_uid == req.m_nFriendHubUID) || table == null) { res.m_iReturnCode = BProtocolBase.RETURN_FAIL_NULL; return res; }
+			if (battle != null && battle.state != BattleInfo.STATE_MY_TURN) { res.m_iReturnCode = -2; return res; }	// the friend's turn, or a reward waits
+			if (battle == null)
+			{
+				battle = new StoredBattle { hub_uid = req.m_nFriendHubUID, target_hubuid = User.hub_uid, state = BattleInfo.STATE_MY_TURN, fish_id = fishID };
+				User.battles.Add(battle);
+			}
+			User.fighting_hub_uid = req.m_nFriendHubUID;
 			res.m_iReturnCode = SUCCESS;
-			res.m_strFishID = req.m_strFishID;
-			res.m_fFishLen = best;
-			res.m_iCount = req.m_iCount;
+			res.m_strFishID = battle.fish_id;
+			res.m_fFishLen = table.baseLength + table.increaseLength * battle.count;
+			res.m_iCount = battle.count;
 			return res;
 		}
 
+		/// A battle ends: "success" takes the reward that waits, "giveup" takes the give-up reward (from 5 relays on),
+		/// "fail" ends the fight in the game. The reward (the table's, for the request's relay count) goes to the mail.
 		BProtocolBase RewardFishingBattle(FishingReqRewardFishingBattle req)
 		{
 			FishingResRewardFishingBattle res = new FishingResRewardFishingBattle();
-			res.m_iReturnCode = SUCCESS;
-			res.m_iCount = req.m_iCount;
 			res.m_nTargetHubUID = req.m_nFriendHubUID;
+			res.m_iCount = req.m_iCount;
+			StoredBattle battle = GetBattle(req.m_nFriendHubUID);
+			if (battle == null || (req.m_strAction == "success" && battle.state != BattleInfo.STATE_REWARD)) { res.m_iReturnCode = BProtocolBase.RETURN_FAIL_NULL; return res; }
+
+			GameTables.Battle table = m_server.Tables.GetBattle(battle.fish_id);
+			bool reward = req.m_strAction == "success" || (req.m_strAction == "giveup" && battle.count >= BattleInfo.REWARD_COUNT);
+			if (reward && table != null && table.rewards.Count > 0)
+			{
+				KeyValuePair<string, int> item = table.rewards[Math.Min(req.m_iCount / BattleInfo.REWARD_COUNT, table.rewards.Count - 1)];
+				User.mail.Add(new StoredMail { uid = User.NewUID(), name = "#FishingBattleTitle", contents = "#BattleResult", item_id = item.Key, count = item.Value, date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), from_hub_uid = battle.hub_uid });
+			}
+			int type = req.m_strAction == "success" ? 1 : req.m_strAction == "giveup" ? 2 : 3;
+			User.battle_log.Add(new StoredBattleLog { hub_uid = battle.hub_uid, type = type, fish_id = battle.fish_id, count = battle.count, date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+			User.battles.Remove(battle);
+			if (User.fighting_hub_uid == battle.hub_uid) User.fighting_hub_uid = 0;
+			res.m_iReturnCode = SUCCESS;
 			return res;
 		}
 	}

@@ -1,6 +1,7 @@
 // Stand-in for the game's patch CDN: serves `<version>/android/hash.txt` and the files it lists, built at start
 // from the shipped data (the game's data.json and font.json): data.unity3d and font.unity3d, each a zip archive
-// holding one text asset ("data.txt": the tables, encrypted as PhpManager.DecryptTextStr reads them; "font.txt": the strings).
+// holding one text asset ("data.txt": the tables, encrypted as PhpManager.DecryptTextStr reads them; "font.txt": the strings);
+// and the water bundles tex_wave00N.unity3d (blank textures).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +24,9 @@ namespace GameServerStandIn
 			m_files["data.unity3d"] = Bundle("data.txt", Encrypt(dataJson, TEXT_KEY));
 			if (fontJson != null)
 				m_files["font.unity3d"] = Bundle("font.txt", fontJson);
+			// the water surface frames of the map pages (PatchLoader2.LoadWater: tex_wave00N_01.. in tex_wave00N.unity3d; page 3's ship in Resources)
+			foreach (int water in new[] { 1, 2, 4 })
+				m_files[string.Format("tex_wave{0:000}.unity3d", water)] = Bundle(string.Format("tex_wave{0:000}_01.png", water), "");
 
 			StringBuilder hash = new StringBuilder();
 			foreach (KeyValuePair<string, byte[]> kv in m_files)
@@ -36,6 +40,12 @@ namespace GameServerStandIn
 			if (version != Version || platform != "android") return null;
 			byte[] b;
 			return m_files.TryGetValue(name, out b) ? b : null;
+		}
+
+		/// A CDN that lost a file: `name` is no longer served, hash.txt still lists it.
+		public void Remove(string name)
+		{
+			m_files.Remove(name);
 		}
 
 		static byte[] Bundle(string entryName, string text)

@@ -22,7 +22,7 @@ namespace GameServerStandIn
 			On<SReqPointRanking, SResPointRanking>(PointRanking);
 			On<SReqContestRanking, SResContestRanking>(ContestRanking);
 			On<SReqFindHubID, SResFindHubID>(FindHubID);
-			On<SReqBattleFigtingNow, SResBattleFigtingNow>(req => new SResBattleFigtingNow { exists = false });
+			On<SReqBattleFigtingNow, SResBattleFigtingNow>(req => new SResBattleFigtingNow { exists = User.fighting_hub_uid != 0 && User.fighting_hub_uid == req.friend_hubuid });
 			m_handlers["SReqSaveEquip"] = SaveEquip;
 		}
 
@@ -148,11 +148,35 @@ namespace GameServerStandIn
 			return res;
 		}
 
-		/// No contest is running on this server: the ranking is "not yet".
+		/// A contest's entries, best first (equal values share a rank), and mine; "not yet" before it begins.
 		SResContestRanking ContestRanking(SReqContestRanking req)
 		{
 			SResContestRanking res = new SResContestRanking();
-			res.m_bNotYet = true;
+			StoredContest contest = User.contests.Find(c => c.id == req.contest_id);
+			if (contest == null || DateTime.Now < PacketHandlers.ContestTime(contest, contest.begin)) { res.m_bNotYet = true; return res; }
+			List<StoredContestEntry> entries = new List<StoredContestEntry>(contest.entries);
+			entries.Sort((a, b) => b.value.CompareTo(a.value));
+			int rank = 0;
+			for (int i = 0; i < entries.Count; i++)
+			{
+				if (i == 0 || entries[i].value != entries[i - 1].value) rank = i + 1;
+				FishingContestRankData d = new FishingContestRankData();
+				d.m_iRank = rank;
+				d.m_fValue = entries[i].value;
+				d.m_nHubUID = entries[i].hub_uid;
+				d.m_strHubID = entries[i].hub_id;
+				d.m_iLevel = entries[i].level;
+				d.m_strCountry = string.Empty;
+				d.m_strPicture = string.Empty;
+				res.m_listContestRank.Add(d);
+				if (entries[i].hub_uid == User.hub_uid)
+				{
+					res.m_iPointRankWorldMe = rank;
+					res.m_dataContestRankMe.m_iRank = rank;
+					res.m_dataContestRankMe.m_fValue = entries[i].value;
+				}
+			}
+			res.m_iLeftResetTime = (int)Math.Max(0, (PacketHandlers.ContestTime(contest, contest.end) - DateTime.Now).TotalSeconds);
 			return res;
 		}
 

@@ -73,11 +73,53 @@ namespace GameServerStandIn
 		public string detail = "";
 	}
 
+	/// A fishing battle (relay) with a friend: whose turn (state 2: mine, 3: reward waits, else the friend's), the fish, the relays.
+	public class StoredBattle
+	{
+		public long hub_uid;
+		public long target_hubuid;
+		public int state;
+		public string fish_id = "";
+		public int count;
+	}
+
+	public class StoredBattleLog
+	{
+		public long hub_uid;
+		public int type;
+		public string fish_id = "";
+		public int count;
+		public string date = "";
+	}
+
+	/// A fishing contest held on a map: its day (days from today), begin and end time ("HH:mm", "24:00" the day's end),
+	/// its rule ("1": fish count, "2": the longest fish) and the entries made by catches on its map while it is open.
+	public class StoredContest
+	{
+		public string id = "", map_id = "", fish_id = "", rule_id = "";
+		public int day;
+		public string begin = "00:00", end = "24:00";
+		public int level_min = 1, level_max = 99, cost_gold, cost_cash;
+		public string gold = "", cash = "";
+		public List<StoredContestEntry> entries = new List<StoredContestEntry>();
+	}
+
+	public class StoredContestEntry
+	{
+		public long hub_uid;
+		public string hub_id = "";
+		public int level;
+		public float value;
+	}
+
+	/// An in-app product of the cash or gold shop (InappShopInfo): its shop order, the real-money price, what it gives.
 	public class StoredPurchase
 	{
 		public string item_id = "";
+		public int order;
 		public float price;
-		public int add_cash;
+		public string price_ko = "";
+		public int add_cash, bonus_cash, add_gold, bonus_gold;
 	}
 
 	public class StoredEquipment
@@ -103,6 +145,7 @@ namespace GameServerStandIn
 		public int gacha_ticket, gacha_gold_ticket, gacha_cash_ticket;
 		public string main_aqua_id = "";
 		public bool daily_bonus;
+		public string daily_bonus_date;		// the day (yyyyMMdd) of the last login: a later day makes the daily bonus due again
 		public StoredEquipment equipment = new StoredEquipment();
 		public List<StoredItem> items = new List<StoredItem>();
 		public List<StoredAquarium> aquariums = new List<StoredAquarium>();
@@ -113,6 +156,10 @@ namespace GameServerStandIn
 		public List<StoredFriend> others = new List<StoredFriend>();
 		public List<StoredMail> mail = new List<StoredMail>();
 		public List<StoredPurchase> purchase_info = new List<StoredPurchase>();
+		public List<StoredBattle> battles = new List<StoredBattle>();
+		public List<StoredContest> contests = new List<StoredContest>();
+		public List<StoredBattleLog> battle_log = new List<StoredBattleLog>();
+		public long fighting_hub_uid;		// the friend whose battle is being fought in the game now (0: none)
 		public long next_uid = 1000;
 
 		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };

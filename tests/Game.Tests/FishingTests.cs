@@ -88,8 +88,10 @@ public class FishingTests
 
 	static GameServer EnterMap()
 	{
+		GameData.Load();
+		UserInfo.Instance.Load();	// FirstScene loads the saved user before its login (the fish book with it)
 		GameServer server = TestHost.Login();
-		Engine.Log = s => System.IO.File.AppendAllText("/tmp/fj-test.log", s + "\n");
+		if (Environment.GetEnvironmentVariable("FJ_LOG") != null) Engine.Log = s => System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("FJ_LOG"), s + "\n");
 		InstallPatch(server);
 
 		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;

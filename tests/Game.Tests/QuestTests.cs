@@ -1,36 +1,203 @@
-// Tests of quests and achievements (QuestInfo, UserInfo.UpdateQuest*, PopupQuestV2Camera, PopupQuestDescCamera,
-// AchievementInfo), driving the game's own code with the server stand-in in-process.
+// Tests of quests and achievements (QuestInfo, UserInfo.UpdateQuest*, PopupQuestDescCamera, AchievementInfo,
+// PopupAchievementCamera), driving the game's own code with the server stand-in in-process.
 using System;
-using System.Collections.Generic;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
 public class QuestTests
 {
-	[Fact]
-	public void Explore()
+	const string MapID = "M_0001_01";
+
+	// the login of FirstScene, with what it loads after the login packet (quests, achievements)
+	static GameServer Login()
 	{
 		GameServer server = TestHost.Login();
+		UserInfo.Data.m_listQuestParam.Clear();
+		UserInfo.Data.m_listQuestDailyParam.Clear();
+		QuestInfo.Instance.Load();
+		AchievementInfo.AddAchievementFromLocal();
+		MapInfo.m_strMapID = MapID;
+		return server;
+	}
+
+	// what LandingState does for a fish landed on the map
+	static void Catch(string strFishID)
+	{
+		MapFishData mf = GameData.GetMap(MapID).m_fishes.Find(f => f.m_strFishID == strFishID);
+		FightingUtil.SetTargetFish(mf, mf.m_fFishMinSize, false);
+		UserInfo.UpdateQuestCatch();
+	}
+
+	// the newest root object carrying a T (a popup just opened)
+	static T Last<T>() where T : Component
+	{
+		T found = null;
+		foreach (GameObject root in Engine.Roots)
+			if (root != null)
+				foreach (Component c in root.GetComponents<Component>())
+					if (c is T) found = (T)c;
+		return found;
+	}
+
+	static PopupQuestDescCamera ShowComplete(QuestDataAndParam q)
+	{
+		PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
+		popup.ShowCompleteMainQuest(q);
+		TestHost.Frames(() => false, 0.5f);
+		return popup;
+	}
+
+	[Fact]
+	public void CatchingTheAskedFish_CompletesTheQuest_AndItsRewardIsPaidOnce()
+	{
+		GameServer server = Login();
 		try
 		{
-			QuestInfo.Instance.Load();
-			TestHost.Load("WorldMapScene");
-			Console.WriteLine(Program.Show());
-			MapInfo.m_strMapID = "M_0001_01";
-			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest("M_0001_01");
-			Console.WriteLine("doing " + q.m_data.m_strID + " param=" + q.m_param.m_strParam);
-			FightingUtil.SetTargetFish(GameData.GetMap("M_0001_01").m_fishes[0], 30f, false);
-			UserInfo.UpdateQuestCatch();
-			Console.WriteLine("complete " + QuestInfo.Instance.GetCompleteList().Count + " param=" + q.m_param.m_strParam);
-			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowCompleteMainQuest(q);
-			TestHost.Frames(() => false, 1f);
-			Console.WriteLine(Program.Show());
-			int gold = UserInfo.Data.m_iGold;
+			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
+			Assert.Equal("Q_0001_01", q.m_data.m_strID);
+			Assert.Equal("Fi_0001_01", q.m_data.m_strPerformTarget);
+
+			Catch("Fi_0002_01");	// another fish of the map
+			Assert.False(q.IsComplete);
+			Assert.Empty(QuestInfo.Instance.GetCompleteList());
+
+			Catch("Fi_0001_01");
+			Assert.True(q.IsComplete);
+			Assert.Contains(q, QuestInfo.Instance.GetCompleteList());
+
+			int gold = UserInfo.Data.m_iGold, exp = UserInfo.Data.m_iExp, serverGold = server.User.gold;
+			PopupQuestDescCamera popup = ShowComplete(q);
+			Assert.True(popup.m_btnReward.gameObject.activeSelf);
 			popup.SendMessage("OnReward");
-			TestHost.Frames(() => false, 2f);
-			Console.WriteLine("gold " + gold + " -> " + UserInfo.Data.m_iGold + " server " + server.User.gold + " param=" + q.m_param.m_strParam);
+			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold != gold, 5f), "reward");
+			Assert.Equal(gold + q.m_data.m_iRewardGold, UserInfo.Data.m_iGold);
+			Assert.Equal(exp + q.m_data.m_iRewardExp, UserInfo.Data.m_iExp);
+			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
+			Assert.Equal(QuestInfo.CompleteFlag, q.m_param.m_strParam);
+			Assert.Empty(QuestInfo.Instance.GetCompleteList());
+
+			// the next quest of the map is the one being done now
+			Assert.Equal("Q_0002_01", QuestInfo.Instance.GetDoingQuest(MapID).m_data.m_strID);
+
+			// a second claim is refused by the server: nothing more is paid
+			PopupQuestDescCamera again = ShowComplete(q);
+			again.SendMessage("OnReward");
+			TestHost.Frames(() => false, 1f);
+			Assert.Equal(gold + q.m_data.m_iRewardGold, UserInfo.Data.m_iGold);
+			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void AQuestNotDone_ShowsNoRewardButton()
+	{
+		GameServer server = Login();
+		try
+		{
+			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
+			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
+			popup.ShowMainQuest(q);
+			TestHost.Frames(() => false, 0.5f);
+			Assert.False(q.IsComplete);
+			Assert.False(popup.m_btnReward.gameObject.activeSelf);
+			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void SkippingAQuest_PaysItsCashPrice_OrFailsWithoutEnoughCash()
+	{
+		GameServer server = Login();
+		try
+		{
+			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
+			int price = q.m_data.m_iCompleteByCash;
+
+			// not enough cash: the server refuses, the quest stays undone
+			server.User.cash = price - 1;
+			UserInfo.Data.m_iCash = price - 1;
+			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
+			popup.ShowMainQuest(q);
+			popup.SendMessage("OnSkip");
+			TestHost.Frames(() => false, 0.5f);
+			PopupBuyCamera buy = Last<PopupBuyCamera>();
+			buy.m_delegateYes(buy);
+			PopupCamera confirm = Last<PopupCamera>();
+			confirm.m_delegateCommand(confirm, true);
+			TestHost.Frames(() => false, 1f);
+			Assert.Equal(price - 1, server.User.cash);
+			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
+
+			// enough cash: the price is paid, the quest is done and its reward paid
+			server.User.cash = UserInfo.Data.m_iCash = price + 10;
+			int gold = server.User.gold;
+			popup = PopupQuestDescCamera.Instantiate();
+			popup.ShowMainQuest(q);
+			popup.SendMessage("OnSkip");
+			TestHost.Frames(() => false, 0.5f);
+			buy = Last<PopupBuyCamera>();
+			buy.m_delegateYes(buy);
+			confirm = Last<PopupCamera>();
+			confirm.m_delegateCommand(confirm, true);
+			Assert.True(TestHost.Frames(() => q.m_param.m_strParam == QuestInfo.CompleteFlag, 5f), "skip");
+			Assert.Equal(10 + q.m_data.m_iRewardShell, server.User.cash);
+			Assert.Equal(10 + q.m_data.m_iRewardShell, UserInfo.Data.m_iCash);
+			Assert.Equal(gold + q.m_data.m_iRewardGold, server.User.gold);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void DailyQuests_ArePickedForTheUserLevel_AndRefreshOnANewDay()
+	{
+		GameServer server = Login();
+		try
+		{
+			Assert.True(GameData.GetLevelByExp(UserInfo.Data.m_iExp) < 10);
+			for (int i = 0; i < 20; i++)
+			{
+				QuestInfo.m_bRefreshDaily = true;
+				var daily = QuestInfo.Instance.GetDaily();
+				Assert.Equal(3, daily.Count);
+				Assert.DoesNotContain(daily, q => q.m_data.m_strID == "QD_0004_01");	// for level 10 and up
+			}
+			Assert.Equal(UnityUtil.GetDate8Now(), UserInfo.Data.m_strDailyQuestDate);
+
+			// progress is kept the same day, and a new day gives fresh quests
+			QuestDataAndParam fishing = QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01");
+			Catch("Fi_0002_01");
+			Assert.Equal("1", QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
+			UserInfo.Data.m_strDailyQuestDate = "20000101";
+			Assert.Equal(string.Empty, QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
+			Assert.Equal(UnityUtil.GetDate8Now(), UserInfo.Data.m_strDailyQuestDate);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void AnAchievementReached_ShowsItsMessage_AndItsReward()
+	{
+		GameServer server = Login();
+		try
+		{
+			AchievementData gold = GameData.ListAchievement.Find(a => a.m_strCategory == "gold");
+			Assert.False(AchievementInfo.IsNewAchieve());
+
+			AchievementInfo.UpdateAchievementGold(gold.m_iTargetParam - 1);
+			Assert.False(AchievementInfo.IsNewAchieve());
+
+			AchievementInfo.UpdateAchievementGold(gold.m_iTargetParam);	// what the gacha and the fish book report
+			Assert.Equal(gold.m_iTargetParam, AchievementInfo.GetAchievementCount(gold.m_strGooglePlayID));
+			Assert.True(AchievementInfo.IsNewAchieve());	// a reward waits
+
+			AchievementInfo.SetOldCamera("MainMenu");
+			TestHost.Load("AchievementScene");
+			string screen = Program.Show();
+			Assert.Contains(Localization.Get(gold.m_strID + "_BE"), screen);
+			Assert.Contains(string.Format("{0}  {1}/{1}", Localization.Get(gold.m_strID), gold.m_iTargetParam), screen);
 		}
 		finally { server.Stop(); }
 	}

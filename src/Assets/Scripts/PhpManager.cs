@@ -11,7 +11,7 @@ using UnityEngine;
 ///
 /// Wire format (both sides: this class and stubs/GameServer):
 ///   POST {GAME_SERVER_URL}packet   body: {"pk":req packet id, "hub_uid", "user_uid", "client_uid", "data":{req.Write(json)}}
-///                                  answer: {"pk":res packet id, "user_uid", "data":{res json}[, "reward_levelup_data":{...}]}
+///                                  answer: {"pk":res packet id, "user_uid", "data":{res json}[, "reward_levelup_data":{...}][, "notice":["..."]]}
 ///   POST {GAME_SERVER_URL}simple   body: {"name":"SReqXxx", "hub_uid", "user_uid", "client_uid", "data":{public fields}}
 ///                                  answer: {"success":true|false, "data":{public fields of SResXxx}}
 /// A failed call (no answer, HTTP error, unreadable answer) calls back with a fresh response
@@ -247,6 +247,8 @@ public class PhpManager : MonoBehaviour
 			ReadHeader(jres);
 			ProcPacket(req, res);
 			PhpManagerProc.ProcRewardLevelUp(jres);
+			if (res is FishingResGetFishingBattle) ProcFishingBattle(jres);
+			if (res is FishingResSyncLive && jres.IsExists("contest_list")) ProcContest(jres);
 		}
 		else
 		{
@@ -283,6 +285,99 @@ public class PhpManager : MonoBehaviour
 		else if (res is FishingResGacha) PhpManagerProc.ProcPacket((FishingResGacha)res, (FishingReqGacha)req);
 		else if (res is FishingResFish) PhpManagerProc.ProcPacket((FishingResFish)res, (FishingReqFish)req);
 		else if (res is FishingResSyncDevice) ProcSyncDevice((FishingResSyncDevice)res);
+		else if (res is FishingResSellAquaFish) ProcSellAquaFish((FishingResSellAquaFish)res);
+		else if (res is FishingResEventReward) { ProcEventReward((FishingResEventReward)res); ProcFishBookReward((FishingReqEventReward)req, (FishingResEventReward)res); }
+	}
+
+	/// 대회 목록 (응답의 "contest_list") 을 UserInfo 에
+	static void ProcContest(JSONObject jres)
+	{
+		UserInfo.ListContest.Clear();
+		foreach (JSONObject j in safeList(jres["contest_list"]))
+		{
+			FishingContest contest = new FishingContest();
+			contest.Read(j);
+			UserInfo.ListContest.Add(contest);
+		}
+	}
+
+	/// 낚시 대결 목록과 기록 (응답의 "battle_list", "battle_log") 을 UserInfo 에
+	static void ProcFishingBattle(JSONObject jres)
+	{
+		UserInfo.ListFishingBattle.Clear();
+		foreach (JSONObject j in safeList(jres["battle_list"]))
+		{
+			FishingBattleInfo info = new FishingBattleInfo();
+			info.hub_uid = j["hub_uid"].safeLong;
+			info.state = j["state"].safeInt;
+			info.fish_id = j["fish_id"].safeStr;
+			info.target_hubuid = j["target_hubuid"].safeLong;
+			info.count = j["count"].safeInt;
+			UserInfo.ListFishingBattle.Add(info);
+		}
+
+		UserInfo.ListFishingBattleLog.Clear();
+		foreach (JSONObject j in safeList(jres["battle_log"]))
+		{
+			FishingBattleLog log = new FishingBattleLog();
+			log.hub_uid = j["hub_uid"].safeLong;
+			log.type = j["type"].safeInt;
+			log.fish_id = j["fish_id"].safeStr;
+			log.count = j["count"].safeInt;
+			DateTime.TryParse(j["date"].safeStr, out log.date);
+			UserInfo.ListFishingBattleLog.Add(log);
+		}
+	}
+
+	/// 이벤트 보상 (퀘스트, 도감...) : 서버가 더한 값 (음수는 낸 값) 과 받은 아이템을 기기에 반영
+	static void ProcEventReward(FishingResEventReward res)
+	{
+		if (res.IsReturnFail)
+			return;
+
+		UserInfo.Data.m_iExp += res.m_iAddExp;
+		UserInfo.Data.m_iGold += res.m_iAddGold;
+		UserInfo.Data.m_iCash += res.m_iAddCash;
+		UserInfo.Data.m_iGachaTicket += res.m_iAddGachaTicket;
+		UserInfo.Data.m_iGachaGoldTicket += res.m_iAddGachaGoldTicket;
+		UserInfo.Data.m_iGachaCashTicket += res.m_iAddGachaCashTicket;
+
+		FishingItem item = res.m_NewItem;
+		if (item != null && item.m_nItemUID != 0)
+		{
+			if (UserInfo.Instance.IsExists(item.m_nItemUID)) UserInfo.Instance.SetItemCount(item.m_nItemUID, item.m_iCount);
+			else UserInfo.Instance.AddItem(item);
+		}
+	}
+
+	/// 보상을 받은 도감 페이지는 기기의 도감 완료 목록 (SyncDevice 가 서버에서 가져오는 UserInfo.Data.m_listFishbook) 에도 넣는다.
+	static void ProcFishBookReward(FishingReqEventReward req, FishingResEventReward res)
+	{
+		if (res.IsReturnFail || UserInfo.Instance.IsFishbookComplete(req.m_strEventID))
+			return;
+		if (!GameData.ListFishBook.Exists(b => b.m_iIdx > 0 && b.m_strFishBookID == req.m_strEventID))
+			return;
+
+		FishingKeyValue kv = new FishingKeyValue();
+		kv.m_strID = req.m_strEventID;
+		kv.m_strValue = "1";
+		UserInfo.Data.m_listFishbook.Add(kv);
+	}
+
+	/// 어항 물고기 판매 : 서버가 준 골드/캐시를 받고, 팔린 물고기를 어항에서 뺀다.
+	static void ProcSellAquaFish(FishingResSellAquaFish res)
+	{
+		if (res.IsReturnFail)
+			return;
+
+		UserInfo.Data.m_iGold = res.m_iGold;
+		UserInfo.Data.m_iCash = res.m_iCash;
+
+		foreach (FishingAquaFish sold in res.m_listSellAquaFish)
+			foreach (FishingAquarium aqua in UserInfo.Data.m_listAquarium)
+				for (int i = aqua.m_listAquaFish.Count - 1; i >= 0; i--)
+					if (aqua.m_listAquaFish[i].m_nAquaFishUID == sold.m_nAquaFishUID)
+						aqua.m_listAquaFish.RemoveAt(i);
 	}
 
 	/// 서버 DB 의 도감, 기록, 업적 완료를 기기로 가져온다.
@@ -457,6 +552,9 @@ public class PhpManager : MonoBehaviour
 	{
 		if (jres.IsExists("user_uid") && jres["user_uid"].safeLong != 0)
 			UserInfo.UserUID = jres["user_uid"].safeLong;
+		// the server's notices (text, or the address of a notice page), shown by FirstScene after the login
+		foreach (JSONObject notice in safeList(jres["notice"]))
+			FirstScene.ServerNotice.Add(notice.safeStr);
 	}
 
 	static JSONObject ReadAnswer(WWW web, string name)

@@ -312,6 +312,10 @@ public class PhpManagerProc
         foreach (FishingItem item in res.m_listItem)
             UserInfo.Data.m_listItem.Add(item);
 
+        UserInfo.Data.m_listAquarium.Clear();
+        foreach (FishingAquarium aqua in res.m_listAquarium)
+            UserInfo.Data.m_listAquarium.Add(aqua);
+
         UserInfo.Instance.SafeEquipSetting();
     }
 

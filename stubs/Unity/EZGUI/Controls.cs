@@ -112,6 +112,19 @@ public class UIButton : AutoSpriteControlBase
 		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
 			scriptWithMethodToInvoke.SendMessage(methodToInvoke, null, SendMessageOptions.DontRequireReceiver);
 	}
+
+	// A swipe across the button, as the device delivers it (host input, like Press): the input delegates get PRESS at the
+	// button, DRAG dx screen pixels along x (negative: to the left), then RELEASE there.
+	public void Swipe(string dx)
+	{
+		if (gameObject == null || !gameObject.activeInHierarchy || UIManager.IsInputBlocked()) return;
+		Vector3 pos = transform.position;
+		if (renderCamera != null) pos = renderCamera.WorldToScreenPoint(pos);
+		Vector3 end = pos + new Vector3(float.Parse(dx, System.Globalization.CultureInfo.InvariantCulture), 0f, 0f);
+		CallInputDelegate(POINTER_INFO.INPUT_EVENT.PRESS, pos);
+		CallInputDelegate(POINTER_INFO.INPUT_EVENT.DRAG, end);
+		CallInputDelegate(POINTER_INFO.INPUT_EVENT.RELEASE, end);
+	}
 }
 
 public class UIStateToggleBtn : AutoSpriteControlBase

@@ -1,8 +1,9 @@
 // Stand-in for the publisher's "Hub" sign-in / social SDK (namespace C2SHub2Plugin: C2SHub.plugin, SocialService,
 // SocialRequestType). A plain stand-in: this machine is the Hub. It keeps one device's guest and member records in
 // PlayerPrefs and answers each request with the JSON the game reads, through the GameObject and method named in the
-// call, one frame later (as the native SDK's UnitySendMessage does). There are no other Hub users here and no
-// social network: friend lists are empty and social requests answer "not available".
+// call, one frame later (as the native SDK's UnitySendMessage does). The Hub's records of the other users, of this
+// member's friends and of the friend requests are loaded from Data/hub.json when the plug-in starts and kept (changed
+// by requests, accepts, rejects) while it runs. There is no social network here: social requests answer "not available".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,6 +42,13 @@ namespace C2SHub2Plugin
 		const string KeySignedIn = "C2SHub.signed_in";
 
 		bool m_initialized = false;
+
+		// the Hub's social records: uid -> user, this member's friends, the requests it received and sent, messages
+		readonly Dictionary<long, JSONObject> m_users = new Dictionary<long, JSONObject>();
+		readonly List<long> m_friends = new List<long>();
+		readonly List<long> m_received = new List<long>();
+		readonly List<long> m_sent = new List<long>();
+		readonly List<JSONObject> m_messages = new List<JSONObject>();
 		string m_sessionKey = string.Empty;
 		long m_candidateUid = 0;
 
@@ -96,6 +104,7 @@ namespace C2SHub2Plugin
 		public void Initialize()
 		{
 			m_initialized = true;
+			LoadSocial();
 			if (PlayerPrefs.GetInt(KeySignedIn, 0) == 1 && m_sessionKey.Length == 0)
 				m_sessionKey = Guid.NewGuid().ToString("N");
 		}
@@ -106,6 +115,54 @@ namespace C2SHub2Plugin
 			if (!m_initialized) return -1;
 			PluginMessages.Send(callbackObject, callbackMethod, Request(path, jsonBody).ToString());
 			return 0;
+		}
+
+		void LoadSocial()
+		{
+			m_users.Clear(); m_friends.Clear(); m_received.Clear(); m_sent.Clear(); m_messages.Clear();
+			string path = System.IO.Path.Combine(AppContext.BaseDirectory, "Data", "hub.json");
+			if (!System.IO.File.Exists(path)) return;
+			JSONObject root = new JSONObject(System.IO.File.ReadAllText(path));
+			JSONObject users = root.GetField("users");
+			if (users != null && users.list != null)
+				foreach (JSONObject u in users.list) m_users[u.GetField("uid").safeLong] = u;
+			Uids(root.GetField("friends"), m_friends);
+			Uids(root.GetField("received"), m_received);
+			Uids(root.GetField("sent"), m_sent);
+		}
+
+		static void Uids(JSONObject arr, List<long> into)
+		{
+			if (arr == null || arr.list == null) return;
+			foreach (JSONObject v in arr.list) into.Add(v.safeLong);
+		}
+
+		JSONObject UserList(List<long> uids)
+		{
+			JSONObject list = JSONObject.arr;
+			foreach (long uid in uids)
+			{
+				JSONObject rec = OtherRecord(uid);
+				if (rec != null) list.Add(rec);
+			}
+			return list;
+		}
+
+		// another Hub user's record as the Hub answers it, or null when the Hub has no such user
+		JSONObject OtherRecord(long uid)
+		{
+			JSONObject u;
+			if (!m_users.TryGetValue(uid, out u)) return null;
+			JSONObject user = JSONObject.obj;
+			user.SetField("uid", uid);
+			user.SetField("id", u.GetField("id") != null ? u.GetField("id").str : string.Empty);
+			user.SetField("name", u.GetField("name") != null ? u.GetField("name").str : string.Empty);
+			user.SetField("fbid", 0);
+			user.SetField("picture", string.Empty);
+			user.SetField("country", u.GetField("country") != null ? u.GetField("country").str : string.Empty);
+			user.SetField("email", string.Empty);
+			user.SetField("game_friend", u.GetField("game_friend") != null && u.GetField("game_friend").b);
+			return user;
 		}
 
 		JSONObject Request(string path, string jsonBody)
@@ -159,6 +216,7 @@ namespace C2SHub2Plugin
 					{
 						long v = uid.safeLong;
 						if (v != 0 && (v == GuestUid || v == MemberUid)) list.Add(UserRecord(v));
+						else if (m_users.ContainsKey(v)) list.Add(OtherRecord(v));
 					}
 				}
 				res = Answer(ErrorNone);
@@ -169,24 +227,62 @@ namespace C2SHub2Plugin
 			case "friends":
 				if (!SignedIn) return Answer(ErrorNotSignedIn);
 				res = Answer(ErrorNone);
-				res.SetField("friend_list", JSONObject.arr);
+				res.SetField("friend_list", UserList(m_friends));
 				return res;
 
 			case "friends/receive_list":
 				if (!SignedIn) return Answer(ErrorNotSignedIn);
 				res = Answer(ErrorNone);
-				res.SetField("receive_list", JSONObject.arr);
+				res.SetField("receive_list", UserList(m_received));
 				return res;
 
 			case "friends/request":
+			{
+				// a request to one who asked this member makes them friends; to anyone else it waits for them
+				if (!SignedIn) return Answer(ErrorNotSignedIn);
+				long other = body.GetField("friend_uid") != null ? body.GetField("friend_uid").safeLong : 0;
+				if (!m_users.ContainsKey(other)) return Answer(ErrorNoSuchUser);
+				bool made = false;
+				if (m_received.Remove(other))
+				{
+					if (!m_friends.Contains(other)) m_friends.Add(other);
+					made = true;
+				}
+				else if (!m_friends.Contains(other) && !m_sent.Contains(other)) m_sent.Add(other);
+				res = Answer(ErrorNone);
+				res.SetField("request_result", true);
+				res.SetField("friend", made || m_friends.Contains(other));
+				return res;
+			}
+
 			case "friends/reject_request":
-				// no other Hub user exists here
-				return Answer(ErrorNoSuchUser);
+			{
+				if (!SignedIn) return Answer(ErrorNotSignedIn);
+				long other = body.GetField("uid") != null ? body.GetField("uid").safeLong : 0;
+				return Answer(m_received.Remove(other) ? ErrorNone : ErrorNoSuchUser);
+			}
 
 			case "message/write":
-				res = Answer(ErrorNoSuchUser);
-				res.SetField("receivers", JSONObject.arr);
+			{
+				// kept for the receivers that the Hub knows ("uid": one uid or several, comma separated)
+				if (!SignedIn) return Answer(ErrorNotSignedIn);
+				JSONObject receivers = JSONObject.arr;
+				string to = body.GetField("uid") != null ? (body.GetField("uid").type == JSONObject.Type.STRING ? body.GetField("uid").str : body.GetField("uid").ToString()) : string.Empty;
+				foreach (string part in to.Split(','))
+				{
+					long uid;
+					if (!long.TryParse(part.Trim(), out uid) || !m_users.ContainsKey(uid)) continue;
+					JSONObject message = JSONObject.obj;
+					message.SetField("to", uid);
+					message.SetField("text", body.GetField("text") != null ? body.GetField("text").str : string.Empty);
+					message.SetField("invite", body.GetField("invite") != null ? body.GetField("invite").str : string.Empty);
+					m_messages.Add(message);
+					receivers.Add(JSONObject.MakeValue(uid));
+				}
+				res = Answer(receivers.list.Count > 0 ? ErrorNone : ErrorNoSuchUser);
+				res.SetField("receivers", receivers);
 				return res;
+			}
 
 			case "upload/image_with_json":
 				return Answer(ErrorNotAvailable);

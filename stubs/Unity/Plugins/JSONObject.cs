@@ -10,13 +10,14 @@ using System.Text.Json;
 
 public class JSONObject
 {
+	// ARRAY first: the generated packet readers test a list field with `type == default(JSONObject.Type)`
 	public enum Type
 	{
+		ARRAY,
 		NULL,
 		STRING,
 		NUMBER,
 		OBJECT,
-		ARRAY,
 		BOOL,
 	}
 

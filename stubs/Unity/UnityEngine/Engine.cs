@@ -17,7 +17,7 @@ namespace UnityEngine
 		static string s_pendingLevel;
 		internal static readonly object NoReceiver = new object();
 		const int FillDepth = 4;
-		const int FillArrayCount = 3;
+		const int FillArrayCount = 6;		// as many as the largest prefab array the code indexes (PopupAquaCamera.m_arrBtn[3], m_arrRodOption[4], MailBoxV2ListItem.m_arrNPC: 6 NPCs)
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float rate; }
 
@@ -65,6 +65,7 @@ namespace UnityEngine
 				GameObject go = new GameObject(t.Name);
 				go.m_placeholder = true;
 				AddComponentNoLife(go, t, true, 0);
+				AddKnownChildren(go, t.Name);
 				made.Add(go);
 			}
 			foreach (GameObject go in made) if (go.activeInHierarchy) ActivationChanged(go, true);
@@ -564,7 +565,10 @@ namespace UnityEngine
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsLiteral) return false;
-			if (f.IsDefined(typeof(NonSerializedAttribute), true) || f.IsDefined(typeof(HideInInspector), true)) return false;
+			if (f.IsDefined(typeof(NonSerializedAttribute), true)) return false;
+			// [HideInInspector] fields stay serialized in Unity; of them, only the camera a popup renders with is
+			// always part of its prefab (PopupFriendV3Camera.m_cam), the others the code fills itself
+			if (f.IsDefined(typeof(HideInInspector), true) && f.FieldType != typeof(Camera)) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
@@ -599,6 +603,11 @@ namespace UnityEngine
 
 		static Object MakePlaceholder(MonoBehaviour owner, Type type, string name, int depth)
 		{
+			// a script field that names the type of a script above it in the prefab is its reference back to that object
+			if (typeof(MonoBehaviour).IsAssignableFrom(type))
+				for (Transform up = owner.m_gameObject.m_transform; up != null; up = up.m_parent)
+					foreach (Component c in up.m_gameObject.m_components)
+						if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Transform) && !CanCreate(type)) return null;

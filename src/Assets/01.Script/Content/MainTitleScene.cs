@@ -981,6 +981,8 @@ public class MainTitleScene : MonoBehaviour
     {
         if (BattleInfo.IsEnableUI == false)
             return;
+
+        PopupFishingBattleCamera.Instantiate().Show();
     }
 
 	private void LoadLevel(string name)

@@ -7,7 +7,7 @@ public class PopupAchievementCamera : MonoBehaviour, IPopupCamera
 {
 	public UIPanel m_panel;
 	public UIScrollList m_listAchieve;
-	public GameObject m_prefabAchieveItem;
+	public SpriteText m_prefabAchieveItem;	// 한 줄짜리 업적 항목
 	public SpriteText m_textTitle;
 	public SpriteText m_textRecently;
 
@@ -78,7 +78,8 @@ public class PopupAchievementCamera : MonoBehaviour, IPopupCamera
 		{
 			int iCount = Mathf.Min(AchievementInfo.GetAchievementCount(data.m_strGooglePlayID), data.m_iTargetParam);
 			string strText = string.Format("{0}  {1}/{2}", Localization.Get(data.m_strID), iCount, data.m_iTargetParam);
-			m_listAchieve.CreateItem(m_prefabAchieveItem, strText);
+			IUIListObject item = m_listAchieve.CreateItem(m_prefabAchieveItem.gameObject);
+			item.gameObject.GetComponent<SpriteText>().Text = strText;
 		}
 	}
 

@@ -22,7 +22,7 @@ public class Gacha3dBoxCamera : MonoBehaviour
 
 	public Transform				m_tmBoxAxis				= null;
 	public UIButton					m_btnBlockArea			= null;
-	public GachaBoxName				m_eFrontBox				= GachaBoxName.Invalid;
+	public GachaBoxName				m_eFrontBox				= GachaBoxName.Cash;
 
 	private float					m_fBoxAniSpeed			= 5.5f;
 	public float					m_fBoxAniLength			= 0.0f;

@@ -168,7 +168,7 @@ public class FishingResSellAquaFish : BProtocolBase
 	{
 		m_iReturnCode = (int)json["m1"].n;
 		// list
-		if( JSONObject.Type.NULL == json["m3"].type ) 
+		if( JSONObject.Type.NULL != json["m3"].type ) 
 		{
 			JSONObject o = json["m3"];
 			foreach( JSONObject t in o.list ) 

@@ -733,6 +733,7 @@ public class FirstScene : MonoBehaviour
 								SetLoadingText( "#FirstScene_Loading_Login" );
 
 								QuestInfo.Instance.Load();
+								AchievementInfo.AddAchievementFromLocal();
 
 								if( UserInfo.FirstLogin == true ) // 데이터가 없음
 								{

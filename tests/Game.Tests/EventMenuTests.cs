@@ -1,0 +1,105 @@
+// Tests of the menus, pause and notices job: the in-game pause menu leaving for another scene, the popup stack's
+// Escape, the server's maintenance flag and notices shown by FirstScene, the main title's in-app event popup.
+using System;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+public class EventMenuTests
+{
+	static T Find<T>() where T : MonoBehaviour { return LevelEnergyTests.Find<T>(); }
+
+	// FirstScene as the Player starts it, the intro skipped when it plays
+	static void StartFirstScene()
+	{
+		LocalizationData.LoadFontFromResources();			// the strings, as LoadingScene loads them
+		Localization.SetLocale(LANGUAGE_OPTION.USA, true);
+		TestHost.Load("FirstScene", 0.5f);
+		if (FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro") TestHost.Send("FirstScene", "OnSkipIntro");
+	}
+
+	[Fact]
+	public void PauseMenu_LeavesTheGameForTheChosenScene()
+	{
+		GameServer server = TestHost.Login();
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
+		MapInfo.m_strMapID = "M_0001_01";
+		FishingKeyValue entered = new FishingKeyValue();
+		entered.m_strID = "M_0001_01";
+		UserInfo.Data.m_listFirstEnter.Add(entered);
+		Engine.LoadScene("InGameScene");
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 60f), "ready");
+
+		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");	// the top bar's pause button (the bar hangs under the UI camera)
+		PopupInGamePauseCamera pause = PopupInGamePauseCamera.Instance;
+		Assert.True(pause.gameObject.activeSelf);
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		TestHost.Frames(() => false, 1f);
+
+		pause.gameObject.SendMessage("OnWorldMap");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 10f), "world map");
+		Assert.Equal("M_0001_01", MapInfo.m_strLastLeaveMapID);
+		Assert.Equal(0, PopupCameraManager.StackSize);
+		server.Stop();
+	}
+
+	[Fact]
+	public void Escape_ClosesTheTopPopupFirst()
+	{
+		TestHost.Login();
+		TestHost.Load("OptionScene");
+		Assert.Equal(1, PopupCameraManager.StackSize);
+		TestHost.Send("PopupOptionCamera(Clone)", "OnGameReset");	// its confirm popup on top
+		Assert.True(TestHost.Frames(() => PopupCameraManager.StackSize == 2, 2f), "confirm popup");
+		TestHost.Frames(() => false, 0.5f);
+
+		PopupCameraManager.Escape();							// the device's back key
+		Assert.True(TestHost.Frames(() => PopupCameraManager.StackSize == 1, 2f), "confirm closed");
+		Assert.Equal("OptionScene", Application.loadedLevelName);
+		Assert.NotNull(PopupOptionCamera.Instance);
+
+		PopupCameraManager.Escape();							// then the options: back to the main title
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 5f), "main title");
+	}
+
+	[Fact]
+	public void Escape_WithNoPopup_DoesNothing()
+	{
+		TestHost.Start();
+		TestHost.Load("OptionScene");
+		PopupCameraManager.PopAll();
+		PopupCameraManager.Escape();
+		TestHost.Frames(() => false, 0.5f);
+		Assert.Equal("OptionScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Maintenance_ShowsItsPopup_AndStopsTheLogin()
+	{
+		GameServer server = TestHost.Start();
+		server.Maintenance = true;
+		StartFirstScene();
+		PopupCamera popup = null;
+		Assert.True(TestHost.Frames(() => (popup = Find<PopupCamera>()) != null && popup.m_textContents.Text != "", 600f), "maintenance popup");
+		Assert.Equal("The server is under maintenance.", popup.m_textContents.Text);
+		TestHost.Frames(() => false, 5f);
+		Assert.Equal("FirstScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ServerNotice_IsShownAfterTheLogin_ThenTheMainTitle()
+	{
+		GameServer server = TestHost.Start();
+		server.Notices.Add("Double gold this weekend!");
+		FirstScene.ServerNotice.Clear();
+		StartFirstScene();
+		PopupTTFCamera popup = null;
+		Assert.True(TestHost.Frames(() => (popup = Find<PopupTTFCamera>()) != null && popup.m_textContents.text != "", 600f), "notice popup");
+		Assert.Equal("Double gold this weekend!", popup.m_textContents.text);
+		Assert.Equal("FirstScene", Application.loadedLevelName);
+		TestHost.Frames(() => false, 1f);
+		popup.gameObject.SendMessage("OnClose");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+	}
+}

@@ -1,0 +1,176 @@
+// Tests of the level-up, energy and daily bonus job: the top bar's exp (TopbarV2UI) with the level-up popups, the
+// level-up reward data from the server's answer, energy bought (BUY_ENERGY) and refilled over time, and the daily bonus
+// of the login (server stand-in) shown by FirstScene.
+using System;
+using System.Collections.Generic;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+public class LevelEnergyTests
+{
+	// the shown popup of that type, a scene root (looked up without GetComponent, which a placeholder answers by adding)
+	public static T Find<T>() where T : MonoBehaviour
+	{
+		foreach (GameObject root in Engine.Roots)
+			if (root != null && root.activeInHierarchy)
+				foreach (MonoBehaviour mb in root.GetComponents<MonoBehaviour>())
+					if (mb is T) return (T)mb;
+		return null;
+	}
+
+	static JSONObject LevelUpAnswer(int level, string items)
+	{
+		return new JSONObject("{\"reward_levelup_data\":{\"level\":" + level + ",\"text_title\":\"t\",\"text_desc\":\"d\",\"item_list\":[" + items + "]}}");
+	}
+
+	[Fact]
+	public void EnoughExp_RaisesTheLevel_ShowsTheLevelUp_ThenItsReward()
+	{
+		TestHost.Login();
+		UserInfo.ListLevelUpReward = null;
+		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, "{\"id\":\"Ie_9996_01\",\"count\":15}"));
+		TestHost.Load("WorldMapScene");
+		TopbarV2UI topbar = TopbarV2UI.Instance;
+		Assert.NotNull(topbar);
+		Assert.Equal(GameData.GetLevelByExp(UserInfo.Data.m_iExp), UserInfo.Data.m_iLevel);
+		Assert.Equal(5, UserInfo.Data.m_iLevel);
+
+		UserInfo.Data.m_iExp = GameData.GetMaxExp(5);		// enough for level 6
+		topbar.SetExp();
+		PopupLevelUpCamera levelUp = null;
+		Assert.True(TestHost.Frames(() => (levelUp = Find<PopupLevelUpCamera>()) != null && PopupCameraManager.StackSize > 0, 5f), "level-up popup");
+		Assert.Equal(6, UserInfo.Data.m_iLevel);
+		Assert.Equal("6", levelUp.m_textLevelNum.Text);
+		Assert.Equal("6", topbar.m_textLevel.Text);
+
+		TestHost.Frames(() => false, 1.1f);				// the close button works after a second
+		TestHost.Send("PopupLevelUpCamera(Clone)", "OnClose");
+		PopupLevelUpRewardItemCamera reward = null;
+		Assert.True(TestHost.Frames(() => (reward = Find<PopupLevelUpRewardItemCamera>()) != null, 5f), "reward popup");
+		Assert.Empty(UserInfo.ListLevelUpReward);		// the level-6 reward is taken once
+		TestHost.Frames(() => false, 0.2f);
+		reward.gameObject.SendMessage("OnOK");		// the popup's root is its camera, named by PopupCameraManager
+		Assert.True(TestHost.Frames(() => Find<PopupLevelUpRewardItemCamera>() == null, 5f), "reward popup closed");
+		Assert.Equal(6, UserInfo.Data.m_iLevel);
+	}
+
+	[Fact]
+	public void LevelTable_GivesTheLevelAndTheBarOfAnExp()
+	{
+		GameData.Load();
+		Assert.Equal(1, GameData.GetLevelByExp(0));
+		Assert.Equal(1, GameData.GetLevelByExp(99));
+		Assert.Equal(2, GameData.GetLevelByExp(100));		// a level's first exp belongs to it
+		Assert.Equal(5, GameData.GetLevelByExp(999));
+		Assert.Equal(6, GameData.GetLevelByExp(1000));
+		Assert.Equal(1000, GameData.GetMaxExp(5));
+		Assert.Equal(0.5f, GameData.GetExpPercent(5, 850), 3);
+	}
+
+	[Fact]
+	public void LevelUpReward_IsKeptOnlyWhenTheAnswerCarriesItems()
+	{
+		UserInfo.ListLevelUpReward = null;
+		PhpManagerProc.ProcRewardLevelUp(new JSONObject("{\"pk\":1}"));
+		Assert.Null(UserInfo.ListLevelUpReward);
+		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, ""));
+		Assert.Null(UserInfo.ListLevelUpReward);
+
+		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, "{\"id\":\"Ie_9996_01\",\"count\":15},{\"id\":\"Li_0003_01\",\"count\":10}"));
+		LevelUpRewardData data = Assert.Single(UserInfo.ListLevelUpReward);
+		Assert.Equal(6, data.level);
+		Assert.Equal(2, data.list_item.Count);
+		Assert.Equal("Li_0003_01", data.list_item[1].m_strItemID);
+		Assert.Equal(10, data.list_item[1].m_iCount);
+	}
+
+	[Fact]
+	public void Energy_RefillsOnePer600Seconds_UpToFull()
+	{
+		UserInfo.Data.m_iEnergy = 10;
+		UserInfo.Instance.SetEnergyData(1250);				// the last refill was 1250 s ago
+		Assert.Equal(UserInfo.EnergyState.Change, UserInfo.Instance.RefreshEnergy());
+		Assert.Equal(12, UserInfo.Data.m_iEnergy);
+		Assert.InRange(UserInfo.LeftEnergySecond, 549, 550);	// 50 s of the next one passed
+
+		UserInfo.Instance.SetEnergyData(20 * 600);
+		UserInfo.Instance.RefreshEnergy();
+		Assert.Equal(UserInfo.FullEnergy, UserInfo.Data.m_iEnergy);
+		Assert.Equal(UserInfo.EnergyState.Full, UserInfo.Instance.RefreshEnergy());
+	}
+
+	static PopupEnergyV2Item EnergyItem(int price, int add, int bonus)
+	{
+		GameObject go = UnityEngine.Object.Instantiate(Resources.Load("UI/PopupPanel/PopupEnergyV2Camera")) as GameObject;
+		PopupEnergyV2Camera popup = go.GetComponent<PopupEnergyV2Camera>();
+		EnergyShopInfo info = new EnergyShopInfo { ItemID = "301", CashPrice = price, AddEnergy = add, BonusEnergy1 = bonus, Order = 0 };
+		popup.m_arrItemScript[0].Init(0, "301", popup.m_arrEnergyIcon[0], info);
+		return popup.m_arrItemScript[0];
+	}
+
+	[Fact]
+	public void BuyingEnergy_AddsItAndItsBonus_AndCostsItsPrice_OrFailsWithoutCash()
+	{
+		GameServer server = TestHost.Login();
+		int cash = UserInfo.Data.m_iCash, energy = UserInfo.Data.m_iEnergy, serverEnergy = server.User.energy;
+
+		PopupEnergyV2Item item = EnergyItem(10, 5, 2);
+		Assert.StartsWith("10 ", item.m_textRealPrice.Text);
+		item.gameObject.SendMessage("OnBuy");
+		Assert.True(TestHost.Frames(() => UserInfo.Data.m_iCash != cash, 5f), "bought");
+		Assert.Equal(cash - 10, UserInfo.Data.m_iCash);
+		Assert.Equal(energy + 7, UserInfo.Data.m_iEnergy);
+		Assert.Equal(cash - 10, server.User.cash);
+		Assert.Equal(serverEnergy + 7, server.User.energy);
+
+		// more than the cash: the server refuses (-2), nothing changes, the "not enough" popup shows
+		EnergyItem(UserInfo.Data.m_iCash + 1, 5, 0).gameObject.SendMessage("OnBuy");
+		PopupCamera fail = null;
+		Assert.True(TestHost.Frames(() => (fail = Find<PopupCamera>()) != null, 5f), "fail popup");
+		Assert.Equal("#BuyWaitFail_NotEnoughCash", fail.m_textContents.Text);
+		Assert.Equal(cash - 10, UserInfo.Data.m_iCash);
+		Assert.Equal(energy + 7, UserInfo.Data.m_iEnergy);
+	}
+
+	static bool LoginDailyBonus(GameServer server, out int tickets)
+	{
+		FishingResLogin res = null;
+		PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin r) { res = r; });
+		Assert.True(TestHost.Frames(() => res != null, 5f), "login");
+		tickets = res.m_iGachaTicket;
+		return res.m_bDailyBonus;
+	}
+
+	[Fact]
+	public void DailyBonus_IsGivenAtTheFirstLoginOfADay_Once()
+	{
+		GameServer server = TestHost.Start();
+		server.User.daily_bonus = true;
+		int before = server.User.gacha_ticket, tickets;
+		Assert.True(LoginDailyBonus(server, out tickets));
+		Assert.Equal(before + 1, tickets);				// a bronze key
+		Assert.Equal(tickets, UserInfo.Data.m_iGachaTicket);
+		Assert.False(LoginDailyBonus(server, out tickets));
+		Assert.Equal(before + 1, tickets);
+
+		server.User.daily_bonus_date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");	// a day later
+		Assert.True(LoginDailyBonus(server, out tickets));
+		Assert.Equal(before + 2, tickets);
+	}
+
+	[Fact]
+	public void FirstScene_ShowsTheDailyBonus_AndGoesOnToTheMainTitleWhenItIsClosed()
+	{
+		GameServer server = TestHost.Start();
+		server.User.daily_bonus = true;
+		TestHost.Load("FirstScene", 0.5f);
+		if (Program.FindPath("FirstScene") != null) TestHost.Send("FirstScene", "OnSkipIntro");
+		PopupDailyBonus2Camera popup = null;
+		Assert.True(TestHost.Frames(() => (popup = Find<PopupDailyBonus2Camera>()) != null && PopupCameraManager.StackSize > 0, 600f), "daily bonus popup");
+		Assert.Equal("FirstScene", Application.loadedLevelName);
+		Assert.Equal("Bronze Key", popup.m_textItemName.Text);		// Ie_0001_01
+		popup.gameObject.SendMessage("OnYes");		// the popup's root is its camera, named by PopupCameraManager
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+	}
+}
