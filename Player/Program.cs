@@ -16,7 +16,7 @@ public static class Program
 		{ "LoadingScene", new[] { "LoadingScene" } },
 		{ "FirstScene", new[] { "FirstScene" } },
 		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship" } },
-		{ "WorldMapScene", new[] { "WorldMapSceneManager", "WorldMapUI", "WorldMapBottomUI", "TopbarV2UI" } },
+		{ "WorldMapScene", new[] { "WorldMapSceneManager", "TopbarV2UI", "WorldMapUI", "WorldMapBottomUI", "UI Camera" } },
 		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage", "TopbarV2UI", "PopupInGamePauseCamera" } },
 		{ "iQuariumV2Scene", new[] { "iQuariumSceneManager", "iQuariumV2UICamera", "eff_bubbleup", "eff_bubble_fs", "eff_bubble_L", "AquaBackgroundCamera" } },
 		{ "GachaV2Scene", new[] { "GachaSceneManager", "GachaV2UICamera" } },

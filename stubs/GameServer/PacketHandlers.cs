@@ -209,6 +209,22 @@ namespace GameServerStandIn
 				list.Add(j);
 			}
 			m_extra["contest_list"] = list;
+			// the in-app shop (InappShopInfo): the cash and gold products
+			JSONObject shop = JSONObject.arr;
+			foreach (StoredPurchase p in User.purchase_info)
+			{
+				JSONObject j = JSONObject.obj;
+				j.SetField("item_id", p.item_id);
+				j.SetField("order", p.order);
+				j.SetField("price_en", "$" + p.price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+				j.SetField("price_ko", p.price_ko);
+				j.SetField("cash_base", p.add_cash);
+				j.SetField("cash_bonus", p.bonus_cash);
+				j.SetField("gold_base", p.add_gold);
+				j.SetField("gold_bonus", p.bonus_gold);
+				shop.Add(j);
+			}
+			m_extra["inapp_shop"] = shop;
 			return new FishingResSyncLive { m_iReturnCode = SUCCESS };
 		}
 
@@ -547,22 +563,41 @@ namespace GameServerStandIn
 			FishingResPurchaseInfo res = new FishingResPurchaseInfo();
 			foreach (StoredPurchase p in User.purchase_info)
 			{
+				if (p.add_gold > 0)
+				{
+					FishingCash2GoldInfo gold = new FishingCash2GoldInfo();
+					gold.m_strItemID = p.item_id;
+					gold.m_fPriceCash = p.price;
+					gold.m_iAddGold = p.add_gold + p.bonus_gold;
+					res.m_listCash2GoldInfo.Add(gold);
+					continue;
+				}
 				FishingPurchaseInfo info = new FishingPurchaseInfo();
 				info.m_strItemID = p.item_id;
 				info.m_fPrice = p.price;
-				info.m_iAddCash = p.add_cash;
+				info.m_iAddCash = p.add_cash + p.bonus_cash;
 				res.m_listPurchaseInfo.Add(info);
 			}
 			res.m_iReturnCode = SUCCESS;
 			return res;
 		}
 
-		// No store can be asked to verify a receipt here: the purchase is not granted.
+		// The product is granted only for a receipt that the store verifies as paid (once); the store here is the
+		// billing stand-in, which pays nothing unless a test makes it answer paid: otherwise nothing is granted.
 		BProtocolBase PurchaseEnd2(FishingReqPurchaseEnd2 req)
 		{
 			FishingResPurchaseEnd2 res = new FishingResPurchaseEnd2();
 			res.m_iReturnCode = BProtocolBase.RETURN_FAIL_NULL;
 			res.m_strPurchaseItemID = req.m_strItemID;
+			StoredPurchase product = User.purchase_info.Find(p => p.item_id == req.m_strItemID);
+			if (product != null && req.m_strMarketID == "GO" && DRATADEXInAppPlugin.VerifyReceipt(req.m_strGoogleReceipt))
+			{
+				res.m_iAddCash = product.add_cash + product.bonus_cash;
+				res.m_iAddGold = product.add_gold + product.bonus_gold;
+				User.cash += res.m_iAddCash;
+				User.gold += res.m_iAddGold;
+				res.m_iReturnCode = SUCCESS;
+			}
 			res.m_iCash = User.cash;
 			res.m_iGold = User.gold;
 			return res;

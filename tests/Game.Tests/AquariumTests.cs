@@ -1,43 +1,208 @@
-// probe
+// Tests of the aquarium (iQuariumV2Scene: PopupAquaListCamera, AquaV2ListItem, PopupAquaCamera, iQuariumProc,
+// iQuariumV2UICamera, AquaFishInfo, PopupAquaMoveListCamera/Item, PopupSellCamera), driven as the Player does it:
+// logged in, the scene of the Player's table, `send <path> <method>` on the objects it shows.
 using System;
+using System.Collections.Generic;
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
 public class AquariumTests
 {
-	static void Wait(float s) { float t = 0; TestHost.Frames(() => (t += 0.05f) > s); }
-	static void Dump(string tag)
+	const string List = "PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)";
+	const string FishList = "iQuariumV2UICamera/m_sclFishList/FishListItem(Clone)";
+	const string MoveList = "PopupAquaMoveListCamera(Clone)/m_sclMyAqua/m_objItem(Clone)";
+
+	static void Wait(float s) { float t = 0f; TestHost.Frames(() => (t += 0.05f) > s); }
+
+	static void Send(string path, string method) { TestHost.Send(path, method); Wait(1f); }
+
+	// the login FirstScene makes (the device save first), then the aquarium scene
+	static GameServer Enter(Action<StoredUser> seed = null)
 	{
-		Console.WriteLine("=== " + tag + " gold=" + UserInfo.Data.m_iGold + " cash=" + UserInfo.Data.m_iCash + " main=" + UserInfo.Data.m_strMainAquaID);
-		foreach (FishingAquarium a in UserInfo.Data.m_listAquarium) Console.WriteLine("  AQUA " + a.m_strAquariumID + " up=" + a.m_nAquariumUpgrade + " fish=" + a.m_listAquaFish.Count);
-	}
-	[Fact]
-	public void Probe()
-	{
-		var server = TestHost.Login();
+		GameData.Load();
+		UserInfo.Instance.Load();
+		GameServer server = TestHost.Start();
+		if (seed != null) seed(server.User);
+		server = LoginTo(server);
 		TestHost.Load("iQuariumV2Scene", 2f);
-		Dump("start");
-		TestHost.Send("PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)[1]", "OnBuyAqua"); Wait(1);
-		TestHost.Send("PopupAquaCamera(Clone)", "OnYesGold"); Wait(1);
-		Dump("bought");
-		TestHost.Send("PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)[0]", "OnAddSlot"); Wait(1);
-		TestHost.Send("PopupAquaCamera(Clone)", "OnYesGold"); Wait(1);
-		Dump("slot");
-		TestHost.Send("PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)[1]", "OnMainAqua"); Wait(1);
-		Dump("main");
-		TestHost.Send("PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)[0]", "OnEnterAqua"); Wait(2);
-		TestHost.Send("iQuariumV2UICamera/m_sclFishList/FishListItem(Clone)[0]", "OnSelect"); Wait(1);
-		TestHost.Send("iQuariumV2UICamera", "OnMoveFish"); Wait(1);
-		System.IO.File.WriteAllText("/tmp/aqprobe/show.txt", Program.Show());
-		TestHost.Send("PopupAquaMoveListCamera(Clone)/m_sclMyAqua/m_objItem(Clone)[1]", "OnButton"); Wait(2);
-		Dump("moved");
-		TestHost.Send("iQuariumV2UICamera/m_sclFishList/FishListItem(Clone)[0]", "OnSelect"); Wait(1);
-		TestHost.Send("iQuariumV2UICamera", "OnSellFish"); Wait(1);
-		TestHost.Send("PopupSellCamera(Clone)", "OnYes"); Wait(2);
-		Dump("sold");
-		Console.WriteLine("SERVER gold=" + server.User.gold + " main=" + server.User.main_aqua_id);
-		foreach (var a in server.User.aquariums) Console.WriteLine("  SAQUA " + a.id + " up=" + a.upgrade + " fish=" + a.fish.Count);
-		System.IO.File.WriteAllText("/tmp/aqprobe/show2.txt", Program.Show());
+		return server;
+	}
+
+	static GameServer LoginTo(GameServer server)
+	{
+		FishingResLogin res = null;
+		PhpManager.Instance.SendRequest(new FishingReqHubSession(), (FishingResHubSession h) =>
+			PhpManager.Instance.SendRequest(new FishingReqLogin(), (FishingResLogin r) => res = r));
+		Assert.True(TestHost.Frames(() => res != null));
+		Assert.False(res.IsReturnFail);
+		return server;
+	}
+
+	static FishingAquarium Aqua(string id)
+	{
+		foreach (FishingAquarium a in UserInfo.Data.m_listAquarium) if (a.m_strAquariumID == id) return a;
+		return null;
+	}
+
+	static List<long> FishUIDs(FishingAquarium aqua)
+	{
+		List<long> uids = new List<long>();
+		foreach (FishingAquaFish f in aqua.m_listAquaFish) uids.Add(f.m_nAquaFishUID);
+		return uids;
+	}
+
+	// the text of the popup PopupCamera shows last
+	static string PopupText()
+	{
+		string text = null;
+		foreach (GameObject root in Engine.Roots)
+		{
+			PopupCamera p = root != null ? root.GetComponent<PopupCamera>() : null;
+			if (p != null && root.activeInHierarchy) text = p.m_textContents.Text;
+		}
+		return text;
+	}
+
+	[Fact]
+	public void CatchMoveBuySlotMainAndSell_AsThePlayerPlaysIt()
+	{
+		GameServer server = Enter();
+
+		// a fish caught in the game goes into the main aquarium (the landing popup's reward packet)
+		FishingReqFishReward catchReq = new FishingReqFishReward();
+		catchReq.m_strFishID = "Fi_0002_01";
+		catchReq.m_fFishLength = 42.5f;
+		catchReq.m_strMapID = "M_0001_01";
+		catchReq.m_iAddGold = 30;
+		catchReq.m_strAquariumID = UserInfo.Data.m_strMainAquaID;
+		catchReq.m_iAquariumMaxSize = GameData.GetAquaMaxSize(Aqua("Aq_0001_01"));
+		FishingResFishReward caught = null;
+		PhpManager.Instance.SendRequest(catchReq, (FishingResFishReward r) => caught = r);
+		Assert.True(TestHost.Frames(() => caught != null));
+		long fishUID = caught.m_nAquaFishUID;
+		Assert.Contains(fishUID, FishUIDs(Aqua("Aq_0001_01")));
+		int gold = UserInfo.Data.m_iGold;
+
+		// buy the second aquarium for its gold price (the list's shop item)
+		Send(List + "[1]", "OnBuyAqua");
+		Send("PopupAquaCamera(Clone)", "OnYesGold");
+		Assert.NotNull(Aqua("Aq_0002_01"));
+		Assert.Equal(gold - GameData.GetAquarium("Aq_0002_01").m_iGoldPrice, UserInfo.Data.m_iGold);
+		Assert.NotNull(server.User.GetAquarium("Aq_0002_01"));
+		Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
+
+		// add slots to the first: its next row is paid, the size grows by 2
+		gold = UserInfo.Data.m_iGold;
+		Send(List + "[0]", "OnAddSlot");
+		Send("PopupAquaCamera(Clone)", "OnYesGold");
+		Assert.Equal(12, GameData.GetAquaMaxSize(Aqua("Aq_0001_01")));
+		Assert.Equal(gold - GameData.GetAquarium("Aq_0001_02").m_iGoldPrice, UserInfo.Data.m_iGold);
+		Assert.Equal(2, server.User.GetAquarium("Aq_0001_01").upgrade);
+
+		// the new one becomes the main aquarium
+		Send(List + "[1]", "OnMainAqua");
+		Assert.Equal("Aq_0002_01", UserInfo.Data.m_strMainAquaID);
+		Assert.Equal("Aq_0002_01", server.User.main_aqua_id);
+
+		// enter the first, pick the caught fish, move it into the new one: it is there, on both sides
+		Send(List + "[0]", "OnEnterAqua");
+		List<FishingAquaFish> shown = iQuariumV2UICamera.Instance.GetCurrentAquaFishList();
+		int idx = shown.FindIndex(f => f.m_nAquaFishUID == fishUID);
+		Send(FishList + "[" + idx + "]", "OnSelect");
+		Send("iQuariumV2UICamera", "OnMoveFish");
+		Send(MoveList + "[1]", "OnButton");
+		Wait(1f);
+		Assert.Contains(fishUID, FishUIDs(Aqua("Aq_0002_01")));
+		Assert.DoesNotContain(fishUID, FishUIDs(Aqua("Aq_0001_01")));
+		Assert.Contains(server.User.GetAquarium("Aq_0002_01").fish, f => f.uid == fishUID);
+		Assert.DoesNotContain(shown, f => f.m_nAquaFishUID == fishUID);
+
+		// sell the first fish left: its price is paid, it leaves the aquarium
+		FishingAquaFish sold = shown[0];
+		gold = UserInfo.Data.m_iGold;
+		Send(FishList + "[0]", "OnSelect");
+		Send("iQuariumV2UICamera", "OnSellFish");
+		Send("PopupSellCamera(Clone)", "OnYes");
+		Assert.Equal(gold + sold.m_iFishGold, UserInfo.Data.m_iGold);
+		Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
+		Assert.DoesNotContain(sold.m_nAquaFishUID, FishUIDs(Aqua("Aq_0001_01")));
+		Assert.DoesNotContain(server.User.GetAquarium("Aq_0001_01").fish, f => f.uid == sold.m_nAquaFishUID);
+	}
+
+	[Fact]
+	public void MovingIntoAFullOrTheSameAquarium_IsRefusedWithItsPopup()
+	{
+		GameServer server = Enter(user =>
+		{
+			StoredAquarium full = new StoredAquarium { id = "Aq_0002_01", upgrade = 1 };
+			for (int i = 0; i < 10; i++) full.fish.Add(new StoredAquaFish { uid = 9000 + i, fish_id = "Fi_0001_01", length = 20f, date = "20170601120000", gold = 10 });
+			user.aquariums.Add(full);
+		});
+		Assert.Equal(10, Aqua("Aq_0002_01").m_listAquaFish.Count);
+
+		Send(List + "[0]", "OnEnterAqua");
+		Send(FishList + "[0]", "OnSelect");
+		Send("iQuariumV2UICamera", "OnMoveFish");
+		Send(MoveList + "[1]", "OnButton");
+		Assert.Equal(Localization.Get("#AquaFullSlotMsg"), PopupText());
+		Assert.Equal(2, Aqua("Aq_0001_01").m_listAquaFish.Count);
+		Assert.Equal(10, server.User.GetAquarium("Aq_0002_01").fish.Count);
+
+		Send(MoveList + "[0]", "OnButton");
+		Assert.Equal(Localization.Get("#AquaCurrentMsg"), PopupText());
+		Assert.Equal(2, server.User.GetAquarium("Aq_0001_01").fish.Count);
+	}
+
+	[Fact]
+	public void BuyingWithoutEnoughGold_IsRefused_AndNothingIsBought()
+	{
+		GameServer server = Enter(user => user.gold = 100);
+
+		Send(List + "[1]", "OnBuyAqua");
+		Send("PopupAquaCamera(Clone)", "OnYesGold");
+		Assert.Equal(Localization.Get("#BuyWaitFail_NotEnoughGold"), PopupText());
+		Assert.Null(Aqua("Aq_0002_01"));
+		Assert.Null(server.User.GetAquarium("Aq_0002_01"));
+		Assert.Equal(100, UserInfo.Data.m_iGold);
+	}
+
+	[Fact]
+	public void AquariumRows_ChainBySize_AndTheLastHasNoUpgrade()
+	{
+		GameData.Load();
+		FishingAquarium aqua = new FishingAquarium();
+		aqua.m_strAquariumID = "Aq_0001_01";
+		aqua.m_nAquariumUpgrade = 1;
+		Assert.Equal(10, GameData.GetAquaMaxSize(aqua));
+
+		AquariumData next = GameData.GetAquaUpgradeData("Aq_0001_01", 10);
+		Assert.Equal("Aq_0001_02", next.m_strID);
+		Assert.Equal(2, GameData.GetAquaUpgradeNum(next));
+		aqua.m_nAquariumUpgrade = GameData.GetAquaUpgradeNum(next);
+		Assert.Equal(next.m_iMaxSize, GameData.GetAquaMaxSize(aqua));
+		Assert.Null(GameData.GetAquaUpgradeData("Aq_0001_01", next.m_iMaxSize));
+
+		// every buyable aquarium is the first row of its kind
+		foreach (AquariumData d in GameData.ListAquarium)
+			Assert.Equal(d.m_strBaseID, GameData.GetAquarium(d.m_strBaseID).m_strBaseID);
+	}
+
+	[Fact]
+	public void SellingAFishThatIsGone_ChangesNothing()
+	{
+		GameServer server = Enter();
+		int gold = UserInfo.Data.m_iGold;
+
+		FishingReqSellAquaFish req = new FishingReqSellAquaFish();
+		req.m_nAquaFishUID = 424242;
+		FishingResSellAquaFish res = null;
+		PhpManager.Instance.SendRequest(req, (FishingResSellAquaFish r) => res = r);
+		Assert.True(TestHost.Frames(() => res != null));
+		Assert.True(res.IsReturnFail);
+		Assert.Equal(gold, UserInfo.Data.m_iGold);
+		Assert.Equal(2, Aqua("Aq_0001_01").m_listAquaFish.Count);
+		Assert.Equal(gold, server.User.gold);
 	}
 }

@@ -9,19 +9,13 @@ public class EventMenuTests
 {
 	static T Find<T>() where T : MonoBehaviour { return LevelEnergyTests.Find<T>(); }
 
-	// FirstScene as the Player starts it, the intro skipped when it plays
-	static void StartFirstScene()
-	{
-		LocalizationData.LoadFontFromResources();			// the strings, as LoadingScene loads them
-		Localization.SetLocale(LANGUAGE_OPTION.USA, true);
-		TestHost.Load("FirstScene", 0.5f);
-		if (FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro") TestHost.Send("FirstScene", "OnSkipIntro");
-	}
+	static void StartFirstScene() { TutorialTests.StartFirstScene(true); }
 
 	[Fact]
 	public void PauseMenu_LeavesTheGameForTheChosenScene()
 	{
 		GameServer server = TestHost.Login();
+		PopupCameraManager.PopAll();							// a fresh start: no popup (the stack is static)
 		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
 		MapInfo.m_strMapID = "M_0001_01";
 		FishingKeyValue entered = new FishingKeyValue();
@@ -31,10 +25,11 @@ public class EventMenuTests
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 60f), "ready");
 
+		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
 		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");	// the top bar's pause button (the bar hangs under the UI camera)
 		PopupInGamePauseCamera pause = PopupInGamePauseCamera.Instance;
+		Assert.True(PopupCameraManager.StackSize == 1, "pause shown: stack " + PopupCameraManager.StackSize + ", block " + UIManager.instance.blockInput + ", state " + proc.m_eFishingState);
 		Assert.True(pause.gameObject.activeSelf);
-		Assert.Equal(1, PopupCameraManager.StackSize);
 		TestHost.Frames(() => false, 1f);
 
 		pause.gameObject.SendMessage("OnWorldMap");
@@ -48,6 +43,8 @@ public class EventMenuTests
 	public void Escape_ClosesTheTopPopupFirst()
 	{
 		TestHost.Login();
+		PopupCameraManager.PopAll();							// a fresh start: no popup (the stack is static)
+		MapInfo.m_strLastLeaveMapID = "MainTitleScene";			// the options opened from the main title's menu
 		TestHost.Load("OptionScene");
 		Assert.Equal(1, PopupCameraManager.StackSize);
 		TestHost.Send("PopupOptionCamera(Clone)", "OnGameReset");	// its confirm popup on top

@@ -1,40 +1,153 @@
-// probe
+// Tests of the fish book (PopupFishBookCamera, FishBookMainListItem, FishBookSubListItem, PopupFishBookInfoCamera,
+// FishBookInfo, FishBookData, FishingRecord), driven as the Player does it: logged in, the main title's menu, the book.
 using System;
+using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
 public class FishBookTests
 {
-	static void Wait(float s) { float t = 0; TestHost.Frames(() => (t += 0.05f) > s); }
-	[Fact]
-	public void Probe()
+	const string Book = "PopupFishBookCamera(Clone)";
+	const string Main = Book + "/m_sclListMainFishBook/FishBookMainListItem(Clone)(Clone)";
+	const string Page = Book + "/m_sclListSubFishBook/FishBookSubListItem(Clone)(Clone)";
+	const string Info = "PopupFishBookInfoCamera(Clone)";
+
+	static void Wait(float s) { float t = 0f; TestHost.Frames(() => (t += 0.05f) > s); }
+
+	static void Send(string path, string method) { TestHost.Send(path, method); Wait(1f); }
+
+	// the login FirstScene makes on a new device (save, login, sync), then the main title's menu
+	static GameServer Login()
 	{
 		GameData.Load();
 		UserInfo.Instance.Load();
-		var server = TestHost.Login();
+		GameServer server = TestHost.Login();
 		FishingResSyncDevice sync = null;
 		PhpManager.Instance.SendRequest(new FishingReqSyncDevice(), (FishingResSyncDevice r) => sync = r);
-		TestHost.Frames(() => sync != null);
-		Console.WriteLine("RECORDS " + UserInfo.Data.m_listRecord.Count + " FB " + UserInfo.Data.m_listFishbook.Count);
-		TestHost.Load("MainTitleScene", 3f);
-		System.IO.File.WriteAllText("/tmp/aqprobe/fb0.txt", Program.Show());
-		TestHost.Send("MainTitleScene", "OnMenu"); Wait(1);
-		TestHost.Send("PopupMenuCamera(Clone)", "OnFishList"); Wait(1);
-		TestHost.Send("PopupFishBookCamera(Clone)/m_sclListMainFishBook/FishBookMainListItem(Clone)(Clone)[1]", "OnEnter"); Wait(1);
-		System.IO.File.WriteAllText("/tmp/aqprobe/fb1.txt", Program.Show());
-		TestHost.Send("PopupFishBookCamera(Clone)/m_sclListSubFishBook/FishBookSubListItem(Clone)(Clone)[0]", "OnFishInfo1"); Wait(1);
-		System.IO.File.WriteAllText("/tmp/aqprobe/fb2.txt", Program.Show());
-		FishingReqFishReward fr = new FishingReqFishReward(); fr.m_strFishID = "Fi_0004_01"; fr.m_fFishLength = 120.5f; fr.m_strMapID = "M_0001_01";
-		FishingResFishReward frr = null;
-		PhpManager.Instance.SendRequest(fr, (FishingResFishReward r) => frr = r);
-		TestHost.Frames(() => frr != null);
-		Console.WriteLine("RECORDS " + UserInfo.Data.m_listRecord.Count + " cash=" + UserInfo.Data.m_iCash);
-		TestHost.Send("PopupFishBookCamera(Clone)", "OnExit"); Wait(1);
-		TestHost.Send("PopupMenuCamera(Clone)", "OnFishList"); Wait(1);
-		TestHost.Send("PopupFishBookCamera(Clone)/m_sclListMainFishBook/FishBookMainListItem(Clone)(Clone)[1]", "OnEnter"); Wait(1);
-		TestHost.Send("PopupFishBookCamera(Clone)/m_sclListSubFishBook/FishBookSubListItem(Clone)(Clone)[0]", "OnReward"); Wait(1);
-		Console.WriteLine("AFTER cash=" + UserInfo.Data.m_iCash + " server cash=" + server.User.cash + " fb=" + UserInfo.Data.m_listFishbook.Count);
-		System.IO.File.WriteAllText("/tmp/aqprobe/fb3.txt", Program.Show());
+		Assert.True(TestHost.Frames(() => sync != null));
+		TestHost.Load("MainTitleScene", 2f);
+		Send("MainTitleScene", "OnMenu");
+		return server;
+	}
+
+	// the menu's fish book, one main book's pages
+	static void OpenPages(int mainBook)
+	{
+		Send("PopupMenuCamera(Clone)", "OnFishList");
+		Send(Main + "[" + mainBook + "]", "OnEnter");
+	}
+
+	static string Text(string path) { return Program.FindPath(path).GetComponent<SpriteText>().Text; }
+
+	static FishBookSubListItem.FishBookState State(int page) { return Program.FindPath(Page + "[" + page + "]").GetComponent<FishBookSubListItem>().GetFishBookState(); }
+
+	static void Catch(string fishID, float length)
+	{
+		FishingReqFishReward req = new FishingReqFishReward();
+		req.m_strFishID = fishID;
+		req.m_fFishLength = length;
+		req.m_strMapID = "M_0001_01";
+		FishingResFishReward res = null;
+		PhpManager.Instance.SendRequest(req, (FishingResFishReward r) => res = r);
+		Assert.True(TestHost.Frames(() => res != null));
+	}
+
+	[Fact]
+	public void CatchingAPagesFish_CompletesIt_AndItsRewardIsPaidOnce()
+	{
+		GameServer server = Login();
+		OpenPages(1);
+		Assert.Equal("???", Text(Page + "[0]/m_arrTextFishName0"));
+		Assert.Equal(FishBookSubListItem.FishBookState.Collecting, State(0));
+
+		Catch("Fi_0004_01", 120.5f);
+		Send(Book, "OnExit");
+		OpenPages(1);
+		Assert.Equal(Localization.Get("Fi_0004_01"), Text(Page + "[0]/m_arrTextFishName0"));
+		Assert.Equal(FishBookSubListItem.FishBookState.CollectingComplete, State(0));
+
+		FishBookData page = FishBookInfo.Instance.GetFishBookData("FB_0002_01");
+		int cash = UserInfo.Data.m_iCash;
+		Send(Page + "[0]", "OnReward");
+		Assert.Equal(FishBookSubListItem.FishBookState.RewardComplete, State(0));
+		Assert.Equal(cash + page.m_iRewardCount, UserInfo.Data.m_iCash);
+		Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
+		Assert.True(UserInfo.Instance.IsFishbookComplete("FB_0002_01"));
+		Assert.Contains(server.User.fishbook, f => f.id == "FB_0002_01");
+
+		// opened again, the page stays rewarded; the server pays a page once
+		Send(Book, "OnExit");
+		OpenPages(1);
+		Assert.Equal(FishBookSubListItem.FishBookState.RewardComplete, State(0));
+		FishingReqEventReward again = new FishingReqEventReward();
+		again.m_strEventID = "FB_0002_01";
+		FishingResEventReward res = null;
+		PhpManager.Instance.SendRequest(again, (FishingResEventReward r) => res = r);
+		Assert.True(TestHost.Frames(() => res != null));
+		Assert.True(res.IsReturn(FishingResEventReward.ReturnCode_Fail_AlreadyExists));
+		Assert.Equal(cash + page.m_iRewardCount, server.User.cash);
+	}
+
+	[Fact]
+	public void ACaughtFish_ShowsItsBestSize_AndTheTopRecord()
+	{
+		Login();
+		OpenPages(0);
+		Assert.Equal(FishBookSubListItem.FishBookState.RewardComplete, State(0));
+		Assert.Equal(Localization.Get("Fi_0003_01"), Text(Page + "[0]/m_arrTextFishName2"));
+
+		Send(Page + "[0]", "OnFishInfo3");
+		Assert.Equal(Localization.Get("Fi_0003_01"), Text(Info + "/m_textTitle"));
+		Assert.Equal(Localization.GetLengthOfFish(55.2f), Text(Info + "/m_textMyBestRecord"));
+		Assert.Equal(Localization.GetLengthOfFish(61.0f), Text(Info + "/m_textBestLength"));	// bass_bob's
+	}
+
+	[Fact]
+	public void AnUncaughtFish_ShowsAsUnknown()
+	{
+		Login();
+		OpenPages(0);
+		Assert.Equal("???", Text(Page + "[1]/m_arrTextFishName0"));
+		Assert.Equal(FishBookSubListItem.FishBookState.Collecting, State(1));
+
+		Send(Page + "[1]", "OnFishInfo1");
+		Assert.Equal("???", Text(Info + "/m_textTitle"));
+		Assert.Equal("---", Text(Info + "/m_textMyBestRecord"));
+	}
+
+	[Fact]
+	public void Records_KeepTheBestSize_AndBooksCountTheirFish()
+	{
+		GameData.Load();
+		UserInfo.Data.m_listRecord.Clear();
+		UserInfo.Data.m_listFishbook.Clear();
+		FishingRecord r = new FishingRecord();
+		r.m_strFishID = "Fi_0005_01"; r.m_fFishLength = 50f; r.m_strDate = "20170601";
+		UserInfo.Instance.AppendFish(r);
+		FishingRecord shorter = new FishingRecord();
+		shorter.m_strFishID = "Fi_0005_01"; shorter.m_fFishLength = 40f; shorter.m_strDate = "20170602";
+		UserInfo.Instance.AppendFish(shorter);
+		Assert.Single(UserInfo.Data.m_listRecord);
+		Assert.Equal(50f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
+		FishingRecord longer = new FishingRecord();
+		longer.m_strFishID = "Fi_0005_01"; longer.m_fFishLength = 60f; longer.m_strDate = "20170603";
+		UserInfo.Instance.AppendFish(longer);
+		Assert.Equal(60f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
+
+		// one of the two fish of FB_0001_02: counted, not complete; the main book sums its pages
+		FishBookInfo.Instance = new FishBookInfo();
+		FishBookInfo.Instance.Init();
+		Assert.Equal(1, FishBookInfo.Instance.GetDataParam("FB_0001_02").m_iGotFishCount);
+		Assert.False(FishBookInfo.Instance.IsComplete("FB_0001_02"));
+		Assert.Equal(1, FishBookInfo.Instance.GetDataParam("FB_0001").m_iGotFishCount);
+
+		FishingRecord other = new FishingRecord();
+		other.m_strFishID = "Fi_0006_01"; other.m_fFishLength = 70f; other.m_strDate = "20170603";
+		UserInfo.Instance.AppendFish(other);
+		FishBookInfo.Instance.Init();
+		Assert.True(FishBookInfo.Instance.IsComplete("FB_0001_02"));
+		Assert.True(FishBookInfo.Instance.IsExistNewComplete("FB_0001"));
+		Assert.False(FishBookInfo.Instance.IsRewardComplete("FB_0001_02"));
 	}
 }

@@ -164,8 +164,7 @@ public class LevelEnergyTests
 	{
 		GameServer server = TestHost.Start();
 		server.User.daily_bonus = true;
-		TestHost.Load("FirstScene", 0.5f);
-		if (Program.FindPath("FirstScene") != null) TestHost.Send("FirstScene", "OnSkipIntro");
+		TutorialTests.StartFirstScene(true);
 		PopupDailyBonus2Camera popup = null;
 		Assert.True(TestHost.Frames(() => (popup = Find<PopupDailyBonus2Camera>()) != null && PopupCameraManager.StackSize > 0, 600f), "daily bonus popup");
 		Assert.Equal("FirstScene", Application.loadedLevelName);

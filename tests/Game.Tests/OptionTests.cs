@@ -11,6 +11,7 @@ public class OptionTests
 	static PopupOptionCamera OpenOptions()
 	{
 		TestHost.Login();
+		MapInfo.m_strLastLeaveMapID = "MainTitleScene";			// the options opened from the main title's menu
 		LocalizationData.LoadFontFromResources();		// the strings, as LoadingScene loads them
 		Localization.SetLocale(LANGUAGE_OPTION.KOREA, true);
 		OptionInfo.ChangeLanguage(LANGUAGE_OPTION.KOREA);

@@ -97,7 +97,7 @@ public class PatchTests
 			AssetBundleManager.LoadAssetBundle(lost, null);
 			Assert.True(TestHost.Frames(() => AssetBundleManager.GetAssetBundle(lost) != null, 5f), "not tried again");
 		}
-		finally { AssetBundleManager.Clean(); server.Stop(); }
+		finally { AssetBundleManager.Clean(); File.Delete(PatchDir + "fish.unity3d"); server.Stop(); }
 	}
 
 	[Fact]

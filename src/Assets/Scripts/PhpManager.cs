@@ -249,6 +249,7 @@ public class PhpManager : MonoBehaviour
 			PhpManagerProc.ProcRewardLevelUp(jres);
 			if (res is FishingResGetFishingBattle) ProcFishingBattle(jres);
 			if (res is FishingResSyncLive && jres.IsExists("contest_list")) ProcContest(jres);
+			if (res is FishingResSyncLive && jres.IsExists("inapp_shop")) ProcInappShop(jres);
 		}
 		else
 		{
@@ -285,8 +286,39 @@ public class PhpManager : MonoBehaviour
 		else if (res is FishingResGacha) PhpManagerProc.ProcPacket((FishingResGacha)res, (FishingReqGacha)req);
 		else if (res is FishingResFish) PhpManagerProc.ProcPacket((FishingResFish)res, (FishingReqFish)req);
 		else if (res is FishingResSyncDevice) ProcSyncDevice((FishingResSyncDevice)res);
+		else if (res is FishingResPurchaseEnd2) ProcPurchaseEnd((FishingResPurchaseEnd2)res);
 		else if (res is FishingResSellAquaFish) ProcSellAquaFish((FishingResSellAquaFish)res);
-		else if (res is FishingResEventReward) { ProcEventReward((FishingResEventReward)res); ProcFishBookReward((FishingReqEventReward)req, (FishingResEventReward)res); }
+		else if (res is FishingResEventReward) { ProcEventReward((FishingResEventReward)res); ProcFishBookReward((FishingReqEventReward)req, (FishingResEventReward)res); ProcEventComplete((FishingReqEventReward)req, (FishingResEventReward)res); }
+	}
+
+	/// 인앱 결제 완료: 서버가 지급한 캐시, 골드를 UserInfo 에
+	static void ProcPurchaseEnd(FishingResPurchaseEnd2 res)
+	{
+		if (res.IsReturnFail)
+			return;
+
+		UserInfo.Data.m_iCash = res.m_iCash;
+		UserInfo.Data.m_iGold = res.m_iGold;
+	}
+
+	/// 인앱 상점 (응답의 "inapp_shop") 을 InappShopInfo.LastList 에 (LiveServiceInfo.Swap 에서 적용)
+	static void ProcInappShop(JSONObject jres)
+	{
+		List<InappShopInfo> list = new List<InappShopInfo>();
+		foreach (JSONObject j in safeList(jres["inapp_shop"]))
+		{
+			InappShopInfo info = new InappShopInfo();
+			info.ItemID = j["item_id"].safeStr;
+			info.Order = j["order"].safeInt;
+			info.PriceEN = j["price_en"].safeStr;
+			info.PriceKO = j["price_ko"].safeStr;
+			info.CashBase = j["cash_base"].safeInt;
+			info.CashBonus1 = j["cash_bonus"].safeInt;
+			info.GoldBase = j["gold_base"].safeInt;
+			info.GoldBonus1 = j["gold_bonus"].safeInt;
+			list.Add(info);
+		}
+		InappShopInfo.LastList = list;
 	}
 
 	/// 대회 목록 (응답의 "contest_list") 을 UserInfo 에
@@ -348,6 +380,16 @@ public class PhpManager : MonoBehaviour
 			if (UserInfo.Instance.IsExists(item.m_nItemUID)) UserInfo.Instance.SetItemCount(item.m_nItemUID, item.m_iCount);
 			else UserInfo.Instance.AddItem(item);
 		}
+	}
+
+	/// 완료한 이벤트 (튜토리얼 완료 EV_TUT_* 등, 이미 완료된 것 포함) 는 유저의 이벤트 완료 목록에 남긴다 (FirstScene, EventInfo 가 읽는다).
+	static void ProcEventComplete(FishingReqEventReward req, FishingResEventReward res)
+	{
+		if (res.IsReturnFail && !res.IsReturn(FishingResEventReward.ReturnCode_Fail_AlreadyExists))
+			return;
+
+		UserInfo.Instance.AppendEvent(req.m_strEventID, "1");
+		UserInfo.Save();
 	}
 
 	/// 보상을 받은 도감 페이지는 기기의 도감 완료 목록 (SyncDevice 가 서버에서 가져오는 UserInfo.Data.m_listFishbook) 에도 넣는다.

@@ -1,7 +1,8 @@
 // Stand-in for DRATADEXInAppPlugin (the publisher's in-app billing SDK, a component on @PluginManager). A plain
 // stand-in: there is no store on this machine, so store targeting fails, no product list arrives, and every purchase
-// answers BUY_FAILED (not paid). Only a test's own call may set TestAnswerPaid, which makes purchases answer
-// BUY_SUCCESS instead. Answers reach the callback one frame later, as the native store's do.
+// answers BUY_FAILED (not paid). Only a test's own call may set TestAnswerPaid, which makes the store list its
+// products and purchases answer BUY_SUCCESS with a receipt (which VerifyReceipt, the store's check that the game's
+// server makes, accepts once). Answers reach the callback one frame later, as the native store's do.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,6 +24,8 @@ public class DRATADEXInAppPlugin : MonoBehaviour
 	object m_callback = null;
 	object m_targetCallback = null;
 	readonly List<string> m_unfinishedOrders = new List<string>();
+	// the receipts of the purchases answered paid, not yet verified by the game's server
+	static readonly List<string> s_paidReceipts = new List<string>();
 
 	public void createPlugin()
 	{
@@ -64,6 +67,16 @@ public class DRATADEXInAppPlugin : MonoBehaviour
 		m_billingTarget = billingTarget;
 		m_productIds = pids ?? new string[0];
 		Log("iapInitialize: target=" + billingTarget + ", products=" + m_productIds.Length + ", test server=" + m_testServer);
+		// a store that answers paid (a test's) lists its products, at no price: nothing is charged on this machine
+		if (TestAnswerPaid && m_callback != null)
+		{
+			object cb = m_callback;
+			System.Array items = System.Array.CreateInstance(cb.GetType().Assembly.GetType("ItemList"), m_productIds.Length);
+			for (int i = 0; i < m_productIds.Length; i++)
+				items.SetValue(PluginCallbacks.Make(cb, "ItemList", "productID", m_productIds[i], "formattedString", "0",
+					"localizedTitle", m_productIds[i], "localizedDescription", string.Empty), i);
+			PluginMessages.Post(delegate() { PluginCallbacks.Call(cb, "GET_ITEM_LIST", null, items.Length, null, null, items); });
+		}
 		return 0;
 	}
 
@@ -89,6 +102,7 @@ public class DRATADEXInAppPlugin : MonoBehaviour
 			stateValues[0] = (m_billingTarget == 0 ? GooglePlayBilling : m_billingTarget).ToString();
 			stateValues[1] = "stand-in";
 			stateValues[35] = orderKey;
+			s_paidReceipts.Add(orderKey);
 			PluginMessages.Post(delegate() { PluginCallbacks.Call(cb, "BUY_SUCCESS", pid, quantity, hubuid, orderKey, stateValues); });
 		}
 		else
@@ -100,6 +114,13 @@ public class DRATADEXInAppPlugin : MonoBehaviour
 				PluginCallbacks.Call(cb, "BUY_FAILED", pid, quantity, hubuid, orderKey, error);
 			});
 		}
+	}
+
+	// The store's receipt check, as the game's server asks it (Google Play's purchase verification): true once for
+	// the receipt of a purchase this store answered paid.
+	public static bool VerifyReceipt(string receipt)
+	{
+		return !string.IsNullOrEmpty(receipt) && s_paidReceipts.Remove(receipt);
 	}
 
 	// Ends the oldest purchase that was answered but not finished yet.

@@ -479,7 +479,7 @@ namespace UnityEngine
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
 			GameObject go = new GameObject(src.m_name, true);
-			go.m_activeSelf = src.m_activeSelf; go.m_placeholder = src.m_placeholder; go.m_tag = src.m_tag; go.layer = src.layer;
+			go.m_activeSelf = src.m_activeSelf; go.m_placeholder = src.m_placeholder; go.m_fillDepth = src.m_fillDepth; go.m_tag = src.m_tag; go.layer = src.layer;
 			map[src] = go; map[src.m_transform] = go.m_transform;
 			Transform t = go.m_transform;
 			t.m_localPosition = src.m_transform.m_localPosition; t.m_localRotation = src.m_transform.m_localRotation; t.m_localScale = src.m_transform.m_localScale;
@@ -586,9 +586,11 @@ namespace UnityEngine
 						Array cur = f.GetValue(mb) as Array;
 						if (cur != null && cur.Length > 0) continue;
 						Type et = ft.GetElementType();
-						if (MakePlaceholder(mb, et, f.Name + "0", depth) == null) continue;
+						Object first = MakePlaceholder(mb, et, f.Name + "0", depth);
+						if (first == null) continue;
 						Array a = Array.CreateInstance(et, FillArrayCount);
-						for (int i = 0; i < FillArrayCount; i++) a.SetValue(MakePlaceholder(mb, et, f.Name + i, depth), i);
+						a.SetValue(first, 0);
+						for (int i = 1; i < FillArrayCount; i++) a.SetValue(MakePlaceholder(mb, et, f.Name + i, depth), i);
 						f.SetValue(mb, a);
 					}
 					else if (typeof(Object).IsAssignableFrom(ft))
@@ -603,16 +605,17 @@ namespace UnityEngine
 
 		static Object MakePlaceholder(MonoBehaviour owner, Type type, string name, int depth)
 		{
-			// a script field that names the type of a script above it in the prefab is its reference back to that object
+			// a script field that names the very class of a script above it in the prefab is its reference back to that object
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				for (Transform up = owner.m_gameObject.m_transform; up != null; up = up.m_parent)
 					foreach (Component c in up.m_gameObject.m_components)
-						if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+						if (c.GetType() == type && !c.m_destroyed) return c;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Transform) && !CanCreate(type)) return null;
 				GameObject child = new GameObject(name, true);
 				child.m_placeholder = true;
+				child.m_fillDepth = depth + 1;
 				child.m_transform.m_parent = owner.m_gameObject.m_transform;
 				owner.m_gameObject.m_transform.m_children.Add(child.m_transform);
 				child.m_asset = false;

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_asset;        // a prefab/asset root: never in the scene, never active
 		internal bool m_placeholder;  // stands for an object made in the editor: GetComponent adds what is asked for
+		internal int m_fillDepth = 1; // how deep among the inspector fields filled with placeholders (what it adds fills no deeper than Engine.FillDepth)
 		internal bool m_keep;         // DontDestroyOnLoad
 		internal string m_tag = "Untagged";
 		public int layer;
@@ -81,7 +82,7 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
 			if (m_placeholder && !m_destroyed && typeof(Component).IsAssignableFrom(type) && Engine.CanCreate(type))
-				return Engine.AddComponent(this, type, true, 1);
+				return Engine.AddComponent(this, type, true, m_fillDepth);
 			return null;
 		}
 		public Component GetComponent(string type)
@@ -91,7 +92,7 @@ namespace UnityEngine
 			if (m_placeholder && !m_destroyed)
 			{
 				Type t = Engine.FindType(type, typeof(Component));
-				if (t != null && Engine.CanCreate(t)) return Engine.AddComponent(this, t, true, 1);
+				if (t != null && Engine.CanCreate(t)) return Engine.AddComponent(this, t, true, m_fillDepth);
 			}
 			return null;
 		}
@@ -111,7 +112,7 @@ namespace UnityEngine
 				T r = t.m_gameObject.GetComponentInChildren<T>();
 				if (r != null) return r;
 			}
-			return null;
+			return m_placeholder ? GetComponent<T>() : null;	// a placeholder's prefab had one (on its deepest first child)
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component

@@ -1,0 +1,117 @@
+// Tests of the tutorial job: the intro movie (shown once a day, skippable), the new user's NPC lines in the main
+// title, the tutorial skipped and rewarded (EV_TUT_C_A) and so marked done at the next start, the NPC dialog's
+// input rules.
+using System.IO;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+	// the game as the Player starts it: strings loaded (LoadingScene), then FirstScene. The plug-in flags are static, the
+	// plug-ins live on PluginManager: a fresh world (TestHost.Start) is a fresh app start for them too.
+	public static void StartFirstScene(bool skipIntro)
+	{
+		if (PluginManager.Instance.IsMercuryInit && PluginManager.Instance.Mercury == null)
+			typeof(PluginManager).GetField("b_initMercury", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		LocalizationData.LoadFontFromResources();
+		Localization.SetLocale(LANGUAGE_OPTION.USA, true);
+		TestHost.Load("FirstScene", 0.5f);
+		if (skipIntro && FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro") TestHost.Send("FirstScene", "OnSkipIntro");
+	}
+
+	static void NewDevice()
+	{
+		File.Delete(Application.persistentDataPath + "/intro.txt");
+		File.Delete(Application.persistentDataPath + "/patch/ver.txt");		// the patch (strings with it) downloaded again
+		if (Directory.Exists(Application.persistentDataPath))
+			foreach (string save in Directory.GetFiles(Application.persistentDataPath, "save2.txt", SearchOption.AllDirectories)) File.Delete(save);
+		UserInfo.Data.m_listFirstEnter.Clear();
+		UserInfo.Data.m_listEventComplete.Clear();
+	}
+
+	static string NpcLine()
+	{
+		NPC_Dialog npc = NPC_Dialog.Instance;
+		return npc == null || !npc.gameObject.activeInHierarchy ? null : npc.m_textLongDesc.Text;
+	}
+
+	[Fact]
+	public void NewUser_HearsTheNpcLines_SkipsTheTutorial_AndIsNotShownItAgain()
+	{
+		GameServer server = TestHost.Start();
+		server.User.events.RemoveAll(e => e.id.StartsWith("EV_TUT"));	// a user who has not done the tutorial
+		NewDevice();
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameCasting, UserInfo.eCurrInGameTutorial);
+		MainTitleScene title = MainTitleScene.Instance;
+
+		// the NPC's lines, one per touch (each after the dialog's input lock)
+		foreach (string key in new[] { "MainTitle_Tut_01", "MainTitle_Tut_02", "MainTitle_Tut_03" })
+		{
+			string line = Localization.Get(key);
+			Assert.NotEqual(key, line);
+			Assert.True(TestHost.Frames(() => NpcLine() == line, 10f), "line: " + line + " (shown: " + NpcLine() + ")");
+			Assert.True(title.Temp_m_vOrgPos);				// the main title is in its tutorial
+			TestHost.Frames(() => false, 1.6f);
+			NPC_Dialog.Instance.gameObject.SendMessage("OnYes");
+		}
+		// after the last line: the arrow to the boat and the "skip" panel
+		Assert.True(TestHost.Frames(() => title.m_objArrow.activeSelf, 5f), "arrow");
+
+		title.gameObject.SendMessage("OnTutAllSkip");
+		PopupSimpleConfirmCamera confirm = null;
+		Assert.True(TestHost.Frames(() => (confirm = LevelEnergyTests.Find<PopupSimpleConfirmCamera>()) != null, 5f), "skip confirm");
+		TestHost.Frames(() => false, 0.5f);
+		confirm.gameObject.SendMessage("OnYes1");
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd, 600f), "tutorial done");
+		Assert.Contains(server.User.events, e => e.id == "EV_TUT_C_A");
+		Assert.Equal("1", UserInfo.GetFirstEnter("EV_TUT_C_A"));
+		Assert.False(title.m_objArrow.activeSelf);
+		UserInfo.SaveNow();
+
+		// the next start: the tutorial is done, the main title shows no lines
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameCasting;
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title again");
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
+		TestHost.Frames(() => false, 3f);
+		Assert.Null(NpcLine());
+	}
+
+	[Fact]
+	public void Intro_PlaysOnceADay_AndSkippingItGoesStraightOn()
+	{
+		GameServer server = TestHost.Start();
+		NewDevice();
+		Assert.True(IntroInfo.IsShowIntroMovie());
+		StartFirstScene(false);
+		Assert.Equal("OnSkipIntro", FirstScene.Instance.m_btnBackground.methodToInvoke);	// the intro plays
+		Assert.False(IntroInfo.IsShowIntroMovie());						// and not again today
+
+		TestHost.Send("FirstScene", "OnSkipIntro");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+	}
+
+	[Fact]
+	public void NpcDialog_IgnoresATouchTooSoonAfterALine()
+	{
+		TestHost.Start();
+		LocalizationData.LoadFontFromResources();
+		Localization.SetLocale(LANGUAGE_OPTION.USA, true);
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameCasting;
+		TestHost.Load("MainTitleScene", 0.5f);
+		string first = Localization.Get("MainTitle_Tut_01"), second = Localization.Get("MainTitle_Tut_02");
+		Assert.True(TestHost.Frames(() => NpcLine() == first, 10f), "first line");
+		TestHost.Frames(() => false, 1.6f);
+		NPC_Dialog.Instance.OnYes();
+		Assert.True(TestHost.Frames(() => NpcLine() == second, 2f), "second line");
+		NPC_Dialog.Instance.OnYes();						// too soon: 0.7 s after each line
+		TestHost.Frames(() => false, 0.3f);
+		Assert.Equal(second, NpcLine());
+		TestHost.Frames(() => false, 0.6f);
+		NPC_Dialog.Instance.OnYes();
+		Assert.True(TestHost.Frames(() => NpcLine() == Localization.Get("MainTitle_Tut_03"), 2f), "third line");
+	}
+}
