@@ -225,6 +225,21 @@ namespace GameServerStandIn
 				shop.Add(j);
 			}
 			m_extra["inapp_shop"] = shop;
+			// the energy shop (EnergyShopInfo): energy for cash
+			JSONObject energy = JSONObject.arr;
+			foreach (StoredEnergyShop e in User.energy_shop)
+			{
+				JSONObject j = JSONObject.obj;
+				j.SetField("item_id", e.item_id);
+				j.SetField("order", e.order);
+				j.SetField("cash_price", e.cash_price);
+				j.SetField("add_energy", e.add_energy);
+				j.SetField("bonus_energy1", e.bonus_energy1);
+				j.SetField("bonus_energy2", e.bonus_energy2);
+				j.SetField("event_name", e.event_name);
+				energy.Add(j);
+			}
+			m_extra["energy_shop"] = energy;
 			return new FishingResSyncLive { m_iReturnCode = SUCCESS };
 		}
 

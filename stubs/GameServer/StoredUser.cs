@@ -122,6 +122,12 @@ namespace GameServerStandIn
 		public int add_cash, bonus_cash, add_gold, bonus_gold;
 	}
 
+	public class StoredEnergyShop
+	{
+		public string item_id = "", event_name = "";
+		public int order, cash_price, add_energy, bonus_energy1, bonus_energy2;
+	}
+
 	public class StoredEquipment
 	{
 		public string rod_id = "", reel_id = "", line_id = "", lure_id = "";
@@ -156,6 +162,7 @@ namespace GameServerStandIn
 		public List<StoredFriend> others = new List<StoredFriend>();
 		public List<StoredMail> mail = new List<StoredMail>();
 		public List<StoredPurchase> purchase_info = new List<StoredPurchase>();
+		public List<StoredEnergyShop> energy_shop = new List<StoredEnergyShop>();
 		public List<StoredBattle> battles = new List<StoredBattle>();
 		public List<StoredContest> contests = new List<StoredContest>();
 		public List<StoredBattleLog> battle_log = new List<StoredBattleLog>();

@@ -32,7 +32,7 @@ public class EquipTests
 		// and twice (NPC_Dialog's Hide from SetNextDesc and after): the popup may be there twice, the top one is used
 		PopupUpgradeCamera popup = null;
 		foreach (GameObject root in Engine.Roots)
-			if (root != null && root.GetComponent<PopupUpgradeCamera>() != null) popup = root.GetComponent<PopupUpgradeCamera>();
+			if (root != null && root.GetComponents<PopupUpgradeCamera>().Length > 0) popup = root.GetComponents<PopupUpgradeCamera>()[0];
 		Assert.NotNull(popup);
 		popup.gameObject.SendMessage(gold ? "OnBuyGold" : "OnBuyCash");
 		Wait(0.5f);

@@ -5,8 +5,11 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class EventMenuTests
+public class EventMenuTests : IDisposable
 {
+	readonly GameStateSnapshot m_state = new GameStateSnapshot();
+	public void Dispose() { m_state.Dispose(); }
+
 	static T Find<T>() where T : MonoBehaviour { return LevelEnergyTests.Find<T>(); }
 
 	static void StartFirstScene() { TutorialTests.StartFirstScene(true); }
@@ -21,7 +24,7 @@ public class EventMenuTests
 		FishingKeyValue entered = new FishingKeyValue();
 		entered.m_strID = "M_0001_01";
 		UserInfo.Data.m_listFirstEnter.Add(entered);
-		Engine.LoadScene("InGameScene");
+		TestHost.Load("InGameScene");						// (the fishing singleton of an earlier scene may still say Ready)
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 60f), "ready");
 

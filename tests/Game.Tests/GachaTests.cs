@@ -125,9 +125,11 @@ public class GachaTests
 	{
 		GameServer server = Open();
 		SwipeToTicketBox();
+		int slots = UserInfo.Data.m_iSlotRod;
 		UserInfo.Data.m_iSlotRod = UserInfo.Data.m_listItem.Count;
 
 		OpenBox();
+		UserInfo.Data.m_iSlotRod = slots;
 		Assert.Equal(Localization.Get("#GachaFullSlotMsg"), PopupText());
 		Assert.Equal(2, server.User.gacha_ticket);
 	}

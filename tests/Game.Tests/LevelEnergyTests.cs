@@ -7,8 +7,11 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class LevelEnergyTests
+public class LevelEnergyTests : IDisposable
 {
+	readonly GameStateSnapshot m_state = new GameStateSnapshot();
+	public void Dispose() { m_state.Dispose(); }
+
 	// the shown popup of that type, a scene root (looked up without GetComponent, which a placeholder answers by adding)
 	public static T Find<T>() where T : MonoBehaviour
 	{
@@ -100,37 +103,50 @@ public class LevelEnergyTests
 		Assert.Equal(UserInfo.EnergyState.Full, UserInfo.Instance.RefreshEnergy());
 	}
 
-	static PopupEnergyV2Item EnergyItem(int price, int add, int bonus)
+	// the energy shop of the top bar: its rows come with the live data (SyncLive), applied at the next swap
+	static PopupEnergyV2Camera OpenEnergyShop()
 	{
-		GameObject go = UnityEngine.Object.Instantiate(Resources.Load("UI/PopupPanel/PopupEnergyV2Camera")) as GameObject;
-		PopupEnergyV2Camera popup = go.GetComponent<PopupEnergyV2Camera>();
-		EnergyShopInfo info = new EnergyShopInfo { ItemID = "301", CashPrice = price, AddEnergy = add, BonusEnergy1 = bonus, Order = 0 };
-		popup.m_arrItemScript[0].Init(0, "301", popup.m_arrEnergyIcon[0], info);
-		return popup.m_arrItemScript[0];
+		FishingResSyncLive live = null;
+		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive r) { live = r; });
+		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
+		LiveServiceInfo.Swap();
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
+		TestHost.Load("WorldMapScene");
+		TopbarV2UI.Instance.gameObject.SendMessage("OnBuyEnergy");
+		PopupEnergyV2Camera popup = null;
+		Assert.True(TestHost.Frames(() => (popup = Find<PopupEnergyV2Camera>()) != null, 5f), "energy shop");
+		TestHost.Frames(() => false, 0.5f);
+		return popup;
 	}
 
 	[Fact]
 	public void BuyingEnergy_AddsItAndItsBonus_AndCostsItsPrice_OrFailsWithoutCash()
 	{
 		GameServer server = TestHost.Login();
+		PopupEnergyV2Camera popup = OpenEnergyShop();
+		Assert.Equal(5, EnergyShopInfo.InstanceList.Count);
 		int cash = UserInfo.Data.m_iCash, energy = UserInfo.Data.m_iEnergy, serverEnergy = server.User.energy;
 
-		PopupEnergyV2Item item = EnergyItem(10, 5, 2);
-		Assert.StartsWith("10 ", item.m_textRealPrice.Text);
+		PopupEnergyV2Item item = popup.m_arrItemScript[1];			// "302": 10 energy and 1 more, for 9 pearls
+		Assert.StartsWith("9 ", item.m_textRealPrice.Text);
 		item.gameObject.SendMessage("OnBuy");
 		Assert.True(TestHost.Frames(() => UserInfo.Data.m_iCash != cash, 5f), "bought");
-		Assert.Equal(cash - 10, UserInfo.Data.m_iCash);
-		Assert.Equal(energy + 7, UserInfo.Data.m_iEnergy);
-		Assert.Equal(cash - 10, server.User.cash);
-		Assert.Equal(serverEnergy + 7, server.User.energy);
+		Assert.Equal(cash - 9, UserInfo.Data.m_iCash);
+		Assert.Equal(energy + 11, UserInfo.Data.m_iEnergy);
+		Assert.Equal(cash - 9, server.User.cash);
+		Assert.Equal(serverEnergy + 11, server.User.energy);
+		Assert.True(TestHost.Frames(() => Find<PopupEnergyV2Camera>() == null, 5f), "the shop closes");
 
 		// more than the cash: the server refuses (-2), nothing changes, the "not enough" popup shows
-		EnergyItem(UserInfo.Data.m_iCash + 1, 5, 0).gameObject.SendMessage("OnBuy");
+		server.User.cash = UserInfo.Data.m_iCash = 4;
+		popup = OpenEnergyShop();
+		popup.m_arrItemScript[0].gameObject.SendMessage("OnBuy");		// "301": 5 pearls
 		PopupCamera fail = null;
 		Assert.True(TestHost.Frames(() => (fail = Find<PopupCamera>()) != null, 5f), "fail popup");
 		Assert.Equal("#BuyWaitFail_NotEnoughCash", fail.m_textContents.Text);
-		Assert.Equal(cash - 10, UserInfo.Data.m_iCash);
-		Assert.Equal(energy + 7, UserInfo.Data.m_iEnergy);
+		Assert.Equal(4, UserInfo.Data.m_iCash);
+		Assert.Equal(energy + 11, UserInfo.Data.m_iEnergy);
+		Assert.Equal(4, server.User.cash);
 	}
 
 	static bool LoginDailyBonus(GameServer server, out int tickets)

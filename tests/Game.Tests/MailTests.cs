@@ -104,10 +104,12 @@ public class MailTests
 	public void AnItemForAFullInventory_IsRefused_AndTheMailStays()
 	{
 		GameServer server = Open(user => user.mail.Insert(0, ItemMail()));
+		int slots = UserInfo.Data.m_iSlotRod;
 		UserInfo.Data.m_iSlotRod = UserInfo.Data.m_listItem.Count;
 
 		TestHost.Send(Item + "[0]", "OnTakeItem");
 		Wait(1f);
+		UserInfo.Data.m_iSlotRod = slots;
 		Assert.Equal(Localization.Get("#GachaFullSlotMsg"), PopupText());
 		Assert.Contains(UserInfo.Mail, m => m.m_nMailUID == 3003);
 		Assert.Contains(server.User.mail, m => m.uid == 3003);

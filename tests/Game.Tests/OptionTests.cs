@@ -1,11 +1,15 @@
 // Tests of the options job: the OptionScene as the Player reaches it (logged in), its popup's commands, and what
 // OptionInfo keeps in option.txt for the next start.
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class OptionTests
+public class OptionTests : IDisposable
 {
+	readonly GameStateSnapshot m_state = new GameStateSnapshot();
+	public void Dispose() { m_state.Dispose(); }
+
 	const string Popup = "PopupOptionCamera(Clone)";
 
 	static PopupOptionCamera OpenOptions()

@@ -93,8 +93,8 @@ public class ShopTests
 		foreach (GameObject root in Engine.Roots)
 		{
 			if (root == null || !root.activeSelf) continue;
-			T popup = root.GetComponentInChildren<T>();
-			if (popup != null) return popup;
+			T[] popups = root.GetComponentsInChildren<T>();      // (a placeholder adds what GetComponentInChildren asks)
+			if (popups.Length > 0) return popups[0];
 		}
 		return null;
 	}
@@ -208,6 +208,99 @@ public class ShopTests
 			Assert.Equal(items, UserInfo.Data.m_listItem.Count);
 			Assert.Equal(count + line.m_iCount, UserInfo.Instance.GetItem(held.m_nItemUID).m_iCount);
 			Assert.Equal(count + line.m_iCount, server.User.GetItem(held.m_nItemUID).count);
+		}
+		finally { server.Stop(); }
+	}
+
+	// ---- the cash and gold shops (PopupCashV2Camera, PopupCashV2Item: in-app billing -> FishingReqPurchaseEnd2)
+
+	// the shop open, with what FirstScene starts besides the login: the plug-ins (the billing) and the live data
+	static GameServer OpenWithBilling()
+	{
+		GameServer server = OpenShop(null);
+		PluginManager.Instance.Init();
+		Assert.True(TestHost.Frames(() => PluginManager.Instance.InAppPlugIn != null && InAppCallBack.IsStoreInit, 20f), "billing");
+		bool live = false;
+		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive res) { LiveServiceInfo.Swap(); live = true; });
+		Assert.True(TestHost.Frames(() => live), "live data");
+		Wait(0.5f);
+		return server;
+	}
+
+	// opens the cash (or gold) shop from the shop's top bar and touches the product of that order
+	static InappShopInfo BuyInApp(bool cash, int order)
+	{
+		TestHost.Send(Shop, cash ? "OnBuyCash" : "OnBuyGold");
+		Wait(0.5f);
+		InappShopInfo product = InappShopInfo.InstanceList.Find(i => i.Order == order && (cash ? i.CashBase : i.GoldBase) > 0);
+		TestHost.Send("PopupCashV2Camera(Clone)/m_arrItemScript" + order + (order == 0 ? "[1]" : ""), "OnBuy");
+		Wait(2f);
+		return product;
+	}
+
+	[Fact]
+	public void InAppPurchase_Unpaid_AddsNoCash_AndSaysSo()
+	{
+		GameServer server = OpenWithBilling();
+		try
+		{
+			Assert.False(DRATADEXInAppPlugin.TestAnswerPaid);
+			int cash = UserInfo.Data.m_iCash, gold = UserInfo.Data.m_iGold;
+
+			BuyInApp(true, 1);
+			Assert.Equal(Shown("#BuyWaitFail"), PopupText());
+			Assert.Equal(cash, UserInfo.Data.m_iCash);
+			Assert.Equal(cash, server.User.cash);
+			Assert.Equal(gold, server.User.gold);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void InAppPurchase_Paid_GetsTheCashAndTheGoldThroughTheServersAnswer()
+	{
+		DRATADEXInAppPlugin.TestAnswerPaid = true;
+		GameServer server = null;
+		try
+		{
+			server = OpenWithBilling();
+			int cash = UserInfo.Data.m_iCash, gold = UserInfo.Data.m_iGold;
+
+			InappShopInfo pearls = BuyInApp(true, 1);
+			Assert.Equal(cash + pearls.CashBase + pearls.CashBonus1, UserInfo.Data.m_iCash);
+			Assert.Null(Showing<PopupCashV2Camera>());        // bought: the shop closes
+
+			InappShopInfo coins = BuyInApp(false, 2);
+			Assert.Equal(gold + coins.GoldBase + coins.GoldBonus1, UserInfo.Data.m_iGold);
+			Assert.Equal(cash + pearls.CashBase + pearls.CashBonus1, UserInfo.Data.m_iCash);
+
+			Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
+			Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
+		}
+		finally
+		{
+			DRATADEXInAppPlugin.TestAnswerPaid = false;
+			if (server != null) server.Stop();
+		}
+	}
+
+	[Fact]
+	public void PurchaseEnd_WithoutAPaidReceipt_GrantsNothing()
+	{
+		GameServer server = TestHost.Login();
+		try
+		{
+			int cash = server.User.cash;
+			FishingResPurchaseEnd2 answer = null;
+			FishingReqPurchaseEnd2 req = new FishingReqPurchaseEnd2();
+			req.m_strItemID = "206";
+			req.m_strMarketID = "GO";
+			req.m_strGoogleReceipt = "206.orderkey1";       // no store answered it paid
+			PhpManager.Instance.SendRequest(req, delegate(FishingResPurchaseEnd2 res) { answer = res; });
+			Assert.True(TestHost.Frames(() => answer != null));
+			Assert.True(answer.IsReturnFail);
+			Assert.Equal(cash, server.User.cash);
+			Assert.Equal(cash, UserInfo.Data.m_iCash);
 		}
 		finally { server.Stop(); }
 	}

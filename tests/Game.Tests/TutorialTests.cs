@@ -6,8 +6,11 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests
+public class TutorialTests : System.IDisposable
 {
+	readonly GameStateSnapshot m_state = new GameStateSnapshot();
+	public void Dispose() { m_state.Dispose(); }
+
 	// the game as the Player starts it: strings loaded (LoadingScene), then FirstScene. The plug-in flags are static, the
 	// plug-ins live on PluginManager: a fresh world (TestHost.Start) is a fresh app start for them too.
 	public static void StartFirstScene(bool skipIntro)
@@ -113,5 +116,21 @@ public class TutorialTests
 		TestHost.Frames(() => false, 0.6f);
 		NPC_Dialog.Instance.OnYes();
 		Assert.True(TestHost.Frames(() => NpcLine() == Localization.Get("MainTitle_Tut_03"), 2f), "third line");
+	}
+}
+
+// What a test of these jobs changes in the process-wide game state (static in the game's code), put back after it
+// so that the next test starts as a fresh app would: no popup on the stack, the tutorial state as it was.
+public sealed class GameStateSnapshot : System.IDisposable
+{
+	readonly UserInfo.InGameTutorialV2 m_tutorial = UserInfo.eCurrInGameTutorial;
+	readonly string m_lastLeaveMap = MapInfo.m_strLastLeaveMapID;
+
+	public void Dispose()
+	{
+		PopupCameraManager.PopAll();
+		FirstScene.ServerNotice.Clear();
+		UserInfo.eCurrInGameTutorial = m_tutorial;
+		MapInfo.m_strLastLeaveMapID = m_lastLeaveMap;
 	}
 }

@@ -11,7 +11,8 @@ using UnityEngine;
 ///
 /// Wire format (both sides: this class and stubs/GameServer):
 ///   POST {GAME_SERVER_URL}packet   body: {"pk":req packet id, "hub_uid", "user_uid", "client_uid", "data":{req.Write(json)}}
-///                                  answer: {"pk":res packet id, "user_uid", "data":{res json}[, "reward_levelup_data":{...}][, "notice":["..."]]}
+///                                  answer: {"pk":res packet id, "user_uid", "data":{res json}[, "reward_levelup_data":{...}][, "notice":["..."]]
+///                                         [, SyncLive: "contest_list", "inapp_shop", "energy_shop"]}
 ///   POST {GAME_SERVER_URL}simple   body: {"name":"SReqXxx", "hub_uid", "user_uid", "client_uid", "data":{public fields}}
 ///                                  answer: {"success":true|false, "data":{public fields of SResXxx}}
 /// A failed call (no answer, HTTP error, unreadable answer) calls back with a fresh response
@@ -250,6 +251,7 @@ public class PhpManager : MonoBehaviour
 			if (res is FishingResGetFishingBattle) ProcFishingBattle(jres);
 			if (res is FishingResSyncLive && jres.IsExists("contest_list")) ProcContest(jres);
 			if (res is FishingResSyncLive && jres.IsExists("inapp_shop")) ProcInappShop(jres);
+			if (res is FishingResSyncLive && jres.IsExists("energy_shop")) ProcEnergyShop(jres);
 		}
 		else
 		{
@@ -321,6 +323,25 @@ public class PhpManager : MonoBehaviour
 		InappShopInfo.LastList = list;
 	}
 
+	/// 에너지 상점 (응답의 "energy_shop") 을 EnergyShopInfo.LastList 에 (LiveServiceInfo.Swap 에서 적용)
+	static void ProcEnergyShop(JSONObject jres)
+	{
+		List<EnergyShopInfo> list = new List<EnergyShopInfo>();
+		foreach (JSONObject j in safeList(jres["energy_shop"]))
+		{
+			EnergyShopInfo info = new EnergyShopInfo();
+			info.ItemID = j["item_id"].safeStr;
+			info.Order = j["order"].safeInt;
+			info.CashPrice = j["cash_price"].safeInt;
+			info.AddEnergy = j["add_energy"].safeInt;
+			info.BonusEnergy1 = j["bonus_energy1"].safeInt;
+			info.BonusEnergy2 = j["bonus_energy2"].safeInt;
+			info.EventName = j["event_name"].safeStr;
+			list.Add(info);
+		}
+		EnergyShopInfo.LastList = list;
+	}
+
 	/// 대회 목록 (응답의 "contest_list") 을 UserInfo 에
 	static void ProcContest(JSONObject jres)
 	{
@@ -386,6 +407,8 @@ public class PhpManager : MonoBehaviour
 	static void ProcEventComplete(FishingReqEventReward req, FishingResEventReward res)
 	{
 		if (res.IsReturnFail && !res.IsReturn(FishingResEventReward.ReturnCode_Fail_AlreadyExists))
+			return;
+		if (req.m_strEventID == null || !req.m_strEventID.StartsWith("EV_"))	// quests and fish books keep their own lists
 			return;
 
 		UserInfo.Instance.AppendEvent(req.m_strEventID, "1");
