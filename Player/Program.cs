@@ -14,7 +14,7 @@ public static class Program
 	public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
 	{
 		{ "LoadingScene", new[] { "LoadingScene" } },
-		{ "FirstScene", new[] { "FirstScene" } },
+		{ "FirstScene", new[] { "IntroMovie", "FirstScene" } },
 		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship" } },
 		{ "WorldMapScene", new[] { "WorldMapSceneManager", "TopbarV2UI", "WorldMapUI", "WorldMapBottomUI", "UI Camera" } },
 		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage", "TopbarV2UI", "PopupInGamePauseCamera" } },
@@ -35,15 +35,25 @@ public static class Program
 
 	static readonly string[] WorldMapPage = { "MapBG", "Loc01/DescBG", "Loc01/StateIcon", "Loc01/Lv", "Loc01/Name", "Loc02/DescBG", "Loc02/StateIcon", "Loc02/Lv", "Loc02/Name", "Loc03/DescBG", "Loc03/StateIcon", "Loc03/Lv", "Loc03/Name", "Loc04" };
 
+	// the tags of scene roots (the main camera carries the scene's camera script)
+	public static readonly Dictionary<string, string> Tags = new Dictionary<string, string>
+	{
+		{ "IntroMovie", "MainCamera" },
+		{ "CreditProc", "MainCamera" },
+	};
+
 	// the children that the code finds by walking a prefab or scene object (UnityUtil.GetChild), as its file holds them:
 	// Resources folder or path (the prefabs loaded from it), or scene object name -> child paths
 	public static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]>
 	{
 		{ "Map/Prefabs", new[] { "msh_wave000", "msh_all_sky001", "msh_m001_001" } },
+		{ "Item/Rod/Prefabs", new[] { "Dummy_guide001", "Dummy_guide002", "Dummy_guide003", "Dummy_guide004", "Dummy_guide005", "Dummy_guide006",
+			"Bone rod 01", "Bone rod 02", "Bone rod 03", "Bone rod 04", "Bone rod 05", "Bone rod 06", "Bone rod 07" } },
 		{ "Map/Prefabs/M_0001_01", new[] { "feb_neon/msh_neon" } },
 		{ "Fish/Prefabs", new[] { "Model/Mesh" } },
 		{ "GachaV2UICamera", new[] { "m_gacha3dBoxUI/m_tmCashBox/Model", "m_gacha3dBoxUI/m_tmTicketBox/Model", "m_gacha3dBoxUI/m_tmGoldBox/Model",
 			"m_gacha3dBoxUI/m_tmCashKey/Model", "m_gacha3dBoxUI/m_tmGoldKey/Model", "m_gacha3dBoxUI/m_tmBasicKey/Model" } },
+		{ "Effect/Prefabs/feb_Twinkle", new[] { "msh_twinkle" } },
 		{ "Effect/Prefabs/feb_firew001", new[] { "Emitter" } },
 		{ "Effect/Prefabs/feb_firew002", new[] { "Emitter" } },
 		{ "Effect/Prefabs/feb_firew003", new[] { "Emitter" } },
@@ -62,6 +72,7 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		foreach (KeyValuePair<string, string[]> c in Children) Engine.RegisterChildren(c.Key, c.Value);
+		foreach (KeyValuePair<string, string> t in Tags) Engine.RegisterTag(t.Key, t.Value);
 		System.Reflection.Assembly game = System.Reflection.Assembly.Load("Game");
 		foreach (KeyValuePair<string, string[]> scene in Scenes)
 		{

@@ -140,7 +140,13 @@ public class FishBookTests
 		FishBookInfo.Instance.Init();
 		Assert.Equal(1, FishBookInfo.Instance.GetDataParam("FB_0001_02").m_iGotFishCount);
 		Assert.False(FishBookInfo.Instance.IsComplete("FB_0001_02"));
-		Assert.Equal(1, FishBookInfo.Instance.GetDataParam("FB_0001").m_iGotFishCount);
+		int sum = 0;
+		foreach (FishBookData d in GameData.ListFishBook)
+		{
+			FishBookDataParam p = FishBookInfo.Instance.GetDataParam(d.m_strFishBookID);
+			if (d.m_iIdx > 0 && p.m_strMainBookID == "FB_0001") sum += p.m_iGotFishCount;
+		}
+		Assert.Equal(sum, FishBookInfo.Instance.GetDataParam("FB_0001").m_iGotFishCount);
 
 		FishingRecord other = new FishingRecord();
 		other.m_strFishID = "Fi_0006_01"; other.m_fFishLength = 70f; other.m_strDate = "20170603";

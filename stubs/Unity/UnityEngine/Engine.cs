@@ -35,6 +35,9 @@ namespace UnityEngine
 		// folder or path (the prefabs loaded from it) or the name of a scene object (scene table root, found by tag)
 		static readonly Dictionary<string, string[]> s_knownChildren = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
 		public static void RegisterChildren(string key, params string[] children) { s_knownChildren[key] = children; }
+		// the tag a scene root carries, by its name (MainCamera: the object FindWithTag("MainCamera") finds)
+		static readonly Dictionary<string, string> s_rootTags = new Dictionary<string, string>();
+		public static void RegisterTag(string rootName, string tag) { s_rootTags[rootName] = tag; }
 		internal static void AddKnownChildren(GameObject go, params string[] keys)
 		{
 			string[] children;
@@ -64,6 +67,8 @@ namespace UnityEngine
 			{
 				GameObject go = new GameObject(t.Name);
 				go.m_placeholder = true;
+				string tag;
+				if (s_rootTags.TryGetValue(t.Name, out tag)) go.m_tag = tag;
 				AddComponentNoLife(go, t, true, 0);
 				AddKnownChildren(go, t.Name);
 				made.Add(go);
@@ -593,6 +598,33 @@ namespace UnityEngine
 						for (int i = 1; i < FillArrayCount; i++) a.SetValue(MakePlaceholder(mb, et, f.Name + i, depth), i);
 						f.SetValue(mb, a);
 					}
+					else if (ft.IsArray && ft.GetArrayRank() == 1 && ft.GetElementType().IsDefined(typeof(SerializableAttribute), false)
+						&& ft.GetElementType().IsClass && ft.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+					{
+						// an array of serializable entries (CreditUIObject.m_CreditData): entries whose object fields are placeholders
+						Array cur = f.GetValue(mb) as Array;
+						if (cur != null && cur.Length > 0) continue;
+						Type et = ft.GetElementType();
+						Array a = Array.CreateInstance(et, FillArrayCount);
+						for (int i = 0; i < FillArrayCount; i++)
+						{
+							object entry = Activator.CreateInstance(et);
+							foreach (FieldInfo ef in et.GetFields(BindingFlags.Instance | BindingFlags.Public))
+							{
+								string n = f.Name + i + "_" + ef.Name;
+								if (typeof(Object).IsAssignableFrom(ef.FieldType))
+									ef.SetValue(entry, MakePlaceholder(mb, ef.FieldType, n, depth));
+								else if (ef.FieldType.IsArray && typeof(Object).IsAssignableFrom(ef.FieldType.GetElementType()))
+								{
+									Array inner = Array.CreateInstance(ef.FieldType.GetElementType(), FillArrayCount);
+									for (int j = 0; j < FillArrayCount; j++) inner.SetValue(MakePlaceholder(mb, ef.FieldType.GetElementType(), n + j, depth), j);
+									ef.SetValue(entry, inner);
+								}
+							}
+							a.SetValue(entry, i);
+						}
+						f.SetValue(mb, a);
+					}
 					else if (typeof(Object).IsAssignableFrom(ft))
 					{
 						if (f.GetValue(mb) != null) continue;
@@ -610,6 +642,12 @@ namespace UnityEngine
 				for (Transform up = owner.m_gameObject.m_transform; up != null; up = up.m_parent)
 					foreach (Component c in up.m_gameObject.m_components)
 						if (c.GetType() == type && !c.m_destroyed) return c;
+			// in a scene, a script field whose class a scene root carries refers to that root (roots are made in table order)
+			if (typeof(MonoBehaviour).IsAssignableFrom(type) && depth == 0 && !owner.m_gameObject.m_asset)
+				foreach (GameObject root in s_roots)
+					if (root.m_placeholder && !root.m_destroyed && root != owner.m_gameObject)
+						foreach (Component c in root.m_components)
+							if (c.GetType() == type && !c.m_destroyed) return c;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Transform) && !CanCreate(type)) return null;

@@ -196,6 +196,7 @@ public class FishingState
 
 		popup.SetContestValue(m_reqFish, m_resFish);
 		popup.Show(InGameInfo.IsTutorialMode, 0.5f, OnLandingSuccessEvent);
+		if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the fish's exp fills the top bar; a new level shows its popup over this one
 	}
 
 	public void OnLandingSuccessEvent(LandingSuccessEvent evt)
