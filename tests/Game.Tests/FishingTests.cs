@@ -1,31 +1,18 @@
 // Tests of the fishing state rules (FishingManager, the fishing states, FightingUtil), driving the game's own code:
-// the in-game scene as the Player loads it, the server stand-in in-process, frames stepped by hand.
-using System;
+// the in-game scene entered from the world map as the Player does, the server stand-in in-process, frames stepped by hand.
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
 public class FishingTests
 {
-	const string MapID = "M_0001_01";
+	// the world map opens on page 2 for the stored user (level 5): its first location is M_0002_01 (fish up to 180 cm);
+	// a page back, M_0001_01 has the smallest fish
+	const string MapID = "M_0002_01";
+	const string FirstMapID = "M_0001_01";
 
-	// steps frames of dt game seconds until done() or the game time is up
-	static bool Frames(Func<bool> done, float gameSeconds, float dt = 0.05f)
-	{
-		Stopwatch clock = Stopwatch.StartNew();
-		float t = 0f;
-		while (!done())
-		{
-			if (t > gameSeconds || clock.Elapsed.TotalSeconds > 60) return false;
-			Engine.Step(dt);
-			t += dt;
-			Thread.Sleep(1);
-		}
-		return true;
-	}
+	static bool Frames(System.Func<bool> done, float gameSeconds) { return TestHost.Frames(done, gameSeconds); }
 
 	static List<string> MapFishIDs(string strMapID)
 	{
@@ -86,21 +73,21 @@ public class FishingTests
 			System.IO.File.WriteAllBytes(dir + patch.name, server.Patch.Get(server.Patch.Version, "android", patch.name));
 	}
 
-	static GameServer EnterMap()
+	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
+	static GameServer EnterMap(bool firstMap = false)
 	{
 		GameData.Load();
 		UserInfo.Instance.Load();	// FirstScene loads the saved user before its login (the fish book with it)
 		GameServer server = TestHost.Login();
-		if (Environment.GetEnvironmentVariable("FJ_LOG") != null) Engine.Log = s => System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("FJ_LOG"), s + "\n");
 		InstallPatch(server);
-
 		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
-		MapInfo.m_strMapID = MapID;
-		FishingKeyValue entered = new FishingKeyValue();
-		entered.m_strID = MapID;
-		UserInfo.Data.m_listFirstEnter.Add(entered);
-
-		Engine.LoadScene("InGameScene");
+		WorldMapData.nSelMapPage = -1;
+		TestHost.Load("WorldMapScene");
+		if (firstMap) TestHost.Send("WorldMapUI", "TapPrevMapButton");
+		TestHost.Send("WorldMapUI", "TapMap01Button");
+		TestHost.Send("PopupWorldmapCamera(Clone)", "OnYes");
+		Assert.True(Frames(() => Application.loadedLevelName == "InGameScene", 5f));
+		Assert.Equal(firstMap ? FirstMapID : MapID, MapInfo.currentMap.m_strID);
 
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		Assert.True(Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 30f),
@@ -117,7 +104,7 @@ public class FishingTests
 		Assert.True(EquipInfo.m_fCurrDrivingDist >= TackleData.fDrivingStdDist);
 
 		Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 20f), "bite: " + proc.m_eFishingState);
-		Assert.Contains(TargetFishInfo.currentFish.m_strID, MapFishIDs(MapID));
+		Assert.Contains(TargetFishInfo.currentFish.m_strID, MapFishIDs(MapInfo.currentMap.m_strID));
 
 		proc.m_uiInGamePanel.gameObject.SendMessage("OnHooking");
 		Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Fighting, 10f), "fighting: " + proc.m_eFishingState);
@@ -133,10 +120,7 @@ public class FishingTests
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			CastAndHook(proc);
 
-			// a strong run while the reel is held: the tension goes over 1 and the line breaks
-			TargetFishInfo.m_fVirtualDist = 40f;
-			proc.m_FishObject.SetFightingCycleState(FIGHTING_CYCLE_STATE.Fighting3StepCycle);
-			EquipInfo.m_fCurrTensionRatio = 0.9f;
+			// the reel held down: the tension goes over 1 and the line breaks
 			proc.m_uiInGamePanel.gameObject.SendMessage("OnReelDown");
 
 			Assert.True(Frames(() => proc.m_eFishingState != FISHING_STATE.Fighting, 5f));
@@ -146,7 +130,7 @@ public class FishingTests
 			// the fish flees, then the fail popup; giving up goes back to Ready
 			proc.m_uiInGamePanel.gameObject.SendMessage("OnReelUp");
 			Assert.True(Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, 10f));
-			FishingManager.Instance.fishingState.OnLandingFailEvent(LandingFailEvent.GiveUp);
+			PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 10f), "after fail: " + proc.m_eFishingState);
 		}
 		finally { server.Stop(); }
@@ -162,8 +146,6 @@ public class FishingTests
 			CastAndHook(proc);
 
 			// never reeling: the tension falls to 0 and stays there, the fish gets away
-			proc.m_FishObject.SetFightingCycleState(FIGHTING_CYCLE_STATE.Fighting1StepCycle);
-			TargetFishInfo.m_fVirtualDist = 15f;
 			Assert.True(Frames(() => proc.m_eFishingState != FISHING_STATE.Fighting, FightingUtil.fLooseTensionTime + 5f));
 			Assert.Equal(FISHING_STATE.LooseTension, proc.m_eFishingState);
 			Assert.Equal(TargetFishInfo.LineBreakReason.TensionLow, TargetFishInfo.LastLineBreakReason);
@@ -174,14 +156,14 @@ public class FishingTests
 	[Fact]
 	public void CarefulReeling_LandsAFishOfTheMap_AndShowsTheReward()
 	{
-		GameServer server = EnterMap();
+		GameServer server = EnterMap(true);
 		try
 		{
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			int goldBefore = UserInfo.Data.m_iGold;
 			CastAndHook(proc);
 
-			// reel while the tension is below the power zone, let go above it
+			// reel, and let go only while the tension is near breaking
 			TargetFishInfo.m_fVirtualDist = 15f;
 			GameObject panel = proc.m_uiInGamePanel.gameObject;
 			bool reeling = false;
@@ -190,8 +172,8 @@ public class FishingTests
 				FISHING_STATE s = proc.m_eFishingState;
 				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
 				float t = EquipInfo.m_fCurrTensionRatio;
-				if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
-				else if (reeling && t > 0.8f) { panel.SendMessage("OnReelUp"); reeling = false; }
+				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
 				return false;
 			}, 180f);
 			panel.SendMessage("OnReelUp");
@@ -203,14 +185,14 @@ public class FishingTests
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
 			PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
 			Assert.NotNull(popup);
-			Assert.Contains(popup.m_strSetFishID, MapFishIDs(MapID));
+			Assert.Contains(popup.m_strSetFishID, MapFishIDs(FirstMapID));
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);
 			Assert.Equal(TargetFishInfo.m_fFishLength, popup.m_fSetFishLen);
 
 			// selling sends FishReward: the server adds the gold, the popup closes, and it is Ready again
 			int reward = popup.m_iSetGold;
-			FishingManager.Instance.fishingState.OnLandingSuccessEvent(LandingSuccessEvent.Sell);
+			popup.gameObject.SendMessage("OnSell");
 			Assert.True(Frames(() => server.User.gold == goldBefore + reward, 10f), "gold " + server.User.gold + " expected " + (goldBefore + reward));
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
 		}
