@@ -42,11 +42,22 @@ public static class Program
 		{ "CreditProc", "MainCamera" },
 	};
 
+	// the scene scripts whose inspector fields the scene file leaves empty: they load or find everything they hold
+	public static readonly string[] Unfilled = { "IntroMovie", "CreditProc" };
+
+	// arrays of serializable entries as the prefab holds them: "Class.field" -> each entry's number of objects
+	// (CreditUIObject.m_CreditData: one entry per credit title, one name text per name)
+	public static readonly Dictionary<string, int[]> EntryArrays = new Dictionary<string, int[]>
+	{
+		{ "CreditUIObject.m_CreditData", new[] { 1, 1, 1, 1, 1, 2, 4, 2, 1, 1, 1, 4, 2, 11, 5, 4, 1, 10, 7, 18, 1 } },
+	};
+
 	// the children that the code finds by walking a prefab or scene object (UnityUtil.GetChild), as its file holds them:
 	// Resources folder or path (the prefabs loaded from it), or scene object name -> child paths
 	public static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]>
 	{
 		{ "Map/Prefabs", new[] { "msh_wave000", "msh_all_sky001", "msh_m001_001" } },
+		{ "CreditUIObject", new[] { "m_CreditData20_m_tmParent/m_tmLastCredit" } },	// the end mark under the last credit ("Thank you for playing")
 		{ "Item/Rod/Prefabs", new[] { "Dummy_guide001", "Dummy_guide002", "Dummy_guide003", "Dummy_guide004", "Dummy_guide005", "Dummy_guide006",
 			"Bone rod 01", "Bone rod 02", "Bone rod 03", "Bone rod 04", "Bone rod 05", "Bone rod 06", "Bone rod 07" } },
 		{ "Map/Prefabs/M_0001_01", new[] { "feb_neon/msh_neon" } },
@@ -73,6 +84,8 @@ public static class Program
 	{
 		foreach (KeyValuePair<string, string[]> c in Children) Engine.RegisterChildren(c.Key, c.Value);
 		foreach (KeyValuePair<string, string> t in Tags) Engine.RegisterTag(t.Key, t.Value);
+		foreach (string u in Unfilled) Engine.RegisterUnfilled(u);
+		foreach (KeyValuePair<string, int[]> e in EntryArrays) Engine.RegisterEntryArray(e.Key, e.Value);
 		System.Reflection.Assembly game = System.Reflection.Assembly.Load("Game");
 		foreach (KeyValuePair<string, string[]> scene in Scenes)
 		{

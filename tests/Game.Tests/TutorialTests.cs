@@ -98,6 +98,32 @@ public class TutorialTests : System.IDisposable
 	}
 
 	[Fact]
+	public void Intro_NotSkipped_PlaysTheCatchThrough_ThenTheLoginGoesOn()
+	{
+		TestHost.Start();
+		NewDevice();
+		System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+		System.Action<string> keep = Engine.Log;
+		Engine.Log = s => { if (s.Contains("Exception")) errors.Add(s); keep(s); };
+		try
+		{
+			StartFirstScene(false);
+			IntroMovie intro = FirstScene.Instance.m_Intro;
+			System.Collections.Generic.List<INTRO_STATE> seen = new System.Collections.Generic.List<INTRO_STATE>();
+			// cast, wait, bite, fight: the fish's jump ends the movie (Ending), then the title shows (and sets Ending again)
+			Assert.True(TestHost.Frames(() =>
+			{
+				if (seen.Count == 0 || seen[seen.Count - 1] != intro.m_eIntroState) seen.Add(intro.m_eIntroState);
+				return FirstScene.Instance.m_btnBackground.methodToInvoke != "OnSkipIntro";
+			}, 60f), "intro end");
+			Assert.Equal("Idle,Ready,Casting,Idle,Waiting,Hooking,Braking,Fighting,Ending,Idle,Ending", string.Join(",", seen));
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+			Assert.Empty(errors);
+		}
+		finally { Engine.Log = keep; }
+	}
+
+	[Fact]
 	public void NpcDialog_IgnoresATouchTooSoonAfterALine()
 	{
 		TestHost.Start();

@@ -14,9 +14,10 @@ public class WorldMapTests
 	static GameServer EnterWorldMap()
 	{
 		GameData.Load();
+		if (System.IO.Directory.Exists(UserInfo.MakeSaveDir())) System.IO.Directory.Delete(UserInfo.MakeSaveDir(), true);	// a device with no save of an earlier test
 		UserInfo.Instance.Load();	// FirstScene loads the saved user before its login (the fish book with it)
 		GameServer server = TestHost.Login();
-		if (System.Environment.GetEnvironmentVariable("FJ_LOG") != null) Engine.Log = s => System.IO.File.AppendAllText(System.Environment.GetEnvironmentVariable("FJ_LOG"), s + "\n");
+		PopupCameraManager.PopAll();	// no popup of an earlier world is open
 		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
 		WorldMapData.nSelMapPage = -1;
 		TestHost.Load("WorldMapScene");
@@ -43,6 +44,7 @@ public class WorldMapTests
 			Assert.Equal("M_0002_01", MapInfo.currentMap.m_strID);
 			TestHost.Send(Popup, "OnYes");
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 5f), Application.loadedLevelName);
+			TestHost.Frames(() => false, 0.5f);
 			Assert.Equal("M_0002_01", MapInfo.currentMap.m_strID);
 			Assert.Equal(0, WorldMapData.nSelLocIndex);
 		}
@@ -90,6 +92,7 @@ public class WorldMapTests
 
 			TestHost.Send(Popup, "OnYes");
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 5f), Application.loadedLevelName);
+			TestHost.Frames(() => false, 0.5f);
 			Assert.Equal("M_0002_02", MapInfo.currentMap.m_strID);
 		}
 		finally { server.Stop(); }

@@ -38,12 +38,24 @@ namespace UnityEngine
 		// the tag a scene root carries, by its name (MainCamera: the object FindWithTag("MainCamera") finds)
 		static readonly Dictionary<string, string> s_rootTags = new Dictionary<string, string>();
 		public static void RegisterTag(string rootName, string tag) { s_rootTags[rootName] = tag; }
+		// the scene scripts whose inspector fields the scene file leaves empty (the script makes or finds all it holds)
+		static readonly HashSet<string> s_unfilled = new HashSet<string>();
+		public static void RegisterUnfilled(string className) { s_unfilled.Add(className); }
+		// the lengths of a script's array of serializable entries as its prefab holds them ("Class.field" -> for each
+		// entry the length of its object arrays; as many entries as lengths)
+		static readonly Dictionary<string, int[]> s_entryArrays = new Dictionary<string, int[]>();
+		public static void RegisterEntryArray(string classField, params int[] innerLengths) { s_entryArrays[classField] = innerLengths; }
+		static readonly HashSet<Transform> s_knownMade = new HashSet<Transform>();
 		internal static void AddKnownChildren(GameObject go, params string[] keys)
 		{
 			string[] children;
 			foreach (string key in keys)
 				if (s_knownChildren.TryGetValue(key, out children))
-					foreach (string child in children) go.m_transform.Find(child);
+					foreach (string child in children)
+					{
+						Transform t = go.m_transform;
+						foreach (string part in child.Split('/')) if ((t = t.Find(part)) != null) s_knownMade.Add(t);
+					}
 		}
 
 		public static void LoadScene(string name)
@@ -123,7 +135,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in s_roots.ToArray()) DestroyNow(go);
-			s_roots.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear();
+			s_roots.Clear(); s_knownMade.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear();
 			s_pendingLevel = null;
 			Resources.s_cache.Clear();
 			Time.s_time = Time.s_realtime = Time.s_deltaTime = Time.s_unscaledDelta = Time.s_levelLoadTime = 0f;
@@ -579,6 +591,7 @@ namespace UnityEngine
 
 		static void FillInspector(MonoBehaviour mb, int depth)
 		{
+			if (s_unfilled.Contains(mb.GetType().Name)) return;
 			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				if (t.Namespace == "UnityEngine") continue;
@@ -605,19 +618,28 @@ namespace UnityEngine
 						Array cur = f.GetValue(mb) as Array;
 						if (cur != null && cur.Length > 0) continue;
 						Type et = ft.GetElementType();
-						Array a = Array.CreateInstance(et, FillArrayCount);
-						for (int i = 0; i < FillArrayCount; i++)
+						int[] lengths;
+						if (!s_entryArrays.TryGetValue(t.Name + "." + f.Name, out lengths)) lengths = null;
+						int count = lengths != null ? lengths.Length : FillArrayCount;
+						Array a = Array.CreateInstance(et, count);
+						for (int i = 0; i < count; i++)
 						{
 							object entry = Activator.CreateInstance(et);
+							Transform under = null;		// the entry's own transform (its first): its other objects sit under it
 							foreach (FieldInfo ef in et.GetFields(BindingFlags.Instance | BindingFlags.Public))
 							{
 								string n = f.Name + i + "_" + ef.Name;
 								if (typeof(Object).IsAssignableFrom(ef.FieldType))
-									ef.SetValue(entry, MakePlaceholder(mb, ef.FieldType, n, depth));
+								{
+									Object o = MakePlaceholder(mb, ef.FieldType, n, depth, under);
+									ef.SetValue(entry, o);
+									if (under == null && ef.FieldType == typeof(Transform)) under = (Transform)o;
+								}
 								else if (ef.FieldType.IsArray && typeof(Object).IsAssignableFrom(ef.FieldType.GetElementType()))
 								{
-									Array inner = Array.CreateInstance(ef.FieldType.GetElementType(), FillArrayCount);
-									for (int j = 0; j < FillArrayCount; j++) inner.SetValue(MakePlaceholder(mb, ef.FieldType.GetElementType(), n + j, depth), j);
+									int n2 = lengths != null ? lengths[i] : FillArrayCount;
+									Array inner = Array.CreateInstance(ef.FieldType.GetElementType(), n2);
+									for (int j = 0; j < n2; j++) inner.SetValue(MakePlaceholder(mb, ef.FieldType.GetElementType(), n + j, depth, under), j);
 									ef.SetValue(entry, inner);
 								}
 							}
@@ -635,7 +657,7 @@ namespace UnityEngine
 			}
 		}
 
-		static Object MakePlaceholder(MonoBehaviour owner, Type type, string name, int depth)
+		static Object MakePlaceholder(MonoBehaviour owner, Type type, string name, int depth, Transform parent = null)
 		{
 			// a script field that names the very class of a script above it in the prefab is its reference back to that object
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
@@ -651,11 +673,20 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Transform) && !CanCreate(type)) return null;
+				// a field named after a child that the prefab holds (Children table, made before the script) refers to it
+				Transform known = FindPlaceholder(owner.m_gameObject.m_transform, name);
+				if (known != null)
+				{
+					if (type == typeof(GameObject)) return known.m_gameObject;
+					if (type == typeof(Transform)) return known;
+					return known.m_gameObject.GetComponent(type);
+				}
+				Transform under = parent ?? owner.m_gameObject.m_transform;
 				GameObject child = new GameObject(name, true);
 				child.m_placeholder = true;
 				child.m_fillDepth = depth + 1;
-				child.m_transform.m_parent = owner.m_gameObject.m_transform;
-				owner.m_gameObject.m_transform.m_children.Add(child.m_transform);
+				child.m_transform.m_parent = under;
+				under.m_children.Add(child.m_transform);
 				child.m_asset = false;
 				if (type == typeof(GameObject)) return child;
 				if (type == typeof(Transform)) return child.m_transform;
@@ -665,6 +696,17 @@ namespace UnityEngine
 			Object o = (Object)Activator.CreateInstance(type);
 			o.m_name = name;
 			return o;
+		}
+
+		static Transform FindPlaceholder(Transform t, string name)
+		{
+			foreach (Transform c in t.m_children)
+			{
+				if (c.m_gameObject.m_name == name && s_knownMade.Contains(c) && !c.m_gameObject.m_destroyed) return c;
+				Transform found = FindPlaceholder(c, name);
+				if (found != null) return found;
+			}
+			return null;
 		}
 
 		// a placeholder prefab for Resources.Load: an asset GameObject (not in the scene) with the MonoBehaviour of its name

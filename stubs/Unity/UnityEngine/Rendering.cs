@@ -290,6 +290,7 @@ namespace UnityEngine
 		public bool IsSleeping() { return velocity.sqrMagnitude < 1e-6f && angularVelocity.sqrMagnitude < 1e-6f; }
 	}
 
+	[RequireComponent(typeof(Rigidbody))]
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;

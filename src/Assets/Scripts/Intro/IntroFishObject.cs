@@ -12,16 +12,16 @@ public class IntroFishObject : MonoBehaviour
 	const float JUMP_TIME		= 1.4f;		// 뛰어올랐다 떨어지는 시간
 	const float JUMP_HEIGHT		= 2.0f;
 
-	private Transform m_tmThis;
+	protected Transform m_tmThis;
 	private IntroMovie m_IntroMovie;
 
-	private FISH_STATE m_eFishState = FISH_STATE.InvalidState;
-	private float m_fAccumTime;
+	protected FISH_STATE m_eFishState = FISH_STATE.InvalidState;
+	protected float m_fAccumTime;
 	private float m_fAniSpeed = 1.0f;
 	private Vector3 m_vStartPos;
 	private Vector3 m_vFightCenter;
 
-	void Update()
+	protected virtual void Update()
 	{
 		if (m_tmThis == null)
 			return;
@@ -45,12 +45,51 @@ public class IntroFishObject : MonoBehaviour
 
 		GameObject goCam = GameObject.FindWithTag("MainCamera");
 		if (goCam != null)
-			m_IntroMovie = goCam.GetComponent<IntroMovie>();
+			FindMovie(goCam);
 
 		// 입질 전까지는 보이지 않는다. (IntroMovie.UpdateWaiting 에서 레이어 9 로 보이게 한다)
 		UnityUtil.SetLayerRecursively(m_tmThis, 14);
 
 		m_eFishState = FISH_STATE.Idle;
+	}
+
+	// what the fish reaches in the movie that runs it (the credits' fish: CreditProc, and its own fight and jump ends)
+	protected virtual void FindMovie(GameObject goCam) { m_IntroMovie = goCam.GetComponent<IntroMovie>(); }
+	protected virtual Vector3 GetLurePosition() { return m_IntroMovie != null ? m_IntroMovie.m_IntroLureObject.GetPosition() : TackleData.vWatingLurePos; }
+
+	protected virtual void OnBite()
+	{
+		if (m_IntroMovie != null)
+			m_IntroMovie.SetIntroMovieState(INTRO_STATE.Fighting);
+	}
+
+	protected virtual bool IsFightOver() { return m_fAccumTime >= FIGHT_TIME; }
+
+	protected virtual void OnJump()
+	{
+		if (m_IntroMovie != null)
+		{
+			m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.FishJump);
+			m_IntroMovie.m_IntroMainCam.PlayZoomInOut();
+		}
+	}
+
+	// the part of the jump (0..1) at which it ends
+	protected virtual float JumpEnd() { return 1.0f; }
+
+	// 물 밖으로 뛰어올랐다가 떨어지면 인트로 끝 : the state the fish keeps after the jump
+	protected virtual FISH_STATE OnJumpEnd(Vector3 vPos)
+	{
+		if (m_IntroMovie != null)
+		{
+			if (m_IntroMovie.m_JumpParticleSys != null)
+			{
+				m_IntroMovie.m_objJumpParticle.transform.position = new Vector3(vPos.x, 0.0f, vPos.z);
+				m_IntroMovie.m_JumpParticleSys.Play();
+			}
+			m_IntroMovie.SetIntroMovieState(INTRO_STATE.Ending);
+		}
+		return FISH_STATE.Idle;
 	}
 
 	public Vector3 GetPosition()
@@ -91,7 +130,7 @@ public class IntroFishObject : MonoBehaviour
 	// 루어까지 헤엄쳐 가서 문다.
 	void UpdateBiteLure()
 	{
-		Vector3 vLure = m_IntroMovie != null ? m_IntroMovie.m_IntroLureObject.GetPosition() : TackleData.vWatingLurePos;
+		Vector3 vLure = GetLurePosition();
 
 		float t = Mathf.Clamp01(m_fAccumTime / BITE_TIME);
 		m_tmThis.position = Vector3.Lerp(m_vStartPos, vLure, t);
@@ -102,8 +141,7 @@ public class IntroFishObject : MonoBehaviour
 		m_vFightCenter = m_tmThis.position;
 		m_vFightCenter.y = FIGHT_DEPTH;
 
-		if (m_IntroMovie != null)
-			m_IntroMovie.SetIntroMovieState(INTRO_STATE.Fighting);
+		OnBite();
 
 		SetFishState(FISH_STATE.Fighting);
 	}
@@ -125,19 +163,15 @@ public class IntroFishObject : MonoBehaviour
 		if (vDir.sqrMagnitude > 0.000001f)
 			m_tmThis.rotation = Quaternion.LookRotation(vDir);
 
-		if (m_fAccumTime < FIGHT_TIME)
+		if (!IsFightOver())
 			return;
 
-		if (m_IntroMovie != null)
-		{
-			m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.FishJump);
-			m_IntroMovie.m_IntroMainCam.PlayZoomInOut();
-		}
+		OnJump();
 
 		SetFishState(FISH_STATE.Jumping);
 	}
 
-	// 물 밖으로 뛰어올랐다가 떨어지면 인트로 끝
+	// 물 밖으로 뛰어오른다.
 	void UpdateJumping()
 	{
 		float t = Mathf.Clamp01(m_fAccumTime / JUMP_TIME);
@@ -147,19 +181,9 @@ public class IntroFishObject : MonoBehaviour
 		m_tmThis.position = vPos;
 		m_tmThis.eulerAngles = new Vector3(Mathf.Lerp(-60.0f, 60.0f, t), m_tmThis.eulerAngles.y, 0.0f);
 
-		if (t < 1.0f)
+		if (t < JumpEnd())
 			return;
 
-		if (m_IntroMovie != null)
-		{
-			if (m_IntroMovie.m_JumpParticleSys != null)
-			{
-				m_IntroMovie.m_objJumpParticle.transform.position = new Vector3(vPos.x, 0.0f, vPos.z);
-				m_IntroMovie.m_JumpParticleSys.Play();
-			}
-			m_IntroMovie.SetIntroMovieState(INTRO_STATE.Ending);
-		}
-
-		SetFishState(FISH_STATE.Idle);
+		SetFishState(OnJumpEnd(vPos));
 	}
 }

@@ -11,7 +11,7 @@ public class IntroLineWaveObject : MonoBehaviour
 	{
 		GameObject goCam = GameObject.FindWithTag("MainCamera");
 		if (goCam != null)
-			m_IntroMovie = goCam.GetComponent<IntroMovie>();
+			FindMovie(goCam);
 
 		m_LineWaveParticleSys = GetComponentInChildren<ParticleSystem>();
 		m_bStop = false;
@@ -22,14 +22,11 @@ public class IntroLineWaveObject : MonoBehaviour
 
 	void Update()
 	{
-		if (m_bStop || m_IntroMovie == null || m_LineWaveParticleSys == null || m_IntroMovie.m_IntroFishLineObject == null)
-			return;
-
 		// 캐스팅 뒤 입질을 기다리는 동안만
-		if (m_IntroMovie.m_eIntroState != INTRO_STATE.Waiting)
+		if (m_bStop || m_LineWaveParticleSys == null || !IsWaiting())
 			return;
 
-		Vector3 vPt = m_IntroMovie.m_IntroFishLineObject.GetIntersectPt();
+		Vector3 vPt = GetIntersectPt();
 		if (vPt == Vector3.zero)
 			return;
 
@@ -37,6 +34,11 @@ public class IntroLineWaveObject : MonoBehaviour
 		if (!m_LineWaveParticleSys.isPlaying)
 			m_LineWaveParticleSys.Play();
 	}
+
+	// what the wave reaches in the movie that runs it (the credits' wave: CreditProc)
+	protected virtual void FindMovie(GameObject goCam) { m_IntroMovie = goCam.GetComponent<IntroMovie>(); }
+	protected virtual bool IsWaiting() { return m_IntroMovie != null && m_IntroMovie.m_IntroFishLineObject != null && m_IntroMovie.m_eIntroState == INTRO_STATE.Waiting; }
+	protected virtual Vector3 GetIntersectPt() { return m_IntroMovie.m_IntroFishLineObject.GetIntersectPt(); }
 
 	// 물고기가 물면 물결을 멈춘다.
 	public void StopLineWaveParticle()

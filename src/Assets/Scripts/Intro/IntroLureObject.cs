@@ -18,7 +18,7 @@ public class IntroLureObject : MonoBehaviour
 
 	void Update()
 	{
-		if (m_tmThis == null || m_IntroMovie == null)
+		if (m_tmThis == null || !HasMovie())
 			return;
 
 		m_fAccumTime += Time.deltaTime;
@@ -38,11 +38,28 @@ public class IntroLureObject : MonoBehaviour
 
 		GameObject goCam = GameObject.FindWithTag("MainCamera");
 		if (goCam != null)
-			m_IntroMovie = goCam.GetComponent<IntroMovie>();
+			FindMovie(goCam);
 
 		UnityUtil.SetLayerRecursively(m_tmThis, 18);
 
 		SetLureState(LURE_STATE.Ready);
+	}
+
+	// what the lure reaches in the movie that runs it (the credits' lure: CreditProc)
+	protected virtual void FindMovie(GameObject goCam) { m_IntroMovie = goCam.GetComponent<IntroMovie>(); }
+	protected virtual bool HasMovie() { return m_IntroMovie != null; }
+	protected virtual IntroRodObject GetRod() { return m_IntroMovie.m_IntroRodObject; }
+	protected virtual IntroMainCamObject GetMainCam() { return m_IntroMovie.m_IntroMainCam; }
+	protected virtual IntroFishObject GetFish() { return m_IntroMovie.m_IntroFishObject; }
+	protected virtual void SetLineState(LINE_STATE eState) { m_IntroMovie.m_IntroFishLineObject.SetLineState(eState); }
+	protected virtual void PlayEffectSound(INTRO_EFFECT_SOUND eSound) { m_IntroMovie.PlayEffectSound(eSound); }
+	protected virtual void PlayFightingParticle(Vector3 vPos)
+	{
+		if (m_IntroMovie.m_FightingParticleSys != null)
+		{
+			m_IntroMovie.m_objFightingParticle.transform.position = vPos;
+			m_IntroMovie.m_FightingParticleSys.Play();
+		}
 	}
 
 	public Transform GetTransform()
@@ -68,14 +85,14 @@ public class IntroLureObject : MonoBehaviour
 			m_bLanded = false;
 			m_vCastStartPos = m_tmThis.position;
 
-			m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.LureCasting);
-			m_IntroMovie.m_IntroMainCam.SetCamState(MAIN_CAM_STATE.CastLookUp);
+			PlayEffectSound(INTRO_EFFECT_SOUND.LureCasting);
+			GetMainCam().SetCamState(MAIN_CAM_STATE.CastLookUp);
 		}
 	}
 
 	Vector3 GetHangPos()
 	{
-		Vector3 vPos = m_IntroMovie.m_IntroRodObject.GetEndGuide().position;
+		Vector3 vPos = GetRod().GetEndGuide().position;
 		vPos.y -= HANG_LENGTH;
 		return vPos;
 	}
@@ -120,22 +137,18 @@ public class IntroLureObject : MonoBehaviour
 		m_bLanded = true;
 		m_fAccumTime = 0.0f;
 
-		m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.LureFallInto);
-		if (m_IntroMovie.m_FightingParticleSys != null)
-		{
-			m_IntroMovie.m_objFightingParticle.transform.position = new Vector3(vPos.x, 0.0f, vPos.z);
-			m_IntroMovie.m_FightingParticleSys.Play();
-		}
+		PlayEffectSound(INTRO_EFFECT_SOUND.LureFallInto);
+		PlayFightingParticle(new Vector3(vPos.x, 0.0f, vPos.z));
 
-		m_IntroMovie.m_IntroFishLineObject.SetLineState(LINE_STATE.Curve);
-		m_IntroMovie.m_IntroMainCam.SetCamState(MAIN_CAM_STATE.PerfectCasting);
-		m_IntroMovie.m_IntroFishObject.SetFishState(FISH_STATE.Ready);
+		SetLineState(LINE_STATE.Curve);
+		GetMainCam().SetCamState(MAIN_CAM_STATE.PerfectCasting);
+		GetFish().SetFishState(FISH_STATE.Ready);
 	}
 
 	// 물고기 입에 걸려 따라간다.
 	void UpdateStopAnimate()
 	{
-		if (m_IntroMovie.m_IntroFishObject != null)
-			m_tmThis.position = m_IntroMovie.m_IntroFishObject.GetPosition();
+		if (GetFish() != null)
+			m_tmThis.position = GetFish().GetPosition();
 	}
 }

@@ -84,7 +84,7 @@ public class IntroMainCamObject : MonoBehaviour
 	/// <summary>
 	/// Update this instance.
 	/// </summary>
-	void Update()
+	protected virtual void Update()
 	{
 		if(this.m_eMainCamState == MAIN_CAM_STATE.InvalidState)
 			return;
@@ -138,11 +138,14 @@ public class IntroMainCamObject : MonoBehaviour
 		
 		GameObject gameObject = GameObject.FindWithTag("MainCamera");
 
-		if(gameObject)
-			this.m_IntroMovie = gameObject.GetComponent<IntroMovie>();
-		else
-			this.m_IntroMovie = null;
+		this.FindMovie(gameObject);
 	}
+
+	// what the camera reaches in the movie that runs it (the credits' camera: CreditProc)
+	protected virtual void FindMovie(GameObject goMainCam) { this.m_IntroMovie = goMainCam ? goMainCam.GetComponent<IntroMovie>() : null; }
+	protected virtual Vector3 GetLurePosition() { return this.m_IntroMovie.m_IntroLureObject.GetPosition(); }
+	protected virtual IntroFishObject GetFish() { return this.m_IntroMovie.m_IntroFishObject; }
+	protected virtual void StartWaiting() { this.m_IntroMovie.SetIntroMovieState(INTRO_STATE.Waiting); }
 
 	/// <summary>
 	/// Chase the vertical.
@@ -274,7 +277,7 @@ public class IntroMainCamObject : MonoBehaviour
 	/// </summary>
 	private void UpdateCastLookUp()
 	{
-		Vector3 vTargetPos = m_IntroMovie.m_IntroLureObject.GetPosition();
+		Vector3 vTargetPos = GetLurePosition();
 
 		Vector3 vToTarget = vTargetPos - this.m_tmThis.position;
 		Vector3 vCross = Vector3.Cross(vToTarget, this.m_tmThis.forward);
@@ -308,7 +311,7 @@ public class IntroMainCamObject : MonoBehaviour
 	/// </summary>
 	private void UpdatePerfectCasting()
 	{
-		this.m_IntroMovie.SetIntroMovieState(INTRO_STATE.Waiting);
+		this.StartWaiting();
 		
 		this.SetCamState(MAIN_CAM_STATE.PostWaiting);
 	}
@@ -339,7 +342,7 @@ public class IntroMainCamObject : MonoBehaviour
 	/// </summary>
 	private void UpdateFishChase()
 	{
-		this.m_FishObject = this.m_IntroMovie.m_IntroFishObject;
+		this.m_FishObject = this.GetFish();
 		
 		this.m_vCurrFishPos = TackleData.vWatingLurePos;
 		
@@ -409,7 +412,7 @@ public class IntroMainCamObject : MonoBehaviour
 				
 				this.SetCamState(MAIN_CAM_STATE.Idle);
 				
-				m_IntroMovie.m_IntroFishObject.SetAniSpeed(0.7f);
+				GetFish().SetAniSpeed(0.7f);
 				
 				return;
 			}
@@ -420,7 +423,7 @@ public class IntroMainCamObject : MonoBehaviour
 		{
 			if(MathUtil.IsFloatValueEqual(this.m_fCurrFOV, 60.0f, 0.05f))
 			{
-				m_IntroMovie.m_IntroFishObject.SetAniSpeed(1.0f);
+				GetFish().SetAniSpeed(1.0f);
 				
 				this.m_fCurrFOV = 60.0f;
 				this.m_tmThis.camera.fieldOfView = this.m_fCurrFOV;

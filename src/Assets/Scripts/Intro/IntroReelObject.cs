@@ -31,11 +31,13 @@ public class IntroReelObject : MonoBehaviour
 		this.m_tmThis = this.transform;
 		
 		GameObject gameObject = GameObject.FindWithTag("MainCamera");
-		IntroMovie intro = gameObject.GetComponent<IntroMovie>();
 
 		// setting guide		
-		this.m_tmReelGuide = intro.m_IntroRodObject.GetReelGuide();
+		this.m_tmReelGuide = this.FindRod(gameObject).GetReelGuide();
 		
 		UnityUtil.SetLayerRecursively(this.m_tmThis, 18);
 	}
+
+	// the rod of the movie that runs the reel (the credits' reel: CreditProc's)
+	protected virtual IntroRodObject FindRod(GameObject goMainCam) { return goMainCam.GetComponent<IntroMovie>().m_IntroRodObject; }
 }

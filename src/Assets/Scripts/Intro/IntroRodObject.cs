@@ -98,7 +98,7 @@ public class IntroRodObject : MonoBehaviour
 		this.m_qCastEndRot.eulerAngles = TackleData.vRodCastEndRot;
 
 		GameObject gameObject = GameObject.FindWithTag("MainCamera");
-		this.m_IntroMovie = gameObject.GetComponent<IntroMovie>();
+		this.FindMovie(gameObject);
 		
 		this.m_eRodState = ROD_STATE.Ready;
 		
@@ -133,9 +133,15 @@ public class IntroRodObject : MonoBehaviour
 
 		this.m_delUpdateRodFunc[(int)this.m_eRodState]();
 		
-		if(this.m_IntroMovie.m_IntroFishLineObject)
-			this.m_IntroMovie.m_IntroFishLineObject.UpdateGuideLine();
+		this.UpdateGuideLine();
 	}
+
+	// what the rod reaches in the movie that runs it (the credits' rod: CreditProc)
+	protected virtual void FindMovie(GameObject goMainCam) { this.m_IntroMovie = goMainCam.GetComponent<IntroMovie>(); }
+	protected virtual void UpdateGuideLine() { if(this.m_IntroMovie.m_IntroFishLineObject) this.m_IntroMovie.m_IntroFishLineObject.UpdateGuideLine(); }
+	protected virtual Vector3 GetFishPosition() { return this.m_IntroMovie.m_IntroFishObject.GetPosition(); }
+	protected virtual IntroLureObject GetLure() { return this.m_IntroMovie.m_IntroLureObject; }
+	protected virtual void PlayEffectSound(INTRO_EFFECT_SOUND eSound) { this.m_IntroMovie.PlayEffectSound(eSound); }
 
 	/// <summary>
 	/// Pause this instance.
@@ -267,7 +273,7 @@ public class IntroRodObject : MonoBehaviour
 	/// </summary>
 	private void FishTargetRodRotation()
 	{
-		Vector3 vToFish = this.m_IntroMovie.m_IntroFishObject.GetPosition();
+		Vector3 vToFish = this.GetFishPosition();
 		vToFish.y = 0.0f;
 
 		Vector3 vFrom = TackleData.vRodInitPos;
@@ -460,7 +466,7 @@ public class IntroRodObject : MonoBehaviour
 			{
 				this.m_fAccumTime = 0.0f;
 				
-				this.m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.RodCasting);
+				this.PlayEffectSound(INTRO_EFFECT_SOUND.RodCasting);
 				
 				this.SetRodState(ROD_STATE.Casting);
 			}
@@ -490,7 +496,7 @@ public class IntroRodObject : MonoBehaviour
 				this.m_vBoneOrgRot[i] = this.m_tmBone[i].localEulerAngles;
 			}
 			
-			IntroLureObject lure = this.m_IntroMovie.m_IntroLureObject;
+			IntroLureObject lure = this.GetLure();
 			lure.SetLureState(LURE_STATE.Casting);
 		}
 		else
@@ -543,7 +549,7 @@ public class IntroRodObject : MonoBehaviour
 		this.m_fAccumTime = 0.0f;
 		this.m_fPullCurrT = 0.0f;
 		
-		this.m_fPrevFishPosX = this.m_IntroMovie.m_IntroFishObject.GetPosition().x;
+		this.m_fPrevFishPosX = this.GetFishPosition().x;
 		
 		for(int i=0; i<7; i++)
 		{
@@ -552,8 +558,8 @@ public class IntroRodObject : MonoBehaviour
 		
 		this.m_fReleaseSpeed = 15.0f;
 		
-		m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.Reeling);
-		m_IntroMovie.PlayEffectSound(INTRO_EFFECT_SOUND.RodSound01);
+		PlayEffectSound(INTRO_EFFECT_SOUND.Reeling);
+		PlayEffectSound(INTRO_EFFECT_SOUND.RodSound01);
 		
 		this.SetRodState(ROD_STATE.Pulling);
 	}

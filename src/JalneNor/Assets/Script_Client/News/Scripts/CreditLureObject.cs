@@ -1,141 +1,31 @@
 using UnityEngine;
 
-// 크레딧 연출의 루어 : 로드 끝에 매달려 있다가(Ready/Idle) 던져지면(Casting) 포물선을 그리며 날아가
-// 기다리는 자리(TackleData.vWatingLurePos) 에 떨어지고, 물고기가 물면(StopAnimate) 물고기를 따라간다.
-public class CreditLureObject : MonoBehaviour
+// 크레딧 연출의 루어 : 인트로 루어(IntroLureObject) 처럼 로드 끝에 매달려 있다가 던져져 물에 떨어지고, 물고기가 물면 따라간다.
+// CreditProc 의 물체들과 인게임 효과음을 쓴다.
+public class CreditLureObject : IntroLureObject
 {
-	const float CAST_TIME	= 1.2f;		// 날아가는 시간
-	const float CAST_HEIGHT	= 4.0f;		// 포물선 최고 높이
-	const float HANG_LENGTH	= 0.3f;		// 로드 끝에 매달린 길이
-
-	private Transform m_tmThis;
 	private CreditProc m_CreditProc;
 
-	private LURE_STATE m_eLureState = LURE_STATE.InvalidState;
-	private float m_fAccumTime;
-	private bool m_bLanded;
-	private Vector3 m_vCastStartPos;
+	protected override void FindMovie(GameObject goCam) { m_CreditProc = goCam.GetComponent<CreditProc>(); }
+	protected override bool HasMovie() { return m_CreditProc != null; }
+	protected override IntroRodObject GetRod() { return m_CreditProc.m_RodObject; }
+	protected override IntroMainCamObject GetMainCam() { return m_CreditProc.m_MainCamObject; }
+	protected override IntroFishObject GetFish() { return m_CreditProc.m_FishObject; }
+	protected override void SetLineState(LINE_STATE eState) { m_CreditProc.m_FishLineObject.SetLineState(eState); }
+	protected override void PlayEffectSound(INTRO_EFFECT_SOUND eSound) { PlayEffectSound(m_CreditProc, eSound); }
 
-	void Update()
+	protected override void PlayFightingParticle(Vector3 vPos)
 	{
-		if (m_tmThis == null || m_CreditProc == null)
-			return;
-
-		m_fAccumTime += Time.deltaTime;
-
-		switch (m_eLureState)
-		{
-			case LURE_STATE.Ready:			UpdateReady();			break;
-			case LURE_STATE.Idle:			UpdateIdle();			break;
-			case LURE_STATE.Casting:		UpdateCasting();		break;
-			case LURE_STATE.StopAnimate:	UpdateStopAnimate();	break;
-		}
-	}
-
-	public void Init()
-	{
-		m_tmThis = transform;
-
-		GameObject goCam = GameObject.FindWithTag("MainCamera");
-		if (goCam != null)
-			m_CreditProc = goCam.GetComponent<CreditProc>();
-
-		UnityUtil.SetLayerRecursively(m_tmThis, 18);
-
-		SetLureState(LURE_STATE.Ready);
-	}
-
-	public Transform GetTransform()
-	{
-		return transform;
-	}
-
-	public Vector3 GetPosition()
-	{
-		return transform.position;
-	}
-
-	public void SetLureState(LURE_STATE eState)
-	{
-		if (m_eLureState == eState)
-			return;
-
-		m_eLureState = eState;
-		m_fAccumTime = 0.0f;
-
-		if (eState == LURE_STATE.Casting)
-		{
-			m_bLanded = false;
-			m_vCastStartPos = m_tmThis.position;
-
-			m_CreditProc.PlayEffectSound(INGAME_EFFECT_SOUND.LureCasting);
-			m_CreditProc.m_MainCamObject.SetCamState(MAIN_CAM_STATE.CastLookUp);
-		}
-	}
-
-	Vector3 GetHangPos()
-	{
-		Vector3 vPos = m_CreditProc.m_RodObject.GetEndGuide().position;
-		vPos.y -= HANG_LENGTH;
-		return vPos;
-	}
-
-	void UpdateReady()
-	{
-		m_bLanded = false;
-		m_tmThis.position = GetHangPos();
-
-		SetLureState(LURE_STATE.Idle);
-	}
-
-	// 로드 끝에 매달려 흔들린다.
-	void UpdateIdle()
-	{
-		Vector3 vPos = GetHangPos();
-		vPos.x += Mathf.Sin(m_fAccumTime * 2.0f) * 0.02f;
-		m_tmThis.position = vPos;
-	}
-
-	// 포물선으로 날아가 물에 떨어진다. 떨어진 뒤에는 물 위에서 까딱인다.
-	void UpdateCasting()
-	{
-		if (m_bLanded)
-		{
-			Vector3 vWait = TackleData.vWatingLurePos;
-			vWait.y += Mathf.Sin(m_fAccumTime * 3.0f) * 0.03f;
-			m_tmThis.position = vWait;
-			return;
-		}
-
-		float t = Mathf.Clamp01(m_fAccumTime / CAST_TIME);
-
-		Vector3 vPos = Vector3.Lerp(m_vCastStartPos, TackleData.vWatingLurePos, t);
-		vPos.y += CAST_HEIGHT * 4.0f * t * (1.0f - t);
-		m_tmThis.position = vPos;
-
-		if (t < 1.0f)
-			return;
-
-		// 착수
-		m_bLanded = true;
-		m_fAccumTime = 0.0f;
-
-		m_CreditProc.PlayEffectSound(INGAME_EFFECT_SOUND.LureFallInto);
 		if (m_CreditProc.m_FightingParticleSys != null)
 		{
-			m_CreditProc.m_objFightingParticle.transform.position = new Vector3(vPos.x, 0.0f, vPos.z);
+			m_CreditProc.m_objFightingParticle.transform.position = vPos;
 			m_CreditProc.m_FightingParticleSys.Play();
 		}
-
-		m_CreditProc.m_FishLineObject.SetLineState(LINE_STATE.Curve);
-		m_CreditProc.m_MainCamObject.SetCamState(MAIN_CAM_STATE.PerfectCasting);
-		m_CreditProc.m_FishObject.SetFishState(FISH_STATE.Ready);
 	}
 
-	// 물고기 입에 걸려 따라간다.
-	void UpdateStopAnimate()
+	// 크레딧은 인게임 사운드(SCENE_PROC.InGame) 로 소리를 낸다 : 인트로의 효과음을 같은 이름의 인게임 효과음으로
+	public static void PlayEffectSound(CreditProc credit, INTRO_EFFECT_SOUND eSound)
 	{
-		if (m_CreditProc.m_FishObject != null)
-			m_tmThis.position = m_CreditProc.m_FishObject.GetPosition();
+		credit.PlayEffectSound((INGAME_EFFECT_SOUND)System.Enum.Parse(typeof(INGAME_EFFECT_SOUND), eSound.ToString()));
 	}
 }
