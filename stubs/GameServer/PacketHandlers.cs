@@ -361,7 +361,7 @@ namespace GameServerStandIn
 
 			float min = req.m_bNight && pick.maxNight > 0 ? pick.minNight : pick.min;
 			float max = req.m_bNight && pick.maxNight > 0 ? pick.maxNight : pick.max;
-			float length = (float)Math.Round(min + (max - min) * m_random.NextDouble(), 1);
+			float length = (float)Math.Round(min + (max - min) * m_random.NextDouble(), 3);		// metres (the tables' unit), to the millimetre
 			GameTables.Fish fish = m_server.Tables.GetFish(pick.fishID);
 
 			res.m_iReturnCode = SUCCESS;
@@ -371,7 +371,7 @@ namespace GameServerStandIn
 			res.m_bNight = req.m_bNight;
 			res.m_iRewardGold = fish != null ? (int)Math.Round(fish.gold) : 0;
 			res.m_iRewardGoldBefore = res.m_iRewardGold;
-			res.m_iRewardExp = Math.Max(1, (int)Math.Ceiling(length));
+			res.m_iRewardExp = Math.Max(1, (int)Math.Round(length * 100.0));		// a point per centimetre
 			res.m_iRewardExpBefore = res.m_iRewardExp;
 			res.m_fMyOldFishLength = User.BestLength(pick.fishID);
 

@@ -21,22 +21,8 @@ public class AquariumTests
 	// the login FirstScene makes (the device save first), then the aquarium scene
 	static GameServer Enter(Action<StoredUser> seed = null)
 	{
-		GameData.Load();
-		UserInfo.Instance.Load();
-		GameServer server = TestHost.Start();
-		if (seed != null) seed(server.User);
-		server = LoginTo(server);
+		GameServer server = TestHost.Login(seed);
 		TestHost.Load("iQuariumV2Scene", 2f);
-		return server;
-	}
-
-	static GameServer LoginTo(GameServer server)
-	{
-		FishingResLogin res = null;
-		PhpManager.Instance.SendRequest(new FishingReqHubSession(), (FishingResHubSession h) =>
-			PhpManager.Instance.SendRequest(new FishingReqLogin(), (FishingResLogin r) => res = r));
-		Assert.True(TestHost.Frames(() => res != null));
-		Assert.False(res.IsReturnFail);
 		return server;
 	}
 
@@ -73,7 +59,7 @@ public class AquariumTests
 		// a fish caught in the game goes into the main aquarium (the landing popup's reward packet)
 		FishingReqFishReward catchReq = new FishingReqFishReward();
 		catchReq.m_strFishID = "Fi_0002_01";
-		catchReq.m_fFishLength = 42.5f;
+		catchReq.m_fFishLength = 0.425f;
 		catchReq.m_strMapID = "M_0001_01";
 		catchReq.m_iAddGold = 30;
 		catchReq.m_strAquariumID = UserInfo.Data.m_strMainAquaID;
@@ -137,7 +123,7 @@ public class AquariumTests
 		GameServer server = Enter(user =>
 		{
 			StoredAquarium full = new StoredAquarium { id = "Aq_0002_01", upgrade = 1 };
-			for (int i = 0; i < 10; i++) full.fish.Add(new StoredAquaFish { uid = 9000 + i, fish_id = "Fi_0001_01", length = 20f, date = "20170601120000", gold = 10 });
+			for (int i = 0; i < 10; i++) full.fish.Add(new StoredAquaFish { uid = 9000 + i, fish_id = "Fi_0001_01", length = 0.2f, date = "20170601120000", gold = 10 });
 			user.aquariums.Add(full);
 		});
 		Assert.Equal(10, Aqua("Aq_0002_01").m_listAquaFish.Count);

@@ -62,7 +62,7 @@ public class BattleTests
 			end.Hide();
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 10f), "main");
 		}
-		finally { BattleInfo.Instance.ResetInfo(); server.Stop(); }
+		finally { server.Stop(); }
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class BattleTests
 			TestHost.Frames(() => false, 1f);
 			Assert.Equal(mails + 1, server.User.mail.Count);
 		}
-		finally { BattleInfo.Instance.ResetInfo(); server.Stop(); }
+		finally { server.Stop(); }
 	}
 
 	[Fact]
@@ -124,6 +124,6 @@ public class BattleTests
 			Assert.True(failed.Value);
 			Assert.Equal(0, server.User.fighting_hub_uid);
 		}
-		finally { BattleInfo.Instance.ResetInfo(); server.Stop(); }
+		finally { server.Stop(); }
 	}
 }

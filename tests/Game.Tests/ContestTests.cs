@@ -82,10 +82,10 @@ public class ContestTests
 			Assert.Equal(Localization.Get("#PopupGofishingButton"), popup.m_contestItem1.m_textButtonName.Text);
 			Assert.Equal("00:00 - 00:00", popup.m_contestItem1.m_textContestTime.Text);
 
-			Catch("Fi_0003_01", 40.5f);
-			Assert.Equal(40.5f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-			Catch("Fi_0003_01", 30f);		// rule 2: the longest fish counts
-			Assert.Equal(40.5f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
+			Catch("Fi_0003_01", 0.405f);
+			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
+			Catch("Fi_0003_01", 0.3f);		// rule 2: the longest fish counts
+			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
 
 			popup.SendMessage("OnChangeContestResult");
 			popup.SendMessage("OnChangeContestSchedule");
@@ -103,7 +103,7 @@ public class ContestTests
 		GameServer server = Login();
 		try
 		{
-			Catch("Fi_0003_01", 30f);		// between the two stored entries (38.5, 21)
+			Catch("Fi_0003_01", 0.3f);		// between the two stored entries (0.385, 0.21)
 			// the ranking PopupContestItem opens for a contest being held
 			PopupContestRankingCamera.InstantiateAndShow("M_0001_Name", ContestInfo.GetCurrentContestData(MapID), () => { });
 			TestHost.Frames(() => false, 1f);
@@ -111,7 +111,7 @@ public class ContestTests
 			PopupContestRankingCamera ranking = FriendTests.Last<PopupContestRankingCamera>();
 			Assert.Equal(3, rows.Count);
 			Assert.Equal(new[] { "1", "2", "3" }, rows.ConvertAll(Rank).ToArray());
-			Assert.Equal(new[] { 38.5f, 30f, 21f }.Select(v => Localization.GetLengthOfFish(v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
+			Assert.Equal(new[] { 0.385f, 0.3f, 0.21f }.Select(v => Localization.GetLengthOfFish(v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
 			Assert.Equal("2", Rank(ranking.m_myitem));
 		}
 		finally { server.Stop(); }
@@ -135,7 +135,7 @@ public class ContestTests
 
 			// a catch sent for the finished contest enters nothing
 			int before = server.User.contests[1].entries.Count;
-			FishingReqFishReward req = new FishingReqFishReward { m_strFishID = "Fi_0002_01", m_fFishLength = 20f, m_strMapID = MapID, m_strContestID = "CT_0002" };
+			FishingReqFishReward req = new FishingReqFishReward { m_strFishID = "Fi_0002_01", m_fFishLength = 0.2f, m_strMapID = MapID, m_strContestID = "CT_0002" };
 			bool done = false;
 			PhpManager.Instance.SendRequest(req, (FishingResFishReward res) => done = true);
 			Assert.True(TestHost.Frames(() => done, 5f));

@@ -5,11 +5,8 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class EventMenuTests : IDisposable
+public class EventMenuTests
 {
-	readonly GameStateSnapshot m_state = new GameStateSnapshot();
-	public void Dispose() { m_state.Dispose(); }
-
 	static T Find<T>() where T : MonoBehaviour { return LevelEnergyTests.Find<T>(); }
 
 	static void StartFirstScene() { TutorialTests.StartFirstScene(true); }
@@ -18,13 +15,12 @@ public class EventMenuTests : IDisposable
 	public void PauseMenu_LeavesTheGameForTheChosenScene()
 	{
 		GameServer server = TestHost.Login();
-		PopupCameraManager.PopAll();							// a fresh start: no popup (the stack is static)
-		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
+		TestHost.InstallPatch(server);
 		MapInfo.m_strMapID = "M_0001_01";
 		FishingKeyValue entered = new FishingKeyValue();
 		entered.m_strID = "M_0001_01";
 		UserInfo.Data.m_listFirstEnter.Add(entered);
-		TestHost.Load("InGameScene");						// (the fishing singleton of an earlier scene may still say Ready)
+		TestHost.Load("InGameScene");
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 60f), "ready");
 
@@ -46,7 +42,6 @@ public class EventMenuTests : IDisposable
 	public void Escape_ClosesTheTopPopupFirst()
 	{
 		TestHost.Login();
-		PopupCameraManager.PopAll();							// a fresh start: no popup (the stack is static)
 		MapInfo.m_strLastLeaveMapID = "MainTitleScene";			// the options opened from the main title's menu
 		TestHost.Load("OptionScene");
 		Assert.Equal(1, PopupCameraManager.StackSize);
@@ -92,7 +87,6 @@ public class EventMenuTests : IDisposable
 	{
 		GameServer server = TestHost.Start();
 		server.Notices.Add("Double gold this weekend!");
-		FirstScene.ServerNotice.Clear();
 		StartFirstScene();
 		PopupTTFCamera popup = null;
 		Assert.True(TestHost.Frames(() => (popup = Find<PopupTTFCamera>()) != null && popup.m_textContents.text != "", 600f), "notice popup");

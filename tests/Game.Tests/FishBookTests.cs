@@ -20,8 +20,6 @@ public class FishBookTests
 	// the login FirstScene makes on a new device (save, login, sync), then the main title's menu
 	static GameServer Login()
 	{
-		GameData.Load();
-		UserInfo.Instance.Load();
 		GameServer server = TestHost.Login();
 		FishingResSyncDevice sync = null;
 		PhpManager.Instance.SendRequest(new FishingReqSyncDevice(), (FishingResSyncDevice r) => sync = r);
@@ -61,7 +59,7 @@ public class FishBookTests
 		Assert.Equal("???", Text(Page + "[0]/m_arrTextFishName0"));
 		Assert.Equal(FishBookSubListItem.FishBookState.Collecting, State(0));
 
-		Catch("Fi_0004_01", 120.5f);
+		Catch("Fi_0004_01", 1.205f);
 		Send(Book, "OnExit");
 		OpenPages(1);
 		Assert.Equal(Localization.Get("Fi_0004_01"), Text(Page + "[0]/m_arrTextFishName0"));
@@ -99,8 +97,8 @@ public class FishBookTests
 
 		Send(Page + "[0]", "OnFishInfo3");
 		Assert.Equal(Localization.Get("Fi_0003_01"), Text(Info + "/m_textTitle"));
-		Assert.Equal(Localization.GetLengthOfFish(55.2f), Text(Info + "/m_textMyBestRecord"));
-		Assert.Equal(Localization.GetLengthOfFish(61.0f), Text(Info + "/m_textBestLength"));	// bass_bob's
+		Assert.Equal(Localization.GetLengthOfFish(0.552f), Text(Info + "/m_textMyBestRecord"));
+		Assert.Equal(Localization.GetLengthOfFish(0.61f), Text(Info + "/m_textBestLength"));	// bass_bob's
 	}
 
 	[Fact]
@@ -119,21 +117,19 @@ public class FishBookTests
 	[Fact]
 	public void Records_KeepTheBestSize_AndBooksCountTheirFish()
 	{
-		GameData.Load();
-		UserInfo.Data.m_listRecord.Clear();
-		UserInfo.Data.m_listFishbook.Clear();
+		TestHost.Start();
 		FishingRecord r = new FishingRecord();
-		r.m_strFishID = "Fi_0005_01"; r.m_fFishLength = 50f; r.m_strDate = "20170601";
+		r.m_strFishID = "Fi_0005_01"; r.m_fFishLength = 0.5f; r.m_strDate = "20170601";
 		UserInfo.Instance.AppendFish(r);
 		FishingRecord shorter = new FishingRecord();
-		shorter.m_strFishID = "Fi_0005_01"; shorter.m_fFishLength = 40f; shorter.m_strDate = "20170602";
+		shorter.m_strFishID = "Fi_0005_01"; shorter.m_fFishLength = 0.4f; shorter.m_strDate = "20170602";
 		UserInfo.Instance.AppendFish(shorter);
 		Assert.Single(UserInfo.Data.m_listRecord);
-		Assert.Equal(50f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
+		Assert.Equal(0.5f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
 		FishingRecord longer = new FishingRecord();
-		longer.m_strFishID = "Fi_0005_01"; longer.m_fFishLength = 60f; longer.m_strDate = "20170603";
+		longer.m_strFishID = "Fi_0005_01"; longer.m_fFishLength = 0.6f; longer.m_strDate = "20170603";
 		UserInfo.Instance.AppendFish(longer);
-		Assert.Equal(60f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
+		Assert.Equal(0.6f, UserInfo.Data.m_listRecord.At(0).m_fFishLength);
 
 		// one of the two fish of FB_0001_02: counted, not complete; the main book sums its pages
 		FishBookInfo.Instance = new FishBookInfo();
@@ -149,7 +145,7 @@ public class FishBookTests
 		Assert.Equal(sum, FishBookInfo.Instance.GetDataParam("FB_0001").m_iGotFishCount);
 
 		FishingRecord other = new FishingRecord();
-		other.m_strFishID = "Fi_0006_01"; other.m_fFishLength = 70f; other.m_strDate = "20170603";
+		other.m_strFishID = "Fi_0006_01"; other.m_fFishLength = 0.7f; other.m_strDate = "20170603";
 		UserInfo.Instance.AppendFish(other);
 		FishBookInfo.Instance.Init();
 		Assert.True(FishBookInfo.Instance.IsComplete("FB_0001_02"));

@@ -7,7 +7,7 @@ using Xunit;
 
 public class FishingTests
 {
-	// the world map opens on page 2 for the stored user (level 5): its first location is M_0002_01 (fish up to 180 cm);
+	// the world map opens on page 2 for the stored user (level 5): its first location is M_0002_01 (fish up to 1.8 m);
 	// a page back, M_0001_01 has the smallest fish
 	const string MapID = "M_0002_01";
 	const string FirstMapID = "M_0001_01";
@@ -63,27 +63,11 @@ public class FishingTests
 
 	// ---- the scene
 
-	// the patch files as FirstScene downloads them: what the server's hash.txt lists, into persistentDataPath/patch
-	static void InstallPatch(GameServer server)
-	{
-		string dir = Application.persistentDataPath + "/patch/";
-		System.IO.Directory.CreateDirectory(dir);
-		string hash = System.Text.Encoding.UTF8.GetString(server.Patch.Get(server.Patch.Version, "android", "hash.txt"));
-		foreach (PatchInfo patch in PatchInfo.Decode(hash).Values)
-			System.IO.File.WriteAllBytes(dir + patch.name, server.Patch.Get(server.Patch.Version, "android", patch.name));
-	}
-
 	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
 	static GameServer EnterMap(bool firstMap = false)
 	{
-		GameData.Load();
-		if (System.IO.Directory.Exists(UserInfo.MakeSaveDir())) System.IO.Directory.Delete(UserInfo.MakeSaveDir(), true);	// a device with no save of an earlier test
-		UserInfo.Instance.Load();	// FirstScene loads the saved user before its login (the fish book with it)
 		GameServer server = TestHost.Login();
-		InstallPatch(server);
-		PopupCameraManager.PopAll();	// no popup of an earlier world is open
-		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
-		WorldMapData.nSelMapPage = -1;
+		TestHost.InstallPatch(server);
 		TestHost.Load("WorldMapScene");
 		if (firstMap) TestHost.Send("WorldMapUI", "TapPrevMapButton");
 		TestHost.Send("WorldMapUI", "TapMap01Button");

@@ -177,7 +177,7 @@ public class FriendTests
 				new List<FishingAquaFish>(AquaInfo.m_resFriendAqua.m_listAquaFish).ConvertAll(f => f.m_strFishID).ToArray());
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium scene");
 		}
-		finally { AquaInfo.m_bSocialMode = false; server.Stop(); }
+		finally { server.Stop(); }
 	}
 
 	[Fact]

@@ -16,14 +16,7 @@ public class GachaTests
 	// the login FirstScene makes (the device save first), then the gacha scene
 	static GameServer Open(Action<StoredUser> seed = null)
 	{
-		GameData.Load();
-		UserInfo.Instance.Load();
-		GameServer server = TestHost.Start();
-		if (seed != null) seed(server.User);
-		FishingResLogin res = null;
-		PhpManager.Instance.SendRequest(new FishingReqHubSession(), (FishingResHubSession h) =>
-			PhpManager.Instance.SendRequest(new FishingReqLogin(), (FishingResLogin r) => res = r));
-		Assert.True(TestHost.Frames(() => res != null));
+		GameServer server = TestHost.Login(seed);
 		TestHost.Load("GachaV2Scene", 2f);
 		return server;
 	}

@@ -7,11 +7,8 @@ using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 
-public class LevelEnergyTests : IDisposable
+public class LevelEnergyTests
 {
-	readonly GameStateSnapshot m_state = new GameStateSnapshot();
-	public void Dispose() { m_state.Dispose(); }
-
 	// the shown popup of that type, a scene root (looked up without GetComponent, which a placeholder answers by adding)
 	public static T Find<T>() where T : MonoBehaviour
 	{
@@ -31,7 +28,6 @@ public class LevelEnergyTests : IDisposable
 	public void EnoughExp_RaisesTheLevel_ShowsTheLevelUp_ThenItsReward()
 	{
 		TestHost.Login();
-		UserInfo.ListLevelUpReward = null;
 		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, "{\"id\":\"Ie_9996_01\",\"count\":15}"));
 		TestHost.Load("WorldMapScene");
 		TopbarV2UI topbar = TopbarV2UI.Instance;
@@ -74,7 +70,7 @@ public class LevelEnergyTests : IDisposable
 	[Fact]
 	public void LevelUpReward_IsKeptOnlyWhenTheAnswerCarriesItems()
 	{
-		UserInfo.ListLevelUpReward = null;
+		TestHost.Start();
 		PhpManagerProc.ProcRewardLevelUp(new JSONObject("{\"pk\":1}"));
 		Assert.Null(UserInfo.ListLevelUpReward);
 		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, ""));
@@ -91,6 +87,7 @@ public class LevelEnergyTests : IDisposable
 	[Fact]
 	public void Energy_RefillsOnePer600Seconds_UpToFull()
 	{
+		TestHost.Start();
 		UserInfo.Data.m_iEnergy = 10;
 		UserInfo.Instance.SetEnergyData(1250);				// the last refill was 1250 s ago
 		Assert.Equal(UserInfo.EnergyState.Change, UserInfo.Instance.RefreshEnergy());
@@ -110,7 +107,6 @@ public class LevelEnergyTests : IDisposable
 		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive r) { live = r; });
 		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
 		LiveServiceInfo.Swap();
-		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
 		TestHost.Load("WorldMapScene");
 		TopbarV2UI.Instance.gameObject.SendMessage("OnBuyEnergy");
 		PopupEnergyV2Camera popup = null;

@@ -25,11 +25,7 @@ public class MailTests
 	// the login FirstScene makes (the device save first), then the mail box scene
 	static GameServer Open(Action<StoredUser> seed = null)
 	{
-		GameData.Load();
-		UserInfo.Instance.Load();
-		GameServer server = TestHost.Start();
-		if (seed != null) seed(server.User);
-		Login();
+		GameServer server = TestHost.Login(seed);
 		TestHost.Load("MailBoxScene", 2f);
 		return server;
 	}

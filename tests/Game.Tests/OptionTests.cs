@@ -1,15 +1,11 @@
 // Tests of the options job: the OptionScene as the Player reaches it (logged in), its popup's commands, and what
 // OptionInfo keeps in option.txt for the next start.
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class OptionTests : IDisposable
+public class OptionTests
 {
-	readonly GameStateSnapshot m_state = new GameStateSnapshot();
-	public void Dispose() { m_state.Dispose(); }
-
 	const string Popup = "PopupOptionCamera(Clone)";
 
 	static PopupOptionCamera OpenOptions()
@@ -87,7 +83,6 @@ public class OptionTests : IDisposable
 	public void WithoutASavedFile_TheLanguageFollowsTheDevice()
 	{
 		TestHost.Start();
-		File.Delete(Application.persistentDataPath + "/option.txt");
 		OptionInfo.ChangeLanguage(LANGUAGE_OPTION.USA);
 		OptionInfo.LoadOptionData();
 		Assert.Equal("ko", PluginInfo.GetLanguage().ToLower());	// the device's language

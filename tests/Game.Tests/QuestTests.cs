@@ -13,8 +13,6 @@ public class QuestTests
 	static GameServer Login()
 	{
 		GameServer server = TestHost.Login();
-		UserInfo.Data.m_listQuestParam.Clear();
-		UserInfo.Data.m_listQuestDailyParam.Clear();
 		QuestInfo.Instance.Load();
 		AchievementInfo.AddAchievementFromLocal();
 		MapInfo.m_strMapID = MapID;

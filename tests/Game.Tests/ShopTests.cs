@@ -15,23 +15,11 @@ public class ShopTests
 	// what the screen shows for a text key
 	internal static string Shown(string key) { return SpriteText.Localize != null ? SpriteText.Localize(key) : key; }
 
-	// logged in (as TestHost.Login, with the stored user first changed by `before`), tutorial done:
-	// main title -> menu -> my bag, then the shop box on the tab of the category
+	// logged in (with the stored user first changed by `before`): main title -> menu -> my bag, then the shop box on
+	// the tab of the category
 	internal static GameServer OpenShop(string tab, Action<StoredUser> before = null)
 	{
-		GameServer server = TestHost.Start();
-		if (before != null) before(server.User);
-		FishingResLogin resLogin = null;
-		PhpManager.Instance.SendRequest(new FishingReqHubSession(), delegate(FishingResHubSession res)
-		{
-			PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin res2) { resLogin = res2; });
-		});
-		Assert.True(TestHost.Frames(() => resLogin != null), "login");
-		Assert.False(resLogin.IsReturnFail);
-		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
-		// what the device's save (UserInfo.Load) and the top bar's refresh hold besides the login: the bag size, the level
-		if (UserInfo.Data.m_iSlotRod < UserInfo.SlotSizeMin) UserInfo.Data.m_iSlotRod = UserInfo.SlotSizeMin;
-		UserInfo.Data.m_iLevel = GameData.GetLevelByExp(UserInfo.Data.m_iExp);
+		GameServer server = TestHost.Login(before);
 		TestHost.Load("MainTitleScene");
 		TestHost.Send("MainTitleScene", "OnMenu");
 		Wait(0.5f);
@@ -214,10 +202,12 @@ public class ShopTests
 
 	// ---- the cash and gold shops (PopupCashV2Camera, PopupCashV2Item: in-app billing -> FishingReqPurchaseEnd2)
 
-	// the shop open, with what FirstScene starts besides the login: the plug-ins (the billing) and the live data
-	static GameServer OpenWithBilling()
+	// the shop open, with what FirstScene starts besides the login: the plug-ins (the billing: a store answering paid
+	// or not) and the live data
+	static GameServer OpenWithBilling(bool paid = false)
 	{
 		GameServer server = OpenShop(null);
+		DRATADEXInAppPlugin.TestAnswerPaid = paid;
 		PluginManager.Instance.Init();
 		Assert.True(TestHost.Frames(() => PluginManager.Instance.InAppPlugIn != null && InAppCallBack.IsStoreInit, 20f), "billing");
 		bool live = false;
@@ -259,11 +249,9 @@ public class ShopTests
 	[Fact]
 	public void InAppPurchase_Paid_GetsTheCashAndTheGoldThroughTheServersAnswer()
 	{
-		DRATADEXInAppPlugin.TestAnswerPaid = true;
-		GameServer server = null;
+		GameServer server = OpenWithBilling(true);
 		try
 		{
-			server = OpenWithBilling();
 			int cash = UserInfo.Data.m_iCash, gold = UserInfo.Data.m_iGold;
 
 			InappShopInfo pearls = BuyInApp(true, 1);
@@ -277,11 +265,7 @@ public class ShopTests
 			Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
 			Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
 		}
-		finally
-		{
-			DRATADEXInAppPlugin.TestAnswerPaid = false;
-			if (server != null) server.Stop();
-		}
+		finally { server.Stop(); }
 	}
 
 	[Fact]

@@ -24,29 +24,49 @@ public static class TestHost
 		return true;
 	}
 
-	// a fresh world and server: the server stand-in on a free port, the game pointed at it, the tables loaded
-	public static GameServer Start()
+	static GameServer s_server;
+
+	// a fresh world and server: the state of a fresh start of the program (FreshProcess: statics; the device's files a new
+	// empty folder, or with sameDevice those of the start before: the program started again on the same device),
+	// the server stand-in on a free port (the one of the start before stopped), the game pointed at it, the tables loaded
+	public static GameServer Start(bool sameDevice = false)
 	{
 		Engine.Reset();
+		if (s_server != null) s_server.Stop();
+		FreshProcess.Reset(!sameDevice);
 		Program.RegisterScenes();
-		GameServer server = GameServer.Start(0);
+		GameServer server = s_server = GameServer.Start(0);
 		PhpManager.ServerURL = server.Url;
 		GameData.Load();
 		return server;
 	}
 
-	// Start, then the login that FirstScene makes (hub session, login): UserInfo holds the stored user
-	public static GameServer Login()
+	// Start (then `seed` changes the stored user), then the login that FirstScene makes (hub session, the device's save
+	// loaded, login): UserInfo holds the stored user
+	public static GameServer Login(Action<StoredUser> seed = null)
 	{
 		GameServer server = Start();
+		if (seed != null) seed(server.User);
 		FishingResLogin resLogin = null;
 		PhpManager.Instance.SendRequest(new FishingReqHubSession(), delegate(FishingResHubSession res)
 		{
+			UserInfo.Instance.Load();
 			PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin res2) { resLogin = res2; });
 		});
 		Assert.True(Frames(() => resLogin != null), "login");
 		Assert.False(resLogin.IsReturnFail);
 		return server;
+	}
+
+	// the patch files as FirstScene downloads them: what the server's hash.txt lists, into persistentDataPath/patch
+	// (the in-game scene loads its fish, waves and fonts from them)
+	public static void InstallPatch(GameServer server)
+	{
+		string dir = Application.persistentDataPath + "/patch/";
+		System.IO.Directory.CreateDirectory(dir);
+		string hash = System.Text.Encoding.UTF8.GetString(server.Patch.Get(server.Patch.Version, "android", "hash.txt"));
+		foreach (PatchInfo patch in PatchInfo.Decode(hash).Values)
+			System.IO.File.WriteAllBytes(dir + patch.name, server.Patch.Get(server.Patch.Version, "android", patch.name));
 	}
 
 	// loads a scene of the Player's table and runs a few frames (Awake, Start, first Updates)

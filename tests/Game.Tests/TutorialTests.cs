@@ -26,7 +26,7 @@ public class TutorialTests : System.IDisposable
 	static void NewDevice()
 	{
 		File.Delete(Application.persistentDataPath + "/intro.txt");
-		File.Delete(Application.persistentDataPath + "/patch/ver.txt");		// the patch (strings with it) downloaded again
+		if (File.Exists(Application.persistentDataPath + "/patch/ver.txt")) File.Delete(Application.persistentDataPath + "/patch/ver.txt");		// the patch (strings with it) downloaded again
 		if (Directory.Exists(Application.persistentDataPath))
 			foreach (string save in Directory.GetFiles(Application.persistentDataPath, "save2.txt", SearchOption.AllDirectories)) File.Delete(save);
 		UserInfo.Data.m_listFirstEnter.Clear();

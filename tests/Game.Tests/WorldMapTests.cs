@@ -13,13 +13,7 @@ public class WorldMapTests
 	// the logged-in user past the tutorial, on the world map
 	static GameServer EnterWorldMap()
 	{
-		GameData.Load();
-		if (System.IO.Directory.Exists(UserInfo.MakeSaveDir())) System.IO.Directory.Delete(UserInfo.MakeSaveDir(), true);	// a device with no save of an earlier test
-		UserInfo.Instance.Load();	// FirstScene loads the saved user before its login (the fish book with it)
 		GameServer server = TestHost.Login();
-		PopupCameraManager.PopAll();	// no popup of an earlier world is open
-		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameTutorialEnd;
-		WorldMapData.nSelMapPage = -1;
 		TestHost.Load("WorldMapScene");
 		return server;
 	}
