@@ -67,7 +67,18 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static bool isEditor { get { return false; } }
 		public static bool HasProLicense() { return false; }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Korean; } }
+		// the language of this machine's user interface culture (invariant: English)
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				SystemLanguage lang;
+				System.Globalization.CultureInfo c = System.Globalization.CultureInfo.CurrentUICulture;
+				if (!c.IsNeutralCulture && c.Name.Length > 0) c = c.Parent;
+				string name = c.Name.Length == 0 ? "English" : c.EnglishName.Split(' ')[0];
+				return Enum.TryParse(name, out lang) ? lang : SystemLanguage.Unknown;
+			}
+		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 		public static void Quit() { s_quitRequested = true; Debug.Log("Application.Quit"); }
