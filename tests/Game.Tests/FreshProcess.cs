@@ -1,8 +1,8 @@
 // What TestHost.Start() gives each test: the state of a fresh start of the program. The game and its stand-ins keep
 // state in statics (UserInfo, MapInfo, PopupCameraManager's popups, Singleton<T> instances, plug-in flags, PlayerPrefs...)
 // that a new process would start from their initial values: every static field of the game's and the stand-ins'
-// assemblies is set back to its initial value (zero, then its class's static initializer run again), and the device's
-// files (PlayerPrefs, persistentDataPath: GAME_DATA_DIR) are a new empty folder (or those of the start before: the
+// assemblies is set back to its initial value (zero, then its class's static initializer run again), the device's
+// language is the machine's (a test may set another), and the device's files (PlayerPrefs, persistentDataPath: GAME_DATA_DIR) are a new empty folder (or those of the start before: the
 // program started again on the same device).
 using System;
 using System.Collections;
@@ -30,10 +30,12 @@ static class FreshProcess
 	static List<TypeReset> s_resets;
 	static string s_root, s_dir;
 	static int s_count;
+	static readonly System.Globalization.CultureInfo s_culture = System.Globalization.CultureInfo.CurrentUICulture;	// the machine's
 
 	public static void Reset(bool newDevice)
 	{
 		if (newDevice || s_dir == null) NewDataDir();
+		System.Globalization.CultureInfo.CurrentUICulture = s_culture;		// the device's language (Application.systemLanguage)
 		if (s_resets == null) s_resets = Build();
 		foreach (TypeReset r in s_resets)
 		{
@@ -81,7 +83,15 @@ static class FreshProcess
 			l.Clear();
 			foreach (object o in (IList)fresh) l.Add(o);
 		}
-		else if (old is ICollection) Console.WriteLine("FreshProcess: cannot refill " + old.GetType());
+		else if (old is ICollection)
+		{
+			// a queue, a stack, a set: emptied, then given the fresh one's items
+			MethodInfo clear = old.GetType().GetMethod("Clear", Type.EmptyTypes);
+			MethodInfo add = old.GetType().GetMethod("Add") ?? old.GetType().GetMethod("Enqueue") ?? old.GetType().GetMethod("Push");
+			if (clear == null || add == null || add.GetParameters().Length != 1) { Console.WriteLine("FreshProcess: cannot refill " + old.GetType()); return; }
+			clear.Invoke(old, null);
+			foreach (object o in (IEnumerable)fresh) add.Invoke(old, new object[] { o });
+		}
 		restore(old);
 	}
 

@@ -83,16 +83,11 @@ public class OptionTests
 	public void WithoutASavedFile_TheLanguageFollowsTheDevice()
 	{
 		TestHost.Start();
-		System.Globalization.CultureInfo machine = System.Globalization.CultureInfo.CurrentUICulture;
 		System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("ko-KR");	// a Korean device
-		try
-		{
-			OptionInfo.ChangeLanguage(LANGUAGE_OPTION.USA);
-			OptionInfo.LoadOptionData();
-			Assert.Equal("ko", PluginInfo.GetLanguage().ToLower());	// the device's language
-			Assert.Equal(LANGUAGE_OPTION.KOREA, OptionInfo.eLanguage);
-			Assert.Equal(OptionInfo.eLanguage, Localization.currentLanguage);
-		}
-		finally { System.Globalization.CultureInfo.CurrentUICulture = machine; }
+		OptionInfo.ChangeLanguage(LANGUAGE_OPTION.USA);
+		OptionInfo.LoadOptionData();
+		Assert.Equal("ko", PluginInfo.GetLanguage().ToLower());	// the device's language
+		Assert.Equal(LANGUAGE_OPTION.KOREA, OptionInfo.eLanguage);
+		Assert.Equal(OptionInfo.eLanguage, Localization.currentLanguage);
 	}
 }
