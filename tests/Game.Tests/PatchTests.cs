@@ -11,22 +11,22 @@ public class PatchTests
 {
 	static string PatchDir { get { return Application.persistentDataPath + "/patch/"; } }
 
-	// a fresh world and server; the intro already seen today, so FirstScene goes to the login by itself (as on a device)
-	static GameServer Start(bool emptyPatchDir)
-	{
-		GameServer server = TestHost.Start();
-		if (emptyPatchDir && Directory.Exists(PatchDir)) Directory.Delete(PatchDir, true);
-		IntroInfo.ChangeLastPlayDay(DateTime.Now.Day);
-		IntroInfo.SaveIntroData();
-		UserInfo.DataVersion = string.Empty;
-		return server;
-	}
-
-	// the Player's start: LoadingScene -> FirstScene -> patch -> login -> MainTitleScene
+	// the Player's start (LoadingScene -> FirstScene -> patch -> login -> MainTitleScene), the intro skipped when it plays
+	// (a first start of the day): `send FirstScene OnSkipIntro`, what the background's touch invokes then
 	static bool RunToMainTitle()
 	{
+		StartGame();
+		return TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 60f);
+	}
+
+	static void StartGame()
+	{
+		UserInfo.DataVersion = string.Empty;
 		Engine.LoadScene("LoadingScene");
-		return TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 40f);
+		TestHost.Frames(() => FirstScene.Instance != null && FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro"
+			|| UserInfo.DataVersion != string.Empty, 10f);
+		if (UserInfo.DataVersion == string.Empty && FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro")
+			TestHost.Send("FirstScene", "OnSkipIntro");
 	}
 
 	static Dictionary<string, DateTime> Files()
@@ -39,10 +39,11 @@ public class PatchTests
 	[Fact]
 	public void FirstStartDownloadsThePatchAndLoadsTheDataFromIt_SecondStartDownloadsNothing()
 	{
-		GameServer server = Start(true);
+		GameServer server = TestHost.Start();				// a new device: nothing in persistentDataPath
 		try
 		{
 			Assert.True(RunToMainTitle(), "first start reached " + Application.loadedLevelName);
+			Assert.Equal("1.0.0", UserInfo.DataVersion);		// the tables came from data.unity3d
 			Assert.Equal(server.Patch.Version, File.ReadAllText(PatchDir + "ver.txt"));
 			string hash = System.Text.Encoding.UTF8.GetString(server.Patch.Get(server.Patch.Version, "android", "hash.txt"));
 			Dictionary<string, PatchInfo> listed = PatchInfo.Decode(hash);
@@ -50,18 +51,16 @@ public class PatchTests
 			foreach (PatchInfo p in listed.Values)
 				Assert.Equal(server.Patch.Get(server.Patch.Version, "android", p.name), File.ReadAllBytes(PatchDir + p.name));
 			Assert.Equal(listed.Count, PatchInfo.Decode(File.ReadAllText(PatchDir + "hash.txt")).Count);
-			Assert.Equal("1.0.0", UserInfo.DataVersion);		// the tables came from data.unity3d
 		}
 		finally { server.Stop(); }
 
-		// the second start (in this process the plug-ins' statics stay set, so it is followed up to the tables loaded from the patch)
 		Dictionary<string, DateTime> before = Files();
-		server = Start(false);
+		server = TestHost.Start(true);						// the same device again
 		try
 		{
-			Engine.LoadScene("LoadingScene");
-			Assert.True(TestHost.Frames(() => UserInfo.DataVersion == "1.0.0", 40f), "second start: no tables from the patch");
+			Assert.True(RunToMainTitle(), "second start reached " + Application.loadedLevelName);
 			Assert.Equal(before, Files());
+			Assert.Equal("1.0.0", UserInfo.DataVersion);
 		}
 		finally { server.Stop(); }
 	}
@@ -71,7 +70,7 @@ public class PatchTests
 	[Fact]
 	public void AssetBundleManagerLoadsADownloadedBundleOnceForAllWaiters_AMissingOneStaysUnloaded()
 	{
-		GameServer server = Start(true);
+		GameServer server = TestHost.Start();
 		try
 		{
 			Directory.CreateDirectory(PatchDir);
@@ -97,20 +96,20 @@ public class PatchTests
 			AssetBundleManager.LoadAssetBundle(lost, null);
 			Assert.True(TestHost.Frames(() => AssetBundleManager.GetAssetBundle(lost) != null, 5f), "not tried again");
 		}
-		finally { AssetBundleManager.Clean(); File.Delete(PatchDir + "fish.unity3d"); server.Stop(); }
+		finally { AssetBundleManager.Clean(); server.Stop(); }
 	}
 
 	[Fact]
 	public void AFileMissingOnTheServerFailsThePatchWithItsMessage()
 	{
-		GameServer server = Start(true);
+		GameServer server = TestHost.Start();
 		List<string> log = new List<string>();
 		Action<string> keep = Engine.Log;
 		Engine.Log = s => { lock (log) log.Add(s); keep(s); };
 		try
 		{
 			server.Patch.Remove("font.unity3d");
-			Engine.LoadScene("LoadingScene");
+			StartGame();
 			Assert.True(TestHost.Frames(() => { lock (log) return log.Exists(s => s.Contains("LoginFail")); }, 40f), "no LoginFail");
 			TestHost.Frames(() => false, 1f);
 
