@@ -84,6 +84,22 @@ public class TutorialTests : System.IDisposable
 	}
 
 	[Fact]
+	public void NewUser_TakingTheBoat_IsToldInTheGameHowToCast()
+	{
+		GameServer server = TestHost.Start();
+		server.User.events.RemoveAll(e => e.id.StartsWith("EV_TUT"));
+		NewDevice();
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+		TestHost.Frames(() => false, 3f);						// the title set up (its ship animations)
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 20f), "game scene");
+		// the tutorial's ready state opens the NPC dialog (InGameProc.InitNpcDialog) with the casting chapter's first line
+		Assert.True(TestHost.Frames(() => NpcLine() == Localization.Get("Tut_Casting_01_Summary"), 30f), "casting line: " + NpcLine());
+		Assert.Equal(FISHING_STATE.TutReady, Singleton<InGameProc>.Instance.m_eFishingState);
+	}
+
+	[Fact]
 	public void Intro_PlaysOnceADay_AndSkippingItGoesStraightOn()
 	{
 		GameServer server = TestHost.Start();

@@ -21,6 +21,7 @@ public sealed class FirstReadyState : FSMState<FishingState>
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		ReadyState.ReadyScene(inGameProc, fishingState);
 
+		inGameProc.InitNpcDialog();
 		inGameProc.m_npcDialog.ShowFirstReady();
 	}
 

@@ -23,6 +23,7 @@ public sealed class TutReadyState : FSMState<FishingState>
 
 		inGameProc.SetEquipUIState(EQUIP_UI_STATE.BringIn);
 		inGameProc.m_InGameCastingUI.Ready();
+		inGameProc.InitNpcDialog();
 		inGameProc.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
 	}
 
