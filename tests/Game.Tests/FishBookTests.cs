@@ -98,7 +98,8 @@ public class FishBookTests
 		Send(Page + "[0]", "OnFishInfo3");
 		Assert.Equal(Localization.Get("Fi_0003_01"), Text(Info + "/m_textTitle"));
 		Assert.Equal(Localization.GetLengthOfFish(0.552f), Text(Info + "/m_textMyBestRecord"));
-		Assert.Equal(Localization.GetLengthOfFish(0.61f), Text(Info + "/m_textBestLength"));	// bass_bob's
+		// bass_bob's, from the server's answer
+		Assert.True(TestHost.Frames(() => Text(Info + "/m_textBestLength") == Localization.GetLengthOfFish(0.61f)), Text(Info + "/m_textBestLength"));
 	}
 
 	[Fact]

@@ -99,6 +99,77 @@ public class TutorialTests : System.IDisposable
 		Assert.Equal(FISHING_STATE.TutReady, Singleton<InGameProc>.Instance.m_eFishingState);
 	}
 
+	// the line the dialog shows now (long or short style)
+	static bool Says(string key)
+	{
+		NPC_Dialog npc = NPC_Dialog.Instance;
+		string line = Localization.Get(key);
+		SpriteText curr = npc == null ? null : (SpriteText)typeof(NPC_Dialog).GetField("m_textCurrDesc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(npc);
+		return npc != null && npc.gameObject.activeInHierarchy && curr != null && curr.Text == line;
+	}
+
+	[Fact]
+	public void NewUser_IsLedThroughTheFirstCatch_StepByStep()
+	{
+		GameServer server = TestHost.Start();
+		server.User.events.RemoveAll(e => e.id.StartsWith("EV_TUT"));
+		NewDevice();
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+		TestHost.Frames(() => false, 3f);
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 20f), "game scene");
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		System.Action tap = () => { TestHost.Frames(() => false, 1.6f); NPC_Dialog.Instance.OnYes(); };
+
+		// casting: the summary (a tap), the gauge (the reel button), "cast now" (the cast), then "wait for a bite"
+		Assert.True(TestHost.Frames(() => Says("Tut_Casting_01_Summary"), 30f), "summary");
+		GameObject panel = proc.m_uiInGamePanel.gameObject;
+		tap();
+		Assert.True(TestHost.Frames(() => Says("Tut_HitGage_01"), 5f), "gauge");
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Casting_01"), 5f), "cast now");
+		panel.SendMessage("OnReelUp");
+		panel.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => Says("Tut_Casting_01_Complete"), 10f), "wait for a bite: " + proc.m_eFishingState);
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_1"), 5f), "casting chapter saved");
+
+		// the bite, hooked: the reeling chapter's summary (a tap), then "hold it" while fighting
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 30f), "bite: " + proc.m_eFishingState);
+		panel.SendMessage("OnHooking");
+		Assert.True(TestHost.Frames(() => Says("Tut_Reeling_01_Summary"), 10f), "reeling summary: " + proc.m_eFishingState);
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameReeling, UserInfo.eCurrInGameTutorial);
+		tap();
+		Assert.True(TestHost.Frames(() => Says("Tut_Reeling_01_Press") && proc.m_eFishingState == FISHING_STATE.TutFighting, 5f), "hold it: " + proc.m_eFishingState);
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Reeling_01_Release"), 20f), "let go");
+		panel.SendMessage("OnReelUp");
+		Assert.True(TestHost.Frames(() => Says("Tut_Reeling_01_Start"), 20f), "reel in");
+
+		// reeling in as told (held while the tension is low, let go when high) to the landing
+		bool reeling = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			if (proc.m_eFishingState != FISHING_STATE.TutFighting) return true;
+			float t = EquipInfo.m_fCurrTensionRatio;
+			if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 180f), "landing");
+		panel.SendMessage("OnReelUp");
+		Assert.Equal(FISHING_STATE.TutLanding, proc.m_eFishingState);
+
+		// the result, then "you caught your first fish": a tap takes the reward and the next chapter
+		Assert.True(TestHost.Frames(() => PopupLandingSuccessCamera.Instance != null && proc.m_eFishingState == FISHING_STATE.PostLanding, 15f), "result: " + proc.m_eFishingState);
+		TestHost.Frames(() => false, 1f);
+		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
+		Assert.True(TestHost.Frames(() => Says("Tut_Reeling_01_Complete"), 20f), "first fish: " + proc.m_eFishingState);
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_2"), 5f), "reeling chapter saved");
+		tap();
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip, 10f), "next chapter: " + UserInfo.eCurrInGameTutorial);
+		Assert.Contains(server.User.events, e => e.id == "EV_TUT_1");
+	}
+
 	[Fact]
 	public void Intro_PlaysOnceADay_AndSkippingItGoesStraightOn()
 	{

@@ -56,6 +56,8 @@ public sealed class HookingState : FSMState<FishingState>
 
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutBraking : FISHING_STATE.Braking);
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting)
+			TutFightingState.StartReelingTutorial();
 	}
 
 	public override void Exit(FishingState fishingState)

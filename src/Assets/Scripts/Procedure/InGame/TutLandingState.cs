@@ -43,6 +43,10 @@ public sealed class TutLandingState : FSMState<FishingState>
 
 		inGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.LandingResult);
 		inGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.LandingFish001);
+
+		// 첫 물고기를 낚았다: 릴링 완료 (결과 뒤 TutReady 에서 그 대화, 넘기면 보상과 다음 장)
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameReeling)
+			UserInfo.eCurrInGameReelingTut = UserInfo.InGameReelingTutorial.Complete;
 	}
 
 	public override void Execute(FishingState fishingState)

@@ -20,6 +20,9 @@ public sealed class TutWaitingState : FSMState<FishingState>
 
 		WaitingState.EnterWaiting(Singleton<InGameProc>.Instance, fishingState);
 		fishingState.m_fBiteTime = WaitingProcData.fWaitingTime[0];
+		// 던졌다: 캐스팅 완료 (입질을 기다려요)
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting && UserInfo.eCurrInGameCastingTut == UserInfo.InGameCastingTutorial.Casting)
+			TutReadyState.NextTutStep();
 	}
 
 	public override void Execute(FishingState fishingState)
