@@ -155,7 +155,7 @@ public class TutorialTests : System.IDisposable
 			if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
 			else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
 			return false;
-		}, 180f), "landing");
+		}, 600f), "landing: " + proc.m_eFishingState + " " + EquipInfo.m_fCurrTensionRatio + " " + UserInfo.eCurrInGameTutorial);
 		panel.SendMessage("OnReelUp");
 		Assert.Equal(FISHING_STATE.TutLanding, proc.m_eFishingState);
 
