@@ -15,7 +15,7 @@ public static class Program
 	{
 		{ "LoadingScene", new[] { "LoadingScene" } },
 		{ "FirstScene", new[] { "IntroMovie", "FirstScene" } },
-		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship" } },
+		{ "MainTitleScene", new[] { "MainTitleScene", "feb_effect_maintitle_ship", "PopupQuestV2Camera" } },
 		{ "WorldMapScene", new[] { "WorldMapSceneManager", "TopbarV2UI", "WorldMapUI", "WorldMapBottomUI", "UI Camera", "PopupQuestV2Camera" } },
 		{ "InGameScene", new[] { "InGameSceneManager", "InGameEquipUI3", "AchieveMessage", "TopbarV2UI", "PopupInGamePauseCamera", "PopupQuestV2Camera" } },
 		{ "iQuariumV2Scene", new[] { "iQuariumSceneManager", "iQuariumV2UICamera", "eff_bubbleup", "eff_bubble_fs", "eff_bubble_L", "AquaBackgroundCamera" } },

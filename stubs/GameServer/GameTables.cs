@@ -20,7 +20,8 @@ namespace GameServerStandIn
 		{
 			public string id;
 			public float gold;
-			public int growthMinute, growthMax;
+			public int growthMinute, growthMax, growthCash;
+			public int[] goldPerGrowth;	// grade 1 (D) .. 7 (SSS)
 		}
 
 		public class Quest
@@ -78,7 +79,8 @@ namespace GameServerStandIn
 				{
 					foreach (JsonElement r in rows.EnumerateArray())
 					{
-						Fish f = new Fish { id = Str(r, "m2"), gold = Num(r, "m16"), growthMinute = (int)Num(r, "m48"), growthMax = (int)Num(r, "m49") };
+						Fish f = new Fish { id = Str(r, "m2"), gold = Num(r, "m16"), growthMinute = (int)Num(r, "m48"), growthMax = (int)Num(r, "m49"), growthCash = (int)Num(r, "m58") };
+						f.goldPerGrowth = new int[] { (int)Num(r, "m51"), (int)Num(r, "m52"), (int)Num(r, "m53"), (int)Num(r, "m54"), (int)Num(r, "m55"), (int)Num(r, "m56"), (int)Num(r, "m57") };
 						t.m_fish[f.id] = f;
 					}
 				}
@@ -182,6 +184,21 @@ namespace GameServerStandIn
 			if (f == null || !DateTime.TryParseExact(aquaFish.date, "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out put))
 				return false;
 			return (DateTime.Now - put).TotalMinutes >= f.growthMinute * f.growthMax;
+		}
+
+		/// A fish's price as the aquarium shows it (AquaFishInfo, iQuariumV2UICamera): grown full, its growth cash when it
+		/// has one; else its gold at the catch plus its grade's gold for each growth step passed. { gold, cash }
+		public int[] SellPrice(StoredAquaFish aquaFish)
+		{
+			Fish f = GetFish(aquaFish.fish_id);
+			DateTime put;
+			if (f == null || f.growthMinute <= 0 || !DateTime.TryParseExact(aquaFish.date, "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out put))
+				return new int[] { aquaFish.gold, 0 };
+			if (IsFullGrown(aquaFish) && f.growthCash > 0)
+				return new int[] { 0, f.growthCash };
+			int minutes = (int)Math.Min(Math.Max((DateTime.Now - put).TotalMinutes, 0), f.growthMinute * f.growthMax);
+			int perGrowth = aquaFish.grade >= 1 && aquaFish.grade <= f.goldPerGrowth.Length ? f.goldPerGrowth[aquaFish.grade - 1] : 0;
+			return new int[] { aquaFish.gold + perGrowth * (minutes / f.growthMinute), 0 };
 		}
 	}
 }

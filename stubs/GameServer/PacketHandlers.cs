@@ -411,9 +411,9 @@ namespace GameServerStandIn
 			User.cash += req.m_iAddCash;
 			User.AddRecord(req.m_strFishID, req.m_fFishLength, Now8);
 
-			// a catch on the map of a contest open now enters it: one more fish (rule "1") or the longest fish (rule "2")
+			// a catch of its fish on the map of a contest open now enters it: one more fish (rule "1") or the longest fish (rule "2")
 			StoredContest contest = User.contests.Find(c => c.id == req.m_strContestID);
-			if (contest != null && contest.map_id == req.m_strMapID && ContestOpen(contest))
+			if (contest != null && contest.map_id == req.m_strMapID && contest.fish_id == req.m_strFishID && ContestOpen(contest))
 			{
 				StoredContestEntry entry = contest.entries.Find(e => e.hub_uid == User.hub_uid);
 				if (entry == null) contest.entries.Add(entry = new StoredContestEntry { hub_uid = User.hub_uid, hub_id = User.hub_id });
@@ -492,15 +492,19 @@ namespace GameServerStandIn
 			}
 			if (sold.Count == 0) { res.m_iReturnCode = FishingResSellAquaFish.ReturnCode_Fail_NotExists; return res; }
 
-			int addGold = 0;
+			int addGold = 0, addCash = 0;
 			foreach (StoredAquaFish f in sold)
 			{
-				addGold += f.gold;
+				int[] price = m_server.Tables.SellPrice(f);
+				addGold += price[0];
+				addCash += price[1];
 				res.m_listSellAquaFish.Add(ToAquaFish(f, soldFrom));
 			}
 			User.gold += addGold;
+			User.cash += addCash;
 			res.m_iReturnCode = SUCCESS;
 			res.m_iAddGold = addGold;
+			res.m_iAddCash = addCash;
 			res.m_iGold = User.gold;
 			res.m_iCash = User.cash;
 			return res;

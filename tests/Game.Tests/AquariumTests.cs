@@ -105,14 +105,20 @@ public class AquariumTests
 		Assert.Contains(server.User.GetAquarium("Aq_0002_01").fish, f => f.uid == fishUID);
 		Assert.DoesNotContain(shown, f => f.m_nAquaFishUID == fishUID);
 
-		// sell the first fish left: its price is paid, it leaves the aquarium
+		// sell the first fish left (grown full: its growth cash): the price the popup shows is paid, it leaves the aquarium
 		FishingAquaFish sold = shown[0];
 		gold = UserInfo.Data.m_iGold;
+		int cash = UserInfo.Data.m_iCash;
 		Send(FishList + "[0]", "OnSelect");
 		Send("iQuariumV2UICamera", "OnSellFish");
+		PopupSellCamera sell = Program.FindPath("PopupSellCamera(Clone)").GetComponent<PopupSellCamera>();
+		Assert.False(sell.m_objGold.activeSelf);
+		Assert.Equal(Localization.GetRealCurrency(GameData.GetFish(sold.m_strFishID).m_iGrowthCompleteCash), sell.m_textCash.Text);
 		Send("PopupSellCamera(Clone)", "OnYes");
-		Assert.Equal(gold + sold.m_iFishGold, UserInfo.Data.m_iGold);
+		Assert.Equal(gold, UserInfo.Data.m_iGold);
+		Assert.Equal(sell.m_textCash.Text, Localization.GetRealCurrency(UserInfo.Data.m_iCash - cash));
 		Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
+		Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
 		Assert.DoesNotContain(sold.m_nAquaFishUID, FishUIDs(Aqua("Aq_0001_01")));
 		Assert.DoesNotContain(server.User.GetAquarium("Aq_0001_01").fish, f => f.uid == sold.m_nAquaFishUID);
 	}

@@ -82,9 +82,11 @@ public class ContestTests
 			Assert.Equal(Localization.Get("#PopupGofishingButton"), popup.m_contestItem1.m_textButtonName.Text);
 			Assert.Equal("00:00 - 00:00", popup.m_contestItem1.m_textContestTime.Text);
 
-			Catch("Fi_0003_01", 0.405f);
+			Catch("Fi_0002_01", 0.5f);		// a Perch: not the contest's fish (a Bluegill)
+			Assert.Null(server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid));
+			Catch(open.m_strFishID, 0.405f);
 			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-			Catch("Fi_0003_01", 0.3f);		// rule 2: the longest fish counts
+			Catch(open.m_strFishID, 0.3f);		// rule 2: the longest fish counts
 			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
 
 			popup.SendMessage("OnChangeContestResult");
@@ -103,11 +105,13 @@ public class ContestTests
 		GameServer server = Login();
 		try
 		{
-			Catch("Fi_0003_01", 0.3f);		// between the two stored entries (0.385, 0.21)
-			// the ranking PopupContestItem opens for a contest being held
-			PopupContestRankingCamera.InstantiateAndShow("M_0001_Name", ContestInfo.GetCurrentContestData(MapID), () => { });
-			TestHost.Frames(() => false, 1f);
-			List<PopupContestRankingItem> rows = FriendTests.All<PopupContestRankingItem>().FindAll(i => i.transform.parent == FriendTests.Last<PopupContestRankingCamera>().m_list.transform);
+			Catch("Fi_0001_01", 0.3f);		// between the two stored entries (0.385, 0.21)
+			// the results tab lists the contest being held first, with its ranking button
+			PopupContestCamera popup = OpenContests();
+			popup.SendMessage("OnChangeContestResult");
+			TestHost.Frames(() => false, 0.3f);
+			Assert.Equal(Localization.Get("#ContestRankingButton"), popup.m_contestItem1.m_textButtonName.Text);
+			List<PopupContestRankingItem> rows = ShowRanking(popup.m_contestItem1);
 			PopupContestRankingCamera ranking = FriendTests.Last<PopupContestRankingCamera>();
 			Assert.Equal(3, rows.Count);
 			Assert.Equal(new[] { "1", "2", "3" }, rows.ConvertAll(Rank).ToArray());
@@ -130,7 +134,7 @@ public class ContestTests
 			PopupContestCamera popup = OpenContests();
 			popup.SendMessage("OnChangeContestResult");
 			TestHost.Frames(() => false, 0.3f);
-			PopupContestItem item = popup.m_contestItem1;
+			PopupContestItem item = popup.m_contestItem2;		// after the contest being held
 			Assert.Equal(Localization.Get("#ContestResultButton"), item.m_textButtonName.Text);
 
 			// a catch sent for the finished contest enters nothing

@@ -181,6 +181,24 @@ public class FriendTests
 	}
 
 	[Fact]
+	public void InvitingAHubFriendWhoDoesNotPlay_SendsThroughTheHub()
+	{
+		GameServer server = Login();
+		try
+		{
+			PopupFriendV3InviteCamera invite = OpenInvite("OnChangeInviteList");
+			PopupFriendV2InviteItem tim = All<PopupFriendV2InviteItem>().Find(i => i.GetData() != null && i.GetData().hub_uid == 5005);
+			Assert.NotNull(tim);
+			tim.SendMessage("OnSelect");
+			invite.SendMessage("OnInviteFriendAll");
+			TestHost.Frames(() => false, 1f);
+			Assert.Equal(ShopTests.Shown("#InviteHubFriendSuccess"), Last<PopupCamera>().m_textContents.Text);
+			Assert.True(tim.GetData().send);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void InvitingSendsThroughTheHub_ToKnownUsersOnly()
 	{
 		GameServer server = Login();

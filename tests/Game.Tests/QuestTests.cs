@@ -199,4 +199,38 @@ public class QuestTests
 		}
 		finally { server.Stop(); }
 	}
+
+	// the quest list the quest buttons open: the daily quests, the first one's title on its row
+	static void AssertQuestListShown()
+	{
+		PopupQuestV2Camera popup = PopupQuestV2Camera.Instance;
+		Assert.True(popup.m_DailyQuestPanel.gameObject.activeSelf, "quest list");
+		Assert.Equal(ShopTests.Shown("#" + QuestInfo.Instance.GetDaily()[0].m_data.m_strID), popup.m_daily1.m_textTitle.Text);
+	}
+
+	[Fact]
+	public void EachQuestButton_OpensTheQuestList()
+	{
+		GameServer server = Login();
+		try
+		{
+			TestHost.Load("MainTitleScene");
+			TestHost.Send("MainTitleScene", "OnMenu");
+			TestHost.Frames(() => false, 0.5f);
+			TestHost.Send("PopupMenuCamera(Clone)", "OnQuest");
+			TestHost.Frames(() => false, 1f);
+			AssertQuestListShown();
+
+			TestHost.Load("WorldMapScene");
+			TestHost.Send("WorldMapUI", "TapQuest");
+			TestHost.Frames(() => false, 1f);
+			AssertQuestListShown();
+
+			TestHost.Load("WorldMapScene");
+			TestHost.Send("WorldMapBottomUI", "OnQuest");
+			TestHost.Frames(() => false, 1f);
+			AssertQuestListShown();
+		}
+		finally { server.Stop(); }
+	}
 }

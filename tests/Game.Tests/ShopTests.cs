@@ -111,6 +111,8 @@ public class ShopTests
 			Assert.Equal(cash, UserInfo.Data.m_iCash);
 			Assert.Equal(rods + 1, CountOf(rod.m_strID));         // a rod is a piece of its own
 			Assert.NotNull(Showing<PopupRodOptionCamera>());        // the new rod's options are shown
+			Wait(1.5f);
+			Assert.Equal(string.Format("{0:n0}", UserInfo.Data.m_iGold), TopbarCommonUI.Instance.m_textGold.Text);	// the shop's top bar
 
 			TestHost.Send(Shop + "/m_detail", "OnClose");
 			TestHost.Send(Shop, "OnLure");
@@ -121,11 +123,40 @@ public class ShopTests
 			FishingItem bought = Held(lure.m_strID);
 			Assert.NotNull(bought);
 			Assert.Equal(lure.m_iCount, bought.m_iCount);
+			Wait(1.5f);
+			Assert.Equal(string.Format("{0:n0}", UserInfo.Data.m_iCash), TopbarCommonUI.Instance.m_textCash.Text);
 
 			// the server keeps the same
 			Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
 			Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
 			Assert.Equal(bought.m_iCount, server.User.GetItem(bought.m_nItemUID).count);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void TheWorldMapTopBar_ShowsTheMoney_AndTheCashLeftAfterBuyingEnergy()
+	{
+		GameServer server = TestHost.Login();
+		try
+		{
+			bool live = false;
+			PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive res) { LiveServiceInfo.Swap(); live = true; });
+			Assert.True(TestHost.Frames(() => live), "live data");
+			TestHost.Load("WorldMapScene");
+			TopbarV2UI bar = TopbarV2UI.Instance;
+			Assert.Equal(string.Format("{0:n0}", UserInfo.Data.m_iGold), bar.m_textGold.Text);
+			Assert.Equal(string.Format("{0:n0}", UserInfo.Data.m_iCash), bar.m_textCash.Text);
+
+			// the top bar's energy shop: bought with cash, closed, the bar counts to what is left
+			int cash = UserInfo.Data.m_iCash;
+			bar.gameObject.SendMessage("OnBuyEnergy");
+			Wait(0.5f);
+			FriendTests.Last<PopupEnergyV2Camera>().m_arrItemScript[1].gameObject.SendMessage("OnBuy");
+			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iCash != cash, 5f), "bought");
+			Wait(2f);
+			Assert.Equal(string.Format("{0:n0}", UserInfo.Data.m_iCash), bar.m_textCash.Text);
+			Assert.Equal(string.Format("{0}/{1}", UserInfo.Data.m_iEnergy, 15), bar.m_textEnergy.Text);
 		}
 		finally { server.Stop(); }
 	}

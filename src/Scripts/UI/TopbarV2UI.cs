@@ -609,6 +609,7 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		// texts setting
 		m_textLevel.Text		= iLv.ToString();
 		m_textLevelPercent.Text = string.Format("{0}%", (int)(percent * 100f));
+		SetShow();
 
 		if (PopupCashV2Camera.EnableGoldShop)
 		{
@@ -731,6 +732,8 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		{
 			PopupCashV2Camera popup = PopupCashV2Camera.InstantiateCashShop();
 			popup.m_delegateClose = delegate() {
+				SetGold();
+				SetCash();
 			};
 			popup.Show();
 		}
@@ -817,6 +820,9 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 
 		PopupCashV2Camera popup = PopupCashV2Camera.InstantiateGoldShop();
 		popup.m_delegateClose = delegate() {
+			SetGold();
+			SetCash();
+
 			if (UnityScene.IsInGame)
 			{
 				List<QuestDataAndParam> completeQuestData = QuestInfo.Instance.GetCompleteList();
@@ -865,6 +871,10 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonConfirm);
 
 		PopupEnergyV2Camera popup = PopupEnergyV2Camera.Instantiate();
+		popup.m_delegateClose = delegate() {
+			SetEnergy();
+			SetCash();
+		};
 		popup.Show();
 	}
 

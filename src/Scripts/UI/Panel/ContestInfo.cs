@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-// 대회 정보 : 서버가 준 대회 목록(UserInfo.ListContest) 에서 진행 중/예정 대회와 끝난 대회를 나누고,
+// 대회 정보 : 서버가 준 대회 목록(UserInfo.ListContest) 에서 진행 중/예정 대회와 진행 중/끝난 대회를 나누고,
 // 대회 시간(서버 시간, 1970-01-01 UTC 기준 초) 을 화면용 시간으로 바꾼다.
 public class ContestInfo
 {
@@ -14,7 +14,7 @@ public class ContestInfo
 	private static readonly DateTime s_dtEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	private static List<FishingContest> s_listDoing = new List<FishingContest>();		// 진행 중 + 예정 대회 (시작 시간 순)
-	private static List<FishingContest> s_listResult = new List<FishingContest>();		// 끝난 대회 (최근 끝난 순)
+	private static List<FishingContest> s_listResult = new List<FishingContest>();		// 진행 중 + 끝난 대회 (최근 끝난 순)
 
 	private static DateTime ToLocalDate(int iTime)
 	{
@@ -57,7 +57,7 @@ public class ContestInfo
 		return data.m_iLevelMin <= iLevel && iLevel <= data.m_iLevelMax;
 	}
 
-	// 대회 목록을 진행 중/예정 대회와 끝난 대회로 나눈다.
+	// 대회 목록을 진행 중/예정 대회와 진행 중/끝난 대회로 나눈다.
 	public static void SortingContestData()
 	{
 		s_listDoing.Clear();
@@ -69,9 +69,9 @@ public class ContestInfo
 			if (data == null)
 				continue;
 
-			if (GetContestEndDate(data) <= now)
+			if (GetContestBeginDate(data) <= now)
 				s_listResult.Add(data);
-			else
+			if (now < GetContestEndDate(data))
 				s_listDoing.Add(data);
 		}
 

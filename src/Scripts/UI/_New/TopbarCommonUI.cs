@@ -289,6 +289,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 		
 		UnityUtil.SetLayerRecursively(m_tm, 8);
 		SetUIType2(eType);
+		SetShow();
 
 		m_bShowAni = true;
 		
@@ -472,6 +473,8 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 		
 		PopupCashV2Camera cameraCashShop = PopupCashV2Camera.InstantiateCashShop();
 		cameraCashShop.m_delegateClose = delegate() {
+			SetGold();
+			SetCash();
 		};
 		cameraCashShop.Show();
 	}
@@ -548,6 +551,8 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 		
 		PopupCashV2Camera cameraCashShop = PopupCashV2Camera.InstantiateGoldShop();
 		cameraCashShop.m_delegateClose = delegate() {
+			SetGold();
+			SetCash();
 		};
 		cameraCashShop.Show();
 	}

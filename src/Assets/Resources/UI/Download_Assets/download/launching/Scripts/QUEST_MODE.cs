@@ -2,9 +2,9 @@
 public enum QUEST_MODE
 {
 	Invalid = -1,
-	Default,
 	CurrMainQuest,
 	DoingMainQuest,
+	Default = DoingMainQuest,
 	CurrDailyQuest1,
 	CurrDailyQuest2,
 	CurrDailyQuest3,

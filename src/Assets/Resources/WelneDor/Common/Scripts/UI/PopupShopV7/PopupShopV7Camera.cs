@@ -1524,6 +1524,8 @@ public class PopupShopV7Camera : MonoBehaviour, IPopupCamera
 				m_goTopIconBooster3 = objItem;
 			}
 		}
+
+		m_commonTopbar.SetShow();
 	}
 
 	void Update()
