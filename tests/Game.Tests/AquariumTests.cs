@@ -182,6 +182,30 @@ public class AquariumTests
 	}
 
 	[Fact]
+	public void SellingAGrowingFish_PaysItsGoldSoFar()
+	{
+		// a Bluegill of grade 3 put in 2 hours ago: its catch gold and 2 growth steps (60 minutes) of its grade's gold
+		GameServer server = Enter(user =>
+		{
+			user.aquariums[0].fish.Clear();
+			user.aquariums[0].fish.Add(new StoredAquaFish { uid = 9100, fish_id = "Fi_0001_01", length = 0.2f, date = DateTime.Now.AddMinutes(-125).ToString("yyyyMMddHHmmss"), gold = 20, grade = 3 });
+		});
+		int gold = UserInfo.Data.m_iGold, cash = UserInfo.Data.m_iCash;
+		int price = 20 + 2 * GameData.GetFish("Fi_0001_01").m_iGoldPerGrowthB;
+
+		Send(List + "[0]", "OnEnterAqua");
+		Send(FishList + "[0]", "OnSelect");
+		Send("iQuariumV2UICamera", "OnSellFish");
+		PopupSellCamera sell = Program.FindPath("PopupSellCamera(Clone)").GetComponent<PopupSellCamera>();
+		Assert.Equal(Localization.GetRealCurrency(price), sell.m_textGold.Text);
+		Assert.False(sell.m_objCash.activeSelf);
+		Send("PopupSellCamera(Clone)", "OnYes");
+		Assert.Equal(gold + price, UserInfo.Data.m_iGold);
+		Assert.Equal(cash, UserInfo.Data.m_iCash);
+		Assert.Equal(gold + price, server.User.gold);
+	}
+
+	[Fact]
 	public void SellingAFishThatIsGone_ChangesNothing()
 	{
 		GameServer server = Enter();
