@@ -105,14 +105,20 @@ public class AquariumTests
 		Assert.Contains(server.User.GetAquarium("Aq_0002_01").fish, f => f.uid == fishUID);
 		Assert.DoesNotContain(shown, f => f.m_nAquaFishUID == fishUID);
 
-		// sell the first fish left: its price is paid, it leaves the aquarium
+		// sell the first fish left (grown full: its growth cash): the price the popup shows is paid, it leaves the aquarium
 		FishingAquaFish sold = shown[0];
 		gold = UserInfo.Data.m_iGold;
+		int cash = UserInfo.Data.m_iCash;
 		Send(FishList + "[0]", "OnSelect");
 		Send("iQuariumV2UICamera", "OnSellFish");
+		PopupSellCamera sell = Program.FindPath("PopupSellCamera(Clone)").GetComponent<PopupSellCamera>();
+		Assert.False(sell.m_objGold.activeSelf);
+		Assert.Equal(Localization.GetRealCurrency(GameData.GetFish(sold.m_strFishID).m_iGrowthCompleteCash), sell.m_textCash.Text);
 		Send("PopupSellCamera(Clone)", "OnYes");
-		Assert.Equal(gold + sold.m_iFishGold, UserInfo.Data.m_iGold);
+		Assert.Equal(gold, UserInfo.Data.m_iGold);
+		Assert.Equal(sell.m_textCash.Text, Localization.GetRealCurrency(UserInfo.Data.m_iCash - cash));
 		Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
+		Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
 		Assert.DoesNotContain(sold.m_nAquaFishUID, FishUIDs(Aqua("Aq_0001_01")));
 		Assert.DoesNotContain(server.User.GetAquarium("Aq_0001_01").fish, f => f.uid == sold.m_nAquaFishUID);
 	}
@@ -173,6 +179,30 @@ public class AquariumTests
 		// every buyable aquarium is the first row of its kind
 		foreach (AquariumData d in GameData.ListAquarium)
 			Assert.Equal(d.m_strBaseID, GameData.GetAquarium(d.m_strBaseID).m_strBaseID);
+	}
+
+	[Fact]
+	public void SellingAGrowingFish_PaysItsGoldSoFar()
+	{
+		// a Bluegill of grade 3 put in 2 hours ago: its catch gold and 2 growth steps (60 minutes) of its grade's gold
+		GameServer server = Enter(user =>
+		{
+			user.aquariums[0].fish.Clear();
+			user.aquariums[0].fish.Add(new StoredAquaFish { uid = 9100, fish_id = "Fi_0001_01", length = 0.2f, date = DateTime.Now.AddMinutes(-125).ToString("yyyyMMddHHmmss"), gold = 20, grade = 3 });
+		});
+		int gold = UserInfo.Data.m_iGold, cash = UserInfo.Data.m_iCash;
+		int price = 20 + 2 * GameData.GetFish("Fi_0001_01").m_iGoldPerGrowthB;
+
+		Send(List + "[0]", "OnEnterAqua");
+		Send(FishList + "[0]", "OnSelect");
+		Send("iQuariumV2UICamera", "OnSellFish");
+		PopupSellCamera sell = Program.FindPath("PopupSellCamera(Clone)").GetComponent<PopupSellCamera>();
+		Assert.Equal(Localization.GetRealCurrency(price), sell.m_textGold.Text);
+		Assert.False(sell.m_objCash.activeSelf);
+		Send("PopupSellCamera(Clone)", "OnYes");
+		Assert.Equal(gold + price, UserInfo.Data.m_iGold);
+		Assert.Equal(cash, UserInfo.Data.m_iCash);
+		Assert.Equal(gold + price, server.User.gold);
 	}
 
 	[Fact]
