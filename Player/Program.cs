@@ -132,7 +132,7 @@ public static class Program
 		Engine.LoadScene(first);
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		double last = 0;
-		while (!quit)
+		while (!quit && !Engine.QuitRequested)
 		{
 			string cmd;
 			while (commands.TryDequeue(out cmd)) Run(cmd);
@@ -143,6 +143,8 @@ public static class Program
 			last = now;
 			Thread.Sleep(16);
 		}
+		Engine.Quit();
+		if (!quit) Environment.Exit(0);		// the game quit itself (Application.Quit): no more input is read
 	}
 
 	// one command, on the frame thread between frames
@@ -164,13 +166,14 @@ public static class Program
 			case "quit": quit = true; break;
 			case "scene": Console.WriteLine(Application.loadedLevelName); break;
 			case "show": Console.Write(Show()); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "send":
 				GameObject go = w.Length > 2 ? FindPath(w[1]) : null;
 				if (go == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); break; }
 				if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.RequireReceiver);
 				else go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 				break;
-			default: Console.WriteLine("commands: send <object path> <method> [arg], show, wait <seconds>, scene, quit"); break;
+			default: Console.WriteLine("commands: send <object path> <method> [arg], key <key>, show, wait <seconds>, scene, quit"); break;
 			}
 		}
 		catch (Exception e) { Console.Error.WriteLine("Player: " + e); }
@@ -218,7 +221,10 @@ public static class Program
 		foreach (Component c in t.gameObject.GetComponents<Component>())
 		{
 			SpriteText text = c as SpriteText;
+			TextMesh mesh = c as TextMesh;
 			if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) sb.Append("  \"").Append(text.Text).Append('"');
+			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) sb.Append("  \"").Append(mesh.text).Append('"');
+			if (c is UIProgressBar || c is UISlider) sb.Append("  ").Append((c is UISlider ? ((UISlider)c).Value : ((UIProgressBar)c).Value).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		sb.AppendLine();
 		for (int i = 0; i < t.childCount; i++) Show(sb, t.GetChild(i), depth + 1);

@@ -39,9 +39,10 @@ public class EventMenuTests
 	}
 
 	[Fact]
-	public void Escape_ClosesTheTopPopupFirst()
+	public void BackKey_ClosesTheTopPopupFirst_ThenAsksToQuitOnTheMainTitle()
 	{
 		TestHost.Login();
+		LocalizationData.LoadFontFromResources();				// the strings, as FirstScene loads them
 		MapInfo.m_strLastLeaveMapID = "MainTitleScene";			// the options opened from the main title's menu
 		TestHost.Load("OptionScene");
 		Assert.Equal(1, PopupCameraManager.StackSize);
@@ -49,13 +50,20 @@ public class EventMenuTests
 		Assert.True(TestHost.Frames(() => PopupCameraManager.StackSize == 2, 2f), "confirm popup");
 		TestHost.Frames(() => false, 0.5f);
 
-		PopupCameraManager.Escape();							// the device's back key
+		Program.Run("key Escape");								// the device's back key
 		Assert.True(TestHost.Frames(() => PopupCameraManager.StackSize == 1, 2f), "confirm closed");
 		Assert.Equal("OptionScene", Application.loadedLevelName);
 		Assert.NotNull(PopupOptionCamera.Instance);
 
-		PopupCameraManager.Escape();							// then the options: back to the main title
+		Program.Run("key Escape");								// then the options: back to the main title
 		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 5f), "main title");
+		TestHost.Frames(() => false, 1f);
+		Assert.Equal(0, PopupCameraManager.StackSize);
+
+		Program.Run("key Escape");								// no popup left: the scene's own escape asks to quit
+		PopupCamera2 quit = null;
+		Assert.True(TestHost.Frames(() => (quit = Find<PopupCamera2>()) != null && PopupCameraManager.StackSize == 1, 2f), "quit popup");
+		Assert.Equal("Quit the game?", quit.m_textContents.Text);
 	}
 
 	[Fact]

@@ -145,6 +145,16 @@ namespace UnityEngine
 
 		internal static void RequestLevel(string name) { s_pendingLevel = name; }
 
+		// the application quits (the Player's quit): OnApplicationQuit to the live objects, then they are destroyed, as Unity does
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed && mb.m_awoken && mb.m_gameObject.activeInHierarchy) CallHook(mb, "OnApplicationQuit");
+			foreach (GameObject go in s_roots.ToArray()) DestroyNow(go);
+		}
+		// the game asked to quit (Application.Quit)
+		public static bool QuitRequested { get { return Application.s_quitRequested; } }
+
 		static bool Runs(MonoBehaviour mb) { return !mb.m_destroyed && mb.m_awoken && mb.m_enabled && mb.m_gameObject.activeInHierarchy; }
 
 		// ---- hierarchy bookkeeping

@@ -29,13 +29,14 @@ namespace UnityEngine
 		// Host side (stand-in only): what the device reports for the next frames.
 		public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
 		public static void SetMouse(Vector3 position, bool leftButtonDown) { s_mousePosition = position; s_mouse[0] = leftButtonDown; }
-		public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
+		// a key pressed for one frame, as a tap on the device's key: down in the next frame, up in the one after
+		public static void PressKey(KeyCode key) { s_keys.Add(key); }
 
 		// called by Engine.Step at the start of a frame: what changed since the last frame
 		internal static void NextFrame()
 		{
 			for (int i = 0; i < 3; i++) { s_mousePrev[i] = s_mouseFrame[i]; s_mouseFrame[i] = s_mouse[i]; }
-			s_keysPrev.Clear(); s_keysPrev.UnionWith(s_keysFrame); s_keysFrame.Clear(); s_keysFrame.UnionWith(s_keys);
+			s_keysPrev.Clear(); s_keysPrev.UnionWith(s_keysFrame); s_keysFrame.Clear(); s_keysFrame.UnionWith(s_keys); s_keys.Clear();
 		}
 		static readonly HashSet<KeyCode> s_keysFrame = new HashSet<KeyCode>();
 
@@ -46,6 +47,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && s_mouseFrame[button]; }
 		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && s_mouseFrame[button] && !s_mousePrev[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && !s_mouseFrame[button] && s_mousePrev[button]; }
+		public static bool GetKeyDown(KeyCode key) { return s_keysFrame.Contains(key) && !s_keysPrev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !s_keysFrame.Contains(key) && s_keysPrev.Contains(key); }
 	}
 

@@ -41,5 +41,12 @@ namespace UnityEngine
 		public static void DestroyObject(Object obj) { Engine.QueueDestroy(obj, 0f); }
 		public static void DestroyObject(Object obj, float t) { Engine.QueueDestroy(obj, t); }
 		public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
+		// the active objects of that type (GameObjects, or components on them)
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> r = new List<Object>();
+			foreach (GameObject go in Engine.AllSceneObjects(true)) { if (type.IsInstanceOfType(go)) r.Add(go); foreach (Component c in go.m_components) if (type.IsInstanceOfType(c)) r.Add(c); }
+			return r.ToArray();
+		}
 	}
 }

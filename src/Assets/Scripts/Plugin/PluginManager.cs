@@ -579,6 +579,14 @@ public partial class PluginManager : MonoBehaviour
 		}
 	}
 	
+	// 디바이스의 뒤로가기(Escape) : 팝업이 열려 있으면 맨 위 팝업의 OnEscape, 없으면 씬의 OnSceneEscape
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape) == false) return;
+		if (PopupCameraManager.StackSize > 0) PopupCameraManager.Escape();
+		else foreach (GameObject go in FindObjectsOfType(typeof(GameObject))) go.SendMessage("OnSceneEscape", SendMessageOptions.DontRequireReceiver);
+	}
+
 	void OnApplicationPause(bool isPause)
 	{
 		if (activeUser != null)
