@@ -31,6 +31,7 @@ public static class Program
 		{ "TestDOF", new[] { "TestDOF" } },
 		{ "TestAndroidScene", new[] { "TestAndroidScene" } },
 		{ "FishWorld", new[] { "FishWorld" } },
+		{ "InAppSample", new[] { "InAppSampleScript" } },
 	};
 
 	static readonly string[] WorldMapPage = { "MapBG", "Loc01/DescBG", "Loc01/StateIcon", "Loc01/Lv", "Loc01/Name", "Loc02/DescBG", "Loc02/StateIcon", "Loc02/Lv", "Loc02/Name", "Loc03/DescBG", "Loc03/StateIcon", "Loc03/Lv", "Loc03/Name", "Loc04" };
@@ -167,13 +168,14 @@ public static class Program
 			case "scene": Console.WriteLine(Application.loadedLevelName); break;
 			case "show": Console.Write(Show()); break;
 			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+			case "gui": GUI.Press(cmd.Substring(4)); break;
 			case "send":
 				GameObject go = w.Length > 2 ? FindPath(w[1]) : null;
 				if (go == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); break; }
 				if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.RequireReceiver);
 				else go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 				break;
-			default: Console.WriteLine("commands: send <object path> <method> [arg], key <key>, show, wait <seconds>, scene, quit"); break;
+			default: Console.WriteLine("commands: send <object path> <method> [arg], key <key>, gui <button text>, show, wait <seconds>, scene, quit"); break;
 			}
 		}
 		catch (Exception e) { Console.Error.WriteLine("Player: " + e); }
@@ -211,6 +213,7 @@ public static class Program
 		sb.AppendLine("scene " + Application.loadedLevelName);
 		foreach (GameObject root in Engine.Roots)
 			if (root != null) Show(sb, root.transform, 0);
+		foreach (string drawn in GUI.Drawn) sb.AppendLine("gui " + drawn);
 		return sb.ToString();
 	}
 

@@ -1,6 +1,6 @@
 // Tests of the first-commit parts that a scene of the Player's table holds (nothing in the code starts them): the
 // launcher (LaunchingUI -> MainMenuScene: UserInfoPanel, ShopScroll) and the fish steering prototype (FishWorld, FishAI
-// with the MiniGames helpers UtilAI, Wall, SmoothVector2).
+// with the MiniGames helpers UtilAI, Wall, SmoothVector2), the developers' OnGUI screens (TestFishBook).
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -40,6 +40,21 @@ public class PartsTests
 			Assert.Equal(16, shop.Count);								// UI/ShopPanel/ScrollItem01 .. 16
 		}
 		finally { server.Stop(); }
+	}
+
+	// the developers' fish book screen: OnGUI draws its buttons each frame; the Player's `gui <text>` presses one
+	[Fact]
+	public void TestFishBookScreen_ShowOpensTheFishBook_GoWorldMapLeaves()
+	{
+		TestHost.Login();
+		TestHost.Load("TestFishBook");
+		Assert.Contains("button \"GoWorldMap\"", GUI.Drawn);
+
+		Program.Run("gui Show");
+		Assert.True(TestHost.Frames(() => PopupFishBookCamera.Instance != null && PopupCameraManager.StackSize == 1, 2f), "fish book");
+
+		Program.Run("gui GoWorldMap");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 2f), "world map");
 	}
 
 	[Fact]

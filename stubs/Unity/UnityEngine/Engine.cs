@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop (Unity engine): scene table and loading, the frame loop (Start/Update/coroutines/Invoke/LateUpdate/destroy), life-cycle calls, Instantiate, inspector placeholders. Host API used by Player/ and tests.
+// Stand-in for the Unity player loop (Unity engine): scene table and loading, the frame loop (Start/Update/coroutines/Invoke/LateUpdate/OnGUI/destroy), life-cycle calls, Instantiate, inspector placeholders. Host API used by Player/ and tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,6 +116,10 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (Runs(mb) && mb.m_started) CallHook(mb, "LateUpdate");
+			GUI.BeginFrame();
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (Runs(mb) && mb.m_started) CallHook(mb, "OnGUI");
+			GUI.EndFrame();
 			foreach (Coroutine c in s_coroutines.ToArray())
 			{
 				if (c.m_done || !(c.m_wait is WaitForEndOfFrame)) continue;

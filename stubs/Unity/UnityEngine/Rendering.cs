@@ -324,10 +324,19 @@ namespace UnityEngine
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
 	}
 
-	// Immediate-mode GUI: nothing is drawn or clicked headless.
+	// Immediate-mode GUI: what OnGUI draws in a frame is kept for the host to show; the host presses a button by its text
+	// for one frame, as a tap does.
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
+		static readonly List<string> s_drawing = new List<string>();
+		static string s_press, s_pressed;
+		// Host side: the buttons and labels the last frame drew (button "text", label "text"); a button to press in the next frame.
+		public static readonly List<string> Drawn = new List<string>();
+		public static void Press(string text) { s_press = text; }
+		internal static void BeginFrame() { s_drawing.Clear(); s_pressed = s_press; s_press = null; }
+		internal static void EndFrame() { Drawn.Clear(); Drawn.AddRange(s_drawing); s_pressed = null; }
+
+		public static bool Button(Rect position, string text) { s_drawing.Add("button \"" + text + "\""); return text == s_pressed; }
+		public static void Label(Rect position, string text) { s_drawing.Add("label \"" + text + "\""); }
 	}
 }
