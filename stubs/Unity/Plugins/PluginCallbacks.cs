@@ -19,10 +19,10 @@ internal static class PluginCallbacks
 		m.Invoke(callback, BindingFlags.DoNotWrapExceptions, null, args, null);
 	}
 
-	// An instance of the game's class typeName (from the callback's assembly) with the given public fields set.
+	// An instance of the game's class typeName (from the callback's assembly, else the game's) with the given public fields set.
 	public static object Make(object callback, string typeName, params string[] fieldsAndValues)
 	{
-		System.Type t = callback.GetType().Assembly.GetType(typeName);
+		System.Type t = callback.GetType().Assembly.GetType(typeName) ?? Engine.FindType(typeName, typeof(object));
 		if (t == null) return null;
 		object o = Activator.CreateInstance(t);
 		for (int i = 0; i + 1 < fieldsAndValues.Length; i += 2)

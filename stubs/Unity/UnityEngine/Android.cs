@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaClass / AndroidJavaObject (Unity engine): there is no Java VM headless; calls are logged and give default values.
+// Stand-in for UnityEngine.AndroidJavaClass / AndroidJavaObject (Unity engine): there is no Java VM headless; calls are logged and give default values, but for the in-app billing module's class, which its stand-in answers (Plugins/InAppUnityPlugin).
 using System;
 
 namespace UnityEngine
@@ -6,9 +6,15 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		protected readonly string m_className;
-		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
-		public void Call(string methodName, params object[] args) { Debug.Log("AndroidJavaObject " + m_className + "." + methodName + " (no Java VM)"); }
-		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
+		readonly InAppUnityPlugin m_inApp;		// the billing module's Java class: its stand-in
+		public AndroidJavaObject(string className, params object[] args) { m_className = className; if (className == InAppUnityPlugin.ClassName) m_inApp = new InAppUnityPlugin(args); }
+		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
+		public T Call<T>(string methodName, params object[] args)
+		{
+			if (m_inApp != null) { object r = m_inApp.Call(methodName, args); return r == null ? default(T) : (T)r; }
+			Debug.Log("AndroidJavaObject " + m_className + "." + methodName + " (no Java VM)");
+			return default(T);
+		}
 		public T GetStatic<T>(string fieldName) { return default(T); }
 		public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("AndroidJavaClass " + m_className + "." + methodName + " (no Java VM)"); return default(T); }
 	}
