@@ -31,6 +31,7 @@ public static class Program
 		{ "TestDOF", new[] { "TestDOF" } },
 		{ "TestAndroidScene", new[] { "TestAndroidScene" } },
 		{ "FishWorld", new[] { "FishWorld" } },
+		{ "InAppSample", new[] { "InAppSampleScript" } },
 	};
 
 	static readonly string[] WorldMapPage = { "MapBG", "Loc01/DescBG", "Loc01/StateIcon", "Loc01/Lv", "Loc01/Name", "Loc02/DescBG", "Loc02/StateIcon", "Loc02/Lv", "Loc02/Name", "Loc03/DescBG", "Loc03/StateIcon", "Loc03/Lv", "Loc03/Name", "Loc04" };
@@ -132,7 +133,7 @@ public static class Program
 		Engine.LoadScene(first);
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		double last = 0;
-		while (!quit)
+		while (!quit && !Engine.QuitRequested)
 		{
 			string cmd;
 			while (commands.TryDequeue(out cmd)) Run(cmd);
@@ -143,6 +144,8 @@ public static class Program
 			last = now;
 			Thread.Sleep(16);
 		}
+		Engine.Quit();
+		if (!quit) Environment.Exit(0);		// the game quit itself (Application.Quit): no more input is read
 	}
 
 	// one command, on the frame thread between frames
@@ -164,13 +167,15 @@ public static class Program
 			case "quit": quit = true; break;
 			case "scene": Console.WriteLine(Application.loadedLevelName); break;
 			case "show": Console.Write(Show()); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+			case "gui": GUI.Press(cmd.Substring(4)); break;
 			case "send":
 				GameObject go = w.Length > 2 ? FindPath(w[1]) : null;
 				if (go == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); break; }
 				if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.RequireReceiver);
 				else go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 				break;
-			default: Console.WriteLine("commands: send <object path> <method> [arg], show, wait <seconds>, scene, quit"); break;
+			default: Console.WriteLine("commands: send <object path> <method> [arg], key <key>, gui <button text>, show, wait <seconds>, scene, quit"); break;
 			}
 		}
 		catch (Exception e) { Console.Error.WriteLine("Player: " + e); }
@@ -208,6 +213,7 @@ public static class Program
 		sb.AppendLine("scene " + Application.loadedLevelName);
 		foreach (GameObject root in Engine.Roots)
 			if (root != null) Show(sb, root.transform, 0);
+		foreach (string drawn in GUI.Drawn) sb.AppendLine("gui " + drawn);
 		return sb.ToString();
 	}
 
@@ -218,7 +224,10 @@ public static class Program
 		foreach (Component c in t.gameObject.GetComponents<Component>())
 		{
 			SpriteText text = c as SpriteText;
+			TextMesh mesh = c as TextMesh;
 			if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) sb.Append("  \"").Append(text.Text).Append('"');
+			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) sb.Append("  \"").Append(mesh.text).Append('"');
+			if (c is UIProgressBar || c is UISlider) sb.Append("  ").Append((c is UISlider ? ((UISlider)c).Value : ((UIProgressBar)c).Value).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		sb.AppendLine();
 		for (int i = 0; i < t.childCount; i++) Show(sb, t.GetChild(i), depth + 1);

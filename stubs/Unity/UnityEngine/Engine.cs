@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop (Unity engine): scene table and loading, the frame loop (Start/Update/coroutines/Invoke/LateUpdate/destroy), life-cycle calls, Instantiate, inspector placeholders. Host API used by Player/ and tests.
+// Stand-in for the Unity player loop (Unity engine): scene table and loading, the frame loop (Start/Update/coroutines/Invoke/LateUpdate/OnGUI/destroy), life-cycle calls, Instantiate, inspector placeholders. Host API used by Player/ and tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,6 +116,10 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
 				if (Runs(mb) && mb.m_started) CallHook(mb, "LateUpdate");
+			GUI.BeginFrame();
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (Runs(mb) && mb.m_started) CallHook(mb, "OnGUI");
+			GUI.EndFrame();
 			foreach (Coroutine c in s_coroutines.ToArray())
 			{
 				if (c.m_done || !(c.m_wait is WaitForEndOfFrame)) continue;
@@ -144,6 +148,16 @@ namespace UnityEngine
 		}
 
 		internal static void RequestLevel(string name) { s_pendingLevel = name; }
+
+		// the application quits (the Player's quit): OnApplicationQuit to the live objects, then they are destroyed, as Unity does
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed && mb.m_awoken && mb.m_gameObject.activeInHierarchy) CallHook(mb, "OnApplicationQuit");
+			foreach (GameObject go in s_roots.ToArray()) DestroyNow(go);
+		}
+		// the game asked to quit (Application.Quit)
+		public static bool QuitRequested { get { return Application.s_quitRequested; } }
 
 		static bool Runs(MonoBehaviour mb) { return !mb.m_destroyed && mb.m_awoken && mb.m_enabled && mb.m_gameObject.activeInHierarchy; }
 
