@@ -25,8 +25,7 @@ namespace GameServerStandIn
 		public int Port { get; private set; }
 		public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
 		public StoredUser User { get; private set; }
-		public bool Maintenance;									// the server is under maintenance: the hub session answers 201
-		public List<string> Notices = new List<string>();			// notices the login answer carries ("notice")
+		public ServerSettings Settings { get; private set; }		// Data/server.json: maintenance, notices, level-up rewards
 		public GameTables Tables { get; private set; }
 		public PatchStore Patch { get; private set; }
 
@@ -81,6 +80,7 @@ namespace GameServerStandIn
 			string fontJson = Path.Combine(m_dataDir, "patch", "font.json");
 			Tables = GameTables.Load(dataJson);
 			Patch = new PatchStore(PATCH_VERSION, Tables.Text, File.Exists(fontJson) ? File.ReadAllText(fontJson) : null);
+			Settings = ServerSettings.Load(Path.Combine(m_dataDir, "server.json"));
 			ResetUser();
 			m_packets = new PacketHandlers(this);
 			m_simple = new SimpleHandlers(this);
@@ -172,5 +172,32 @@ namespace GameServerStandIn
 			answer.SetField("data", data ?? JSONObject.obj);
 			return answer;
 		}
+	}
+
+	/// What the server's operators set (Data/server.json, beside user.json), read at start.
+	public class ServerSettings
+	{
+		public bool maintenance;									// the server is under maintenance: the hub session answers 201
+		public List<string> notices = new List<string>();			// notices the login answer carries ("notice")
+		public List<LevelUpReward> levelup_rewards = new List<LevelUpReward>();
+
+		public static ServerSettings Load(string path)
+		{
+			return System.Text.Json.JsonSerializer.Deserialize<ServerSettings>(File.ReadAllText(path), new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
+		}
+	}
+
+	/// The reward of reaching a level, as the answer's "reward_levelup_data" carries it.
+	public class LevelUpReward
+	{
+		public int level;
+		public string text_title = "", text_desc = "";
+		public List<RewardItem> item_list = new List<RewardItem>();
+	}
+
+	public class RewardItem
+	{
+		public string id = "";
+		public int count;
 	}
 }

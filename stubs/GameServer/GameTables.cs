@@ -1,5 +1,5 @@
 // Stand-in for the game's PHP server: the few table rows it reads from the game's data file
-// (src/Assets/Resources/Data/data.json, shipped beside it): which fish live in a map, and a fish's gold and growth.
+// (src/Assets/Resources/Data/data.json, shipped beside it): which fish live in a map, a fish's gold and growth, the levels.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -52,6 +52,9 @@ namespace GameServerStandIn
 		}
 		readonly Dictionary<string, FishBook> m_fishBook = new Dictionary<string, FishBook>();
 
+		// the level table (LevelData): each level and the exp it starts at
+		readonly Dictionary<int, int> m_levelExp = new Dictionary<int, int>();
+
 		public string Text { get; private set; }
 
 		public static GameTables Load(string path)
@@ -103,6 +106,9 @@ namespace GameServerStandIn
 					foreach (JsonElement r in rows.EnumerateArray())
 						if (Num(r, "m2") > 0)
 							t.m_fishBook[Str(r, "m1")] = new FishBook { id = Str(r, "m1"), rewardID = Str(r, "m8"), rewardCount = (int)Num(r, "m9") };
+				if (root.TryGetProperty("LevelData", out rows))
+					foreach (JsonElement r in rows.EnumerateArray())
+						t.m_levelExp[(int)Num(r, "m1")] = (int)Num(r, "m5");
 			}
 			return t;
 		}
@@ -155,6 +161,14 @@ namespace GameServerStandIn
 		{
 			FishBook b;
 			return m_fishBook.TryGetValue(id ?? string.Empty, out b) ? b : null;
+		}
+
+		/// The level of an exp: the highest level whose start it has reached (a level's first exp belongs to it).
+		public int LevelOf(int exp)
+		{
+			int level = 1;
+			foreach (KeyValuePair<int, int> kv in m_levelExp) if (kv.Value <= exp) level = Math.Max(level, kv.Key);
+			return level;
 		}
 
 		/// One fish of the map, drawn by the rows' distribution weights.

@@ -132,18 +132,17 @@ namespace GameServerStandIn
 
 		BProtocolBase HubSession(FishingReqHubSession req)
 		{
-			return new FishingResHubSession { m_iReturnCode = m_server.Maintenance ? BProtocolBase.RETURN_FAIL_MAINTENANCE : SUCCESS, m_strUpdateUrl = string.Empty };
+			return new FishingResHubSession { m_iReturnCode = m_server.Settings.maintenance ? BProtocolBase.RETURN_FAIL_MAINTENANCE : SUCCESS, m_strUpdateUrl = string.Empty };
 		}
 
 		BProtocolBase Login(FishingReqLogin req)
 		{
 			FishingResLogin res = new FishingResLogin();
 			res.m_iReturnCode = SUCCESS;
-			// the daily bonus (a bronze key, Ie_0001_01) is given at the first login of a day when it is due
-			if (User.daily_bonus_date != null && User.daily_bonus_date != Now8) User.daily_bonus = true;
+			// the daily bonus (a bronze key, Ie_0001_01) is given at the first login of a day
+			bool bDailyBonus = User.daily_bonus_date != Now8;
 			User.daily_bonus_date = Now8;
-			bool bDailyBonus = User.daily_bonus;
-			if (bDailyBonus) { User.daily_bonus = false; User.gacha_ticket += 1; }
+			if (bDailyBonus) User.gacha_ticket += 1;
 			res.m_nUserUID = User.user_uid;
 			res.m_iCash = User.cash;
 			res.m_iGold = User.gold;
@@ -153,8 +152,8 @@ namespace GameServerStandIn
 			res.m_iGachaCashTicket = User.gacha_cash_ticket;
 			res.m_strMainAquaID = User.main_aqua_id;
 			res.m_bDailyBonus = bDailyBonus;
-			if (m_server.Notices.Count > 0)
-				m_extra["notice"] = new JSONObject(System.Text.Json.JsonSerializer.Serialize(m_server.Notices,
+			if (m_server.Settings.notices.Count > 0)
+				m_extra["notice"] = new JSONObject(System.Text.Json.JsonSerializer.Serialize(m_server.Settings.notices,
 					new System.Text.Json.JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 			res.m_bNeedSyncDevice = false;
 			foreach (StoredItem item in User.items) res.m_listItem.Add(ToItem(item));
@@ -406,8 +405,10 @@ namespace GameServerStandIn
 		BProtocolBase FishReward(FishingReqFishReward req)
 		{
 			FishingResFishReward res = new FishingResFishReward();
+			int level = m_server.Tables.LevelOf(User.exp);
 			User.gold += req.m_iAddGold;
 			User.exp += req.m_iAddExp;
+			LevelUp(level);
 			User.cash += req.m_iAddCash;
 			User.AddRecord(req.m_strFishID, req.m_fFishLength, Now8);
 
@@ -451,6 +452,20 @@ namespace GameServerStandIn
 			res.m_iGold = User.gold;
 			res.m_iExp = User.exp;
 			return res;
+		}
+
+		// the exp passed levels of the level table: the user is at the new level and gets the reward of each level passed
+		// (Data/server.json), which the answer carries ("reward_levelup_data")
+		void LevelUp(int level)
+		{
+			User.level = m_server.Tables.LevelOf(User.exp);
+			foreach (LevelUpReward reward in m_server.Settings.levelup_rewards)
+			{
+				if (reward.level <= level || reward.level > User.level) continue;
+				foreach (RewardItem item in reward.item_list) User.AddItem(item.id, item.count, "", 0);
+				m_extra["reward_levelup_data"] = new JSONObject(System.Text.Json.JsonSerializer.Serialize(reward, new System.Text.Json.JsonSerializerOptions { IncludeFields = true,
+					Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+			}
 		}
 
 		BProtocolBase UpdateWorldRecord(FishingReqUpdateWorldRecord req)

@@ -14,6 +14,7 @@ namespace GameServerStandIn
 	public class PatchStore
 	{
 		const int TEXT_KEY = 7;     // PhpManager.TEXT_KEY
+		static readonly DateTimeOffset ENTRY_TIME = new DateTimeOffset(2017, 6, 26, 0, 0, 0, TimeSpan.Zero);	// one time for every entry: the same data gives the same files
 
 		public string Version { get; private set; }
 		readonly Dictionary<string, byte[]> m_files = new Dictionary<string, byte[]>();
@@ -55,6 +56,7 @@ namespace GameServerStandIn
 				using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
 				{
 					ZipArchiveEntry e = zip.CreateEntry(entryName);
+					e.LastWriteTime = ENTRY_TIME;
 					using (Stream s = e.Open())
 					{
 						byte[] b = Encoding.UTF8.GetBytes(text);

@@ -150,8 +150,7 @@ namespace GameServerStandIn
 		public int slot_rod;
 		public int gacha_ticket, gacha_gold_ticket, gacha_cash_ticket;
 		public string main_aqua_id = "";
-		public bool daily_bonus;
-		public string daily_bonus_date;		// the day (yyyyMMdd) of the last login: a later day makes the daily bonus due again
+		public string daily_bonus_date;		// the day (yyyyMMdd) of the last login: the first login of another day gives the daily bonus
 		public StoredEquipment equipment = new StoredEquipment();
 		public List<StoredItem> items = new List<StoredItem>();
 		public List<StoredAquarium> aquariums = new List<StoredAquarium>();

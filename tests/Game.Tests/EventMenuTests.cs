@@ -1,6 +1,7 @@
 // Tests of the menus, pause and notices job: the in-game pause menu leaving for another scene, the popup stack's
-// Escape, the server's maintenance flag and notices shown by FirstScene, the main title's in-app event popup.
+// Escape, the server's maintenance flag and notices (its data folder's server.json) shown by FirstScene, the main title's in-app event popup.
 using System;
+using System.IO;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -10,6 +11,20 @@ public class EventMenuTests
 	static T Find<T>() where T : MonoBehaviour { return LevelEnergyTests.Find<T>(); }
 
 	static void StartFirstScene() { TutorialTests.StartFirstScene(true); }
+
+	// a copy of the server's data folder (Data/ beside it) whose server.json the operator wrote as given
+	static string DataFolder(string serverJson)
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Data"), to = Path.Combine(Path.GetTempPath(), "gd-server-" + Guid.NewGuid().ToString("N"));
+		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(to, Path.GetRelativePath(from, f));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(f, copy);
+		}
+		File.WriteAllText(Path.Combine(to, "server.json"), serverJson);
+		return to;
+	}
 
 	[Fact]
 	public void PauseMenu_LeavesTheGameForTheChosenScene()
@@ -72,8 +87,7 @@ public class EventMenuTests
 	[Fact]
 	public void Maintenance_ShowsItsPopup_AndStopsTheLogin()
 	{
-		GameServer server = TestHost.Start();
-		server.Maintenance = true;
+		TestHost.Start(false, DataFolder("{ \"maintenance\": true }"));
 		StartFirstScene();
 		PopupCamera popup = null;
 		Assert.True(TestHost.Frames(() => (popup = Find<PopupCamera>()) != null && popup.m_textContents.Text != "", 600f), "maintenance popup");
@@ -85,8 +99,7 @@ public class EventMenuTests
 	[Fact]
 	public void ServerNotice_IsShownAfterTheLogin_ThenTheMainTitle()
 	{
-		GameServer server = TestHost.Start();
-		server.Notices.Add("Double gold this weekend!");
+		TestHost.Start(false, DataFolder("{ \"notices\": [ \"Double gold this weekend!\" ] }"));
 		StartFirstScene();
 		PopupTTFCamera popup = null;
 		Assert.True(TestHost.Frames(() => (popup = Find<PopupTTFCamera>()) != null && popup.m_textContents.text != "", 600f), "notice popup");

@@ -64,7 +64,7 @@ public class FishingTests
 	// ---- the scene
 
 	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
-	static GameServer EnterMap(bool firstMap = false)
+	internal static GameServer EnterMap(bool firstMap = false)
 	{
 		GameServer server = TestHost.Login();
 		TestHost.InstallPatch(server);
@@ -82,7 +82,7 @@ public class FishingTests
 	}
 
 	// ready -> cast -> bite -> hook -> fighting
-	static void CastAndHook(InGameProc proc)
+	internal static void CastAndHook(InGameProc proc)
 	{
 		Assert.True(Frames(() => proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 5f));
 		proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");

@@ -1,6 +1,6 @@
-// Tests of the level-up, energy and daily bonus job: the top bar's exp (TopbarV2UI) with the level-up popups, the
-// level-up reward data from the server's answer, energy bought (BUY_ENERGY) and refilled over time, and the daily bonus
-// of the login (server stand-in) shown by FirstScene.
+// Tests of the level-up, energy and daily bonus job: a catch's exp in the top bar (TopbarV2UI) with the level-up popups and
+// the level's reward that the server's answer carries, energy bought (BUY_ENERGY) and refilled over time, and the daily
+// bonus of the day's first login (server stand-in) shown by FirstScene.
 using System;
 using System.Collections.Generic;
 using GameServerStandIn;
@@ -25,23 +25,34 @@ public class LevelEnergyTests
 	}
 
 	[Fact]
-	public void EnoughExp_RaisesTheLevel_ShowsTheLevelUp_ThenItsReward()
+	public void ACatchPastALevel_ShowsTheLevelUp_ThenItsReward_WhichTheServerHolds()
 	{
-		TestHost.Login();
-		PhpManagerProc.ProcRewardLevelUp(LevelUpAnswer(6, "{\"id\":\"Ie_9996_01\",\"count\":15}"));
-		TestHost.Load("WorldMapScene");
-		TopbarV2UI topbar = TopbarV2UI.Instance;
-		Assert.NotNull(topbar);
-		Assert.Equal(GameData.GetLevelByExp(UserInfo.Data.m_iExp), UserInfo.Data.m_iLevel);
-		Assert.Equal(5, UserInfo.Data.m_iLevel);
+		GameServer server = FishingTests.EnterMap(true);
+		server.User.exp = GameData.GetMaxExp(5) - 1;			// one exp short of level 6
+		int energy = server.User.energy;
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		FishingTests.CastAndHook(proc);
+		GameObject panel = proc.m_uiInGamePanel.gameObject;		// reeled in, let go while the tension is near breaking
+		bool reeling = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			if (proc.m_eFishingState != FISHING_STATE.Fighting && proc.m_eFishingState != FISHING_STATE.Braking) return true;
+			if (!reeling && EquipInfo.m_fCurrTensionRatio < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && EquipInfo.m_fCurrTensionRatio > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 180f));
+		panel.SendMessage("OnReelUp");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "landed: " + proc.m_eFishingState);
+		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
 
-		UserInfo.Data.m_iExp = GameData.GetMaxExp(5);		// enough for level 6
-		topbar.SetExp();
 		PopupLevelUpCamera levelUp = null;
-		Assert.True(TestHost.Frames(() => (levelUp = Find<PopupLevelUpCamera>()) != null && PopupCameraManager.StackSize > 0, 5f), "level-up popup");
+		Assert.True(TestHost.Frames(() => (levelUp = Find<PopupLevelUpCamera>()) != null && PopupCameraManager.StackSize > 0, 15f), "level-up popup");
 		Assert.Equal(6, UserInfo.Data.m_iLevel);
 		Assert.Equal("6", levelUp.m_textLevelNum.Text);
-		Assert.Equal("6", topbar.m_textLevel.Text);
+		Assert.Equal("6", TopbarV2UI.Instance.m_textLevel.Text);
+		Assert.Equal(6, server.User.level);						// the server holds the level's reward
+		Assert.Equal(energy + 15, server.User.energy);
+		Assert.Equal(10, server.User.GetItemByID("Li_0003_01").count);
 
 		TestHost.Frames(() => false, 1.1f);				// the close button works after a second
 		TestHost.Send("PopupLevelUpCamera(Clone)", "OnClose");
@@ -51,7 +62,7 @@ public class LevelEnergyTests
 		TestHost.Frames(() => false, 0.2f);
 		reward.gameObject.SendMessage("OnOK");		// the popup's root is its camera, named by PopupCameraManager
 		Assert.True(TestHost.Frames(() => Find<PopupLevelUpRewardItemCamera>() == null, 5f), "reward popup closed");
-		Assert.Equal(6, UserInfo.Data.m_iLevel);
+		server.Stop();
 	}
 
 	[Fact]
@@ -158,7 +169,7 @@ public class LevelEnergyTests
 	public void DailyBonus_IsGivenAtTheFirstLoginOfADay_Once()
 	{
 		GameServer server = TestHost.Start();
-		server.User.daily_bonus = true;
+		server.User.daily_bonus_date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");	// the last login was yesterday
 		int before = server.User.gacha_ticket, tickets;
 		Assert.True(LoginDailyBonus(server, out tickets));
 		Assert.Equal(before + 1, tickets);				// a bronze key
@@ -172,10 +183,10 @@ public class LevelEnergyTests
 	}
 
 	[Fact]
-	public void FirstScene_ShowsTheDailyBonus_AndGoesOnToTheMainTitleWhenItIsClosed()
+	public void FirstStartOfTheDay_ShowsTheDailyBonus_ThenTheMainTitle_ASecondStartDoesNot()
 	{
 		GameServer server = TestHost.Start();
-		server.User.daily_bonus = true;
+		server.ResetUser();						// the shipped user, not logged in today
 		TutorialTests.StartFirstScene(true);
 		PopupDailyBonus2Camera popup = null;
 		Assert.True(TestHost.Frames(() => (popup = Find<PopupDailyBonus2Camera>()) != null && PopupCameraManager.StackSize > 0, 600f), "daily bonus popup");
@@ -183,5 +194,10 @@ public class LevelEnergyTests
 		Assert.Equal("Bronze Key", popup.m_textItemName.Text);		// Ie_0001_01
 		popup.gameObject.SendMessage("OnYes");		// the popup's root is its camera, named by PopupCameraManager
 		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+
+		TutorialTests.StartFirstScene(true);			// the second start of the day: no daily bonus
+		bool shown = false;
+		Assert.True(TestHost.Frames(() => (shown |= Find<PopupDailyBonus2Camera>() != null) || Application.loadedLevelName == "MainTitleScene", 600f), "main title again");
+		Assert.False(shown);
 	}
 }

@@ -55,6 +55,7 @@ public class PatchTests
 		finally { server.Stop(); }
 
 		Dictionary<string, DateTime> before = Files();
+		System.Threading.Thread.Sleep(2100);				// the server started again later (a zip entry's time counts in 2 s)
 		server = TestHost.Start(true);						// the same device again
 		try
 		{

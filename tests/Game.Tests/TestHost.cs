@@ -28,14 +28,16 @@ public static class TestHost
 
 	// a fresh world and server: the state of a fresh start of the program (FreshProcess: statics; the device's files a new
 	// empty folder, or with sameDevice those of the start before: the program started again on the same device),
-	// the server stand-in on a free port (the one of the start before stopped), the game pointed at it, the tables loaded
-	public static GameServer Start(bool sameDevice = false)
+	// the server stand-in on a free port with the shipped data folder or dataDir (the one of the start before stopped),
+	// its user logged in earlier today (the daily bonus taken), the game pointed at it, the tables loaded
+	public static GameServer Start(bool sameDevice = false, string dataDir = null)
 	{
 		Engine.Reset();
 		if (s_server != null) s_server.Stop();
 		FreshProcess.Reset(!sameDevice);
 		Program.RegisterScenes();
-		GameServer server = s_server = GameServer.Start(0);
+		GameServer server = s_server = GameServer.Start(0, dataDir);
+		server.User.daily_bonus_date = DateTime.Now.ToString("yyyyMMdd");
 		PhpManager.ServerURL = server.Url;
 		GameData.Load();
 		return server;

@@ -27,6 +27,7 @@ public sealed class ReadyState : FSMState<FishingState>
 
 	public override void Execute(FishingState fishingState)
 	{
+		PopupPriorityManager.Update();
 	}
 
 	public override void Exit(FishingState fishingState)

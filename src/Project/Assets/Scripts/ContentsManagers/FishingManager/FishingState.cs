@@ -196,7 +196,6 @@ public class FishingState
 
 		popup.SetContestValue(m_reqFish, m_resFish);
 		popup.Show(InGameInfo.IsTutorialMode, 0.5f, OnLandingSuccessEvent);
-		if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the fish's exp fills the top bar; a new level shows its popup over this one
 	}
 
 	public void OnLandingSuccessEvent(LandingSuccessEvent evt)
@@ -233,6 +232,7 @@ public class FishingState
 		case LandingSuccessEvent.ContestTimeover:
 		case LandingSuccessEvent.Hide:
 			m_bResultShown = false;
+			if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the fish's exp, applied by the reward's answer, fills the top bar; a new level shows its popups
 			inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutReady : FISHING_STATE.Ready);
 			break;
 		}
