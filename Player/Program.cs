@@ -219,6 +219,8 @@ public static class Program
 		{
 			SpriteText text = c as SpriteText;
 			if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.Text)) sb.Append("  \"").Append(text.Text).Append('"');
+			TextMesh mesh = c as TextMesh;
+			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) sb.Append("  \"").Append(mesh.text).Append('"');
 		}
 		sb.AppendLine();
 		for (int i = 0; i < t.childCount; i++) Show(sb, t.GetChild(i), depth + 1);
