@@ -98,6 +98,18 @@ public class FishingTests
 	}
 
 	[Fact]
+	public void ShopButton_OpensTheShop()
+	{
+		GameServer server = EnterMap();
+		try
+		{
+			TestHost.Send("InGameEquipUI3", "OnTapShopIcon");
+			Assert.True(Frames(() => ShopInfo.Instance.IsShow, 5f));
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void OverTension_BreaksTheLine()
 	{
 		GameServer server = EnterMap();

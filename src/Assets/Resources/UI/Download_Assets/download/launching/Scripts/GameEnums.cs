@@ -187,7 +187,7 @@ public enum EQUIP_UI_EVENT
     TapBooster1,
     TapBooster2,
     TapBooster3,
-    TapEquipInfo,
+    TapEquipInfo = TapShop,
 }
 
 public enum EQUIP_UI_STATE
