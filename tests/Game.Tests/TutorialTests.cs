@@ -99,13 +99,30 @@ public class TutorialTests : System.IDisposable
 		Assert.Equal(FISHING_STATE.TutReady, Singleton<InGameProc>.Instance.m_eFishingState);
 	}
 
-	// the line the dialog shows now (long or short style)
+	// the line a dialog shows now (long or short style): the game's own, or a popup's (the shop's steps)
 	static bool Says(string key)
 	{
-		NPC_Dialog npc = NPC_Dialog.Instance;
+		return Saying(key) != null;
+	}
+
+	static NPC_Dialog Saying(string key)
+	{
 		string line = Localization.Get(key);
-		SpriteText curr = npc == null ? null : (SpriteText)typeof(NPC_Dialog).GetField("m_textCurrDesc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(npc);
-		return npc != null && npc.gameObject.activeInHierarchy && curr != null && curr.Text == line;
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		foreach (NPC_Dialog npc in new[] { NPC_Dialog.Instance, proc == null ? null : proc.m_npcDialog })
+		{
+			SpriteText curr = npc == null ? null : (SpriteText)typeof(NPC_Dialog).GetField("m_textCurrDesc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(npc);
+			if (npc != null && npc.gameObject.activeInHierarchy && curr != null && curr.Text == line) return npc;
+		}
+		return null;
+	}
+
+	// a touch on the dialog that shows this line (after its input lock)
+	static void Tap(string key)
+	{
+		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState);
+		TestHost.Frames(() => false, 2.2f);
+		Saying(key).OnYes();
 	}
 
 	[Fact]
@@ -168,6 +185,34 @@ public class TutorialTests : System.IDisposable
 		tap();
 		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip, 10f), "next chapter: " + UserInfo.eCurrInGameTutorial);
 		Assert.Contains(server.User.events, e => e.id == "EV_TUT_1");
+
+		// equipment: "enter the shop" (the shop button; casting is locked meanwhile), then the shop's own steps
+		Assert.True(TestHost.Frames(() => Says("Tut_Equip_01"), 10f), "enter the shop");
+		TestHost.Frames(() => false, 0.5f);
+		panel.SendMessage("OnCasting");
+		TestHost.Frames(() => false, 0.5f);
+		Assert.Equal(FISHING_STATE.TutReady, proc.m_eFishingState);
+		TestHost.Send("InGameEquipUI3", "OnTapShopIcon");
+		Tap("Tut_Shop_01_Introduce");
+		Assert.True(TestHost.Frames(() => Says("Tut_Shop_01_Help"), 10f), "pick a rod: " + UserInfo.eCurrInGameEquipTut);
+		PopupShopV7Camera shop = PopupShopV7Camera.Instance;
+		shop.m_list.GetItem(1).gameObject.SendMessage("OnClick");
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Detail, 5f), "detail");
+		TestHost.Frames(() => false, 1f);
+		shop.m_detail.gameObject.SendMessage("OnBuyGold");
+		PopupRodOptionCamera option = null;
+		Assert.True(TestHost.Frames(() => (option = LevelEnergyTests.Find<PopupRodOptionCamera>()) != null, 10f), "bought: " + UserInfo.eCurrInGameEquipTut);
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_3"), 5f), "equipment chapter saved");
+		TestHost.Frames(() => false, 1f);
+		option.gameObject.SendMessage("OnYes");
+		Tap("Tut_Shop_01_Desc");
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Back, 5f), "back: " + UserInfo.eCurrInGameEquipTut);
+		TestHost.Frames(() => false, 1f);
+		LevelEnergyTests.Find<TopbarCommonUI>().gameObject.SendMessage("OnTopbarBack");
+		Tap("Tut_Equip_01_Complete");
+
+		// jerking: cast, then the free fight
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01_Start"), 10f), "jerking: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGameJerkingTut);
 	}
 
 	[Fact]

@@ -45,7 +45,7 @@ public class InGamePanel : MonoBehaviour
 	{
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		FISHING_STATE eState = inGameProc.m_eFishingState;
-		if (eState != FISHING_STATE.Ready && eState != FISHING_STATE.TutReady)
+		if (eState != FISHING_STATE.Ready && eState != FISHING_STATE.TutReady || InGameData.bInputLock)
 		{
 			return;
 		}

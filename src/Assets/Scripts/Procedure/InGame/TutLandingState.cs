@@ -44,9 +44,13 @@ public sealed class TutLandingState : FSMState<FishingState>
 		inGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.LandingResult);
 		inGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.LandingFish001);
 
-		// 첫 물고기를 낚았다: 릴링 완료 (결과 뒤 TutReady 에서 그 대화, 넘기면 보상과 다음 장)
+		// 물고기를 낚았다: 그 장의 완료 (결과 뒤 TutReady 에서 그 대화, 넘기면 보상과 다음 장)
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameReeling)
 			UserInfo.eCurrInGameReelingTut = UserInfo.InGameReelingTutorial.Complete;
+		else if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameJerking)
+			UserInfo.eCurrInGameJerkingTut = UserInfo.InGameJerkingTutorial.Complete;
+		else if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameStun)
+			UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.Complete;
 	}
 
 	public override void Execute(FishingState fishingState)

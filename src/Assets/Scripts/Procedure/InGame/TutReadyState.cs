@@ -25,8 +25,46 @@ public sealed class TutReadyState : FSMState<FishingState>
 		inGameProc.m_InGameCastingUI.Ready();
 		inGameProc.InitNpcDialog();
 		inGameProc.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
-		// 탭으로 넘기는 대화(캐스팅 요약, 완료)가 끝나면 다음 단계
-		inGameProc.m_npcDialog.m_delHide = () => { inGameProc.m_npcDialog.m_delHide = null; NextTutStep(); };
+		ArmTapStep();
+	}
+
+	/// <summary>
+	/// 탭으로 넘기는 대화(캐스팅 요약, 각 장의 완료, 보상, 끝)가 끝나면 다음 단계. 다른 것이 넘기는 단계(상점 입장 등)는 두지 않는다.
+	/// 튜토리얼 끝 대화 다음은 보통 낚시: 시작 가이드(인앱 유도)와 메인 타이틀.
+	/// </summary>
+	static void ArmTapStep()
+	{
+		NPC_Dialog npcDialog = Singleton<InGameProc>.Instance.m_npcDialog;
+		if (IsTapStep() == false)
+		{
+			return;
+		}
+		npcDialog.m_delHide = () =>
+		{
+			npcDialog.m_delHide = null;
+			if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd)
+			{
+				UserInfo.eBeginnerGuide = UserInfo.BeginnerGuide.InAppAndHUB;
+				UserInfo.SaveNow();
+				UnityScene.GoMain();
+				return;
+			}
+			NextTutStep();
+			ArmTapStep();
+		};
+	}
+
+	static bool IsTapStep()
+	{
+		switch (UserInfo.eCurrInGameTutorial)
+		{
+			case UserInfo.InGameTutorialV2.InGameCasting: return UserInfo.eCurrInGameCastingTut == UserInfo.InGameCastingTutorial.Summary;
+			case UserInfo.InGameTutorialV2.InGameReeling: return UserInfo.eCurrInGameReelingTut == UserInfo.InGameReelingTutorial.Complete;
+			case UserInfo.InGameTutorialV2.InGameJerking: return UserInfo.eCurrInGameJerkingTut == UserInfo.InGameJerkingTutorial.Complete;
+			case UserInfo.InGameTutorialV2.InGameStun: return UserInfo.eCurrInGameStunTut >= UserInfo.InGameStunTutorial.Complete;
+			case UserInfo.InGameTutorialV2.InGameTutorialEnd: return true;
+		}
+		return false;
 	}
 
 	public override void Execute(FishingState fishingState)
