@@ -117,6 +117,30 @@ public class TutorialTests : System.IDisposable
 		return null;
 	}
 
+	// reeled in as told to the landing, the result's sell
+	static void LandAndSell(InGameProc proc, GameObject panel)
+	{
+		bool reeling = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			if (proc.m_eFishingState != FISHING_STATE.TutFighting) return true;
+			Reel(panel, ref reeling);
+			return false;
+		}, 600f), "landing: " + proc.m_eFishingState + " " + UserInfo.eCurrInGameTutorial);
+		panel.SendMessage("OnReelUp");
+		Assert.True(TestHost.Frames(() => PopupLandingSuccessCamera.Instance != null && proc.m_eFishingState == FISHING_STATE.PostLanding, 15f), "result: " + proc.m_eFishingState);
+		TestHost.Frames(() => false, 1f);
+		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
+	}
+
+	// the reel button held while the tension is low, let go when high
+	static void Reel(GameObject panel, ref bool reeling)
+	{
+		float t = EquipInfo.m_fCurrTensionRatio;
+		if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
+		else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
+	}
+
 	// a touch on the dialog that shows this line (after its input lock)
 	static void Tap(string key)
 	{
@@ -168,9 +192,7 @@ public class TutorialTests : System.IDisposable
 		Assert.True(TestHost.Frames(() =>
 		{
 			if (proc.m_eFishingState != FISHING_STATE.TutFighting) return true;
-			float t = EquipInfo.m_fCurrTensionRatio;
-			if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
-			else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			Reel(panel, ref reeling);
 			return false;
 		}, 600f), "landing: " + proc.m_eFishingState + " " + EquipInfo.m_fCurrTensionRatio + " " + UserInfo.eCurrInGameTutorial);
 		panel.SendMessage("OnReelUp");
@@ -213,6 +235,31 @@ public class TutorialTests : System.IDisposable
 
 		// jerking: cast, then the free fight
 		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01_Start"), 10f), "jerking: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGameJerkingTut);
+		TestHost.Frames(() => false, 1f);
+		panel.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState + " lock " + InGameData.bInputLock + " " + proc.m_InGameCastingUI.GetCastingUIState());
+		panel.SendMessage("OnHooking");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.TutFighting, 5f), "free fight: " + proc.m_eFishingState);
+		Assert.Equal(UserInfo.InGameJerkingTutorial.FreeFighting, UserInfo.eCurrInGameJerkingTut);
+		// fought as told, then the brake: two briefs (a tap each), the fish jumps
+		Assert.True(TestHost.Frames(() => { Reel(panel, ref reeling); return Says("Tut_Jerking_01_Introduce"); }, 30f), "brake: " + UserInfo.eCurrInGameJerkingTut);
+		panel.SendMessage("OnReelUp"); reeling = false;
+		Tap("Tut_Jerking_01_Introduce");
+		Tap("Tut_Jerking_01_Summary");
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01"), 10f), "jerk now: " + UserInfo.eCurrInGameJerkingTut);
+		InGameInfo.m_bRodJerkSuccess = true; // TEMP until the jerk (issue 32)
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_Reeling_01"), 10f), "reel in: " + UserInfo.eCurrInGameJerkingTut);
+		LandAndSell(proc, panel);
+		Tap("Tut_Jerking_01_Complete");
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_4"), 5f), "jerking chapter saved");
+
+		// power zone: cast, the fish appears (a tap)
+		Assert.True(TestHost.Frames(() => Says("Tut_Dragging_01_Start"), 10f), "power zone: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGamePowerZoneTut);
+		TestHost.Frames(() => false, 1f);
+		panel.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState);
+		panel.SendMessage("OnHooking");
+		Tap("Tut_Dragging_01_Appear");
 	}
 
 	[Fact]

@@ -58,6 +58,8 @@ public sealed class HookingState : FSMState<FishingState>
 		inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutBraking : FISHING_STATE.Braking);
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting)
 			TutFightingState.StartReelingTutorial();
+		else if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameJerking || UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGamePowerZone)
+			TutFightingState.StartFightingTutorial();
 	}
 
 	public override void Exit(FishingState fishingState)
