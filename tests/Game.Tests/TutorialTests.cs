@@ -136,15 +136,25 @@ public class TutorialTests : System.IDisposable
 	// the reel button held while the tension is low, let go when high
 	static void Reel(GameObject panel, ref bool reeling)
 	{
+		reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
 		float t = EquipInfo.m_fCurrTensionRatio;
 		if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
 		else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
 	}
 
+	// the reel button held to the power zone, let go over it
+	static void PowerZone(GameObject panel, ref bool reeling)
+	{
+		reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
+		float t = EquipInfo.m_fCurrTensionRatio;
+		if (!reeling && t < InGameData.fPowerZoneRatio + 0.03f) { panel.SendMessage("OnReelDown"); reeling = true; }
+		else if (reeling && t > 0.98f) { panel.SendMessage("OnReelUp"); reeling = false; }
+	}
+
 	// a touch on the dialog that shows this line (after its input lock)
 	static void Tap(string key)
 	{
-		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState);
+		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState + " pz " + UserInfo.eCurrInGamePowerZoneTut + " stun " + UserInfo.eCurrInGameStunTut + " hide " + (Singleton<InGameProc>.Instance.m_npcDialog.m_delHide != null) + " shown " + Singleton<InGameProc>.Instance.m_npcDialog.m_bShowDialog + " active " + Singleton<InGameProc>.Instance.m_npcDialog.gameObject.activeSelf + " text " + Singleton<InGameProc>.Instance.m_npcDialog.m_textShortDesc.Text + "|" + Singleton<InGameProc>.Instance.m_npcDialog.m_textLongDesc.Text);
 		TestHost.Frames(() => false, 2.2f);
 		Saying(key).OnYes();
 	}
@@ -260,6 +270,35 @@ public class TutorialTests : System.IDisposable
 		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState);
 		panel.SendMessage("OnHooking");
 		Tap("Tut_Dragging_01_Appear");
+		Tap("Tut_Dragging_01_Introduce");
+		Tap("Tut_Dragging_01_Summary");
+		// reeled into the power zone (held, let go only over it), twice
+		foreach (string key in new[] { "Tut_Dragging_01_FirstSuccess", "Tut_Dragging_01_Success" })
+		{
+			Assert.True(TestHost.Frames(() => Says("Tut_Dragging_01_Desc"), 20f), "into the power zone: " + UserInfo.eCurrInGamePowerZoneTut);
+			Assert.True(TestHost.Frames(() => { PowerZone(panel, ref reeling); return Says(key); }, 30f), key + ": " + UserInfo.eCurrInGamePowerZoneTut + " " + EquipInfo.m_fCurrTensionRatio);
+			panel.SendMessage("OnReelUp"); reeling = false;
+			Tap(key);
+		}
+		// held in the power zone: over it the line-break notice (let go, on again), the stun gauge fills, then "let go"
+		bool notice = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
+			if (proc.m_eFishingState == FISHING_STATE.LineBreakingNoti)
+			{
+				if (Says("#RealTime_LineBreakNoti_01") && reeling) { notice = true; panel.SendMessage("OnReelUp"); reeling = false; }
+			}
+			else if (!reeling) { panel.SendMessage("OnReelDown"); reeling = true; }
+			if (Time.frameCount % 60 == 0) System.Console.WriteLine("DBG " + proc.m_eFishingState + " t=" + EquipInfo.m_fCurrTensionRatio + " stun=" + FightingInfo.m_fCurrStunDamage + " lock=" + InGameData.bInputLock + " pause=" + InGameInfo.m_bGamePause + " reel=" + reeling + " notice=" + notice + " pz=" + InGameData.fPowerZoneRatio);
+			return Says("Tut_Dragging_01_Release");
+		}, 60f), "gauge full: " + UserInfo.eCurrInGamePowerZoneTut + " " + FightingInfo.m_fCurrStunDamage + " " + proc.m_eFishingState);
+		Assert.True(notice, "line-break notice");
+		panel.SendMessage("OnReelUp"); reeling = false;
+
+		// stun
+		Tap("Tut_Stun_01_ComboIntroduce");
+		Tap("Tut_Stun_01_ComboSummary");
 	}
 
 	[Fact]

@@ -16,8 +16,16 @@ public sealed class TutFightingState : FSMState<FishingState>
 	{
 		if (D.L) { Debug.Log("TutFightingState Enter"); }
 
+		// 줄 끊어짐 안내에서 돌아왔다: 멈춘 파이팅을 이어서
+		bool bFromNoti = (FishingManager.eFishingState == FISHING_STATE.LineBreakingNoti);
 		FishingManager.eFishingState = FISHING_STATE.TutFighting;
 
+		if (bFromNoti)
+		{
+			EquipInfo.m_fOverTensionTime = 0f;
+			ResumeFight(Singleton<InGameProc>.Instance);
+			return;
+		}
 		FightingState.EnterFighting(Singleton<InGameProc>.Instance);
 	}
 
@@ -48,6 +56,7 @@ public sealed class TutFightingState : FSMState<FishingState>
 							UserInfo.eCurrInGameReelingTut = UserInfo.InGameReelingTutorial.Fighting;
 							inGameProc.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
 						}
+						bWait = true;
 						break;
 				}
 				break;
@@ -174,7 +183,7 @@ public sealed class TutFightingState : FSMState<FishingState>
 					ResumeFight(inGameProc);
 					SetStep(UserInfo.InGameJerkingTutorial.FreeFighting);
 				}
-				break;
+				return true;
 			// 물고기가 점프한다: 저킹하세요
 			case UserInfo.InGameJerkingTutorial.Fighting:
 				if (!bHidden) break;
@@ -203,8 +212,115 @@ public sealed class TutFightingState : FSMState<FishingState>
 		return false;
 	}
 
+	// 이 단계로 넘기고 그 대화
+	static void SetStep(UserInfo.InGamePowerZoneTutorial eStep)
+	{
+		UserInfo.eCurrInGamePowerZoneTut = eStep;
+		Singleton<InGameProc>.Instance.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
+	}
+
+	static void SetStep(UserInfo.InGameStunTutorial eStep)
+	{
+		UserInfo.eCurrInGameStunTut = eStep;
+		Singleton<InGameProc>.Instance.m_npcDialog.ShowTutorial(NPC_DIALOG_MODE.InGameTutorial);
+	}
+
+	// 물고기 정보가 깜빡이는 중 (TutorialObject.PlayFishInfoAnimation)
+	static bool IsFishInfoAnimation(InGameProc inGameProc)
+	{
+		return inGameProc.m_InGameFishingInfo.m_delChangeTutFishStateUI != null;
+	}
+
+	// 파워존 연습 단계의 물고기 정보 깜빡임이 끝나고 대화를 띄웠는가, 스턴 게이지가 찼는가
+	private static bool s_bPowerZoneLine = false;
+	private static bool s_bPowerGageFull = false;
+
+	// 물고기 정보를 깜빡이고 (그동안 대화는 닫힌다) 끝나면 그 단계의 대화
+	static void PlayFishInfo(InGameProc inGameProc, UserInfo.InGamePowerZoneTutorial eStep)
+	{
+		UserInfo.eCurrInGamePowerZoneTut = eStep;
+		inGameProc.m_TutorialObject.PlayFishInfoAnimation();
+		s_bPowerZoneLine = false;
+	}
+
+	/// <summary>
+	/// 파워존 장: 등장 (탭) -> 물고기 정보 -> 소개 (탭) -> 설명 (탭) -> 물고기 정보 -> 파워존까지 감기 -> 첫 성공 (탭)
+	/// -> 한 번 더 (센 물고기) -> 성공 (탭) -> 파워존에서 감아 스턴 게이지를 채운다 -> 게이지 연출, 손을 떼면 스턴 장.
+	/// </summary>
 	static bool UpdatePowerZoneTutorial(InGameProc inGameProc, bool bReeling)
 	{
+		UserInfo.InGamePowerZoneTutorial eStep = UserInfo.eCurrInGamePowerZoneTut;
+		bool bHidden = IsDialogHidden(inGameProc);
+		if (FightingInfo.m_fCurrStunDamage > FightingInfo.m_fStunDamageMax)
+		{
+			// 게이지는 가득까지 (스턴은 스턴 장에서)
+			FightingInfo.m_fCurrStunDamage = FightingInfo.m_fStunDamageMax;
+		}
+		switch (eStep)
+		{
+			case UserInfo.InGamePowerZoneTutorial.Appear:
+			case UserInfo.InGamePowerZoneTutorial.Introduce:
+			case UserInfo.InGamePowerZoneTutorial.Summary:
+			case UserInfo.InGamePowerZoneTutorial.FirstSuccess:
+			case UserInfo.InGamePowerZoneTutorial.Success:
+				return true;
+			// 물고기 정보를 봤다 (TutorialObject 가 PreIntroduce 로): 소개, 설명
+			case UserInfo.InGamePowerZoneTutorial.PreIntroduce:
+				if (!bHidden) break;
+				SetStep(UserInfo.InGamePowerZoneTutorial.Introduce);
+				OnTapHide(() =>
+				{
+					SetStep(UserInfo.InGamePowerZoneTutorial.Summary);
+					OnTapHide(() =>
+					{
+						SetStep(UserInfo.InGamePowerZoneTutorial.PostSummary);
+						inGameProc.m_TutorialObject.PlayFishInfoAnimation();
+					});
+				});
+				return true;
+			case UserInfo.InGamePowerZoneTutorial.PostSummary:
+				if (IsFishInfoAnimation(inGameProc) || !bHidden) break;
+				PlayFishInfo(inGameProc, UserInfo.InGamePowerZoneTutorial.PreExPowerZone1);
+				break;
+			// 파워존까지 감아 보세요: 들어가면 (첫) 성공
+			case UserInfo.InGamePowerZoneTutorial.PreExPowerZone1:
+			case UserInfo.InGamePowerZoneTutorial.PreExPowerZone2:
+				if (!s_bPowerZoneLine)
+				{
+					if (IsFishInfoAnimation(inGameProc) || !bHidden) break;
+					SetStep(eStep);
+					s_bPowerZoneLine = true;
+				}
+				else if (EquipInfo.m_fCurrTensionRatio >= InGameData.fPowerZoneRatio && EquipInfo.m_fCurrTensionRatio < 1f)
+				{
+					bool bFirst = (eStep == UserInfo.InGamePowerZoneTutorial.PreExPowerZone1);
+					SetStep(bFirst ? UserInfo.InGamePowerZoneTutorial.FirstSuccess : UserInfo.InGamePowerZoneTutorial.Success);
+					OnTapHide(() => PlayFishInfo(inGameProc, bFirst ? UserInfo.InGamePowerZoneTutorial.PreExPowerZone2 : UserInfo.InGamePowerZoneTutorial.ExPowerZone));
+					s_bPowerGageFull = false;
+					return true;
+				}
+				break;
+			// 파워존에서 감아 스턴 게이지를 채웠다: 게이지 연출 뒤 손을 떼라는 대화, 떼면 스턴 장 (TutorialObject.PlayTutPowerGageEffect)
+			case UserInfo.InGamePowerZoneTutorial.ExPowerZone:
+				if (s_bPowerGageFull == false)
+				{
+					if (IsFishInfoAnimation(inGameProc)) break;
+					if (!s_bPowerZoneLine)
+					{
+						// 깜빡임이 감춘 릴 버튼을 다시
+						inGameProc.m_TutorialObject.SetTutorialUIState(TUTORIAL_UI_STATE.ShowReelButton);
+						s_bPowerZoneLine = true;
+					}
+					if (FightingInfo.m_fCurrStunDamage < FightingInfo.m_fStunDamageMax) break;
+					s_bPowerGageFull = true;
+					inGameProc.m_TutorialObject.PlayTutPowerGageEffect();
+				}
+				else if (!bReeling && inGameProc.m_npcDialog.m_delHide != null && inGameProc.m_npcDialog.m_bShowDialog)
+				{
+					inGameProc.m_npcDialog.Hide();
+				}
+				break;
+		}
 		return false;
 	}
 
@@ -221,6 +337,15 @@ public sealed class TutFightingState : FSMState<FishingState>
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		TutReadyState.NextTutStep();
 		inGameProc.ChangeFishingState(FISHING_STATE.TutFighting);
+		// 파워존: 등장을 넘기면 물고기 정보 (깜빡임이 끝나면 PreIntroduce)
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGamePowerZone)
+		{
+			OnTapHide(() =>
+			{
+				SetStep(UserInfo.InGamePowerZoneTutorial.PostAppear);
+				inGameProc.m_TutorialObject.PlayFishInfoAnimation();
+			});
+		}
 	}
 
 	/// <summary>
