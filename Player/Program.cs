@@ -164,13 +164,17 @@ public static class Program
 			case "quit": quit = true; break;
 			case "scene": Console.WriteLine(Application.loadedLevelName); break;
 			case "show": Console.Write(Show()); break;
+			case "drag":	// drag <x0> <y0> <x1> <y1>: a finger across the screen (pixels, from the bottom left)
+				float[] p = Array.ConvertAll(cmd.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1..5], s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+				Input.Drag(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]), 8);
+				break;
 			case "send":
 				GameObject go = w.Length > 2 ? FindPath(w[1]) : null;
 				if (go == null) { Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "")); break; }
 				if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.RequireReceiver);
 				else go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
 				break;
-			default: Console.WriteLine("commands: send <object path> <method> [arg], show, wait <seconds>, scene, quit"); break;
+			default: Console.WriteLine("commands: send <object path> <method> [arg], drag <x0> <y0> <x1> <y1>, show, wait <seconds>, scene, quit"); break;
 			}
 		}
 		catch (Exception e) { Console.Error.WriteLine("Player: " + e); }

@@ -151,6 +151,69 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
+	// fights gently (the tension kept low) until the fish jumps and the rod's jerk time is open; true then
+	static bool FightUntilJerkTime(InGameProc proc)
+	{
+		GameObject panel = proc.m_uiInGamePanel.gameObject;
+		bool reeling = false;
+		bool jump = Frames(() =>
+		{
+			if (InGameInfo.m_bRodJerkTime || proc.m_eFishingState != FISHING_STATE.Fighting) return true;
+			float t = EquipInfo.m_fCurrTensionRatio;
+			if (!reeling && t < 0.2f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && t > 0.4f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 30f);
+		panel.SendMessage("OnReelUp");
+		return jump && InGameInfo.m_bRodJerkTime;
+	}
+
+	// what the Player's `drag` does: a finger across the screen, sideways from the middle
+	static void Swipe(bool right)
+	{
+		Vector2 from = new Vector2(Screen.width * 0.5f, Screen.height * 0.3f);
+		Input.Drag(from, from + new Vector2(right ? 200f : -200f, 0f), 8);
+	}
+
+	[Fact]
+	public void JumpingFish_IsAnsweredWithAJerkToItsSide_AJerkToTheOtherSideFails()
+	{
+		GameServer server = EnterMap();
+		try
+		{
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			CastAndHook(proc);
+			TargetFishInfo.m_fJumpChance = 1f;	// this fish jumps at each change of its fighting cycle
+			FishData fish = TargetFishInfo.currentFish;
+
+			// the jump: the arrow of its side shows; a swipe the other way is a jerking fail: the tension up, the fish farther off
+			Assert.True(FightUntilJerkTime(proc), "jump: " + proc.m_eFishingState + " " + TargetFishInfo.m_eCycleState);
+			Assert.Equal(FIGHTING_CYCLE_STATE.DirectionalJumpCycle, TargetFishInfo.m_eCycleState);
+			bool right = !proc.m_uiInGamePanel.m_spriteRightDir.IsHidden();
+			Assert.NotEqual(right, !proc.m_uiInGamePanel.m_spriteLeftDir.IsHidden());
+			float dist = TargetFishInfo.m_fVirtualDist;
+			Swipe(!right);
+			Assert.True(Frames(() => TargetFishInfo.m_eCycleState != FIGHTING_CYCLE_STATE.DirectionalJumpCycle, 1f));
+			Assert.False(InGameInfo.m_bRodJerkSuccess);
+			Assert.Contains(TargetFishInfo.m_eCycleState, new[] { FIGHTING_CYCLE_STATE.JerkingFail1Cycle, FIGHTING_CYCLE_STATE.JerkingFail2Cycle });
+			Assert.True(EquipInfo.m_fCurrTensionRatio >= Mathf.Min(fish.m_fJerkingFail_1_Tension, fish.m_fJerkingFail_2_Tension) - 0.05f, "tension " + EquipInfo.m_fCurrTensionRatio);
+			Assert.True(TargetFishInfo.m_fVirtualDist >= dist + Mathf.Min(fish.m_fJerkingFail_1_RunAwayDist, fish.m_fJerkingFail_2_RunAwayDist), "dist " + dist + " -> " + TargetFishInfo.m_fVirtualDist);
+
+			// the next jump answered to its side: the rod's jerk hurts the fish and leaves it groggy a moment
+			Assert.True(FightUntilJerkTime(proc), "second jump: " + proc.m_eFishingState + " " + TargetFishInfo.m_eCycleState);
+			right = !proc.m_uiInGamePanel.m_spriteRightDir.IsHidden();
+			float hp = TargetFishInfo.m_fCurrHP;
+			int jerks = QuestInfo.m_iUseJerkingCount;
+			Swipe(right);
+			Assert.True(Frames(() => TargetFishInfo.m_eCycleState != FIGHTING_CYCLE_STATE.DirectionalJumpCycle, 1f));
+			Assert.True(InGameInfo.m_bRodJerkSuccess);
+			Assert.Equal(FIGHTING_CYCLE_STATE.TempGroggyCycle, TargetFishInfo.m_eCycleState);
+			Assert.True(TargetFishInfo.m_fCurrHP <= Mathf.Max(0f, hp - FishDefData.fDecJerkHP));
+			Assert.Equal(jerks + 1, QuestInfo.m_iUseJerkingCount);
+		}
+		finally { server.Stop(); }
+	}
+
 	[Fact]
 	public void CarefulReeling_LandsAFishOfTheMap_AndShowsTheReward()
 	{

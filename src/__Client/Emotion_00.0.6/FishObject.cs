@@ -149,6 +149,9 @@ public class FishObject : MonoBehaviour
 		case FIGHTING_CYCLE_STATE.TempGroggyCycle:
 			m_fCycleTime = FishDefData.fGroggyTime;
 			break;
+		case FIGHTING_CYCLE_STATE.DirectionalJumpCycle:
+			m_fCycleTime = Random.Range(TargetFishInfo.m_fJumpTimeMin, TargetFishInfo.m_fJumpTimeMax);
+			break;
 		default:
 			m_fCycleTime = Random.Range(fCycleTimeMin, fCycleTimeMax);
 			break;
@@ -156,13 +159,19 @@ public class FishObject : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 다음 파이팅 상태를 고른다: 체력이 없으면 그로기, 아니면 어종의 파이팅 패턴 1~3 을 가중치로 1/2/3 단계.
+	/// 다음 파이팅 상태를 고른다: 체력이 없으면 그로기, 어종의 점프 확률로 점프(저킹할 때), 아니면 어종의 파이팅 패턴 1~3 을 가중치로 1/2/3 단계.
 	/// </summary>
 	public void SetRandomFightingCycle()
 	{
 		if (TargetFishInfo.m_fCurrHP <= 0f)
 		{
 			SetFightingCycleState(FIGHTING_CYCLE_STATE.GroggyCycle);
+			return;
+		}
+
+		if (Random.value < (InGameInfo.IsTutorialMode ? TargetFishInfo.m_fTutJumpChance : TargetFishInfo.m_fJumpChance))
+		{
+			SetFightingCycleState(FIGHTING_CYCLE_STATE.DirectionalJumpCycle);
 			return;
 		}
 
@@ -183,6 +192,20 @@ public class FishObject : MonoBehaviour
 		if (fPick < w1) return FIGHTING_CYCLE_STATE.Fighting1StepCycle;
 		if (fPick < w1 + w2) return FIGHTING_CYCLE_STATE.Fighting2StepCycle;
 		return FIGHTING_CYCLE_STATE.Fighting3StepCycle;
+	}
+
+	/// <summary>
+	/// 점프에 저킹하지 못했다: 어종의 저킹 실패 1/2 비율을 가중치로 실패 단계, 장력이 그만큼 오르고 물고기가 그만큼 달아난다.
+	/// </summary>
+	public void SetJerkingFail()
+	{
+		FishData fish = TargetFishInfo.currentFish;
+		bool bFail2 = Random.value * (fish.m_fJerkingFail_1_Ratio + fish.m_fJerkingFail_2_Ratio) >= fish.m_fJerkingFail_1_Ratio;
+		if (D.L) Debug.Log("FishObject: jerking fail " + (bFail2 ? 2 : 1));
+
+		SetFightingCycleState(bFail2 ? FIGHTING_CYCLE_STATE.JerkingFail2Cycle : FIGHTING_CYCLE_STATE.JerkingFail1Cycle);
+		EquipInfo.m_fCurrTensionRatio = Mathf.Max(EquipInfo.m_fCurrTensionRatio, bFail2 ? fish.m_fJerkingFail_2_Tension : fish.m_fJerkingFail_1_Tension);
+		TargetFishInfo.m_fVirtualDist += bFail2 ? fish.m_fJerkingFail_2_RunAwayDist : fish.m_fJerkingFail_1_RunAwayDist;
 	}
 
 	void Update()
@@ -231,7 +254,11 @@ public class FishObject : MonoBehaviour
 		if (bFighting && TargetFishInfo.m_eCycleState != FIGHTING_CYCLE_STATE.StunCycle)
 		{
 			m_fCycleTime -= fDelta;
-			if (m_fCycleTime <= 0f)
+			if (m_fCycleTime <= 0f && TargetFishInfo.m_eCycleState == FIGHTING_CYCLE_STATE.DirectionalJumpCycle)
+			{
+				SetJerkingFail();	// 점프가 끝나도록 저킹이 없었다
+			}
+			else if (m_fCycleTime <= 0f)
 			{
 				SetRandomFightingCycle();
 			}

@@ -36,6 +36,11 @@ public class RodObject : MonoBehaviour
 	private ROD_STATE m_eRodState = ROD_STATE.Ready;
 	private ROD_STATE m_eOldRodState = ROD_STATE.Ready;
 
+	// 저킹: 물고기가 점프한 쪽, 그때 화면에 닿은 곳
+	private bool m_bJerkRight = false;
+	private bool m_bJerkTouch = false;
+	private Vector2 m_vJerkTouchStart;
+
 	public void Init()
 	{
 		m_tmThis = transform;
@@ -247,6 +252,76 @@ public class RodObject : MonoBehaviour
 		float fTension = Mathf.Clamp01(EquipInfo.m_fCurrTensionRatio);
 		m_fPullCurrT = MathUtil.SimpleFeedbackFloat(m_fPullCurrT, fTension, 7f, Time.deltaTime);
 		BendRod(m_fPullCurrT);
+		UpdateJerk();
+	}
+
+	// 저킹 시간: 물고기가 점프(DirectionalJumpCycle)하는 동안, 점프한 쪽 화살표가 뜨고
+	// 화면을 옆으로 (화면 폭의 InGameData.fPortraitJerkRatio 이상) 쓸면 낚싯대를 챈다.
+	void UpdateJerk()
+	{
+		bool bJump = (TargetFishInfo.m_eCycleState == FIGHTING_CYCLE_STATE.DirectionalJumpCycle);
+		if (bJump != InGameInfo.m_bRodJerkTime)
+		{
+			InGameInfo.m_bRodJerkTime = bJump;
+			InGameInfo.m_bStartJerk = false;
+			InGameInfo.m_bRodJerkSuccess = false;
+			m_bJerkRight = TargetFishInfo.m_bMoveRight;
+			m_bJerkTouch = false;
+			m_InGameProc.ShowUI(MAIN_PANEL_CTRL.LeftDir, bJump && !m_bJerkRight);
+			m_InGameProc.ShowUI(MAIN_PANEL_CTRL.RightDir, bJump && m_bJerkRight);
+			if (D.L && bJump) Debug.Log("RodObject: the fish jumps to the " + (m_bJerkRight ? "right" : "left") + ", jerk time");
+		}
+
+		if (InGameInfo.m_bRodJerkTime == false || InGameInfo.m_bGamePause || Input.touchCount < 1)
+		{
+			return;
+		}
+
+		Touch t = Input.GetTouch(0);
+		if (t.phase == TouchPhase.Began)
+		{
+			m_vJerkTouchStart = t.position;
+			m_bJerkTouch = true;
+			return;
+		}
+
+		float fDX = (t.position.x - m_vJerkTouchStart.x) / Screen.width;
+		if (m_bJerkTouch && Mathf.Abs(fDX) >= InGameData.fPortraitJerkRatio)
+		{
+			Jerk(fDX > 0f);
+		}
+	}
+
+	// 챘다: 점프한 쪽이면 성공 (피해, 물고기 잠시 그로기), 반대쪽이면 저킹 실패
+	void Jerk(bool bRight)
+	{
+		if (D.L) Debug.Log("RodObject: jerk to the " + (bRight ? "right" : "left"));
+
+		InGameInfo.m_bStartJerk = true;
+		InGameInfo.m_bRodJerkTime = false;
+		m_InGameProc.ShowUI(MAIN_PANEL_CTRL.LeftDir, false);
+		m_InGameProc.ShowUI(MAIN_PANEL_CTRL.RightDir, false);
+		m_tmThis.position = bRight ? TackleData.vRodJerkRightPos : TackleData.vRodJerkLeftPos;
+
+		if (bRight != m_bJerkRight)
+		{
+			m_InGameProc.m_FishObject.SetJerkingFail();
+			return;
+		}
+
+		InGameInfo.m_bRodJerkSuccess = true;
+
+		EquipAbilityInfo eaInfo = EquipInfo.currentAbility;
+		FightingUtil.DecreaseHealth(FishDefData.fDecJerkHP + eaInfo.BaseRodDamageNoUpgrade * eaInfo.RodOptionDamageJerking
+			+ eaInfo.BaseReelDamageNoUpgrade * eaInfo.ReelOptionDamageJerking);
+		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd)
+		{
+			++QuestInfo.m_iUseJerkingCount;
+		}
+
+		m_InGameProc.m_JerkingEffect.BringInEffect();
+		m_InGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.JerkOK);
+		m_InGameProc.m_FishObject.SetFightingCycleState(FIGHTING_CYCLE_STATE.TempGroggyCycle);
 	}
 
 	void UpdateReleasePulling()

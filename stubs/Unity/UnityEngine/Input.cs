@@ -30,10 +30,20 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
 		public static void SetMouse(Vector3 position, bool leftButtonDown) { s_mousePosition = position; s_mouse[0] = leftButtonDown; }
 		public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
+		// a finger drawn across the screen: one touch a frame, Began at from, Moved in steps to to, Ended there, then none
+		public static void Drag(Vector2 from, Vector2 to, int steps)
+		{
+			s_touchFrames.Enqueue(new[] { new Touch { position = from, phase = TouchPhase.Began } });
+			for (int i = 1; i <= steps; i++) s_touchFrames.Enqueue(new[] { new Touch { position = Vector2.Lerp(from, to, (float)i / steps), phase = TouchPhase.Moved } });
+			s_touchFrames.Enqueue(new[] { new Touch { position = to, phase = TouchPhase.Ended } });
+			s_touchFrames.Enqueue(new Touch[0]);
+		}
+		static readonly Queue<Touch[]> s_touchFrames = new Queue<Touch[]>();
 
 		// called by Engine.Step at the start of a frame: what changed since the last frame
 		internal static void NextFrame()
 		{
+			if (s_touchFrames.Count > 0) s_touches = s_touchFrames.Dequeue();
 			for (int i = 0; i < 3; i++) { s_mousePrev[i] = s_mouseFrame[i]; s_mouseFrame[i] = s_mouse[i]; }
 			s_keysPrev.Clear(); s_keysPrev.UnionWith(s_keysFrame); s_keysFrame.Clear(); s_keysFrame.UnionWith(s_keys);
 		}
