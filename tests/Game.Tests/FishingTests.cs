@@ -64,7 +64,7 @@ public class FishingTests
 	// ---- the scene
 
 	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
-	static GameServer EnterMap(bool firstMap = false)
+	internal static GameServer EnterMap(bool firstMap = false)
 	{
 		GameServer server = TestHost.Login();
 		TestHost.InstallPatch(server);
@@ -82,7 +82,7 @@ public class FishingTests
 	}
 
 	// ready -> cast -> bite -> hook -> fighting
-	static void CastAndHook(InGameProc proc)
+	internal static void CastAndHook(InGameProc proc)
 	{
 		Assert.True(Frames(() => proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 5f));
 		proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
@@ -214,6 +214,34 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
+	// reel, and let go only while the tension is near breaking, jerk toward the fish when it jumps, until the fish is
+	// landed; then its result shows while the state is still Landing (the quest-complete popup of a catch is offered in Landing)
+	internal static PopupLandingSuccessCamera ReelToTheResult(InGameProc proc)
+	{
+		TargetFishInfo.m_fVirtualDist = Mathf.Min(TargetFishInfo.m_fVirtualDist, 15f);
+		GameObject panel = proc.m_uiInGamePanel.gameObject;
+		bool reeling = false, jerking = false;
+		bool landed = Frames(() =>
+		{
+			FISHING_STATE s = proc.m_eFishingState;
+			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
+			if (InGameInfo.m_bRodJerkTime && !jerking) Swipe(!proc.m_uiInGamePanel.m_spriteRightDir.IsHidden());
+			jerking = InGameInfo.m_bRodJerkTime;
+			float t = EquipInfo.m_fCurrTensionRatio;
+			if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 180f);
+		panel.SendMessage("OnReelUp");
+		Assert.True(landed);
+		Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
+		Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
+
+		Assert.True(Frames(() => PopupLandingSuccessCamera.Instance != null && PopupLandingSuccessCamera.Instance.gameObject.activeSelf, 10f), "result: " + proc.m_eFishingState);
+		Assert.Equal(FISHING_STATE.Landing, proc.m_eFishingState);
+		return PopupLandingSuccessCamera.Instance;
+	}
+
 	[Fact]
 	public void CarefulReeling_LandsAFishOfTheMap_AndShowsTheReward()
 	{
@@ -224,28 +252,8 @@ public class FishingTests
 			int goldBefore = UserInfo.Data.m_iGold;
 			CastAndHook(proc);
 
-			// reel, and let go only while the tension is near breaking
-			TargetFishInfo.m_fVirtualDist = 15f;
-			GameObject panel = proc.m_uiInGamePanel.gameObject;
-			bool reeling = false;
-			bool landed = Frames(() =>
-			{
-				FISHING_STATE s = proc.m_eFishingState;
-				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
-				float t = EquipInfo.m_fCurrTensionRatio;
-				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-				return false;
-			}, 180f);
-			panel.SendMessage("OnReelUp");
-			Assert.True(landed);
-			Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
-			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
-
 			// the result with its reward
-			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
-			PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
-			Assert.NotNull(popup);
+			PopupLandingSuccessCamera popup = ReelToTheResult(proc);
 			Assert.Contains(popup.m_strSetFishID, MapFishIDs(FirstMapID));
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);

@@ -89,6 +89,42 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void CatchingTheAskedFish_InTheGame_ShowsTheQuestCompletePopupOverTheResult()
+	{
+		GameServer server = FishingTests.EnterMap(true);
+		try
+		{
+			QuestInfo.Instance.Load();
+			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			PopupQuestV2Camera quests = PopupQuestV2Camera.Instance;
+
+			// fish until the quest's fish is landed (the map has others; the quest list they may bring up is closed)
+			PopupLandingSuccessCamera result = null;
+			for (int i = 0; i < 8 && !q.IsComplete; i++)
+			{
+				if (result != null)
+				{
+					TestHost.Frames(() => quests.IsShow, 3f);
+					if (quests.IsShow) quests.SendMessage("OnClose");
+					Assert.True(TestHost.Frames(() => !quests.IsShow, 3f));
+					result.gameObject.SendMessage("OnSell");
+					Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
+				}
+				FishingTests.CastAndHook(proc);
+				result = FishingTests.ReelToTheResult(proc);
+			}
+			Assert.True(q.IsComplete);
+
+			// over the result, in Landing, the quest's complete popup with its reward
+			Assert.True(TestHost.Frames(() => Last<PopupQuestDescCamera>() != null, 10f), "no quest complete popup");
+			Assert.Equal(FISHING_STATE.Landing, proc.m_eFishingState);
+			Assert.True(Last<PopupQuestDescCamera>().m_btnReward.gameObject.activeSelf);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void AQuestNotDone_ShowsNoRewardButton()
 	{
 		GameServer server = Login();

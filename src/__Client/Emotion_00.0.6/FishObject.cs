@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 인게임 물고기. 대기(물속), 루어 물기, 파이팅(상태 주기: FIGHTING_CYCLE_STATE), 랜딩(끌어올림 → 결과 자세),
-/// 줄 끊어짐(도망) 의 위치와 자세를 가진다. 랜딩 연출이 끝나면 PostLanding, 도망 연출이 끝나면 실패 팝업.
+/// 줄 끊어짐(도망) 의 위치와 자세를 가진다. 랜딩 연출이 끝나면 결과 팝업 (튜토리얼은 PostLanding), 도망 연출이 끝나면 실패 팝업.
 /// </summary>
 public class FishObject : MonoBehaviour
 {
@@ -297,7 +297,11 @@ public class FishObject : MonoBehaviour
 		SetFishState(FISH_STATE.Hanging);
 
 		FISHING_STATE eFishing = FishingManager.eFishingState;
-		if (eFishing == FISHING_STATE.Landing || eFishing == FISHING_STATE.TutLanding)
+		if (eFishing == FISHING_STATE.Landing)
+		{
+			FishingManager.Instance.fishingState.ShowLandingSuccess();	// 결과는 Landing 중에 (잡은 물고기의 퀘스트 완료는 Landing 에서 뜬다)
+		}
+		else if (eFishing == FISHING_STATE.TutLanding)
 		{
 			m_InGameProc.ChangeFishingState(FISHING_STATE.PostLanding);
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 결과: 잡은 물고기를 결과 위치에 두고 성공 팝업(PopupLandingSuccessCamera)을 띄운다.
+/// 튜토리얼 랜딩 뒤의 결과: 잡은 물고기를 결과 위치에 두고 성공 팝업(PopupLandingSuccessCamera)을 띄운다 (보통 낚시는 Landing 중에).
 /// 팔기/수족관 선택은 FishReward 로 서버에 보내고, 팝업이 닫히면 다시 Ready.
 /// </summary>
 public sealed class PostLandingState : FSMState<FishingState>
@@ -21,18 +21,7 @@ public sealed class PostLandingState : FSMState<FishingState>
 
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 
-		TargetFishInfo.m_bRetry = false;
-		InGameInfo.ResetRetryCnt();
-		InGameData.nCatchFishCnt++;
-		GameMissionData.bSuccess = true;
-
-		if (fishingState.m_resFish != null)
-		{
-			UserInfo.LastFishRes = fishingState.m_resFish;
-		}
-
 		inGameProc.m_FishObject.SetFishState(FISH_STATE.Hanging);
-		inGameProc.m_FishLineObject.SetLineState(LINE_STATE.Landing);
 
 		fishingState.m_bResultShown = false;
 		fishingState.ShowLandingSuccess();

@@ -164,6 +164,17 @@ public class FishingState
 		}
 		m_bResultShown = true;
 
+		TargetFishInfo.m_bRetry = false;
+		InGameInfo.ResetRetryCnt();
+		InGameData.nCatchFishCnt++;
+		GameMissionData.bSuccess = true;
+
+		if (m_resFish != null)
+		{
+			UserInfo.LastFishRes = m_resFish;
+		}
+		Singleton<InGameProc>.Instance.m_FishLineObject.SetLineState(LINE_STATE.Landing);
+
 		PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
 		if (popup == null)
 		{
