@@ -118,6 +118,26 @@ public class AquariumTests
 	}
 
 	[Fact]
+	public void AFishKeptFromTheResult_GoesIntoTheMainAquarium()
+	{
+		// two aquariums with room, the second the main one
+		GameServer server = FishingTests.EnterMap(true, u => { u.aquariums.Add(new StoredAquarium { id = "Aq_0002_01" }); u.main_aqua_id = "Aq_0002_01"; });
+		try
+		{
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			FishingTests.CastAndHook(proc);
+			PopupLandingSuccessCamera result = FishingTests.ReelToTheResult(proc);
+			int first = server.User.GetAquarium("Aq_0001_01").fish.Count;
+
+			result.gameObject.SendMessage("OnAqua");
+			Assert.True(TestHost.Frames(() => Aqua("Aq_0002_01").m_listAquaFish.Count == 1, 10f), "not in the main aquarium");
+			Assert.Single(server.User.GetAquarium("Aq_0002_01").fish);
+			Assert.Equal(first, server.User.GetAquarium("Aq_0001_01").fish.Count);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void MovingIntoAFullOrTheSameAquarium_IsRefusedWithItsPopup()
 	{
 		GameServer server = Enter(user =>

@@ -63,10 +63,11 @@ public class FishingTests
 
 	// ---- the scene
 
-	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
-	internal static GameServer EnterMap(bool firstMap = false)
+	// logged in past the tutorial (the stored user changed by seed), from the world map onto MapID (or a page back,
+	// FirstMapID), until the fishing is Ready
+	internal static GameServer EnterMap(bool firstMap = false, System.Action<StoredUser> seed = null)
 	{
-		GameServer server = TestHost.Login();
+		GameServer server = TestHost.Login(seed);
 		TestHost.InstallPatch(server);
 		TestHost.Load("WorldMapScene");
 		if (firstMap) TestHost.Send("WorldMapUI", "TapPrevMapButton");

@@ -225,19 +225,9 @@ public class FishingState
 
 		case LandingSuccessEvent.Aqua:
 			{
-				string strAquaID = string.Empty;
-				int iAquaMaxSize = 0;
-				foreach (FishingAquarium aqua in UserInfo.Data.m_listAquarium)
-				{
-					int iMax = GameData.GetAquaMaxSize(aqua);
-					if (aqua.m_listAquaFish.Count < iMax)
-					{
-						strAquaID = aqua.m_strAquariumID;
-						iAquaMaxSize = iMax;
-						break;
-					}
-				}
-				popup.SendFishReward(strAquaID, iAquaMaxSize);
+				int iAquaCurSize, iAquaMaxSize;
+				FishingAquarium aqua = UserInfo.Instance.GetAquaForLandingFish(out iAquaCurSize, out iAquaMaxSize);
+				popup.SendFishReward((aqua != null) ? aqua.m_strAquariumID : string.Empty, iAquaMaxSize);
 			}
 			break;
 
