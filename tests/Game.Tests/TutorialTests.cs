@@ -154,7 +154,7 @@ public class TutorialTests : System.IDisposable
 	// a touch on the dialog that shows this line (after its input lock)
 	static void Tap(string key)
 	{
-		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState + " pz " + UserInfo.eCurrInGamePowerZoneTut + " stun " + UserInfo.eCurrInGameStunTut + " hide " + (Singleton<InGameProc>.Instance.m_npcDialog.m_delHide != null) + " shown " + Singleton<InGameProc>.Instance.m_npcDialog.m_bShowDialog + " active " + Singleton<InGameProc>.Instance.m_npcDialog.gameObject.activeSelf + " text " + Singleton<InGameProc>.Instance.m_npcDialog.m_textShortDesc.Text + "|" + Singleton<InGameProc>.Instance.m_npcDialog.m_textLongDesc.Text);
+		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState);
 		TestHost.Frames(() => false, 2.2f);
 		Saying(key).OnYes();
 	}
@@ -247,7 +247,7 @@ public class TutorialTests : System.IDisposable
 		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01_Start"), 10f), "jerking: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGameJerkingTut);
 		TestHost.Frames(() => false, 1f);
 		panel.SendMessage("OnCasting");
-		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState + " lock " + InGameData.bInputLock + " " + proc.m_InGameCastingUI.GetCastingUIState());
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState);
 		panel.SendMessage("OnHooking");
 		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.TutFighting, 5f), "free fight: " + proc.m_eFishingState);
 		Assert.Equal(UserInfo.InGameJerkingTutorial.FreeFighting, UserInfo.eCurrInGameJerkingTut);
@@ -256,8 +256,9 @@ public class TutorialTests : System.IDisposable
 		panel.SendMessage("OnReelUp"); reeling = false;
 		Tap("Tut_Jerking_01_Introduce");
 		Tap("Tut_Jerking_01_Summary");
-		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01"), 10f), "jerk now: " + UserInfo.eCurrInGameJerkingTut);
-		InGameInfo.m_bRodJerkSuccess = true; // TEMP until the jerk (issue 32)
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01") && InGameInfo.m_bRodJerkTime, 10f), "jerk now: " + UserInfo.eCurrInGameJerkingTut);
+		Vector2 from = new Vector2(Screen.width / 2, Screen.height / 2);
+		Input.Drag(from, from + new Vector2(TargetFishInfo.m_bMoveRight ? 200f : -200f, 0f), 8);
 		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_Reeling_01"), 10f), "reel in: " + UserInfo.eCurrInGameJerkingTut);
 		LandAndSell(proc, panel);
 		Tap("Tut_Jerking_01_Complete");
@@ -290,7 +291,6 @@ public class TutorialTests : System.IDisposable
 				if (Says("#RealTime_LineBreakNoti_01") && reeling) { notice = true; panel.SendMessage("OnReelUp"); reeling = false; }
 			}
 			else if (!reeling) { panel.SendMessage("OnReelDown"); reeling = true; }
-			if (Time.frameCount % 60 == 0) System.Console.WriteLine("DBG " + proc.m_eFishingState + " t=" + EquipInfo.m_fCurrTensionRatio + " stun=" + FightingInfo.m_fCurrStunDamage + " lock=" + InGameData.bInputLock + " pause=" + InGameInfo.m_bGamePause + " reel=" + reeling + " notice=" + notice + " pz=" + InGameData.fPowerZoneRatio);
 			return Says("Tut_Dragging_01_Release");
 		}, 60f), "gauge full: " + UserInfo.eCurrInGamePowerZoneTut + " " + FightingInfo.m_fCurrStunDamage + " " + proc.m_eFishingState);
 		Assert.True(notice, "line-break notice");
@@ -299,6 +299,29 @@ public class TutorialTests : System.IDisposable
 		// stun
 		Tap("Tut_Stun_01_ComboIntroduce");
 		Tap("Tut_Stun_01_ComboSummary");
+		// reeled on and on: the combo fills the stun gauge
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_UseCombo"), 10f), "combo: " + UserInfo.eCurrInGameStunTut);
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_ComboSuccess"), 60f), "combo stun: " + UserInfo.eCurrInGameStunTut + " " + FightingInfo.m_fCurrStunDamage);
+		panel.SendMessage("OnReelUp");
+		Tap("Tut_Stun_01_ComboSuccess");
+		Tap("Tut_Stun_01_Summary");
+		// the swipe up stuns the fish, reeled in meanwhile, then the real fight to the landing
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_Use"), 10f), "stun it: " + UserInfo.eCurrInGameStunTut);
+		TestHost.Frames(() => false, 1f);
+		Vector2 bottom = new Vector2(Screen.width / 2, Screen.height * 0.2f);
+		Input.Drag(bottom, bottom + new Vector2(0f, Screen.height * 0.5f), 8);
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_Reeling"), 10f), "reel while stunned: " + UserInfo.eCurrInGameStunTut);
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_RealFighting"), 20f), "real fight: " + UserInfo.eCurrInGameStunTut);
+		LandAndSell(proc, panel);
+		Tap("Tut_Stun_01_Complete");
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_5"), 5f), "stun chapter saved");
+		Tap("Tut_Stun_01_Reward");
+		Tap("Tut_01_End");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 30f), "main title");
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
+		Assert.Equal(UserInfo.BeginnerGuide.InAppAndHUB, UserInfo.eBeginnerGuide);
 	}
 
 	[Fact]

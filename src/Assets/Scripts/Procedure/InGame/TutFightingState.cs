@@ -76,7 +76,23 @@ public sealed class TutFightingState : FSMState<FishingState>
 		{
 			return;
 		}
+		// 장의 마지막 파이팅 단계 전에는 끌어올리지 않는다 (가르칠 것이 남았다)
+		if (IsLandingStep() == false)
+		{
+			TargetFishInfo.m_fVirtualDist = Mathf.Max(TargetFishInfo.m_fVirtualDist, MapEnvData.fLandingDist * 2f);
+		}
 		FightingState.UpdateFighting(inGameProc, true);
+	}
+
+	static bool IsLandingStep()
+	{
+		switch (UserInfo.eCurrInGameTutorial)
+		{
+			case UserInfo.InGameTutorialV2.InGameJerking: return UserInfo.eCurrInGameJerkingTut >= UserInfo.InGameJerkingTutorial.Reeling;
+			case UserInfo.InGameTutorialV2.InGamePowerZone: return false;
+			case UserInfo.InGameTutorialV2.InGameStun: return UserInfo.eCurrInGameStunTut == UserInfo.InGameStunTutorial.RealFighting;
+		}
+		return true;
 	}
 
 	// 자유 파이팅 시간 (초): 그 뒤 브레이크와 4 초 약식설명, 2 초 약식설명 (InGameJerkingTutorial 주석)
@@ -251,11 +267,6 @@ public sealed class TutFightingState : FSMState<FishingState>
 	{
 		UserInfo.InGamePowerZoneTutorial eStep = UserInfo.eCurrInGamePowerZoneTut;
 		bool bHidden = IsDialogHidden(inGameProc);
-		if (FightingInfo.m_fCurrStunDamage > FightingInfo.m_fStunDamageMax)
-		{
-			// 게이지는 가득까지 (스턴은 스턴 장에서)
-			FightingInfo.m_fCurrStunDamage = FightingInfo.m_fStunDamageMax;
-		}
 		switch (eStep)
 		{
 			case UserInfo.InGamePowerZoneTutorial.Appear:
@@ -311,7 +322,11 @@ public sealed class TutFightingState : FSMState<FishingState>
 						inGameProc.m_TutorialObject.SetTutorialUIState(TUTORIAL_UI_STATE.ShowReelButton);
 						s_bPowerZoneLine = true;
 					}
-					if (FightingInfo.m_fCurrStunDamage < FightingInfo.m_fStunDamageMax) break;
+					STUN_DAMAGE_STATE eStun = inGameProc.m_InGameTension.GetStunDamageState();
+					if (eStun != STUN_DAMAGE_STATE.Full && eStun != STUN_DAMAGE_STATE.WaitForUnlock) break;
+					// 게이지가 찼다 (스턴은 스턴 장에서)
+					inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+					inGameProc.ShowUI(MAIN_PANEL_CTRL.StunDir, false);
 					s_bPowerGageFull = true;
 					inGameProc.m_TutorialObject.PlayTutPowerGageEffect();
 				}
@@ -324,8 +339,41 @@ public sealed class TutFightingState : FSMState<FishingState>
 		return false;
 	}
 
+	// 실제 상황 전 대화 시간 (초): InGameStunTutorial 주석
+	public const float fPreRealFightingTime = 0.5f;
+
+	/// <summary>
+	/// 스턴 장 (파워존 장의 파이팅에 이어서): 소개, 콤보 설명 (탭) -> 감아서 콤보 스턴 (게이지가 차면 InGameTension 이 성공, 설명, 사용으로)
+	/// -> 밀어 올려 스턴 -> 스턴 동안 감기 -> 스턴이 끝나면 실제 상황 -> 랜딩.
+	/// </summary>
 	static bool UpdateStunTutorial(InGameProc inGameProc, bool bReeling)
 	{
+		UserInfo.InGameStunTutorial eStep = UserInfo.eCurrInGameStunTut;
+		float fStepTime = StepTime(500 + (int)eStep);
+		switch (eStep)
+		{
+			case UserInfo.InGameStunTutorial.Introduce:
+			case UserInfo.InGameStunTutorial.ComboSummary:
+			case UserInfo.InGameStunTutorial.PostExConsecutiveSpins:
+			case UserInfo.InGameStunTutorial.Summary:
+				return true;
+			// 콤보 안내는 한 번 (물고기 정보의 대리자가 이 단계로 넘겼다): 빈 게이지를 콤보로 채운다
+			case UserInfo.InGameStunTutorial.ExConsecutiveSpins:
+				if (IsFishInfoAnimation(inGameProc))
+				{
+					inGameProc.m_InGameFishingInfo.m_delChangeTutFishStateUI = null;
+					FightingInfo.m_fCurrStunDamage = 0f;
+					inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+				}
+				break;
+			// 스턴 중에 감았다: 스턴이 풀리면 InGameTension 이 실제 상황 전으로
+			case UserInfo.InGameStunTutorial.Reeling:
+				if (bReeling) SetStep(UserInfo.InGameStunTutorial.ReelingOK);
+				break;
+			case UserInfo.InGameStunTutorial.PreRealFighting:
+				if (fStepTime >= fPreRealFightingTime) UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.RealFighting;
+				break;
+		}
 		return false;
 	}
 
