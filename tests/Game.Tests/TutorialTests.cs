@@ -160,7 +160,7 @@ public class TutorialTests : System.IDisposable
 	}
 
 	[Fact]
-	public void NewUser_IsLedThroughTheFirstCatch_StepByStep()
+	public void NewUser_IsLedThroughEveryChapter_ToTheTutorialsEnd_ThenPlaysOn()
 	{
 		GameServer server = TestHost.Start();
 		server.User.events.RemoveAll(e => e.id.StartsWith("EV_TUT"));
@@ -322,6 +322,25 @@ public class TutorialTests : System.IDisposable
 		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 30f), "main title");
 		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
 		Assert.Equal(UserInfo.BeginnerGuide.InAppAndHUB, UserInfo.eBeginnerGuide);
+
+		// then plays on normally: the boat to the normal fishing state
+		TestHost.Frames(() => false, 3f);
+		PopupCameraManager.PopAll();
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName != "MainTitleScene", 20f), "boat");
+		Assert.Equal("WorldMapScene", Application.loadedLevelName);
+		TestHost.Frames(() => false, 2f);
+		TestHost.Send("WorldMapUI", "TapMap01Button");
+		TestHost.Frames(() => false, 0.5f);
+		TestHost.Send("PopupWorldmapCamera(Clone)", "OnYes");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene" && Singleton<InGameProc>.Instance.m_eFishingState == FISHING_STATE.Ready, 30f), "normal fishing: " + Application.loadedLevelName);
+
+		// a second start: the tutorial is done
+		UserInfo.SaveNow();
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameCasting;
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title again");
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
 	}
 
 	[Fact]
