@@ -318,8 +318,17 @@ public class TutorialTests : System.IDisposable
 		Tap("Tut_Stun_01_Complete");
 		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_5"), 5f), "stun chapter saved");
 		Tap("Tut_Stun_01_Reward");
-		Tap("Tut_01_End");
-		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 30f), "main title");
+		System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+		System.Action<string> keep = Engine.Log;
+		Engine.Log = l => { if (l.Contains("Exception")) errors.Add(l); keep(l); };
+		try
+		{
+			Tap("Tut_01_End");
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 30f), "main title");
+			Assert.True(TestHost.Frames(() => LevelEnergyTests.Find<PopupEventCamera>() != null, 10f), "the in-app guide");
+		}
+		finally { Engine.Log = keep; }
+		Assert.Empty(errors);
 		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
 		Assert.Equal(UserInfo.BeginnerGuide.InAppAndHUB, UserInfo.eBeginnerGuide);
 
