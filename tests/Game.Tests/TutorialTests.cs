@@ -1,5 +1,6 @@
 // Tests of the tutorial job: the intro movie (shown once a day, skippable), the new user's NPC lines in the main
-// title, the tutorial skipped and rewarded (EV_TUT_C_A) and so marked done at the next start, the NPC dialog's
+// title, the tutorial skipped and rewarded (EV_TUT_C_A) and so marked done at the next start, the in-game tutorial
+// led chapter by chapter (casting, reeling, equipment, jerking, power zone, stun) to its end, the NPC dialog's
 // input rules.
 using System.IO;
 using GameServerStandIn;
