@@ -1,5 +1,6 @@
 // Tests of the tutorial job: the intro movie (shown once a day, skippable), the new user's NPC lines in the main
-// title, the tutorial skipped and rewarded (EV_TUT_C_A) and so marked done at the next start, the NPC dialog's
+// title, the tutorial skipped and rewarded (EV_TUT_C_A) and so marked done at the next start, the in-game tutorial
+// led chapter by chapter (casting, reeling, equipment, jerking, power zone, stun) to its end, the NPC dialog's
 // input rules.
 using System.IO;
 using GameServerStandIn;
@@ -99,17 +100,68 @@ public class TutorialTests : System.IDisposable
 		Assert.Equal(FISHING_STATE.TutReady, Singleton<InGameProc>.Instance.m_eFishingState);
 	}
 
-	// the line the dialog shows now (long or short style)
+	// the line a dialog shows now (long or short style): the game's own, or a popup's (the shop's steps)
 	static bool Says(string key)
 	{
-		NPC_Dialog npc = NPC_Dialog.Instance;
+		return Saying(key) != null;
+	}
+
+	static NPC_Dialog Saying(string key)
+	{
 		string line = Localization.Get(key);
-		SpriteText curr = npc == null ? null : (SpriteText)typeof(NPC_Dialog).GetField("m_textCurrDesc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(npc);
-		return npc != null && npc.gameObject.activeInHierarchy && curr != null && curr.Text == line;
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		foreach (NPC_Dialog npc in new[] { NPC_Dialog.Instance, proc == null ? null : proc.m_npcDialog })
+		{
+			SpriteText curr = npc == null ? null : (SpriteText)typeof(NPC_Dialog).GetField("m_textCurrDesc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(npc);
+			if (npc != null && npc.gameObject.activeInHierarchy && curr != null && curr.Text == line) return npc;
+		}
+		return null;
+	}
+
+	// reeled in as told to the landing, the result's sell
+	static void LandAndSell(InGameProc proc, GameObject panel)
+	{
+		bool reeling = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			if (proc.m_eFishingState != FISHING_STATE.TutFighting) return true;
+			Reel(panel, ref reeling);
+			return false;
+		}, 600f), "landing: " + proc.m_eFishingState + " " + UserInfo.eCurrInGameTutorial);
+		panel.SendMessage("OnReelUp");
+		Assert.True(TestHost.Frames(() => PopupLandingSuccessCamera.Instance != null && proc.m_eFishingState == FISHING_STATE.PostLanding, 15f), "result: " + proc.m_eFishingState);
+		TestHost.Frames(() => false, 1f);
+		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
+	}
+
+	// the reel button held while the tension is low, let go when high
+	static void Reel(GameObject panel, ref bool reeling)
+	{
+		reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
+		float t = EquipInfo.m_fCurrTensionRatio;
+		if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
+		else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
+	}
+
+	// the reel button held to the power zone, let go over it
+	static void PowerZone(GameObject panel, ref bool reeling)
+	{
+		reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
+		float t = EquipInfo.m_fCurrTensionRatio;
+		if (!reeling && t < InGameData.fPowerZoneRatio + 0.03f) { panel.SendMessage("OnReelDown"); reeling = true; }
+		else if (reeling && t > 0.98f) { panel.SendMessage("OnReelUp"); reeling = false; }
+	}
+
+	// a touch on the dialog that shows this line (after its input lock)
+	static void Tap(string key)
+	{
+		Assert.True(TestHost.Frames(() => Says(key), 20f), "line " + key + ": " + UserInfo.eCurrInGameTutorial + " " + Singleton<InGameProc>.Instance.m_eFishingState);
+		TestHost.Frames(() => false, 2.2f);
+		Saying(key).OnYes();
 	}
 
 	[Fact]
-	public void NewUser_IsLedThroughTheFirstCatch_StepByStep()
+	public void NewUser_IsLedThroughEveryChapter_ToTheTutorialsEnd_ThenPlaysOn()
 	{
 		GameServer server = TestHost.Start();
 		server.User.events.RemoveAll(e => e.id.StartsWith("EV_TUT"));
@@ -151,9 +203,7 @@ public class TutorialTests : System.IDisposable
 		Assert.True(TestHost.Frames(() =>
 		{
 			if (proc.m_eFishingState != FISHING_STATE.TutFighting) return true;
-			float t = EquipInfo.m_fCurrTensionRatio;
-			if (!reeling && t < 0.6f) { panel.SendMessage("OnReelDown"); reeling = true; }
-			else if (reeling && t > 0.9f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			Reel(panel, ref reeling);
 			return false;
 		}, 600f), "landing: " + proc.m_eFishingState + " " + EquipInfo.m_fCurrTensionRatio + " " + UserInfo.eCurrInGameTutorial);
 		panel.SendMessage("OnReelUp");
@@ -168,6 +218,139 @@ public class TutorialTests : System.IDisposable
 		tap();
 		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameEquip, 10f), "next chapter: " + UserInfo.eCurrInGameTutorial);
 		Assert.Contains(server.User.events, e => e.id == "EV_TUT_1");
+
+		// equipment: "enter the shop" (the shop button; casting is locked meanwhile), then the shop's own steps
+		Assert.True(TestHost.Frames(() => Says("Tut_Equip_01"), 10f), "enter the shop");
+		TestHost.Frames(() => false, 0.5f);
+		panel.SendMessage("OnCasting");
+		TestHost.Frames(() => false, 0.5f);
+		Assert.Equal(FISHING_STATE.TutReady, proc.m_eFishingState);
+		TestHost.Send("InGameEquipUI3", "OnTapShopIcon");
+		Tap("Tut_Shop_01_Introduce");
+		Assert.True(TestHost.Frames(() => Says("Tut_Shop_01_Help"), 10f), "pick a rod: " + UserInfo.eCurrInGameEquipTut);
+		PopupShopV7Camera shop = PopupShopV7Camera.Instance;
+		shop.m_list.GetItem(1).gameObject.SendMessage("OnClick");
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Detail, 5f), "detail");
+		TestHost.Frames(() => false, 1f);
+		shop.m_detail.gameObject.SendMessage("OnBuyGold");
+		PopupRodOptionCamera option = null;
+		Assert.True(TestHost.Frames(() => (option = LevelEnergyTests.Find<PopupRodOptionCamera>()) != null, 10f), "bought: " + UserInfo.eCurrInGameEquipTut);
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_3"), 5f), "equipment chapter saved");
+		TestHost.Frames(() => false, 1f);
+		option.gameObject.SendMessage("OnYes");
+		Tap("Tut_Shop_01_Desc");
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameEquipTut == UserInfo.InGameEquipTutorial.Back, 5f), "back: " + UserInfo.eCurrInGameEquipTut);
+		TestHost.Frames(() => false, 1f);
+		LevelEnergyTests.Find<TopbarCommonUI>().gameObject.SendMessage("OnTopbarBack");
+		Tap("Tut_Equip_01_Complete");
+
+		// jerking: cast, then the free fight
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01_Start"), 10f), "jerking: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGameJerkingTut);
+		TestHost.Frames(() => false, 1f);
+		panel.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState);
+		panel.SendMessage("OnHooking");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.TutFighting, 5f), "free fight: " + proc.m_eFishingState);
+		Assert.Equal(UserInfo.InGameJerkingTutorial.FreeFighting, UserInfo.eCurrInGameJerkingTut);
+		// fought as told, then the brake: two briefs (a tap each), the fish jumps
+		Assert.True(TestHost.Frames(() => { Reel(panel, ref reeling); return Says("Tut_Jerking_01_Introduce"); }, 30f), "brake: " + UserInfo.eCurrInGameJerkingTut);
+		panel.SendMessage("OnReelUp"); reeling = false;
+		Tap("Tut_Jerking_01_Introduce");
+		Tap("Tut_Jerking_01_Summary");
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_01") && InGameInfo.m_bRodJerkTime, 10f), "jerk now: " + UserInfo.eCurrInGameJerkingTut);
+		Vector2 from = new Vector2(Screen.width / 2, Screen.height / 2);
+		Input.Drag(from, from + new Vector2(TargetFishInfo.m_bMoveRight ? 200f : -200f, 0f), 8);
+		Assert.True(TestHost.Frames(() => Says("Tut_Jerking_Reeling_01"), 10f), "reel in: " + UserInfo.eCurrInGameJerkingTut);
+		LandAndSell(proc, panel);
+		Tap("Tut_Jerking_01_Complete");
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_4"), 5f), "jerking chapter saved");
+
+		// power zone: cast, the fish appears (a tap)
+		Assert.True(TestHost.Frames(() => Says("Tut_Dragging_01_Start"), 10f), "power zone: " + UserInfo.eCurrInGameTutorial + " " + UserInfo.eCurrInGamePowerZoneTut);
+		TestHost.Frames(() => false, 1f);
+		panel.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Loading, 60f), "bite: " + proc.m_eFishingState);
+		panel.SendMessage("OnHooking");
+		Tap("Tut_Dragging_01_Appear");
+		Tap("Tut_Dragging_01_Introduce");
+		Tap("Tut_Dragging_01_Summary");
+		// reeled into the power zone (held, let go only over it), twice
+		foreach (string key in new[] { "Tut_Dragging_01_FirstSuccess", "Tut_Dragging_01_Success" })
+		{
+			Assert.True(TestHost.Frames(() => Says("Tut_Dragging_01_Desc"), 20f), "into the power zone: " + UserInfo.eCurrInGamePowerZoneTut);
+			Assert.True(TestHost.Frames(() => { PowerZone(panel, ref reeling); return Says(key); }, 30f), key + ": " + UserInfo.eCurrInGamePowerZoneTut + " " + EquipInfo.m_fCurrTensionRatio);
+			panel.SendMessage("OnReelUp"); reeling = false;
+			Tap(key);
+		}
+		// held in the power zone: over it the line-break notice (let go, on again), the stun gauge fills, then "let go"
+		bool notice = false;
+		Assert.True(TestHost.Frames(() =>
+		{
+			reeling = panel.GetComponent<InGamePanel>().m_bReelBtnDn;
+			if (proc.m_eFishingState == FISHING_STATE.LineBreakingNoti)
+			{
+				if (Says("#RealTime_LineBreakNoti_01") && reeling) { notice = true; panel.SendMessage("OnReelUp"); reeling = false; }
+			}
+			else if (!reeling) { panel.SendMessage("OnReelDown"); reeling = true; }
+			return Says("Tut_Dragging_01_Release");
+		}, 60f), "gauge full: " + UserInfo.eCurrInGamePowerZoneTut + " " + FightingInfo.m_fCurrStunDamage + " " + proc.m_eFishingState);
+		Assert.True(notice, "line-break notice");
+		panel.SendMessage("OnReelUp"); reeling = false;
+
+		// stun
+		Tap("Tut_Stun_01_ComboIntroduce");
+		Tap("Tut_Stun_01_ComboSummary");
+		// reeled on and on: the combo fills the stun gauge
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_UseCombo"), 10f), "combo: " + UserInfo.eCurrInGameStunTut);
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_ComboSuccess"), 60f), "combo stun: " + UserInfo.eCurrInGameStunTut + " " + FightingInfo.m_fCurrStunDamage);
+		panel.SendMessage("OnReelUp");
+		Tap("Tut_Stun_01_ComboSuccess");
+		Tap("Tut_Stun_01_Summary");
+		// the swipe up stuns the fish, reeled in meanwhile, then the real fight to the landing
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_Use"), 10f), "stun it: " + UserInfo.eCurrInGameStunTut);
+		TestHost.Frames(() => false, 1f);
+		Vector2 bottom = new Vector2(Screen.width / 2, Screen.height * 0.2f);
+		Input.Drag(bottom, bottom + new Vector2(0f, Screen.height * 0.5f), 8);
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_Reeling"), 10f), "reel while stunned: " + UserInfo.eCurrInGameStunTut);
+		panel.SendMessage("OnReelDown");
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_RealFighting"), 20f), "real fight: " + UserInfo.eCurrInGameStunTut);
+		LandAndSell(proc, panel);
+		Tap("Tut_Stun_01_Complete");
+		Assert.True(TestHost.Frames(() => server.User.events.Exists(e => e.id == "EV_TUT_C_5"), 5f), "stun chapter saved");
+		Tap("Tut_Stun_01_Reward");
+		System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+		System.Action<string> keep = Engine.Log;
+		Engine.Log = l => { if (l.Contains("Exception")) errors.Add(l); keep(l); };
+		try
+		{
+			Tap("Tut_01_End");
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 30f), "main title");
+			Assert.True(TestHost.Frames(() => LevelEnergyTests.Find<PopupEventCamera>() != null, 10f), "the in-app guide");
+		}
+		finally { Engine.Log = keep; }
+		Assert.Empty(errors);
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
+		Assert.Equal(UserInfo.BeginnerGuide.InAppAndHUB, UserInfo.eBeginnerGuide);
+
+		// then plays on normally: the boat to the normal fishing state
+		TestHost.Frames(() => false, 3f);
+		PopupCameraManager.PopAll();
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName != "MainTitleScene", 20f), "boat");
+		Assert.Equal("WorldMapScene", Application.loadedLevelName);
+		TestHost.Frames(() => false, 2f);
+		TestHost.Send("WorldMapUI", "TapMap01Button");
+		TestHost.Frames(() => false, 0.5f);
+		TestHost.Send("PopupWorldmapCamera(Clone)", "OnYes");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene" && Singleton<InGameProc>.Instance.m_eFishingState == FISHING_STATE.Ready, 30f), "normal fishing: " + Application.loadedLevelName);
+
+		// a second start: the tutorial is done
+		UserInfo.SaveNow();
+		UserInfo.eCurrInGameTutorial = UserInfo.InGameTutorialV2.InGameCasting;
+		StartFirstScene(true);
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title again");
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
 	}
 
 	[Fact]
