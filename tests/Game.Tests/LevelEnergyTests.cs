@@ -42,7 +42,7 @@ public class LevelEnergyTests
 			return false;
 		}, 180f));
 		panel.SendMessage("OnReelUp");
-		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "landed: " + proc.m_eFishingState);
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Landing, 10f), "landed: " + proc.m_eFishingState);
 		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
 
 		PopupLevelUpCamera levelUp = null;
