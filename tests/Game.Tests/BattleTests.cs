@@ -24,26 +24,33 @@ public class BattleTests
 		return item;
 	}
 
+	// from the battle list: an opponent, the select popup's first fish, the start; the game scene loads
+	static BattleData StartBattle()
+	{
+		OpenBattles();
+		Item("marlin_mia").SendMessage("OnBattle");			// no battle yet: the fish is chosen first
+		TestHost.Frames(() => false, 0.5f);
+		string first = GameData.ListBattleData[0].m_strFishID;		// the select popup's first fish
+		FishingBattleFishInfo fish = FriendTests.All<FishingBattleFishInfo>().Find(f => f.m_textFishName.Text == Localization.Get(first));
+		fish.SendMessage("OnSelectFish");
+		TestHost.Frames(() => false, 0.5f);
+		PopupFishingBattleDetailCamera detail = FriendTests.Last<PopupFishingBattleDetailCamera>();
+		BattleData data = BattleInfo.Instance.GetData();
+		Assert.NotNull(data);
+		Assert.Equal(data.m_fBaseLength, BattleInfo.Instance.GetFishLength());
+
+		detail.SendMessage("OnBattleStart");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 10f), "game scene");
+		return data;
+	}
+
 	[Fact]
 	public void ChoosingAnOpponent_StartsATimedBattleInTheGameScene_ThatEndsWhenTheFightIsOver()
 	{
 		GameServer server = FriendTests.Login();
 		try
 		{
-			OpenBattles();
-			Item("marlin_mia").SendMessage("OnBattle");			// no battle yet: the fish is chosen first
-			TestHost.Frames(() => false, 0.5f);
-			string first = GameData.ListBattleData[0].m_strFishID;		// the select popup's first fish
-			FishingBattleFishInfo fish = FriendTests.All<FishingBattleFishInfo>().Find(f => f.m_textFishName.Text == Localization.Get(first));
-			fish.SendMessage("OnSelectFish");
-			TestHost.Frames(() => false, 0.5f);
-			PopupFishingBattleDetailCamera detail = FriendTests.Last<PopupFishingBattleDetailCamera>();
-			BattleData data = BattleInfo.Instance.GetData();
-			Assert.NotNull(data);
-			Assert.Equal(data.m_fBaseLength, BattleInfo.Instance.GetFishLength());
-
-			detail.SendMessage("OnBattleStart");
-			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene", 10f), "game scene");
+			BattleData data = StartBattle();
 			Assert.True(InGameInfo.IsBattleMode);
 			Assert.Equal(data.m_strMapID, MapInfo.currentMap.m_strID);
 			Assert.Equal(data.m_fBaseLength, TargetFishInfo.m_fFishLength);
@@ -61,6 +68,24 @@ public class BattleTests
 			Assert.True(TestHost.Frames(() => (end = FriendTests.All<PopupCamera>().Find(p => p.m_textContents.Text == Localization.Get("ErrorTest"))) != null, 12f), "end");
 			end.Hide();
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 10f), "main");
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void TheBattlesFish_IsTheOneThatBites()
+	{
+		GameServer server = FriendTests.Login();
+		try
+		{
+			TestHost.InstallPatch(server);
+			BattleData data = StartBattle();
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 30f), "ready: " + proc.m_eLoadingState + " " + proc.m_eFishingState);
+
+			FishingTests.CastAndHook(proc);
+			Assert.Equal(data.m_strFishID, TargetFishInfo.currentFish.m_strID);
+			Assert.Equal(data.m_fBaseLength, TargetFishInfo.m_fFishLength);
 		}
 		finally { server.Stop(); }
 	}

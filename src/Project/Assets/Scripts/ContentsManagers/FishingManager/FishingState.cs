@@ -85,7 +85,12 @@ public class FishingState
 
 		MapFishData mapfish = null;
 		FishingContest contest = ContestInfo.GetCurrentContestData(MapInfo.currentMap.m_strID);
-		if (InGameInfo.IsTutorialMode == false)
+		if (InGameInfo.IsBattleMode)
+		{
+			// 배틀: 배틀의 물고기와 크기 (PopupFishingBattleDetailCamera 가 정한 것)
+			mapfish = MapInfo.currentMap.m_fishes.Find(f => f.m_strFishID == TargetFishInfo.currentFish.m_strID);
+		}
+		else if (InGameInfo.IsTutorialMode == false)
 		{
 			mapfish = FightingUtil.ChooseFish(MapInfo.currentMap, FightingUtil.GetRareBonus(), Random.value);
 		}
@@ -100,7 +105,7 @@ public class FishingState
 
 		if (mapfish != null)
 		{
-			float fLength = FightingUtil.ChooseFishLength(mapfish, bNight, FightingUtil.GetSizeBonus(eCasting), Random.value);
+			float fLength = InGameInfo.IsBattleMode ? TargetFishInfo.m_fFishLength : FightingUtil.ChooseFishLength(mapfish, bNight, FightingUtil.GetSizeBonus(eCasting), Random.value);
 			FightingUtil.SetTargetFish(mapfish, fLength, bNight);
 			m_bFishDecided = true;
 		}
@@ -148,7 +153,7 @@ public class FishingState
 			{
 				return;
 			}
-			if (FightingUtil.SetTargetFish(res, bNight))
+			if (InGameInfo.IsBattleMode == false && FightingUtil.SetTargetFish(res, bNight))
 			{
 				owner.m_bFishDecided = true;
 			}
