@@ -100,6 +100,33 @@ public class LevelEnergyTests
 		Assert.Equal(UserInfo.EnergyState.Full, UserInfo.Instance.RefreshEnergy());
 	}
 
+	[Fact]
+	public void Casting_TakesTheMapsEnergy_AndWithoutEnoughOpensTheEnergyShop()
+	{
+		GameServer server = FishingTests.EnterMap();
+		try
+		{
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			int cost = MapInfo.currentMap.m_iRequiresCastingEnergy;
+			Assert.True(cost > 2);
+			UserInfo.Data.m_iEnergy = 4;	// the energy is the device's: 4 left
+
+			FishingTests.CastAndHook(proc);
+			Assert.Equal(4 - cost, UserInfo.Data.m_iEnergy);
+			Assert.True(TestHost.Frames(() => TopbarV2UI.Instance.m_textEnergy.Text == (4 - cost) + "/15", 2f), "top bar " + TopbarV2UI.Instance.m_textEnergy.Text);
+
+			// the fish let go, back to Ready: the next cast lacks energy, the energy shop opens instead
+			Assert.True(TestHost.Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, FightingUtil.fLooseTensionTime + 15f), "fail: " + proc.m_eFishingState);
+			PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
+			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready && proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 15f), "ready: " + proc.m_eFishingState);
+			proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
+			Assert.Equal(FISHING_STATE.Ready, proc.m_eFishingState);
+			Assert.Equal(4 - cost, UserInfo.Data.m_iEnergy);
+			Assert.True(TestHost.Frames(() => Find<PopupEnergyV2Camera>() != null, 2f), "energy shop");
+		}
+		finally { server.Stop(); }
+	}
+
 	// the energy shop of the top bar: its rows come with the live data (SyncLive), applied at the next swap
 	static PopupEnergyV2Camera OpenEnergyShop()
 	{

@@ -70,6 +70,19 @@ public class InGamePanel : MonoBehaviour
 			return;
 		}
 
+		// 캐스팅은 맵의 에너지를 쓴다 (튜토리얼 제외): 모자라면 에너지 상점
+		int iEnergy = InGameInfo.IsTutorialMode ? 0 : MapInfo.currentMap.m_iRequiresCastingEnergy;
+		if (UserInfo.Data.m_iEnergy < iEnergy)
+		{
+			PopupEnergyV2Camera.Instantiate().Show();
+			return;
+		}
+		if (iEnergy > 0)
+		{
+			UserInfo.Data.m_iEnergy -= iEnergy;
+			inGameProc.PlayEffectSound(INGAME_EFFECT_SOUND.DecEnergy);
+		}
+
 		inGameProc.m_InGameCastingUI.Casting();
 		inGameProc.ChangeFishingState(FISHING_STATE.Casting);
 	}
