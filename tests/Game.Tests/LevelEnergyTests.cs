@@ -55,6 +55,24 @@ public class LevelEnergyTests
 	}
 
 	[Fact]
+	public void TheCatchThatCrossesALevel_ShowsTheLevelUp()
+	{
+		GameServer server = FishingTests.EnterMap(true, u => u.exp = GameData.GetMaxExp(5) - 1);
+		try
+		{
+			Assert.Equal(5, UserInfo.Data.m_iLevel);
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			FishingTests.CastAndHook(proc);
+			FishingTests.ReelToTheResult(proc).gameObject.SendMessage("OnSell");
+
+			Assert.True(TestHost.Frames(() => Find<PopupLevelUpCamera>() != null, 10f), "level-up popup");
+			Assert.Equal(6, UserInfo.Data.m_iLevel);
+			Assert.Equal("6", TopbarV2UI.Instance.m_textLevel.Text);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void LevelTable_GivesTheLevelAndTheBarOfAnExp()
 	{
 		GameData.Load();

@@ -27,6 +27,7 @@ public sealed class ReadyState : FSMState<FishingState>
 
 	public override void Execute(FishingState fishingState)
 	{
+		PopupPriorityManager.Update();	// the quests done in Ready (PopupQuestV2Camera.TryShow), the level-up of the last catch
 	}
 
 	public override void Exit(FishingState fishingState)

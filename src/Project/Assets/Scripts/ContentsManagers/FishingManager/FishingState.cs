@@ -212,7 +212,6 @@ public class FishingState
 
 		popup.SetContestValue(m_reqFish, m_resFish);
 		popup.Show(InGameInfo.IsTutorialMode, 0.5f, OnLandingSuccessEvent);
-		if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the fish's exp fills the top bar; a new level shows its popup over this one
 	}
 
 	public void OnLandingSuccessEvent(LandingSuccessEvent evt)
@@ -238,6 +237,7 @@ public class FishingState
 
 		case LandingSuccessEvent.ContestTimeover:
 		case LandingSuccessEvent.Hide:
+			if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the reward's answer set the exp: the top bar fills, a new level shows its popup
 			m_bResultShown = false;
 			inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutReady : FISHING_STATE.Ready);
 			break;
