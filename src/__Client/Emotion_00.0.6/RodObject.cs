@@ -259,7 +259,9 @@ public class RodObject : MonoBehaviour
 	// 화면을 옆으로 (화면 폭의 InGameData.fPortraitJerkRatio 이상) 쓸면 낚싯대를 챈다.
 	void UpdateJerk()
 	{
-		bool bJump = (TargetFishInfo.m_eCycleState == FIGHTING_CYCLE_STATE.DirectionalJumpCycle);
+		FISHING_STATE eFishing = FishingManager.eFishingState;
+		bool bJump = (TargetFishInfo.m_eCycleState == FIGHTING_CYCLE_STATE.DirectionalJumpCycle)
+			&& (eFishing == FISHING_STATE.Fighting || eFishing == FISHING_STATE.TutFighting);
 		if (bJump != InGameInfo.m_bRodJerkTime)
 		{
 			InGameInfo.m_bRodJerkTime = bJump;
