@@ -66,6 +66,24 @@ public class LevelEnergyTests
 	}
 
 	[Fact]
+	public void TheCatchThatCrossesALevel_ShowsTheLevelUp()
+	{
+		GameServer server = FishingTests.EnterMap(true, u => u.exp = GameData.GetMaxExp(5) - 1);
+		try
+		{
+			Assert.Equal(5, UserInfo.Data.m_iLevel);
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			FishingTests.CastAndHook(proc);
+			FishingTests.ReelToTheResult(proc).gameObject.SendMessage("OnSell");
+
+			Assert.True(TestHost.Frames(() => Find<PopupLevelUpCamera>() != null, 10f), "level-up popup");
+			Assert.Equal(6, UserInfo.Data.m_iLevel);
+			Assert.Equal("6", TopbarV2UI.Instance.m_textLevel.Text);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void LevelTable_GivesTheLevelAndTheBarOfAnExp()
 	{
 		GameData.Load();
@@ -109,6 +127,33 @@ public class LevelEnergyTests
 		UserInfo.Instance.RefreshEnergy();
 		Assert.Equal(UserInfo.FullEnergy, UserInfo.Data.m_iEnergy);
 		Assert.Equal(UserInfo.EnergyState.Full, UserInfo.Instance.RefreshEnergy());
+	}
+
+	[Fact]
+	public void Casting_TakesTheMapsEnergy_AndWithoutEnoughOpensTheEnergyShop()
+	{
+		GameServer server = FishingTests.EnterMap();
+		try
+		{
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			int cost = MapInfo.currentMap.m_iRequiresCastingEnergy;
+			Assert.True(cost > 2);
+			UserInfo.Data.m_iEnergy = 4;	// the energy is the device's: 4 left
+
+			FishingTests.CastAndHook(proc);
+			Assert.Equal(4 - cost, UserInfo.Data.m_iEnergy);
+			Assert.True(TestHost.Frames(() => TopbarV2UI.Instance.m_textEnergy.Text == (4 - cost) + "/15", 2f), "top bar " + TopbarV2UI.Instance.m_textEnergy.Text);
+
+			// the fish let go, back to Ready: the next cast lacks energy, the energy shop opens instead
+			Assert.True(TestHost.Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, FightingUtil.fLooseTensionTime + 15f), "fail: " + proc.m_eFishingState);
+			PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
+			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready && proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 15f), "ready: " + proc.m_eFishingState);
+			proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
+			Assert.Equal(FISHING_STATE.Ready, proc.m_eFishingState);
+			Assert.Equal(4 - cost, UserInfo.Data.m_iEnergy);
+			Assert.True(TestHost.Frames(() => Find<PopupEnergyV2Camera>() != null, 2f), "energy shop");
+		}
+		finally { server.Stop(); }
 	}
 
 	// the energy shop of the top bar: its rows come with the live data (SyncLive), applied at the next swap
