@@ -32,18 +32,7 @@ public class LevelEnergyTests
 		int energy = server.User.energy;
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		FishingTests.CastAndHook(proc);
-		GameObject panel = proc.m_uiInGamePanel.gameObject;		// reeled in, let go while the tension is near breaking
-		bool reeling = false;
-		Assert.True(TestHost.Frames(() =>
-		{
-			if (proc.m_eFishingState != FISHING_STATE.Fighting && proc.m_eFishingState != FISHING_STATE.Braking) return true;
-			if (!reeling && EquipInfo.m_fCurrTensionRatio < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-			else if (reeling && EquipInfo.m_fCurrTensionRatio > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-			return false;
-		}, 180f));
-		panel.SendMessage("OnReelUp");
-		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Landing, 10f), "landed: " + proc.m_eFishingState);
-		PopupLandingSuccessCamera.Instance.gameObject.SendMessage("OnSell");
+		FishingTests.ReelToTheResult(proc).gameObject.SendMessage("OnSell");
 
 		PopupLevelUpCamera levelUp = null;
 		Assert.True(TestHost.Frames(() => (levelUp = Find<PopupLevelUpCamera>()) != null && PopupCameraManager.StackSize > 0, 15f), "level-up popup");
@@ -63,24 +52,6 @@ public class LevelEnergyTests
 		reward.gameObject.SendMessage("OnOK");		// the popup's root is its camera, named by PopupCameraManager
 		Assert.True(TestHost.Frames(() => Find<PopupLevelUpRewardItemCamera>() == null, 5f), "reward popup closed");
 		server.Stop();
-	}
-
-	[Fact]
-	public void TheCatchThatCrossesALevel_ShowsTheLevelUp()
-	{
-		GameServer server = FishingTests.EnterMap(true, u => u.exp = GameData.GetMaxExp(5) - 1);
-		try
-		{
-			Assert.Equal(5, UserInfo.Data.m_iLevel);
-			InGameProc proc = Singleton<InGameProc>.Instance;
-			FishingTests.CastAndHook(proc);
-			FishingTests.ReelToTheResult(proc).gameObject.SendMessage("OnSell");
-
-			Assert.True(TestHost.Frames(() => Find<PopupLevelUpCamera>() != null, 10f), "level-up popup");
-			Assert.Equal(6, UserInfo.Data.m_iLevel);
-			Assert.Equal("6", TopbarV2UI.Instance.m_textLevel.Text);
-		}
-		finally { server.Stop(); }
 	}
 
 	[Fact]

@@ -239,7 +239,6 @@ public class FishingState
 		case LandingSuccessEvent.Hide:
 			if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the reward's answer set the exp: the top bar fills, a new level shows its popup
 			m_bResultShown = false;
-			if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the fish's exp, applied by the reward's answer, fills the top bar; a new level shows its popups
 			inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutReady : FISHING_STATE.Ready);
 			break;
 		}
