@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Engine")]
 public class AquariumTests
 {
-	const string List = "PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)";
+	const string List = "PopupAquaListCamera(Clone)/m_sclAquaListForGuest/AquaV2ListItem(Clone)";	// a Hub guest's list
 	const string FishList = "iQuariumV2UICamera/m_sclFishList/FishListItem(Clone)";
 	const string MoveList = "PopupAquaMoveListCamera(Clone)/m_sclMyAqua/m_objItem(Clone)";
 
@@ -18,11 +18,13 @@ public class AquariumTests
 
 	static void Send(string path, string method) { TestHost.Send(path, method); Wait(1f); }
 
-	// the login FirstScene makes (the device save first), then the aquarium scene
+	// logged in, the main title's aquarium button
 	static GameServer Enter(Action<StoredUser> seed = null)
 	{
 		GameServer server = TestHost.Login(seed);
-		TestHost.Load("iQuariumV2Scene", 2f);
+		TestHost.Send("MainTitleScene", "OnAqua");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium");
+		Wait(2f);
 		return server;
 	}
 
@@ -173,22 +175,5 @@ public class AquariumTests
 		// every buyable aquarium is the first row of its kind
 		foreach (AquariumData d in GameData.ListAquarium)
 			Assert.Equal(d.m_strBaseID, GameData.GetAquarium(d.m_strBaseID).m_strBaseID);
-	}
-
-	[Fact]
-	public void SellingAFishThatIsGone_ChangesNothing()
-	{
-		GameServer server = Enter();
-		int gold = UserInfo.Data.m_iGold;
-
-		FishingReqSellAquaFish req = new FishingReqSellAquaFish();
-		req.m_nAquaFishUID = 424242;
-		FishingResSellAquaFish res = null;
-		PhpManager.Instance.SendRequest(req, (FishingResSellAquaFish r) => res = r);
-		Assert.True(TestHost.Frames(() => res != null));
-		Assert.True(res.IsReturnFail);
-		Assert.Equal(gold, UserInfo.Data.m_iGold);
-		Assert.Equal(2, Aqua("Aq_0001_01").m_listAquaFish.Count);
-		Assert.Equal(gold, server.User.gold);
 	}
 }

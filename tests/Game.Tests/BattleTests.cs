@@ -9,10 +9,10 @@ using Xunit;
 
 public class BattleTests
 {
-	// what MainTitleScene.OnFishingBattle opens
+	// the main title's battle button
 	static PopupFishingBattleCamera OpenBattles()
 	{
-		PopupFishingBattleCamera.Instantiate().Show();
+		TestHost.Send("MainTitleScene", "OnFishingBattle");
 		TestHost.Frames(() => false, 1f);
 		return FriendTests.Last<PopupFishingBattleCamera>();
 	}

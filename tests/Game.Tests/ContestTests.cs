@@ -11,13 +11,10 @@ public class ContestTests
 {
 	const string MapID = "M_0001_01";
 
-	// the login, then the live data FirstScene asks for (FishingReqSyncLive: the contests)
+	// a Hub member logged in (FirstScene's login asks for the live data: the contests)
 	static GameServer Login()
 	{
 		GameServer server = FriendTests.Login();
-		FishingResSyncLive live = null;
-		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), (FishingResSyncLive res) => live = res);
-		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
 		MapInfo.m_strMapID = MapID;
 		return server;
 	}

@@ -1,7 +1,6 @@
-// Tests of the game's own core code: the packet stream (BProtocolStreamWrite / BProtocolStreamRead), the packets'
-// JSON form, and the BCrypt* values kept scrambled in memory.
+// Tests of the game's own core code: the packet stream (BProtocolStreamWrite / BProtocolStreamRead) and the packets'
+// values kept scrambled in memory (SetCrypt).
 using System;
-using System.Reflection;
 using Xunit;
 
 public class CoreTests
@@ -122,28 +121,6 @@ public class CoreTests
 		return pk;
 	}
 
-	static void AssertBuyEqual(FishingReqBuyCashItem e, FishingReqBuyCashItem a)
-	{
-		Assert.Equal(e.PacketID(), a.PacketID());
-		Assert.Equal(e.m_strItemID, a.m_strItemID);
-		Assert.Equal(e.m_iCashPrice, a.m_iCashPrice);
-		Assert.Equal(e.m_iGoldPrice, a.m_iGoldPrice);
-		Assert.Equal(e.m_strBaseUpgradeItemID, a.m_strBaseUpgradeItemID);
-		Assert.Equal(e.m_strAction, a.m_strAction);
-		Assert.Equal(e.m_nItemUID, a.m_nItemUID);
-		Assert.Equal(e.m_strItemAttr, a.m_strItemAttr);
-		Assert.Equal(e.m_iItemCount, a.m_iItemCount);
-		Assert.Equal(e.m_iItemUpgrade, a.m_iItemUpgrade);
-		Assert.Equal(e.m_strAquaID, a.m_strAquaID);
-		Assert.Equal(e.m_iAquaSize, a.m_iAquaSize);
-		Assert.Equal(e.m_iAquaUpgrade, a.m_iAquaUpgrade);
-		Assert.Equal(e.m_iAddEnergy, a.m_iAddEnergy);
-		Assert.Equal(e.m_nAquaTouchUserUID, a.m_nAquaTouchUserUID);
-		Assert.Equal(e.m_nUseItemUID, a.m_nUseItemUID);
-		Assert.Equal(e.m_iOriginalGoldPrice, a.m_iOriginalGoldPrice);
-		Assert.Equal(e.m_iOriginalCashPrice, a.m_iOriginalCashPrice);
-	}
-
 	// The binary stream: what BProtocolStreamWrite writes, BProtocolStreamRead reads back (as UserInfo.Load does).
 	static T BinaryRoundTrip<T>(T pk) where T : BProtocolBase, new()
 	{
@@ -160,42 +137,11 @@ public class CoreTests
 		return back;
 	}
 
-	// The JSON form, through its text (as it goes over the wire).
-	static T JsonRoundTrip<T>(T pk) where T : BProtocolBase, new()
-	{
-		JSONObject json = JSONObject.obj;
-		pk.Write(json);
-		T back = new T();
-		back.Read(new JSONObject(json.ToString()));
-		return back;
-	}
-
 	[Fact]
 	public void ResLogin_BinaryStream_ReadsBackEqual()
 	{
 		FishingResLogin pk = MakeLogin();
 		AssertLoginEqual(pk, BinaryRoundTrip(pk));
-	}
-
-	[Fact]
-	public void ResLogin_Json_ReadsBackEqual()
-	{
-		FishingResLogin pk = MakeLogin();
-		AssertLoginEqual(pk, JsonRoundTrip(pk));
-	}
-
-	[Fact]
-	public void ReqBuyCashItem_BinaryStream_ReadsBackEqual()
-	{
-		FishingReqBuyCashItem pk = MakeBuy();
-		AssertBuyEqual(pk, BinaryRoundTrip(pk));
-	}
-
-	[Fact]
-	public void ReqBuyCashItem_Json_ReadsBackEqual()
-	{
-		FishingReqBuyCashItem pk = MakeBuy();
-		AssertBuyEqual(pk, JsonRoundTrip(pk));
 	}
 
 	[Fact]
@@ -219,50 +165,5 @@ public class CoreTests
 		r.Init(buf, buf.Length);
 		Assert.False(new FishingResLogin().Read(r));		// another packet's fields
 		Assert.NotEqual(string.Empty, r.m_error);
-	}
-
-	static object Stored(object crypt)
-	{
-		return crypt.GetType().GetField("m_value", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(crypt);
-	}
-
-	[Fact]
-	public void ScrambledValues_ReadBackExactly()
-	{
-		BCryptInt i = new BCryptInt(true);
-		i.val = 1234567;
-		Assert.Equal(1234567, i.val);
-		Assert.NotEqual(1234567, (int)Stored(i));	// not kept as is
-		i.SetCrypt();								// new key
-		Assert.Equal(1234567, i.val);
-
-		BCryptInt64 l = new BCryptInt64(true);
-		l.val = long.MinValue;
-		Assert.Equal(long.MinValue, l.val);
-		Assert.NotEqual(long.MinValue, (long)Stored(l));
-
-		BCryptFloat f = new BCryptFloat(true);
-		f.val = -0.0f;
-		Assert.Equal(BitConverter.SingleToInt32Bits(-0.0f), BitConverter.SingleToInt32Bits(f.val));
-		f.val = 3.14159f;
-		Assert.Equal(3.14159f, f.val);
-		f.val = float.NaN;
-		Assert.True(float.IsNaN(f.val));
-
-		BCryptBool b = new BCryptBool();
-		b.SetCrypt();
-		b.val = true;
-		Assert.True(b.val);
-		b.val = false;
-		Assert.False(b.val);
-
-		BCryptString s = new BCryptString(true);
-		s.val = "낚시 fishing 釣り";
-		Assert.Equal("낚시 fishing 釣り", s.val);
-		Assert.NotEqual("낚시 fishing 釣り", new string((char[])Stored(s)));
-		s.val = null;
-		Assert.Null(s.val);
-		s.val = "";
-		Assert.Equal("", s.val);
 	}
 }

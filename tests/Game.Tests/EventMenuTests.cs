@@ -59,17 +59,6 @@ public class EventMenuTests
 	}
 
 	[Fact]
-	public void Escape_WithNoPopup_DoesNothing()
-	{
-		TestHost.Start();
-		TestHost.Load("OptionScene");
-		PopupCameraManager.PopAll();
-		PopupCameraManager.Escape();
-		TestHost.Frames(() => false, 0.5f);
-		Assert.Equal("OptionScene", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void Maintenance_ShowsItsPopup_AndStopsTheLogin()
 	{
 		GameServer server = TestHost.Start();

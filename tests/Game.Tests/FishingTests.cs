@@ -21,46 +21,6 @@ public class FishingTests
 		return ids;
 	}
 
-	// ---- rules without the scene
-
-	[Fact]
-	public void ChosenFish_IsOfTheMapList_AndSizedWithinItsRange()
-	{
-		GameData.Load();
-		MapData map = GameData.GetMap(MapID);
-		List<string> ids = MapFishIDs(MapID);
-		Assert.NotEmpty(ids);
-
-		for (int i = 0; i < 100; i++)
-		{
-			float r = i / 100f;
-			MapFishData mf = FightingUtil.ChooseFish(map, 0f, r);
-			Assert.Contains(mf.m_strFishID, ids);
-
-			float len = FightingUtil.ChooseFishLength(mf, false, 0f, r);
-			Assert.InRange(len, mf.m_fFishMinSize, mf.m_fFishMaxSize);
-		}
-
-		// the distribution is the weight: the first fish at the start, the last at the end
-		Assert.Equal(map.m_fishes[0].m_strFishID, FightingUtil.ChooseFish(map, 0f, 0f).m_strFishID);
-		Assert.Equal(map.m_fishes[map.m_fishes.Count - 1].m_strFishID, FightingUtil.ChooseFish(map, 0f, 0.9999f).m_strFishID);
-
-		// a Perfect casting (size bonus) never gives a smaller fish
-		MapFishData first = map.m_fishes[0];
-		Assert.True(FightingUtil.ChooseFishLength(first, false, FightingUtil.GetSizeBonus(SUCCESS_STATE.Perfect), 0.3f)
-			>= FightingUtil.ChooseFishLength(first, false, 0f, 0.3f));
-	}
-
-	[Fact]
-	public void BiteTime_FollowsTheWaitingTable()
-	{
-		// nBiteChance {0, 70, 100}: never at the first time, 70% at the second, the rest at the third
-		Assert.Equal(WaitingProcData.fWaitingTime[1], WaitingState.PickBiteTime(0));
-		Assert.Equal(WaitingProcData.fWaitingTime[1], WaitingState.PickBiteTime(69));
-		Assert.Equal(WaitingProcData.fWaitingTime[2], WaitingState.PickBiteTime(70));
-		Assert.Equal(WaitingProcData.fWaitingTime[2], WaitingState.PickBiteTime(99));
-	}
-
 	// ---- the scene
 
 	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready

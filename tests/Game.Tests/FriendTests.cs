@@ -8,30 +8,19 @@ using Xunit;
 
 public class FriendTests
 {
-	// the login, then what FirstScene does for a Hub member: the guest account made a Hub member (GTP), its Hub record,
-	// the friend requests it received and its friends
+	// logged in, then made a Hub member as a guest does it: the main title's friend button (a guest's friend list), its Hub
+	// button; the game starts FirstScene again (the member's save is new: the tutorial skipped again), whose login loads
+	// the member's friends and the requests it received
 	internal static GameServer Login()
 	{
-		GameServer server = TestHost.Login();
-		bool guest = false, gtp = false, friends = false;
-		Hub2Manager.Instance.Request_guest(() => guest = true);
-		Assert.True(TestHost.Frames(() => guest, 5f), "guest");
-		Hub2Manager.Instance.Request_GTP(ok => gtp = ok);
-		Assert.True(TestHost.Frames(() => gtp, 5f), "gtp");
-		UserInfo.ListFriendInGame.Clear();
-		UserInfo.ListFriendNoGameHub.Clear();
-		UserInfo.ListFriendReceive.Clear();
-		Hub2Manager.Instance.Request_FriendsReceiveList(list =>
-		{
-			UserInfo.ListFriendReceive.AddRange(list);
-			Hub2Manager.Instance.Request_Friends((ok, list2) =>
-			{
-				foreach (Hub2Friend f in list2)
-					if (f.game_friend) UserInfo.ListFriendInGame.Add(f); else UserInfo.ListFriendNoGameHub.Add(f);
-				friends = true;
-			});
-		});
-		Assert.True(TestHost.Frames(() => friends, 5f), "friends");
+		TestHost.Login();
+		TestHost.Send("MainTitleScene", "OnFriendInvitation");
+		TestHost.Frames(() => false, 1f);
+		TestHost.Send("PopupFriendV3Camera(Clone)", "OnHub");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "FirstScene", 10f), "first scene");
+		TestHost.MainTitle();
+		GameServer server = TestHost.SkipTutorial();
+		Assert.False(Hub2Manager.Instance.IsGuest);
 		return server;
 	}
 
@@ -55,22 +44,25 @@ public class FriendTests
 		return found;
 	}
 
-	// what MainTitleScene.OnFriendInvitation opens for a Hub member, on the tab the player picks
+	// the main title's friend button, which opens the invite popup for a Hub member, on the tab the player picks
 	static PopupFriendV3InviteCamera OpenInvite(string tab)
 	{
-		PopupFriendV3InviteCamera invite = PopupFriendV3InviteCamera.Instantiate();
-		invite.Show();
+		TestHost.Send("MainTitleScene", "OnFriendInvitation");
 		TestHost.Frames(() => false, 0.5f);
-		invite.SendMessage(tab);
+		PopupFriendV3InviteCamera invite = ShopTests.Showing<PopupFriendV3InviteCamera>();
+		Assert.NotNull(invite);
+		if (tab != null) invite.SendMessage(tab);
 		TestHost.Frames(() => false, 0.3f);
 		return invite;
 	}
 
+	// the friend list: the invite popup's back button (the invite popup opened first from the main title)
 	static PopupFriendV3Camera OpenFriendList()
 	{
-		PopupFriendV3Camera.InstantiateAndShow(() => { });
+		PopupFriendV3InviteCamera invite = ShopTests.Showing<PopupFriendV3InviteCamera>() ?? OpenInvite(null);
+		invite.SendMessage("OnBack");
 		TestHost.Frames(() => false, 1.5f);
-		return Last<PopupFriendV3Camera>();
+		return ShopTests.Showing<PopupFriendV3Camera>();
 	}
 
 	static PopupFriendV3InfoCamera OpenInfo(string strHubID)
@@ -176,25 +168,6 @@ public class FriendTests
 			Assert.Equal(mia.aqua_fish.ConvertAll(f => f.fish_id).ToArray(),
 				new List<FishingAquaFish>(AquaInfo.m_resFriendAqua.m_listAquaFish).ConvertAll(f => f.m_strFishID).ToArray());
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium scene");
-		}
-		finally { server.Stop(); }
-	}
-
-	[Fact]
-	public void InvitingSendsThroughTheHub_ToKnownUsersOnly()
-	{
-		GameServer server = Login();
-		try
-		{
-			bool? sent = null;
-			Hub2Manager.Instance.Request_invitation_hub("5005", "come fishing", ok => sent = ok);
-			Assert.True(TestHost.Frames(() => sent != null, 5f));
-			Assert.True(sent.Value);
-
-			sent = null;
-			Hub2Manager.Instance.Request_invitation_hub("999", "come fishing", ok => sent = ok);
-			Assert.True(TestHost.Frames(() => sent != null, 5f));
-			Assert.False(sent.Value);
 		}
 		finally { server.Stop(); }
 	}

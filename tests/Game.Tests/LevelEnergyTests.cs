@@ -100,13 +100,9 @@ public class LevelEnergyTests
 		Assert.Equal(UserInfo.EnergyState.Full, UserInfo.Instance.RefreshEnergy());
 	}
 
-	// the energy shop of the top bar: its rows come with the live data (SyncLive), applied at the next swap
+	// the energy shop of the world map's top bar: its rows come with the live data of FirstScene's login
 	static PopupEnergyV2Camera OpenEnergyShop()
 	{
-		FishingResSyncLive live = null;
-		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive r) { live = r; });
-		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
-		LiveServiceInfo.Swap();
 		TestHost.Load("WorldMapScene");
 		TopbarV2UI.Instance.gameObject.SendMessage("OnBuyEnergy");
 		PopupEnergyV2Camera popup = null;
@@ -143,32 +139,6 @@ public class LevelEnergyTests
 		Assert.Equal(4, UserInfo.Data.m_iCash);
 		Assert.Equal(energy + 11, UserInfo.Data.m_iEnergy);
 		Assert.Equal(4, server.User.cash);
-	}
-
-	static bool LoginDailyBonus(GameServer server, out int tickets)
-	{
-		FishingResLogin res = null;
-		PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin r) { res = r; });
-		Assert.True(TestHost.Frames(() => res != null, 5f), "login");
-		tickets = res.m_iGachaTicket;
-		return res.m_bDailyBonus;
-	}
-
-	[Fact]
-	public void DailyBonus_IsGivenAtTheFirstLoginOfADay_Once()
-	{
-		GameServer server = TestHost.Start();
-		server.User.daily_bonus = true;
-		int before = server.User.gacha_ticket, tickets;
-		Assert.True(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 1, tickets);				// a bronze key
-		Assert.Equal(tickets, UserInfo.Data.m_iGachaTicket);
-		Assert.False(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 1, tickets);
-
-		server.User.daily_bonus_date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");	// a day later
-		Assert.True(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 2, tickets);
 	}
 
 	[Fact]

@@ -9,12 +9,10 @@ public class QuestTests
 {
 	const string MapID = "M_0001_01";
 
-	// the login of FirstScene, with what it loads after the login packet (quests, achievements)
+	// logged in (FirstScene loads the quests and achievements after the login packet)
 	static GameServer Login()
 	{
 		GameServer server = TestHost.Login();
-		QuestInfo.Instance.Load();
-		AchievementInfo.AddAchievementFromLocal();
 		MapInfo.m_strMapID = MapID;
 		return server;
 	}

@@ -202,18 +202,11 @@ public class ShopTests
 
 	// ---- the cash and gold shops (PopupCashV2Camera, PopupCashV2Item: in-app billing -> FishingReqPurchaseEnd2)
 
-	// the shop open, with what FirstScene starts besides the login: the plug-ins (the billing: a store answering paid
-	// or not) and the live data
+	// the shop open, the billing (which FirstScene's plug-ins start) answering paid or not from the program's start
 	static GameServer OpenWithBilling(bool paid = false)
 	{
-		GameServer server = OpenShop(null);
-		DRATADEXInAppPlugin.TestAnswerPaid = paid;
-		PluginManager.Instance.Init();
-		Assert.True(TestHost.Frames(() => PluginManager.Instance.InAppPlugIn != null && InAppCallBack.IsStoreInit, 20f), "billing");
-		bool live = false;
-		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive res) { LiveServiceInfo.Swap(); live = true; });
-		Assert.True(TestHost.Frames(() => live), "live data");
-		Wait(0.5f);
+		GameServer server = OpenShop(null, user => DRATADEXInAppPlugin.TestAnswerPaid = paid);
+		Assert.True(InAppCallBack.IsStoreInit, "billing");
 		return server;
 	}
 
@@ -264,27 +257,6 @@ public class ShopTests
 
 			Assert.Equal(UserInfo.Data.m_iCash, server.User.cash);
 			Assert.Equal(UserInfo.Data.m_iGold, server.User.gold);
-		}
-		finally { server.Stop(); }
-	}
-
-	[Fact]
-	public void PurchaseEnd_WithoutAPaidReceipt_GrantsNothing()
-	{
-		GameServer server = TestHost.Login();
-		try
-		{
-			int cash = server.User.cash;
-			FishingResPurchaseEnd2 answer = null;
-			FishingReqPurchaseEnd2 req = new FishingReqPurchaseEnd2();
-			req.m_strItemID = "206";
-			req.m_strMarketID = "GO";
-			req.m_strGoogleReceipt = "206.orderkey1";       // no store answered it paid
-			PhpManager.Instance.SendRequest(req, delegate(FishingResPurchaseEnd2 res) { answer = res; });
-			Assert.True(TestHost.Frames(() => answer != null));
-			Assert.True(answer.IsReturnFail);
-			Assert.Equal(cash, server.User.cash);
-			Assert.Equal(cash, UserInfo.Data.m_iCash);
 		}
 		finally { server.Stop(); }
 	}

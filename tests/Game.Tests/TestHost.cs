@@ -41,21 +41,59 @@ public static class TestHost
 		return server;
 	}
 
-	// Start (then `seed` changes the stored user), then the login that FirstScene makes (hub session, the device's save
-	// loaded, login): UserInfo holds the stored user
+	// the stored user on a device of its own, as the Player gets there: the first start on a new device (the intro skipped,
+	// FirstScene's login, the main title), its tutorial skipped, the program started again: UserInfo holds the stored user
 	public static GameServer Login(Action<StoredUser> seed = null)
 	{
-		GameServer server = Start();
-		if (seed != null) seed(server.User);
-		FishingResLogin resLogin = null;
-		PhpManager.Instance.SendRequest(new FishingReqHubSession(), delegate(FishingResHubSession res)
+		Start();
+		StartGame();
+		return SkipTutorial(seed);
+	}
+
+	// the main title's tutorial (a device without a save) skipped as the user skips it: the NPC's lines touched through,
+	// "skip all", yes; its reward was taken before, so the game goes on to the mail box. Then the program started again on
+	// that device (`seed` first changes the stored user) up to the main title, the device's save holding the tutorial done
+	public static GameServer SkipTutorial(Action<StoredUser> seed = null)
+	{
+		MainTitleScene title = MainTitleScene.Instance;
+		float sinceTap = 0f;
+		Assert.True(Frames(() =>						// a touch a line (after the dialog's input lock)
 		{
-			UserInfo.Instance.Load();
-			PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin res2) { resLogin = res2; });
-		});
-		Assert.True(Frames(() => resLogin != null), "login");
-		Assert.False(resLogin.IsReturnFail);
+			if (title.m_objArrow.activeSelf) return true;
+			NPC_Dialog npc = NPC_Dialog.Instance;
+			if (npc != null && npc.gameObject.activeInHierarchy && (sinceTap += 0.05f) > 1.6f) { npc.gameObject.SendMessage("OnYes"); sinceTap = 0f; }
+			return false;
+		}, 30f), "tutorial lines");
+		Send("MainTitleScene", "OnTutAllSkip");
+		Frames(() => false, 0.5f);
+		Send("PopupSimpleConfirmCamera(Clone)", "OnYes1");
+		Assert.True(Frames(() => Application.loadedLevelName == "MailBoxScene", 10f), "tutorial skipped");
+
+		GameServer server = Start(true);
+		if (seed != null) seed(server.User);
+		StartGame();
+		Assert.Equal(UserInfo.InGameTutorialV2.InGameTutorialEnd, UserInfo.eCurrInGameTutorial);
 		return server;
+	}
+
+	// the program as the Player starts it (LoadingScene, FirstScene with its intro skipped if it plays, the login) up to
+	// the main title set up
+	static void StartGame()
+	{
+		Load("LoadingScene", 0f);
+		Assert.True(Frames(() => Application.loadedLevelName == "FirstScene", 10f), "first scene");
+		Frames(() => FirstScene.Instance != null && FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro", 0.5f);
+		if (FirstScene.Instance.m_btnBackground.methodToInvoke == "OnSkipIntro") Send("FirstScene", "OnSkipIntro");
+		MainTitle();
+	}
+
+	// FirstScene's login going on to the main title, until it is set up: the loading screen gone, the input unlocked, its
+	// buttons on (a second after its start)
+	public static void MainTitle()
+	{
+		Assert.True(Frames(() => Application.loadedLevelName == "MainTitleScene", 600f), "main title");
+		Assert.True(Frames(() => !LoadingCamera.IsShow && UIManager.GetLockInputCount() == 0, 10f), "main title set up");
+		Frames(() => false, 1.1f);
 	}
 
 	// the patch files as FirstScene downloads them: what the server's hash.txt lists, into persistentDataPath/patch

@@ -65,11 +65,6 @@ public class FishLineObject : MonoBehaviour
 		m_bRenderGuideLine = bRender;
 	}
 
-	public bool IsRenderLine()
-	{
-		return m_bRenderLine;
-	}
-
 	public void EmitParticle(bool bEmit)
 	{
 		m_bEmitParticle = bEmit;
@@ -82,25 +77,10 @@ public class FishLineObject : MonoBehaviour
 		}
 	}
 
-	public bool IsEmitParticle()
-	{
-		return m_bEmitParticle;
-	}
-
-	public LINE_STATE GetLineState()
-	{
-		return m_eLineState;
-	}
-
 	public void SetLineState(LINE_STATE eState)
 	{
 		m_eLineState = eState;
 		m_fAccumTime = 0f;
-	}
-
-	public Vector3[] GetLinePoints()
-	{
-		return m_vLinePos;
 	}
 
 	/// <summary>

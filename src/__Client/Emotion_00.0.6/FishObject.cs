@@ -66,19 +66,9 @@ public class FishObject : MonoBehaviour
 		return (m_tmLureDummy != null) ? m_tmLureDummy.position : GetPosition();
 	}
 
-	public FISH_STATE GetFishState()
-	{
-		return m_eFishState;
-	}
-
 	public void SetAniSpeed(float fSpeed)
 	{
 		m_fAniSpeed = fSpeed;
-	}
-
-	public float GetAniSpeed()
-	{
-		return m_fAniSpeed;
 	}
 
 	public void Pause()

@@ -124,11 +124,6 @@ public class InGamePanel : MonoBehaviour
 		return m_fReelRotAngle;
 	}
 
-	public float GetTotalAngle()
-	{
-		return m_fTotalAngle;
-	}
-
 	public void ResetTotalAngle()
 	{
 		m_fTotalAngle = 0f;
@@ -179,11 +174,6 @@ public class InGamePanel : MonoBehaviour
 		}
 	}
 
-	public string GetReelButtonID()
-	{
-		return m_strReelButtonID;
-	}
-
 	public void SetReelUIAniState(REEL_UI_ANI_STATE eState)
 	{
 		m_eReelUIAniState = eState;
@@ -196,11 +186,6 @@ public class InGamePanel : MonoBehaviour
 			ActiveReelBoostEffect(false);
 			break;
 		}
-	}
-
-	public REEL_UI_ANI_STATE GetReelUIAniState()
-	{
-		return m_eReelUIAniState;
 	}
 
 	// 스턴 중 릴 부스트: 릴 회전이 두 배
@@ -246,11 +231,6 @@ public class InGamePanel : MonoBehaviour
 		v.z = -8f;
 		m_spriteReelButton.transform.localPosition = v;
 		m_spriteReelButton.Hide(false);
-	}
-
-	public bool IsReelButtonShown()
-	{
-		return m_bReelButtonInTutorial;
 	}
 	#endregion
 }

@@ -66,11 +66,6 @@ public class LureObject : MonoBehaviour
 		return m_fVirtualDist;
 	}
 
-	public LURE_STATE GetLureState()
-	{
-		return m_eLureState;
-	}
-
 	public void SetLureState(LURE_STATE eState)
 	{
 		m_eLureState = eState;

@@ -42,11 +42,6 @@ public class SpriteTexObject : MonoBehaviour
 		UpdateOffset();
 	}
 
-	public int GetCurrFrame()
-	{
-		return (m_iCurrTex * m_iTotRowNum + m_iCurrRow) * m_iTotColumnNum + m_iCurrColumn;
-	}
-
 	void Update()
 	{
 		if (m_iAniFramePerSec <= 0)

@@ -44,11 +44,6 @@ public class TwinkleObject : MonoBehaviour
 		m_listTwinkle.Clear();
 	}
 
-	public int GetActiveCount()
-	{
-		return m_listTwinkle.Count;
-	}
-
 	void Update()
 	{
 		for (int i = m_listTwinkle.Count - 1; i >= 0; i--)

@@ -12,9 +12,4 @@ public class UnderWaterObject : MonoBehaviour
 		m_bActive = bActive;
 		gameObject.SetActive(bActive);
 	}
-
-	public bool IsActive()
-	{
-		return m_bActive;
-	}
 }

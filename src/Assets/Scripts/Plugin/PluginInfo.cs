@@ -39,12 +39,12 @@ public static class PluginInfo
 
 	public static void LogInfo(string msg)
 	{
-		Debug.Log("[Plugin] " + msg);
+		if (D.L) Debug.Log("[Plugin] " + msg);
 	}
 
 	public static void LogError(string msg)
 	{
-		Debug.LogError("[Plugin] " + msg);
+		if (D.L) Debug.LogError("[Plugin] " + msg);
 	}
 
 	// 기기 언어 ("ko", "en", "ja" ...)
@@ -86,7 +86,7 @@ public static class PluginInfo
 	// 기기의 브라우저 / 문자 / 메일 앱을 연다. (기기 앱이 없는 곳에서는 요청을 로그로 남긴다)
 	public static void OpenURL(string url)
 	{
-		Debug.Log("PluginInfo.OpenURL: " + url);
+		if (D.L) Debug.Log("PluginInfo.OpenURL: " + url);
 	}
 
 	public static void SendSMS(string msg)

@@ -20,12 +20,6 @@ public class GParticleCamera : MonoBehaviour
 		s_listTopbar.Remove(topbar);
 	}
 
-	// 가장 최근에 올라온 상단바
-	public static ITopbar CurrentTopbar
-	{
-		get { return (s_listTopbar.Count > 0) ? s_listTopbar[s_listTopbar.Count - 1] : null; }
-	}
-
 	/// <summary>
 	/// 툴팁: 문구 키를 tmTarget 위치에 eAnchor 방향으로 띄운다. 손을 떼면 ToolTip 이 스스로 사라진다.
 	/// </summary>

@@ -57,7 +57,7 @@ public sealed class WaitingState : FSMState<FishingState>
 	/// <summary>
 	/// 입질 시각: 0~99 의 주사위가 WaitingProcData.nBiteChance[i] 보다 작은 첫 구간의 fWaitingTime[i].
 	/// </summary>
-	public static float PickBiteTime(int iDice)
+	private static float PickBiteTime(int iDice)
 	{
 		float[] times = WaitingProcData.fWaitingTime;
 		int[] chances = WaitingProcData.nBiteChance;

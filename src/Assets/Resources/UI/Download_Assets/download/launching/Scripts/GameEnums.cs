@@ -397,7 +397,6 @@ public enum GAME_MISSION_STATE
 
 public enum GachaBoxName
 {
-    Invalid = -1,
     Ticket,
     Gold,
     Cash,
