@@ -56,22 +56,27 @@ public class AquariumTests
 	[Fact]
 	public void CatchMoveBuySlotMainAndSell_AsThePlayerPlaysIt()
 	{
-		GameServer server = Enter();
-
-		// a fish caught in the game goes into the main aquarium (the landing popup's reward packet)
-		FishingReqFishReward catchReq = new FishingReqFishReward();
-		catchReq.m_strFishID = "Fi_0002_01";
-		catchReq.m_fFishLength = 0.425f;
-		catchReq.m_strMapID = "M_0001_01";
-		catchReq.m_iAddGold = 30;
-		catchReq.m_strAquariumID = UserInfo.Data.m_strMainAquaID;
-		catchReq.m_iAquariumMaxSize = GameData.GetAquaMaxSize(Aqua("Aq_0001_01"));
-		FishingResFishReward caught = null;
-		PhpManager.Instance.SendRequest(catchReq, (FishingResFishReward r) => caught = r);
-		Assert.True(TestHost.Frames(() => caught != null));
-		long fishUID = caught.m_nAquaFishUID;
-		Assert.Contains(fishUID, FishUIDs(Aqua("Aq_0001_01")));
+		// a fish landed in the game and kept goes into the main aquarium
+		GameServer server = FishingTests.EnterMap(true);
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		List<long> before = FishUIDs(Aqua("Aq_0001_01"));
+		FishingTests.Land(proc).gameObject.SendMessage("OnAqua");
+		Assert.True(TestHost.Frames(() => Aqua("Aq_0001_01").m_listAquaFish.Count == before.Count + 1, 10f), "kept");
+		long fishUID = FishUIDs(Aqua("Aq_0001_01")).Find(uid => !before.Contains(uid));
+		Assert.Contains(server.User.GetAquarium("Aq_0001_01").fish, f => f.uid == fishUID);
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready");
 		int gold = UserInfo.Data.m_iGold;
+
+		// to the aquarium: the top bar's pause, its world map button, the world map's aquarium button
+		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
+		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");
+		Wait(1f);
+		PopupInGamePauseCamera.Instance.gameObject.SendMessage("OnWorldMap");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 10f), "world map");
+		Wait(1f);
+		TestHost.Send("WorldMapUI", "TapAqua");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium");
+		Wait(2f);
 
 		// buy the second aquarium for its gold price (the list's shop item)
 		Send(List + "[1]", "OnBuyAqua");

@@ -23,12 +23,14 @@ public class FishingTests
 
 	// ---- the scene
 
-	// logged in past the tutorial, from the world map onto MapID (or a page back, FirstMapID), until the fishing is Ready
-	static GameServer EnterMap(bool firstMap = false)
+	// logged in past the tutorial, the main title's boat to the world map, onto MapID (or a page back, FirstMapID), until
+	// the fishing is Ready
+	internal static GameServer EnterMap(bool firstMap = false)
 	{
 		GameServer server = TestHost.Login();
-		TestHost.InstallPatch(server);
-		TestHost.Load("WorldMapScene");
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+		TestHost.Frames(() => false, 1f);
 		if (firstMap) TestHost.Send("WorldMapUI", "TapPrevMapButton");
 		TestHost.Send("WorldMapUI", "TapMap01Button");
 		TestHost.Send("PopupWorldmapCamera(Clone)", "OnYes");
@@ -99,6 +101,32 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
+	// ready -> cast -> hook -> reeled with care (let go only while the tension is near breaking) to the landing: the result
+	internal static PopupLandingSuccessCamera Land(InGameProc proc)
+	{
+		CastAndHook(proc);
+		TargetFishInfo.m_fVirtualDist = 15f;
+		GameObject panel = proc.m_uiInGamePanel.gameObject;
+		bool reeling = false;
+		bool landed = Frames(() =>
+		{
+			FISHING_STATE s = proc.m_eFishingState;
+			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
+			float t = EquipInfo.m_fCurrTensionRatio;
+			if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 180f);
+		panel.SendMessage("OnReelUp");
+		Assert.True(landed);
+		Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
+		Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
+		Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
+		Assert.NotNull(PopupLandingSuccessCamera.Instance);
+		TestHost.Frames(() => false, 1f);					// the result's buttons on
+		return PopupLandingSuccessCamera.Instance;
+	}
+
 	[Fact]
 	public void CarefulReeling_LandsAFishOfTheMap_AndShowsTheReward()
 	{
@@ -107,30 +135,9 @@ public class FishingTests
 		{
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			int goldBefore = UserInfo.Data.m_iGold;
-			CastAndHook(proc);
-
-			// reel, and let go only while the tension is near breaking
-			TargetFishInfo.m_fVirtualDist = 15f;
-			GameObject panel = proc.m_uiInGamePanel.gameObject;
-			bool reeling = false;
-			bool landed = Frames(() =>
-			{
-				FISHING_STATE s = proc.m_eFishingState;
-				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
-				float t = EquipInfo.m_fCurrTensionRatio;
-				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-				return false;
-			}, 180f);
-			panel.SendMessage("OnReelUp");
-			Assert.True(landed);
-			Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
-			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
 
 			// the result with its reward
-			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
-			PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
-			Assert.NotNull(popup);
+			PopupLandingSuccessCamera popup = Land(proc);
 			Assert.Contains(popup.m_strSetFishID, MapFishIDs(FirstMapID));
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);
