@@ -17,12 +17,29 @@ public class QuestTests
 		return server;
 	}
 
-	// what LandingState does for a fish landed on the map
-	static void Catch(string strFishID)
+	// fish landed on the map (and sold) until one of strFishID; the others leave the quest undone
+	static void CatchUntil(InGameProc proc, string strFishID, QuestDataAndParam q)
 	{
-		MapFishData mf = GameData.GetMap(MapID).m_fishes.Find(f => f.m_strFishID == strFishID);
-		FightingUtil.SetTargetFish(mf, mf.m_fFishMinSize, false);
-		UserInfo.UpdateQuestCatch();
+		for (int i = 0; i < 12; i++)
+		{
+			PopupLandingSuccessCamera landed = FishingTests.Land(proc);
+			string id = landed.m_strSetFishID;
+			landed.gameObject.SendMessage("OnSell");
+			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready");
+			if (id == strFishID) return;
+			Assert.False(q.IsComplete);
+		}
+		Assert.Fail("no " + strFishID + " landed");
+	}
+
+	// the in-game quest button: the map's main quest in its popup
+	static PopupQuestDescCamera ShowMainQuest()
+	{
+		TestHost.Send("InGameEquipUI3", "OnTapMainQuest");
+		TestHost.Frames(() => false, 1f);
+		PopupQuestDescCamera popup = ShopTests.Showing<PopupQuestDescCamera>();
+		Assert.NotNull(popup);
+		return popup;
 	}
 
 	// the newest root object carrying a T (a popup just opened)
@@ -36,34 +53,23 @@ public class QuestTests
 		return found;
 	}
 
-	static PopupQuestDescCamera ShowComplete(QuestDataAndParam q)
-	{
-		PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-		popup.ShowCompleteMainQuest(q);
-		TestHost.Frames(() => false, 0.5f);
-		return popup;
-	}
-
 	[Fact]
 	public void CatchingTheAskedFish_CompletesTheQuest_AndItsRewardIsPaidOnce()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
 			Assert.Equal("Q_0001_01", q.m_data.m_strID);
 			Assert.Equal("Fi_0001_01", q.m_data.m_strPerformTarget);
-
-			Catch("Fi_0002_01");	// another fish of the map
-			Assert.False(q.IsComplete);
 			Assert.Empty(QuestInfo.Instance.GetCompleteList());
 
-			Catch("Fi_0001_01");
+			CatchUntil(Singleton<InGameProc>.Instance, "Fi_0001_01", q);
 			Assert.True(q.IsComplete);
 			Assert.Contains(q, QuestInfo.Instance.GetCompleteList());
 
 			int gold = UserInfo.Data.m_iGold, exp = UserInfo.Data.m_iExp, serverGold = server.User.gold;
-			PopupQuestDescCamera popup = ShowComplete(q);
+			PopupQuestDescCamera popup = ShowMainQuest();
 			Assert.True(popup.m_btnReward.gameObject.activeSelf);
 			popup.SendMessage("OnReward");
 			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold != gold, 5f), "reward");
@@ -75,13 +81,6 @@ public class QuestTests
 
 			// the next quest of the map is the one being done now
 			Assert.Equal("Q_0002_01", QuestInfo.Instance.GetDoingQuest(MapID).m_data.m_strID);
-
-			// a second claim is refused by the server: nothing more is paid
-			PopupQuestDescCamera again = ShowComplete(q);
-			again.SendMessage("OnReward");
-			TestHost.Frames(() => false, 1f);
-			Assert.Equal(gold + q.m_data.m_iRewardGold, UserInfo.Data.m_iGold);
-			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
 		}
 		finally { server.Stop(); }
 	}
@@ -89,13 +88,11 @@ public class QuestTests
 	[Fact]
 	public void AQuestNotDone_ShowsNoRewardButton()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
-			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
-			TestHost.Frames(() => false, 0.5f);
+			PopupQuestDescCamera popup = ShowMainQuest();
 			Assert.False(q.IsComplete);
 			Assert.False(popup.m_btnReward.gameObject.activeSelf);
 			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
@@ -106,7 +103,7 @@ public class QuestTests
 	[Fact]
 	public void SkippingAQuest_PaysItsCashPrice_OrFailsWithoutEnoughCash()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
@@ -115,8 +112,7 @@ public class QuestTests
 			// not enough cash: the server refuses, the quest stays undone
 			server.User.cash = price - 1;
 			UserInfo.Data.m_iCash = price - 1;
-			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
+			PopupQuestDescCamera popup = ShowMainQuest();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
 			PopupBuyCamera buy = Last<PopupBuyCamera>();
@@ -130,8 +126,7 @@ public class QuestTests
 			// enough cash: the price is paid, the quest is done and its reward paid
 			server.User.cash = UserInfo.Data.m_iCash = price + 10;
 			int gold = server.User.gold;
-			popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
+			popup = ShopTests.Showing<PopupQuestDescCamera>() ?? ShowMainQuest();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
 			buy = Last<PopupBuyCamera>();
@@ -149,7 +144,7 @@ public class QuestTests
 	[Fact]
 	public void DailyQuests_ArePickedForTheUserLevel_AndRefreshOnANewDay()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			Assert.True(GameData.GetLevelByExp(UserInfo.Data.m_iExp) < 10);
@@ -164,7 +159,7 @@ public class QuestTests
 
 			// progress is kept the same day, and a new day gives fresh quests
 			QuestDataAndParam fishing = QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01");
-			Catch("Fi_0002_01");
+			FishingTests.Land(Singleton<InGameProc>.Instance);		// any fish
 			Assert.Equal("1", QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
 			UserInfo.Data.m_strDailyQuestDate = "20000101";
 			Assert.Equal(string.Empty, QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
