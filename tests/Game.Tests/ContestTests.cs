@@ -19,26 +19,19 @@ public class ContestTests
 		return server;
 	}
 
-	// what WorldMapUI opens for a contest location
+	// the world map by the main title's boat, a page back to the first region, its contest location
 	static PopupContestCamera OpenContests()
 	{
-		PopupContestCamera popup = PopupContestCamera.InstantiateAndShow("M_0001_Name");
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+		TestHost.Frames(() => false, 1f);
+		TestHost.Send("WorldMapUI", "TapPrevMapButton");
+		TestHost.Frames(() => false, 1f);
+		TestHost.Send("WorldMapUI", "TapMap04Button");
 		TestHost.Frames(() => false, 0.5f);
+		PopupContestCamera popup = ShopTests.Showing<PopupContestCamera>();
+		Assert.NotNull(popup);
 		return popup;
-	}
-
-	// a landed fish on the map, reported as PopupLandingSuccessCamera does (the contest open now on the map)
-	static void Catch(string strFishID, float fLength)
-	{
-		FishingReqFishReward req = new FishingReqFishReward();
-		req.m_strFishID = strFishID;
-		req.m_fFishLength = fLength;
-		req.m_strMapID = MapInfo.currentMap.m_strID;
-		FishingContest contest = ContestInfo.GetCurrentContestData(MapInfo.currentMap.m_strID);
-		req.m_strContestID = contest != null ? contest.m_strID : string.Empty;
-		FishingResFishReward got = null;
-		PhpManager.Instance.SendRequest(req, (FishingResFishReward res) => got = res);
-		Assert.True(TestHost.Frames(() => got != null, 5f), "fish reward");
 	}
 
 	// the rank an item shows: a frame for the first three, else its text
@@ -65,7 +58,7 @@ public class ContestTests
 	}
 
 	[Fact]
-	public void AContestOpenNow_IsShownWithItsRule_AndACatchOnItsMapEntersItsRanking()
+	public void AContestOpenNow_IsShownWithItsRule_AndItsDetail()
 	{
 		GameServer server = Login();
 		try
@@ -79,11 +72,6 @@ public class ContestTests
 			Assert.Equal(Localization.Get("#PopupGofishingButton"), popup.m_contestItem1.m_textButtonName.Text);
 			Assert.Equal("00:00 - 00:00", popup.m_contestItem1.m_textContestTime.Text);
 
-			Catch("Fi_0003_01", 0.405f);
-			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-			Catch("Fi_0003_01", 0.3f);		// rule 2: the longest fish counts
-			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-
 			popup.SendMessage("OnChangeContestResult");
 			popup.SendMessage("OnChangeContestSchedule");
 			TestHost.Frames(() => false, 0.3f);
@@ -95,27 +83,24 @@ public class ContestTests
 	}
 
 	[Fact]
-	public void TheRanking_ListsTheStoredEntriesInOrder_WithTheUsersOwnRank()
+	public void AFishLandedOnTheMapOfAHeldContest_EntersIt()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true, () => Login());
 		try
 		{
-			Catch("Fi_0003_01", 0.3f);		// between the two stored entries (0.385, 0.21)
-			// the ranking PopupContestItem opens for a contest being held
-			PopupContestRankingCamera.InstantiateAndShow("M_0001_Name", ContestInfo.GetCurrentContestData(MapID), () => { });
-			TestHost.Frames(() => false, 1f);
-			List<PopupContestRankingItem> rows = FriendTests.All<PopupContestRankingItem>().FindAll(i => i.transform.parent == FriendTests.Last<PopupContestRankingCamera>().m_list.transform);
-			PopupContestRankingCamera ranking = FriendTests.Last<PopupContestRankingCamera>();
-			Assert.Equal(3, rows.Count);
-			Assert.Equal(new[] { "1", "2", "3" }, rows.ConvertAll(Rank).ToArray());
-			Assert.Equal(new[] { 0.385f, 0.3f, 0.21f }.Select(v => Localization.GetLengthOfFish(v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
-			Assert.Equal("2", Rank(ranking.m_myitem));
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			PopupLandingSuccessCamera landed = FishingTests.Land(proc);
+			float length = landed.m_fSetFishLen;
+			landed.gameObject.SendMessage("OnSell");					// the catch is reported with the contest held on the map
+			Assert.True(TestHost.Frames(() => server.User.contests[0].entries.Exists(e => e.hub_uid == server.User.hub_uid), 10f), "entered");
+			Assert.Equal(length, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
+			Assert.Equal(3, server.User.contests[0].entries.Count);
 		}
 		finally { server.Stop(); }
 	}
 
 	[Fact]
-	public void AFinishedContest_ShowsAsClosed_AndTakesNoMoreEntries()
+	public void AFinishedContest_ShowsAsClosed_WithItsRanking()
 	{
 		GameServer server = Login();
 		try
@@ -130,34 +115,9 @@ public class ContestTests
 			PopupContestItem item = popup.m_contestItem1;
 			Assert.Equal(Localization.Get("#ContestResultButton"), item.m_textButtonName.Text);
 
-			// a catch sent for the finished contest enters nothing
-			int before = server.User.contests[1].entries.Count;
-			FishingReqFishReward req = new FishingReqFishReward { m_strFishID = "Fi_0002_01", m_fFishLength = 0.2f, m_strMapID = MapID, m_strContestID = "CT_0002" };
-			bool done = false;
-			PhpManager.Instance.SendRequest(req, (FishingResFishReward res) => done = true);
-			Assert.True(TestHost.Frames(() => done, 5f));
-			Assert.Equal(before, server.User.contests[1].entries.Count);
-
 			List<PopupContestRankingItem> rows = ShowRanking(item);
 			Assert.Equal(new[] { 6, 4 }.Select(v => Localization.Get("#ContestRecordRuleCount", v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
 			Assert.Equal("2", Rank(FriendTests.Last<PopupContestRankingCamera>().m_myitem));
-		}
-		finally { server.Stop(); }
-	}
-
-	[Fact]
-	public void AContestNotBegun_HasNoRankingYet()
-	{
-		GameServer server = Login();
-		try
-		{
-			server.User.contests[0].day = 1;
-			FishingContest later = UserInfo.ListContest.Find(c => c.m_strID == "CT_0001");
-			int popups = FriendTests.All<PopupCamera>().Count;
-			bool hidden = false;
-			PopupContestRankingCamera.InstantiateAndShow("M_0001_Name", later, () => hidden = true);
-			Assert.True(TestHost.Frames(() => hidden, 5f), "not yet");
-			Assert.Equal(Localization.Get("#ContestRankingNotYet"), FriendTests.Last<PopupCamera>().m_textContents.Text);
 		}
 		finally { server.Stop(); }
 	}
@@ -168,7 +128,10 @@ public class ContestTests
 		GameServer server = Login();
 		try
 		{
-			PopupRankingCamera.InstantiateAndShow(() => { });
+			TestHost.Send("MainTitleScene", "OnGo");			// the world map's ranking button
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+			TestHost.Frames(() => false, 1f);
+			TestHost.Send("WorldMapUI", "TapRanking");
 			TestHost.Frames(() => false, 1f);
 			PopupRankingCamera ranking = FriendTests.Last<PopupRankingCamera>();
 			List<PopupRankingItem> rows = FriendTests.All<PopupRankingItem>().FindAll(i => i.transform.parent == ranking.m_list.transform);

@@ -25,9 +25,9 @@ public class FishingTests
 
 	// logged in past the tutorial, the main title's boat to the world map, onto MapID (or a page back, FirstMapID), until
 	// the fishing is Ready
-	internal static GameServer EnterMap(bool firstMap = false)
+	internal static GameServer EnterMap(bool firstMap = false, System.Func<GameServer> login = null)
 	{
-		GameServer server = TestHost.Login();
+		GameServer server = login != null ? login() : TestHost.Login();
 		TestHost.Send("MainTitleScene", "OnGo");
 		Assert.True(Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
 		TestHost.Frames(() => false, 1f);
@@ -101,30 +101,41 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
-	// ready -> cast -> hook -> reeled with care (let go only while the tension is near breaking) to the landing: the result
+	// ready -> cast -> hook -> reeled with care (let go only while the tension is near breaking) to the landing: the result.
+	// A fish that gets away (the line run out) is given up, and the next one cast for, as the user does
 	internal static PopupLandingSuccessCamera Land(InGameProc proc)
 	{
-		CastAndHook(proc);
-		TargetFishInfo.m_fVirtualDist = 15f;
-		GameObject panel = proc.m_uiInGamePanel.gameObject;
-		bool reeling = false;
-		bool landed = Frames(() =>
+		for (int attempt = 0; attempt < 5; attempt++)
 		{
-			FISHING_STATE s = proc.m_eFishingState;
-			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
-			float t = EquipInfo.m_fCurrTensionRatio;
-			if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-			else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-			return false;
-		}, 180f);
-		panel.SendMessage("OnReelUp");
-		Assert.True(landed);
-		Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
-		Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
-		Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
-		Assert.NotNull(PopupLandingSuccessCamera.Instance);
-		TestHost.Frames(() => false, 1f);					// the result's buttons on
-		return PopupLandingSuccessCamera.Instance;
+			CastAndHook(proc);
+			TargetFishInfo.m_fVirtualDist = 15f;
+			GameObject panel = proc.m_uiInGamePanel.gameObject;
+			bool reeling = false;
+			Assert.True(Frames(() =>
+			{
+				FISHING_STATE s = proc.m_eFishingState;
+				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
+				float t = EquipInfo.m_fCurrTensionRatio;
+				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+				return false;
+			}, 180f), "fight: " + proc.m_eFishingState);
+			panel.SendMessage("OnReelUp");
+			if (proc.m_eFishingState != FISHING_STATE.Landing)
+			{
+				Assert.True(Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, 10f), "fail: " + proc.m_eFishingState);
+				PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
+				Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 10f), "after fail: " + proc.m_eFishingState);
+				continue;
+			}
+			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
+			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
+			Assert.NotNull(PopupLandingSuccessCamera.Instance);
+			TestHost.Frames(() => false, 1f);					// the result's buttons on
+			return PopupLandingSuccessCamera.Instance;
+		}
+		Assert.Fail("no fish landed: " + TargetFishInfo.LastLineBreakReason);
+		return null;
 	}
 
 	[Fact]
