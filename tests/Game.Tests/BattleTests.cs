@@ -59,7 +59,7 @@ public class BattleTests
 			server.User.fighting_hub_uid = 0;
 			PopupCamera end = null;
 			Assert.True(TestHost.Frames(() => (end = FriendTests.All<PopupCamera>().Find(p => p.m_textContents.Text == Localization.Get("ErrorTest"))) != null, 12f), "end");
-			end.Hide();
+			end.SendMessage("OnYes");
 			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "MainTitleScene", 10f), "main");
 		}
 		finally { server.Stop(); }
@@ -111,7 +111,7 @@ public class BattleTests
 			detail.SendMessage("OnGiveUp");
 			TestHost.Frames(() => false, 0.3f);
 			PopupCamera ask = FriendTests.Last<PopupCamera>();
-			ask.m_delegateCommand(ask, true);
+			ask.SendMessage("OnYes");
 			Assert.True(TestHost.Frames(() => !server.User.battles.Exists(b => b.hub_uid == 5002), 5f), "given up");
 			Assert.Equal(mails, server.User.mail.Count);				// under 5 relays: no reward
 			Assert.Equal(2, server.User.battle_log[server.User.battle_log.Count - 1].type);

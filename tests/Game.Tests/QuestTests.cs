@@ -116,9 +116,9 @@ public class QuestTests
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
 			PopupBuyCamera buy = Last<PopupBuyCamera>();
-			buy.m_delegateYes(buy);
+			buy.SendMessage("OnYes");
 			PopupCamera confirm = Last<PopupCamera>();
-			confirm.m_delegateCommand(confirm, true);
+			confirm.SendMessage("OnYes");
 			TestHost.Frames(() => false, 1f);
 			Assert.Equal(price - 1, server.User.cash);
 			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
@@ -130,9 +130,9 @@ public class QuestTests
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
 			buy = Last<PopupBuyCamera>();
-			buy.m_delegateYes(buy);
+			buy.SendMessage("OnYes");
 			confirm = Last<PopupCamera>();
-			confirm.m_delegateCommand(confirm, true);
+			confirm.SendMessage("OnYes");
 			Assert.True(TestHost.Frames(() => q.m_param.m_strParam == QuestInfo.CompleteFlag, 5f), "skip");
 			Assert.Equal(10 + q.m_data.m_iRewardShell, server.User.cash);
 			Assert.Equal(10 + q.m_data.m_iRewardShell, UserInfo.Data.m_iCash);
