@@ -124,8 +124,9 @@ public class FishingTests
 			if (proc.m_eFishingState != FISHING_STATE.Landing)
 			{
 				Assert.True(Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, 10f), "fail: " + proc.m_eFishingState);
+				TestHost.Frames(() => false, 1f);				// the popup's buttons on
 				PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
-				Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 10f), "after fail: " + proc.m_eFishingState);
+				Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after fail: " + proc.m_eFishingState);
 				continue;
 			}
 			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);

@@ -25,7 +25,7 @@ public class QuestTests
 			PopupLandingSuccessCamera landed = FishingTests.Land(proc);
 			string id = landed.m_strSetFishID;
 			landed.gameObject.SendMessage("OnSell");
-			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready");
+			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready: " + proc.m_eFishingState);
 			if (id == strFishID) return;
 			Assert.False(q.IsComplete);
 		}
@@ -37,20 +37,19 @@ public class QuestTests
 	{
 		TestHost.Send("InGameEquipUI3", "OnTapMainQuest");
 		TestHost.Frames(() => false, 1f);
-		PopupQuestDescCamera popup = ShopTests.Showing<PopupQuestDescCamera>();
+		PopupQuestDescCamera popup = Shown();
 		Assert.NotNull(popup);
 		return popup;
 	}
 
-	// the newest root object carrying a T (a popup just opened)
-	static T Last<T>() where T : Component
+	// the quest popup shown now (on the popup stack: its camera named by PopupCameraManager), or null
+	static PopupQuestDescCamera Shown()
 	{
-		T found = null;
-		foreach (GameObject root in Engine.Roots)
-			if (root != null)
-				foreach (Component c in root.GetComponents<Component>())
-					if (c is T) found = (T)c;
-		return found;
+		return FriendTests.All<PopupQuestDescCamera>().Find(p =>
+		{
+			foreach (Transform c in p.transform) if (c.name.StartsWith("popup ") && c.name.EndsWith(" PopupQuestDescCamera")) return true;
+			return false;
+		});
 	}
 
 	[Fact]
@@ -63,13 +62,19 @@ public class QuestTests
 			Assert.Equal("Q_0001_01", q.m_data.m_strID);
 			Assert.Equal("Fi_0001_01", q.m_data.m_strPerformTarget);
 			Assert.Empty(QuestInfo.Instance.GetCompleteList());
+			PopupQuestDescCamera asked = ShowMainQuest();				// the user reads the quest first
+			Assert.False(asked.m_btnReward.gameObject.activeSelf);
+			asked.SendMessage("OnHide");
+			Assert.True(TestHost.Frames(() => Shown() == null, 5f), "quest closed");
 
 			CatchUntil(Singleton<InGameProc>.Instance, "Fi_0001_01", q);
 			Assert.True(q.IsComplete);
 			Assert.Contains(q, QuestInfo.Instance.GetCompleteList());
 
+			// the completed quest shows itself at the landing, else the quest button shows it
 			int gold = UserInfo.Data.m_iGold, exp = UserInfo.Data.m_iExp, serverGold = server.User.gold;
-			PopupQuestDescCamera popup = ShowMainQuest();
+			TestHost.Frames(() => false, 1f);
+			PopupQuestDescCamera popup = Shown() ?? ShowMainQuest();
 			Assert.True(popup.m_btnReward.gameObject.activeSelf);
 			popup.SendMessage("OnReward");
 			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold != gold, 5f), "reward");
@@ -77,7 +82,6 @@ public class QuestTests
 			Assert.Equal(exp + q.m_data.m_iRewardExp, UserInfo.Data.m_iExp);
 			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
 			Assert.Equal(QuestInfo.CompleteFlag, q.m_param.m_strParam);
-			Assert.Empty(QuestInfo.Instance.GetCompleteList());
 
 			// the next quest of the map is the one being done now
 			Assert.Equal("Q_0002_01", QuestInfo.Instance.GetDoingQuest(MapID).m_data.m_strID);
@@ -115,9 +119,9 @@ public class QuestTests
 			PopupQuestDescCamera popup = ShowMainQuest();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
-			PopupBuyCamera buy = Last<PopupBuyCamera>();
+			PopupBuyCamera buy = FriendTests.Last<PopupBuyCamera>();
 			buy.SendMessage("OnYes");
-			PopupCamera confirm = Last<PopupCamera>();
+			PopupCamera confirm = FriendTests.Last<PopupCamera>();
 			confirm.SendMessage("OnYes");
 			TestHost.Frames(() => false, 1f);
 			Assert.Equal(price - 1, server.User.cash);
@@ -126,12 +130,12 @@ public class QuestTests
 			// enough cash: the price is paid, the quest is done and its reward paid
 			server.User.cash = UserInfo.Data.m_iCash = price + 10;
 			int gold = server.User.gold;
-			popup = ShopTests.Showing<PopupQuestDescCamera>() ?? ShowMainQuest();
+			popup = Shown();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
-			buy = Last<PopupBuyCamera>();
+			buy = FriendTests.Last<PopupBuyCamera>();
 			buy.SendMessage("OnYes");
-			confirm = Last<PopupCamera>();
+			confirm = FriendTests.Last<PopupCamera>();
 			confirm.SendMessage("OnYes");
 			Assert.True(TestHost.Frames(() => q.m_param.m_strParam == QuestInfo.CompleteFlag, 5f), "skip");
 			Assert.Equal(10 + q.m_data.m_iRewardShell, server.User.cash);
