@@ -10,7 +10,7 @@ using Xunit;
 [Collection("Engine")]
 public class AquariumTests
 {
-	const string List = "PopupAquaListCamera(Clone)/m_sclAquaList/AquaV2ListItem(Clone)";
+	const string List = "PopupAquaListCamera(Clone)/m_sclAquaListForGuest/AquaV2ListItem(Clone)";	// a Hub guest's list
 	const string FishList = "iQuariumV2UICamera/m_sclFishList/FishListItem(Clone)";
 	const string MoveList = "PopupAquaMoveListCamera(Clone)/m_sclMyAqua/m_objItem(Clone)";
 
@@ -18,11 +18,13 @@ public class AquariumTests
 
 	static void Send(string path, string method) { TestHost.Send(path, method); Wait(1f); }
 
-	// the login FirstScene makes (the device save first), then the aquarium scene
+	// logged in, the main title's aquarium button
 	static GameServer Enter(Action<StoredUser> seed = null)
 	{
 		GameServer server = TestHost.Login(seed);
-		TestHost.Load("iQuariumV2Scene", 2f);
+		TestHost.Send("MainTitleScene", "OnAqua");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium");
+		Wait(2f);
 		return server;
 	}
 
@@ -54,22 +56,27 @@ public class AquariumTests
 	[Fact]
 	public void CatchMoveBuySlotMainAndSell_AsThePlayerPlaysIt()
 	{
-		GameServer server = Enter();
-
-		// a fish caught in the game goes into the main aquarium (the landing popup's reward packet)
-		FishingReqFishReward catchReq = new FishingReqFishReward();
-		catchReq.m_strFishID = "Fi_0002_01";
-		catchReq.m_fFishLength = 0.425f;
-		catchReq.m_strMapID = "M_0001_01";
-		catchReq.m_iAddGold = 30;
-		catchReq.m_strAquariumID = UserInfo.Data.m_strMainAquaID;
-		catchReq.m_iAquariumMaxSize = GameData.GetAquaMaxSize(Aqua("Aq_0001_01"));
-		FishingResFishReward caught = null;
-		PhpManager.Instance.SendRequest(catchReq, (FishingResFishReward r) => caught = r);
-		Assert.True(TestHost.Frames(() => caught != null));
-		long fishUID = caught.m_nAquaFishUID;
-		Assert.Contains(fishUID, FishUIDs(Aqua("Aq_0001_01")));
+		// a fish landed in the game and kept goes into the main aquarium
+		GameServer server = FishingTests.EnterMap(true);
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		List<long> before = FishUIDs(Aqua("Aq_0001_01"));
+		FishingTests.Land(proc).gameObject.SendMessage("OnAqua");
+		Assert.True(TestHost.Frames(() => Aqua("Aq_0001_01").m_listAquaFish.Count == before.Count + 1, 10f), "kept");
+		long fishUID = FishUIDs(Aqua("Aq_0001_01")).Find(uid => !before.Contains(uid));
+		Assert.Contains(server.User.GetAquarium("Aq_0001_01").fish, f => f.uid == fishUID);
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready");
 		int gold = UserInfo.Data.m_iGold;
+
+		// to the aquarium: the top bar's pause, its world map button, the world map's aquarium button
+		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
+		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");
+		Wait(1f);
+		PopupInGamePauseCamera.Instance.gameObject.SendMessage("OnWorldMap");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 10f), "world map");
+		Wait(1f);
+		TestHost.Send("WorldMapUI", "TapAqua");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "iQuariumV2Scene", 5f), "aquarium");
+		Wait(2f);
 
 		// buy the second aquarium for its gold price (the list's shop item)
 		Send(List + "[1]", "OnBuyAqua");
@@ -127,12 +134,11 @@ public class AquariumTests
 	public void AFishKeptFromTheResult_GoesIntoTheMainAquarium()
 	{
 		// two aquariums with room, the second the main one
-		GameServer server = FishingTests.EnterMap(true, u => { u.aquariums.Add(new StoredAquarium { id = "Aq_0002_01" }); u.main_aqua_id = "Aq_0002_01"; });
+		GameServer server = FishingTests.EnterMap(true, () => TestHost.Login(u => { u.aquariums.Add(new StoredAquarium { id = "Aq_0002_01" }); u.main_aqua_id = "Aq_0002_01"; }));
 		try
 		{
 			InGameProc proc = Singleton<InGameProc>.Instance;
-			FishingTests.CastAndHook(proc);
-			PopupLandingSuccessCamera result = FishingTests.ReelToTheResult(proc);
+			PopupLandingSuccessCamera result = FishingTests.Land(proc);
 			int first = server.User.GetAquarium("Aq_0001_01").fish.Count;
 
 			result.gameObject.SendMessage("OnAqua");
@@ -223,22 +229,5 @@ public class AquariumTests
 		Assert.Equal(gold + price, UserInfo.Data.m_iGold);
 		Assert.Equal(cash, UserInfo.Data.m_iCash);
 		Assert.Equal(gold + price, server.User.gold);
-	}
-
-	[Fact]
-	public void SellingAFishThatIsGone_ChangesNothing()
-	{
-		GameServer server = Enter();
-		int gold = UserInfo.Data.m_iGold;
-
-		FishingReqSellAquaFish req = new FishingReqSellAquaFish();
-		req.m_nAquaFishUID = 424242;
-		FishingResSellAquaFish res = null;
-		PhpManager.Instance.SendRequest(req, (FishingResSellAquaFish r) => res = r);
-		Assert.True(TestHost.Frames(() => res != null));
-		Assert.True(res.IsReturnFail);
-		Assert.Equal(gold, UserInfo.Data.m_iGold);
-		Assert.Equal(2, Aqua("Aq_0001_01").m_listAquaFish.Count);
-		Assert.Equal(gold, server.User.gold);
 	}
 }

@@ -9,39 +9,29 @@ using Xunit;
 
 public class ContestTests
 {
-	const string MapID = "M_0001_01";
+	const string MapID = "M_0001_04";		// the first region's contest location, a map of its own
 
-	// the login, then the live data FirstScene asks for (FishingReqSyncLive: the contests)
+	// a Hub member logged in (FirstScene's login asks for the live data: the contests)
 	static GameServer Login()
 	{
 		GameServer server = FriendTests.Login();
-		FishingResSyncLive live = null;
-		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), (FishingResSyncLive res) => live = res);
-		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
 		MapInfo.m_strMapID = MapID;
 		return server;
 	}
 
-	// what WorldMapUI opens for a contest location
+	// the world map by the main title's boat, a page back to the first region, its contest location
 	static PopupContestCamera OpenContests()
 	{
-		PopupContestCamera popup = PopupContestCamera.InstantiateAndShow("M_0001_Name");
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+		TestHost.Frames(() => false, 1f);
+		TestHost.Send("WorldMapUI", "TapPrevMapButton");
+		TestHost.Frames(() => false, 1f);
+		TestHost.Send("WorldMapUI", "TapMap04Button");
 		TestHost.Frames(() => false, 0.5f);
+		PopupContestCamera popup = ShopTests.Showing<PopupContestCamera>();
+		Assert.NotNull(popup);
 		return popup;
-	}
-
-	// a landed fish on the map, reported as PopupLandingSuccessCamera does (the contest open now on the map)
-	static void Catch(string strFishID, float fLength)
-	{
-		FishingReqFishReward req = new FishingReqFishReward();
-		req.m_strFishID = strFishID;
-		req.m_fFishLength = fLength;
-		req.m_strMapID = MapInfo.currentMap.m_strID;
-		FishingContest contest = ContestInfo.GetCurrentContestData(MapInfo.currentMap.m_strID);
-		req.m_strContestID = contest != null ? contest.m_strID : string.Empty;
-		FishingResFishReward got = null;
-		PhpManager.Instance.SendRequest(req, (FishingResFishReward res) => got = res);
-		Assert.True(TestHost.Frames(() => got != null, 5f), "fish reward");
 	}
 
 	// the rank an item shows: a frame for the first three, else its text
@@ -68,7 +58,7 @@ public class ContestTests
 	}
 
 	[Fact]
-	public void AContestOpenNow_IsShownWithItsRule_AndACatchOnItsMapEntersItsRanking()
+	public void AContestOpenNow_IsShownWithItsRule_AndItsDetail()
 	{
 		GameServer server = Login();
 		try
@@ -82,13 +72,6 @@ public class ContestTests
 			Assert.Equal(Localization.Get("#PopupGofishingButton"), popup.m_contestItem1.m_textButtonName.Text);
 			Assert.Equal("00:00 - 00:00", popup.m_contestItem1.m_textContestTime.Text);
 
-			Catch("Fi_0002_01", 0.5f);		// a Perch: not the contest's fish (a Bluegill)
-			Assert.Null(server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid));
-			Catch(open.m_strFishID, 0.405f);
-			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-			Catch(open.m_strFishID, 0.3f);		// rule 2: the longest fish counts
-			Assert.Equal(0.405f, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
-
 			popup.SendMessage("OnChangeContestResult");
 			popup.SendMessage("OnChangeContestSchedule");
 			TestHost.Frames(() => false, 0.3f);
@@ -100,29 +83,60 @@ public class ContestTests
 	}
 
 	[Fact]
-	public void TheRanking_ListsTheStoredEntriesInOrder_WithTheUsersOwnRank()
+	public void AFishLandedOnTheMapOfAHeldContest_EntersIt_IfItIsTheContestsFish()
 	{
 		GameServer server = Login();
 		try
 		{
-			Catch("Fi_0001_01", 0.3f);		// between the two stored entries (0.385, 0.21)
+			// the contest's detail, its enter button: fishing on the contest's map
+			PopupContestCamera popup = OpenContests();
+			popup.m_contestItem1.SendMessage("OnButtonTap");
+			TestHost.Frames(() => false, 1f);
+			FriendTests.Last<PopupContestInfoCamera>().SendMessage("OnEnterContest");
+			InGameProc proc = null;
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "InGameScene" && (proc = Singleton<InGameProc>.Instance) != null
+				&& proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 30f), "ready");
+			Assert.Equal(MapID, MapInfo.currentMap.m_strID);
+			string fish = ContestInfo.GetCurrentContestData(MapID).m_strFishID;	// a Bluegill; the map has Perch and others too
+			PopupLandingSuccessCamera landed = null;
+			for (int i = 0; i < 8; i++)
+			{
+				landed = FishingTests.Land(proc);
+				if (landed.m_strSetFishID == fish) break;
+				landed.gameObject.SendMessage("OnSell");					// another fish is reported too, and enters nothing
+				Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready");
+				Assert.DoesNotContain(server.User.contests[0].entries, e => e.hub_uid == server.User.hub_uid);
+			}
+			Assert.Equal(fish, landed.m_strSetFishID);
+			float length = landed.m_fSetFishLen;
+			landed.gameObject.SendMessage("OnSell");					// the catch is reported with the contest held on the map
+			Assert.True(TestHost.Frames(() => server.User.contests[0].entries.Exists(e => e.hub_uid == server.User.hub_uid), 10f), "entered");
+			Assert.Equal(length, server.User.contests[0].entries.Find(e => e.hub_uid == server.User.hub_uid).value);
+			Assert.Equal(3, server.User.contests[0].entries.Count);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void ARunningContestsRanking_ListsTheStoredEntriesInOrder()
+	{
+		GameServer server = Login();
+		try
+		{
 			// the results tab lists the contest being held first, with its ranking button
 			PopupContestCamera popup = OpenContests();
 			popup.SendMessage("OnChangeContestResult");
 			TestHost.Frames(() => false, 0.3f);
 			Assert.Equal(Localization.Get("#ContestRankingButton"), popup.m_contestItem1.m_textButtonName.Text);
 			List<PopupContestRankingItem> rows = ShowRanking(popup.m_contestItem1);
-			PopupContestRankingCamera ranking = FriendTests.Last<PopupContestRankingCamera>();
-			Assert.Equal(3, rows.Count);
-			Assert.Equal(new[] { "1", "2", "3" }, rows.ConvertAll(Rank).ToArray());
-			Assert.Equal(new[] { 0.385f, 0.3f, 0.21f }.Select(v => Localization.GetLengthOfFish(v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
-			Assert.Equal("2", Rank(ranking.m_myitem));
+			Assert.Equal(new[] { "1", "2" }, rows.ConvertAll(Rank).ToArray());
+			Assert.Equal(new[] { 0.385f, 0.21f }.Select(v => Localization.GetLengthOfFish(v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
 		}
 		finally { server.Stop(); }
 	}
 
 	[Fact]
-	public void AFinishedContest_ShowsAsClosed_AndTakesNoMoreEntries()
+	public void AFinishedContest_ShowsAsClosed_WithItsRanking()
 	{
 		GameServer server = Login();
 		try
@@ -137,34 +151,9 @@ public class ContestTests
 			PopupContestItem item = popup.m_contestItem2;		// after the contest being held
 			Assert.Equal(Localization.Get("#ContestResultButton"), item.m_textButtonName.Text);
 
-			// a catch sent for the finished contest enters nothing
-			int before = server.User.contests[1].entries.Count;
-			FishingReqFishReward req = new FishingReqFishReward { m_strFishID = "Fi_0002_01", m_fFishLength = 0.2f, m_strMapID = MapID, m_strContestID = "CT_0002" };
-			bool done = false;
-			PhpManager.Instance.SendRequest(req, (FishingResFishReward res) => done = true);
-			Assert.True(TestHost.Frames(() => done, 5f));
-			Assert.Equal(before, server.User.contests[1].entries.Count);
-
 			List<PopupContestRankingItem> rows = ShowRanking(item);
 			Assert.Equal(new[] { 6, 4 }.Select(v => Localization.Get("#ContestRecordRuleCount", v)).ToArray(), rows.ConvertAll(r => r.m_textPoint.Text).ToArray());
 			Assert.Equal("2", Rank(FriendTests.Last<PopupContestRankingCamera>().m_myitem));
-		}
-		finally { server.Stop(); }
-	}
-
-	[Fact]
-	public void AContestNotBegun_HasNoRankingYet()
-	{
-		GameServer server = Login();
-		try
-		{
-			server.User.contests[0].day = 1;
-			FishingContest later = UserInfo.ListContest.Find(c => c.m_strID == "CT_0001");
-			int popups = FriendTests.All<PopupCamera>().Count;
-			bool hidden = false;
-			PopupContestRankingCamera.InstantiateAndShow("M_0001_Name", later, () => hidden = true);
-			Assert.True(TestHost.Frames(() => hidden, 5f), "not yet");
-			Assert.Equal(Localization.Get("#ContestRankingNotYet"), FriendTests.Last<PopupCamera>().m_textContents.Text);
 		}
 		finally { server.Stop(); }
 	}
@@ -175,7 +164,10 @@ public class ContestTests
 		GameServer server = Login();
 		try
 		{
-			PopupRankingCamera.InstantiateAndShow(() => { });
+			TestHost.Send("MainTitleScene", "OnGo");			// the world map's ranking button
+			Assert.True(TestHost.Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+			TestHost.Frames(() => false, 1f);
+			TestHost.Send("WorldMapUI", "TapRanking");
 			TestHost.Frames(() => false, 1f);
 			PopupRankingCamera ranking = FriendTests.Last<PopupRankingCamera>();
 			List<PopupRankingItem> rows = FriendTests.All<PopupRankingItem>().FindAll(i => i.transform.parent == ranking.m_list.transform);

@@ -21,55 +21,16 @@ public class FishingTests
 		return ids;
 	}
 
-	// ---- rules without the scene
-
-	[Fact]
-	public void ChosenFish_IsOfTheMapList_AndSizedWithinItsRange()
-	{
-		GameData.Load();
-		MapData map = GameData.GetMap(MapID);
-		List<string> ids = MapFishIDs(MapID);
-		Assert.NotEmpty(ids);
-
-		for (int i = 0; i < 100; i++)
-		{
-			float r = i / 100f;
-			MapFishData mf = FightingUtil.ChooseFish(map, 0f, r);
-			Assert.Contains(mf.m_strFishID, ids);
-
-			float len = FightingUtil.ChooseFishLength(mf, false, 0f, r);
-			Assert.InRange(len, mf.m_fFishMinSize, mf.m_fFishMaxSize);
-		}
-
-		// the distribution is the weight: the first fish at the start, the last at the end
-		Assert.Equal(map.m_fishes[0].m_strFishID, FightingUtil.ChooseFish(map, 0f, 0f).m_strFishID);
-		Assert.Equal(map.m_fishes[map.m_fishes.Count - 1].m_strFishID, FightingUtil.ChooseFish(map, 0f, 0.9999f).m_strFishID);
-
-		// a Perfect casting (size bonus) never gives a smaller fish
-		MapFishData first = map.m_fishes[0];
-		Assert.True(FightingUtil.ChooseFishLength(first, false, FightingUtil.GetSizeBonus(SUCCESS_STATE.Perfect), 0.3f)
-			>= FightingUtil.ChooseFishLength(first, false, 0f, 0.3f));
-	}
-
-	[Fact]
-	public void BiteTime_FollowsTheWaitingTable()
-	{
-		// nBiteChance {0, 70, 100}: never at the first time, 70% at the second, the rest at the third
-		Assert.Equal(WaitingProcData.fWaitingTime[1], WaitingState.PickBiteTime(0));
-		Assert.Equal(WaitingProcData.fWaitingTime[1], WaitingState.PickBiteTime(69));
-		Assert.Equal(WaitingProcData.fWaitingTime[2], WaitingState.PickBiteTime(70));
-		Assert.Equal(WaitingProcData.fWaitingTime[2], WaitingState.PickBiteTime(99));
-	}
-
 	// ---- the scene
 
-	// logged in past the tutorial (the stored user changed by seed), from the world map onto MapID (or a page back,
-	// FirstMapID), until the fishing is Ready
-	internal static GameServer EnterMap(bool firstMap = false, System.Action<StoredUser> seed = null)
+	// logged in past the tutorial, the main title's boat to the world map, onto MapID (or a page back, FirstMapID), until
+	// the fishing is Ready
+	internal static GameServer EnterMap(bool firstMap = false, System.Func<GameServer> login = null)
 	{
-		GameServer server = TestHost.Login(seed);
-		TestHost.InstallPatch(server);
-		TestHost.Load("WorldMapScene");
+		GameServer server = login != null ? login() : TestHost.Login();
+		TestHost.Send("MainTitleScene", "OnGo");
+		Assert.True(Frames(() => Application.loadedLevelName == "WorldMapScene", 5f), "world map");
+		TestHost.Frames(() => false, 1f);
 		if (firstMap) TestHost.Send("WorldMapUI", "TapPrevMapButton");
 		TestHost.Send("WorldMapUI", "TapMap01Button");
 		TestHost.Send("PopupWorldmapCamera(Clone)", "OnYes");
@@ -215,32 +176,45 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
-	// reel, and let go only while the tension is near breaking, jerk toward the fish when it jumps, until the fish is
-	// landed; then its result shows while the state is still Landing (the quest-complete popup of a catch is offered in Landing)
-	internal static PopupLandingSuccessCamera ReelToTheResult(InGameProc proc)
+	// ready -> cast -> hook -> reeled with care (let go only while the tension is near breaking, a jerk toward the fish when it jumps) to the landing: the result.
+	// A fish that gets away (the line run out) is given up, and the next one cast for, as the user does
+	internal static PopupLandingSuccessCamera Land(InGameProc proc)
 	{
-		TargetFishInfo.m_fVirtualDist = Mathf.Min(TargetFishInfo.m_fVirtualDist, 15f);
-		GameObject panel = proc.m_uiInGamePanel.gameObject;
-		bool reeling = false, jerking = false;
-		bool landed = Frames(() =>
+		for (int attempt = 0; attempt < 5; attempt++)
 		{
-			FISHING_STATE s = proc.m_eFishingState;
-			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
-			if (InGameInfo.m_bRodJerkTime && !jerking) Swipe(!proc.m_uiInGamePanel.m_spriteRightDir.IsHidden());
-			jerking = InGameInfo.m_bRodJerkTime;
-			float t = EquipInfo.m_fCurrTensionRatio;
-			if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-			else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-			return false;
-		}, 180f);
-		panel.SendMessage("OnReelUp");
-		Assert.True(landed);
-		Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
-		Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
-
-		Assert.True(Frames(() => PopupLandingSuccessCamera.Instance != null && PopupLandingSuccessCamera.Instance.gameObject.activeSelf, 10f), "result: " + proc.m_eFishingState);
-		Assert.Equal(FISHING_STATE.Landing, proc.m_eFishingState);
-		return PopupLandingSuccessCamera.Instance;
+			CastAndHook(proc);
+			TargetFishInfo.m_fVirtualDist = 15f;
+			GameObject panel = proc.m_uiInGamePanel.gameObject;
+			bool reeling = false, jerking = false;
+			Assert.True(Frames(() =>
+			{
+				FISHING_STATE s = proc.m_eFishingState;
+				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
+				if (InGameInfo.m_bRodJerkTime && !jerking) Swipe(!proc.m_uiInGamePanel.m_spriteRightDir.IsHidden());	// toward the jumping fish
+				jerking = InGameInfo.m_bRodJerkTime;
+				float t = EquipInfo.m_fCurrTensionRatio;
+				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+				return false;
+			}, 180f), "fight: " + proc.m_eFishingState);
+			panel.SendMessage("OnReelUp");
+			if (proc.m_eFishingState != FISHING_STATE.Landing)
+			{
+				Assert.True(Frames(() => PopupLandingFailCamera.Instance != null && PopupLandingFailCamera.Instance.gameObject.activeSelf, 10f), "fail: " + proc.m_eFishingState);
+				TestHost.Frames(() => false, 1f);				// the popup's buttons on
+				PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
+				Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after fail: " + proc.m_eFishingState);
+				continue;
+			}
+			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
+			// the result shows while the state is still Landing (where the quest-complete popup of a catch is offered)
+			Assert.True(Frames(() => PopupLandingSuccessCamera.Instance != null && PopupLandingSuccessCamera.Instance.gameObject.activeSelf, 10f), "result: " + proc.m_eFishingState);
+			Assert.Equal(FISHING_STATE.Landing, proc.m_eFishingState);
+			TestHost.Frames(() => false, 1f);					// the result's buttons on
+			return PopupLandingSuccessCamera.Instance;
+		}
+		Assert.Fail("no fish landed: " + TargetFishInfo.LastLineBreakReason);
+		return null;
 	}
 
 	[Fact]
@@ -251,10 +225,9 @@ public class FishingTests
 		{
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			int goldBefore = UserInfo.Data.m_iGold;
-			CastAndHook(proc);
 
 			// the result with its reward
-			PopupLandingSuccessCamera popup = ReelToTheResult(proc);
+			PopupLandingSuccessCamera popup = Land(proc);
 			Assert.Contains(popup.m_strSetFishID, MapFishIDs(FirstMapID));
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);

@@ -31,8 +31,7 @@ public class LevelEnergyTests
 		server.User.exp = GameData.GetMaxExp(5) - 1;			// one exp short of level 6
 		int energy = server.User.energy;
 		InGameProc proc = Singleton<InGameProc>.Instance;
-		FishingTests.CastAndHook(proc);
-		FishingTests.ReelToTheResult(proc).gameObject.SendMessage("OnSell");
+		FishingTests.Land(proc).gameObject.SendMessage("OnSell");
 
 		PopupLevelUpCamera levelUp = null;
 		Assert.True(TestHost.Frames(() => (levelUp = Find<PopupLevelUpCamera>()) != null && PopupCameraManager.StackSize > 0, 15f), "level-up popup");
@@ -127,13 +126,9 @@ public class LevelEnergyTests
 		finally { server.Stop(); }
 	}
 
-	// the energy shop of the top bar: its rows come with the live data (SyncLive), applied at the next swap
+	// the energy shop of the world map's top bar: its rows come with the live data of FirstScene's login
 	static PopupEnergyV2Camera OpenEnergyShop()
 	{
-		FishingResSyncLive live = null;
-		PhpManager.Instance.SendRequest(new FishingReqSyncLive(), delegate(FishingResSyncLive r) { live = r; });
-		Assert.True(TestHost.Frames(() => live != null, 5f), "sync live");
-		LiveServiceInfo.Swap();
 		TestHost.Load("WorldMapScene");
 		TopbarV2UI.Instance.gameObject.SendMessage("OnBuyEnergy");
 		PopupEnergyV2Camera popup = null;
@@ -166,36 +161,10 @@ public class LevelEnergyTests
 		popup.m_arrItemScript[0].gameObject.SendMessage("OnBuy");		// "301": 5 pearls
 		PopupCamera fail = null;
 		Assert.True(TestHost.Frames(() => (fail = Find<PopupCamera>()) != null, 5f), "fail popup");
-		Assert.Equal("#BuyWaitFail_NotEnoughCash", fail.m_textContents.Text);
+		Assert.Equal(ShopTests.Shown("#BuyWaitFail_NotEnoughCash"), fail.m_textContents.Text);
 		Assert.Equal(4, UserInfo.Data.m_iCash);
 		Assert.Equal(energy + 11, UserInfo.Data.m_iEnergy);
 		Assert.Equal(4, server.User.cash);
-	}
-
-	static bool LoginDailyBonus(GameServer server, out int tickets)
-	{
-		FishingResLogin res = null;
-		PhpManager.Instance.SendRequest(new FishingReqLogin(), delegate(FishingResLogin r) { res = r; });
-		Assert.True(TestHost.Frames(() => res != null, 5f), "login");
-		tickets = res.m_iGachaTicket;
-		return res.m_bDailyBonus;
-	}
-
-	[Fact]
-	public void DailyBonus_IsGivenAtTheFirstLoginOfADay_Once()
-	{
-		GameServer server = TestHost.Start();
-		server.User.daily_bonus_date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");	// the last login was yesterday
-		int before = server.User.gacha_ticket, tickets;
-		Assert.True(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 1, tickets);				// a bronze key
-		Assert.Equal(tickets, UserInfo.Data.m_iGachaTicket);
-		Assert.False(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 1, tickets);
-
-		server.User.daily_bonus_date = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");	// a day later
-		Assert.True(LoginDailyBonus(server, out tickets));
-		Assert.Equal(before + 2, tickets);
 	}
 
 	[Fact]

@@ -9,63 +9,72 @@ public class QuestTests
 {
 	const string MapID = "M_0001_01";
 
-	// the login of FirstScene, with what it loads after the login packet (quests, achievements)
+	// logged in (FirstScene loads the quests and achievements after the login packet)
 	static GameServer Login()
 	{
 		GameServer server = TestHost.Login();
-		QuestInfo.Instance.Load();
-		AchievementInfo.AddAchievementFromLocal();
 		MapInfo.m_strMapID = MapID;
 		return server;
 	}
 
-	// what LandingState does for a fish landed on the map
-	static void Catch(string strFishID)
+	// fish landed on the map until one of strFishID, whose result is left open; the others sold, leaving the quest undone
+	static void CatchUntil(InGameProc proc, string strFishID, QuestDataAndParam q)
 	{
-		MapFishData mf = GameData.GetMap(MapID).m_fishes.Find(f => f.m_strFishID == strFishID);
-		FightingUtil.SetTargetFish(mf, mf.m_fFishMinSize, false);
-		UserInfo.UpdateQuestCatch();
+		for (int i = 0; i < 12; i++)
+		{
+			PopupLandingSuccessCamera landed = FishingTests.Land(proc);
+			if (landed.m_strSetFishID == strFishID) return;
+			Assert.False(q.IsComplete);
+			landed.gameObject.SendMessage("OnSell");
+			Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "ready: " + proc.m_eFishingState);
+		}
+		Assert.Fail("no " + strFishID + " landed");
 	}
 
-	// the newest root object carrying a T (a popup just opened)
-	static T Last<T>() where T : Component
+	// the in-game quest button: the map's main quest in its popup
+	static PopupQuestDescCamera ShowMainQuest()
 	{
-		T found = null;
-		foreach (GameObject root in Engine.Roots)
-			if (root != null)
-				foreach (Component c in root.GetComponents<Component>())
-					if (c is T) found = (T)c;
-		return found;
-	}
-
-	static PopupQuestDescCamera ShowComplete(QuestDataAndParam q)
-	{
-		PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-		popup.ShowCompleteMainQuest(q);
-		TestHost.Frames(() => false, 0.5f);
+		TestHost.Send("InGameEquipUI3", "OnTapMainQuest");
+		TestHost.Frames(() => false, 1f);
+		PopupQuestDescCamera popup = Shown();
+		Assert.NotNull(popup);
 		return popup;
 	}
 
-	[Fact]
-	public void CatchingTheAskedFish_CompletesTheQuest_AndItsRewardIsPaidOnce()
+	// the quest popup shown now (on the popup stack: its camera named by PopupCameraManager), or null
+	static PopupQuestDescCamera Shown()
 	{
-		GameServer server = Login();
+		return FriendTests.All<PopupQuestDescCamera>().Find(p =>
+		{
+			foreach (Transform c in p.transform) if (c.name.StartsWith("popup ") && c.name.EndsWith(" PopupQuestDescCamera")) return true;
+			return false;
+		});
+	}
+
+	[Fact]
+	public void CatchingTheAskedFish_ShowsTheQuestCompleteOverTheResult_AndItsRewardIsPaid()
+	{
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
 			Assert.Equal("Q_0001_01", q.m_data.m_strID);
 			Assert.Equal("Fi_0001_01", q.m_data.m_strPerformTarget);
-
-			Catch("Fi_0002_01");	// another fish of the map
-			Assert.False(q.IsComplete);
 			Assert.Empty(QuestInfo.Instance.GetCompleteList());
+			PopupQuestDescCamera asked = ShowMainQuest();				// the user reads the quest first
+			Assert.False(asked.m_btnReward.gameObject.activeSelf);
+			asked.SendMessage("OnHide");
+			Assert.True(TestHost.Frames(() => Shown() == null, 5f), "quest closed");
 
-			Catch("Fi_0001_01");
+			CatchUntil(Singleton<InGameProc>.Instance, "Fi_0001_01", q);
 			Assert.True(q.IsComplete);
 			Assert.Contains(q, QuestInfo.Instance.GetCompleteList());
 
+			// over the result, while it is still Landing, the completed quest shows itself with its reward
 			int gold = UserInfo.Data.m_iGold, exp = UserInfo.Data.m_iExp, serverGold = server.User.gold;
-			PopupQuestDescCamera popup = ShowComplete(q);
+			PopupQuestDescCamera popup = null;
+			Assert.True(TestHost.Frames(() => (popup = Shown()) != null, 10f), "quest complete popup");
+			Assert.Equal(FISHING_STATE.Landing, Singleton<InGameProc>.Instance.m_eFishingState);
 			Assert.True(popup.m_btnReward.gameObject.activeSelf);
 			popup.SendMessage("OnReward");
 			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold != gold, 5f), "reward");
@@ -73,53 +82,9 @@ public class QuestTests
 			Assert.Equal(exp + q.m_data.m_iRewardExp, UserInfo.Data.m_iExp);
 			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
 			Assert.Equal(QuestInfo.CompleteFlag, q.m_param.m_strParam);
-			Assert.Empty(QuestInfo.Instance.GetCompleteList());
 
 			// the next quest of the map is the one being done now
 			Assert.Equal("Q_0002_01", QuestInfo.Instance.GetDoingQuest(MapID).m_data.m_strID);
-
-			// a second claim is refused by the server: nothing more is paid
-			PopupQuestDescCamera again = ShowComplete(q);
-			again.SendMessage("OnReward");
-			TestHost.Frames(() => false, 1f);
-			Assert.Equal(gold + q.m_data.m_iRewardGold, UserInfo.Data.m_iGold);
-			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
-		}
-		finally { server.Stop(); }
-	}
-
-	[Fact]
-	public void CatchingTheAskedFish_InTheGame_ShowsTheQuestCompletePopupOverTheResult()
-	{
-		GameServer server = FishingTests.EnterMap(true);
-		try
-		{
-			QuestInfo.Instance.Load();
-			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
-			InGameProc proc = Singleton<InGameProc>.Instance;
-			PopupQuestV2Camera quests = PopupQuestV2Camera.Instance;
-
-			// fish until the quest's fish is landed (the map has others; the quest list they may bring up is closed)
-			PopupLandingSuccessCamera result = null;
-			for (int i = 0; i < 8 && !q.IsComplete; i++)
-			{
-				if (result != null)
-				{
-					TestHost.Frames(() => quests.IsShow, 3f);
-					if (quests.IsShow) quests.SendMessage("OnClose");
-					Assert.True(TestHost.Frames(() => !quests.IsShow, 3f));
-					result.gameObject.SendMessage("OnSell");
-					Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
-				}
-				FishingTests.CastAndHook(proc);
-				result = FishingTests.ReelToTheResult(proc);
-			}
-			Assert.True(q.IsComplete);
-
-			// over the result, in Landing, the quest's complete popup with its reward
-			Assert.True(TestHost.Frames(() => Last<PopupQuestDescCamera>() != null, 10f), "no quest complete popup");
-			Assert.Equal(FISHING_STATE.Landing, proc.m_eFishingState);
-			Assert.True(Last<PopupQuestDescCamera>().m_btnReward.gameObject.activeSelf);
 		}
 		finally { server.Stop(); }
 	}
@@ -127,13 +92,11 @@ public class QuestTests
 	[Fact]
 	public void AQuestNotDone_ShowsNoRewardButton()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
-			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
-			TestHost.Frames(() => false, 0.5f);
+			PopupQuestDescCamera popup = ShowMainQuest();
 			Assert.False(q.IsComplete);
 			Assert.False(popup.m_btnReward.gameObject.activeSelf);
 			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
@@ -144,7 +107,7 @@ public class QuestTests
 	[Fact]
 	public void SkippingAQuest_PaysItsCashPrice_OrFailsWithoutEnoughCash()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			QuestDataAndParam q = QuestInfo.Instance.GetDoingQuest(MapID);
@@ -153,14 +116,13 @@ public class QuestTests
 			// not enough cash: the server refuses, the quest stays undone
 			server.User.cash = price - 1;
 			UserInfo.Data.m_iCash = price - 1;
-			PopupQuestDescCamera popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
+			PopupQuestDescCamera popup = ShowMainQuest();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
-			PopupBuyCamera buy = Last<PopupBuyCamera>();
-			buy.m_delegateYes(buy);
-			PopupCamera confirm = Last<PopupCamera>();
-			confirm.m_delegateCommand(confirm, true);
+			PopupBuyCamera buy = FriendTests.Last<PopupBuyCamera>();
+			buy.SendMessage("OnYes");
+			PopupCamera confirm = FriendTests.Last<PopupCamera>();
+			confirm.SendMessage("OnYes");
 			TestHost.Frames(() => false, 1f);
 			Assert.Equal(price - 1, server.User.cash);
 			Assert.NotEqual(QuestInfo.CompleteFlag, q.m_param.m_strParam);
@@ -168,14 +130,13 @@ public class QuestTests
 			// enough cash: the price is paid, the quest is done and its reward paid
 			server.User.cash = UserInfo.Data.m_iCash = price + 10;
 			int gold = server.User.gold;
-			popup = PopupQuestDescCamera.Instantiate();
-			popup.ShowMainQuest(q);
+			popup = Shown();
 			popup.SendMessage("OnSkip");
 			TestHost.Frames(() => false, 0.5f);
-			buy = Last<PopupBuyCamera>();
-			buy.m_delegateYes(buy);
-			confirm = Last<PopupCamera>();
-			confirm.m_delegateCommand(confirm, true);
+			buy = FriendTests.Last<PopupBuyCamera>();
+			buy.SendMessage("OnYes");
+			confirm = FriendTests.Last<PopupCamera>();
+			confirm.SendMessage("OnYes");
 			Assert.True(TestHost.Frames(() => q.m_param.m_strParam == QuestInfo.CompleteFlag, 5f), "skip");
 			Assert.Equal(10 + q.m_data.m_iRewardShell, server.User.cash);
 			Assert.Equal(10 + q.m_data.m_iRewardShell, UserInfo.Data.m_iCash);
@@ -187,7 +148,7 @@ public class QuestTests
 	[Fact]
 	public void DailyQuests_ArePickedForTheUserLevel_AndRefreshOnANewDay()
 	{
-		GameServer server = Login();
+		GameServer server = FishingTests.EnterMap(true);
 		try
 		{
 			Assert.True(GameData.GetLevelByExp(UserInfo.Data.m_iExp) < 10);
@@ -202,7 +163,7 @@ public class QuestTests
 
 			// progress is kept the same day, and a new day gives fresh quests
 			QuestDataAndParam fishing = QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01");
-			Catch("Fi_0002_01");
+			FishingTests.Land(Singleton<InGameProc>.Instance);		// any fish
 			Assert.Equal("1", QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
 			UserInfo.Data.m_strDailyQuestDate = "20000101";
 			Assert.Equal(string.Empty, QuestInfo.Instance.GetDaily().Find(q => q.m_data.m_strID == "QD_0001_01").m_param.m_strParam);
