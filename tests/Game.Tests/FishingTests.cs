@@ -139,6 +139,25 @@ public class FishingTests
 		finally { server.Stop(); }
 	}
 
+	// reel, and let go only while the tension is near breaking, until the fish is landed (or lost)
+	static bool ReelIn(InGameProc proc)
+	{
+		TargetFishInfo.m_fVirtualDist = 15f;
+		GameObject panel = proc.m_uiInGamePanel.gameObject;
+		bool reeling = false;
+		bool landed = Frames(() =>
+		{
+			FISHING_STATE s = proc.m_eFishingState;
+			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
+			float t = EquipInfo.m_fCurrTensionRatio;
+			if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
+			else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
+			return false;
+		}, 180f);
+		panel.SendMessage("OnReelUp");
+		return landed;
+	}
+
 	[Fact]
 	public void CarefulReeling_LandsAFishOfTheMap_AndShowsTheReward()
 	{
@@ -148,26 +167,11 @@ public class FishingTests
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			int goldBefore = UserInfo.Data.m_iGold;
 			CastAndHook(proc);
-
-			// reel, and let go only while the tension is near breaking
-			TargetFishInfo.m_fVirtualDist = 15f;
-			GameObject panel = proc.m_uiInGamePanel.gameObject;
-			bool reeling = false;
-			bool landed = Frames(() =>
-			{
-				FISHING_STATE s = proc.m_eFishingState;
-				if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
-				float t = EquipInfo.m_fCurrTensionRatio;
-				if (!reeling && t < 0.75f) { panel.SendMessage("OnReelDown"); reeling = true; }
-				else if (reeling && t > 0.95f) { panel.SendMessage("OnReelUp"); reeling = false; }
-				return false;
-			}, 180f);
-			panel.SendMessage("OnReelUp");
-			Assert.True(landed);
+			Assert.True(ReelIn(proc));
 			Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
 			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
 
-			// the result with its reward
+			// the result with its reward; past the tutorial, the first catch also opens the landing guide
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
 			PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
 			Assert.NotNull(popup);
@@ -175,12 +179,18 @@ public class FishingTests
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);
 			Assert.Equal(TargetFishInfo.m_fFishLength, popup.m_fSetFishLen);
+			Assert.True(Frames(() => UserInfo.GetFirstEnter(PopupLandingSuccessCamera.str_showLandingGuide) != null, 15f), "landing guide");
+			Frames(() => false, 3f);
+			Assert.Same(popup, PopupLandingSuccessCamera.Instance);
 
-			// selling sends FishReward: the server adds the gold, the popup closes, and it is Ready again
+			// selling sends FishReward: the server adds the gold, the popup closes, and it is Ready again for a second catch
 			int reward = popup.m_iSetGold;
 			popup.gameObject.SendMessage("OnSell");
 			Assert.True(Frames(() => server.User.gold == goldBefore + reward, 10f), "gold " + server.User.gold + " expected " + (goldBefore + reward));
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
+			CastAndHook(proc);
+			Assert.True(ReelIn(proc));
+			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "second catch: " + proc.m_eFishingState);
 		}
 		finally { server.Stop(); }
 	}

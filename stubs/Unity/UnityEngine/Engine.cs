@@ -670,6 +670,11 @@ namespace UnityEngine
 					if (root.m_placeholder && !root.m_destroyed && root != owner.m_gameObject)
 						foreach (Component c in root.m_components)
 							if (c.GetType() == type && !c.m_destroyed) return c;
+			// a script field whose class keeps its one instance (a static field of its class) refers to the one the scene has
+			// awake: a placeholder would be a second, live instance taking the first one's place
+			if (typeof(MonoBehaviour).IsAssignableFrom(type) && Array.Exists(type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), f => f.FieldType == type))
+				foreach (MonoBehaviour mb in s_behaviours)
+					if (mb.GetType() == type && mb.m_awoken && !mb.m_destroyed) return mb;
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Transform) && !CanCreate(type)) return null;
