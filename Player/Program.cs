@@ -52,6 +52,20 @@ public static class Program
 		{ "CreditUIObject.m_CreditData", new[] { 1, 1, 1, 1, 1, 2, 4, 2, 1, 1, 1, 4, 2, 11, 5, 4, 1, 10, 7, 18, 1 } },
 	};
 
+	// the inspector values of a prefab or scene object that the code needs, where a placeholder's would not do: "Class.field"
+	// (every object carrying the script) or "object/Class.field" (the prefab or placeholder object of that name, and its
+	// copies) -> the value; for an array of placeholders, its length (the code indexes it by an enum or a constant)
+	public static readonly Dictionary<string, object> PrefabValues = new Dictionary<string, object>
+	{
+		{ "PopupInGamePauseCamera.m_buttons", 10 },			// by BtnNameIdx: MainTitle .. Close
+		{ "PopupMenuCamera.m_buttons", 7 },					// fish book (0) .. achievements (6)
+		{ "PopupOptionCamera.m_arrLanguageOnOff", 8 },		// by LANGUAGE_OPTION: the eight the popup offers, KOREA .. SPANISH
+		{ "NPC_Dialog.m_arrNpcFace1", 7 },					// by NpcType: Rachel_Large .. Dominique
+		{ "NPC_Dialog.m_arrNpcFace2", 7 },
+		{ "NPC_Dialog.m_arrNpcFace3", 7 },
+		{ "m_prefabFleeFish/FishAI.m_flee_enable", false },	// FishWorld's fled fish flees no one (itself: a zero distance)
+	};
+
 	// the children that the code finds by walking a prefab or scene object (UnityUtil.GetChild), as its file holds them:
 	// Resources folder or path (the prefabs loaded from it), or scene object name -> child paths
 	public static readonly Dictionary<string, string[]> Children = new Dictionary<string, string[]>
@@ -75,6 +89,7 @@ public static class Program
 		{ "UI/WorldMapPanel/WorldMap2nd", WorldMapPage },
 		{ "UI/WorldMapPanel/WorldMap3rd", WorldMapPage },
 		{ "UI/WorldMapPanel/WorldMap4th", WorldMapPage },
+		{ "UI/PopupPanel/PopupFishBookInfoCamera", new[] { "m_tmBestUser/m_objBestUserPicture" } },	// the best user's picture and frame
 		{ "FightingMessage", new[] { "TopMsgPanel/MainMsg", "TopMsgPanel/SubMsg", "TopMsgPanel/ImageStart", "TopMsgPanel/ImageEnd",
 			"MiddleMsgPanel/MainMsg", "MiddleMsgPanel/SubMsg", "MiddleMsgPanel/ImageStart", "MiddleMsgPanel/ImageEnd",
 			"BottomMsgPanel/MainMsg", "BottomMsgPanel/SubMsg", "BottomMsgPanel/ImageStart", "BottomMsgPanel/ImageEnd" } },
@@ -86,6 +101,7 @@ public static class Program
 		foreach (KeyValuePair<string, string> t in Tags) Engine.RegisterTag(t.Key, t.Value);
 		foreach (string u in Unfilled) Engine.RegisterUnfilled(u);
 		foreach (KeyValuePair<string, int[]> e in EntryArrays) Engine.RegisterEntryArray(e.Key, e.Value);
+		foreach (KeyValuePair<string, object> v in PrefabValues) Engine.RegisterPrefabValue(v.Key, v.Value);
 		System.Reflection.Assembly game = System.Reflection.Assembly.Load("Game");
 		foreach (KeyValuePair<string, string[]> scene in Scenes)
 		{

@@ -39,6 +39,32 @@ public class EventMenuTests
 	}
 
 	[Fact]
+	public void PauseDuringACast_ShowsTheMenu_WithoutTheButtonsThatLeaveTheCast()
+	{
+		GameServer server = TestHost.Login();
+		TestHost.InstallPatch(server);
+		MapInfo.m_strMapID = "M_0001_01";
+		FishingKeyValue entered = new FishingKeyValue();
+		entered.m_strID = "M_0001_01";
+		UserInfo.Data.m_listFirstEnter.Add(entered);
+		TestHost.Load("InGameScene");
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 60f), "ready");
+		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
+		proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Waiting, 10f), "cast: " + proc.m_eFishingState);
+
+		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");
+		PopupInGamePauseCamera pause = PopupInGamePauseCamera.Instance;
+		Assert.True(PopupCameraManager.StackSize == 1, "pause shown: stack " + PopupCameraManager.StackSize + ", state " + proc.m_eFishingState);
+		TestHost.Frames(() => false, 1f);
+		Assert.True(pause.m_buttons[8].gameObject.activeSelf);
+		Assert.Equal(13, pause.m_buttons[8].gameObject.layer);		// achievements: not while the line is out
+		Assert.Equal(8, pause.m_buttons[1].gameObject.layer);		// the world map: yes
+		server.Stop();
+	}
+
+	[Fact]
 	public void Escape_ClosesTheTopPopupFirst()
 	{
 		TestHost.Login();

@@ -103,7 +103,7 @@ public class FishBookTests
 	}
 
 	[Fact]
-	public void AnUncaughtFish_ShowsAsUnknown()
+	public void AnUncaughtFish_ShowsAsUnknown_ThenAnotherFishsDetailOpens()
 	{
 		Login();
 		OpenPages(0);
@@ -113,6 +113,13 @@ public class FishBookTests
 		Send(Page + "[1]", "OnFishInfo1");
 		Assert.Equal("???", Text(Info + "/m_textTitle"));
 		Assert.Equal("---", Text(Info + "/m_textMyBestRecord"));
+		Assert.True(Program.FindPath(Info).activeInHierarchy);			// no top record: only the best user's picture is hidden
+
+		// closed, the book opens the next detail
+		Send(Info, "OnNo");
+		Assert.True(TestHost.Frames(() => Program.FindPath(Info) == null, 5f), "detail closed");
+		Send(Page + "[0]", "OnFishInfo3");
+		Assert.Equal(Localization.Get("Fi_0003_01"), Text(Info + "/m_textTitle"));
 	}
 
 	[Fact]

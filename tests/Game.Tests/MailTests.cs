@@ -10,6 +10,7 @@ public class MailTests
 {
 	const string Popup = "popup 0 PopupMailBoxV2Camera";
 	const string Item = Popup + "/m_listMail/m_prefabMailItem(Clone)";
+	const string Detail = "popup 1 PopupMailDetailCamera";
 
 	static void Wait(float s) { float t = 0f; TestHost.Frames(() => (t += 0.05f) > s); }
 
@@ -67,6 +68,22 @@ public class MailTests
 		// the answer carries no item: the device has it from the next login
 		Login();
 		Assert.True(UserInfo.Instance.IsExists("Ba_0003_01"));
+	}
+
+	[Fact]
+	public void AMailsDetail_TakesItsItem_AndCloses_WithANotice()
+	{
+		GameServer server = Open(user => user.mail.Insert(0, ItemMail()));
+		TestHost.Send(Item + "[0]", "OnSelectItem");
+		Wait(1f);
+		TestHost.Send(Detail, "OnBtnTake");
+		Wait(1f);
+		Assert.DoesNotContain(server.User.mail, m => m.uid == 3003);
+		Assert.Equal(5, server.User.GetItemByID("Ba_0003_01").count);
+		Assert.False(Program.FindPath(Item + "[0]").GetComponent<MailBoxV2ListItem>().m_btnTakeItem.controlIsEnabled);
+
+		Assert.Null(Program.FindPath(Detail));						// taken, the detail closes and says so
+		Assert.Equal("#MAIL_ITEM_GET", PopupText());
 	}
 
 	[Fact]

@@ -26,6 +26,10 @@ public class OptionTests
 		PopupOptionCamera popup = OpenOptions();
 		Assert.Equal("옵션", popup.m_textSceneTitle.Text);
 
+		TestHost.Send(Popup, "OnGermany");
+		Assert.Equal(LANGUAGE_OPTION.GERMANY, Localization.currentLanguage);
+		Assert.Equal(5.2f, popup.m_textTerms.characterSize);		// the German terms button takes a smaller font
+
 		TestHost.Send(Popup, "OnEnglish");
 		Assert.Equal(LANGUAGE_OPTION.USA, Localization.currentLanguage);
 		Assert.Equal("Options", popup.m_textSceneTitle.Text);

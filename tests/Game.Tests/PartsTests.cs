@@ -48,8 +48,6 @@ public class PartsTests
 		TestHost.Start().Stop();
 		Engine.LoadScene("FishWorld");
 		FishWorld world = Root<FishWorld>("FishWorld");
-		// the inspector value of the fled fish's prefab: it flees no one (fleeing itself would divide by a zero distance)
-		world.m_prefabFleeFish.GetComponent<FishAI>().m_flee_enable = false;
 		TestHost.Frames(() => false, 0.1f);
 		List<FishAI> fish = new List<FishAI>();
 		foreach (Transform t in world.transform)

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static string s_pendingLevel;
 		internal static readonly object NoReceiver = new object();
 		const int FillDepth = 4;
-		const int FillArrayCount = 6;		// as many as the largest prefab array the code indexes (PopupAquaCamera.m_arrBtn[3], m_arrRodOption[4], MailBoxV2ListItem.m_arrNPC: 6 NPCs)
+		const int FillArrayCount = 6;		// an array's placeholders unless the prefab values say its length (PopupAquaCamera.m_arrBtn[3], MailBoxV2ListItem.m_arrNPC: 6 NPCs)
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float rate; }
 
@@ -45,6 +45,10 @@ namespace UnityEngine
 		// entry the length of its object arrays; as many entries as lengths)
 		static readonly Dictionary<string, int[]> s_entryArrays = new Dictionary<string, int[]>();
 		public static void RegisterEntryArray(string classField, params int[] innerLengths) { s_entryArrays[classField] = innerLengths; }
+		// the inspector values of a prefab or scene object that the code needs ("Class.field" on every object carrying the
+		// script, "object/Class.field" on the object of that name or its copies): the value, or the length of an array of placeholders
+		static readonly Dictionary<string, object> s_prefabValues = new Dictionary<string, object>();
+		public static void RegisterPrefabValue(string key, object value) { s_prefabValues[key] = value; }
 		static readonly HashSet<Transform> s_knownMade = new HashSet<Transform>();
 		internal static void AddKnownChildren(GameObject go, params string[] keys)
 		{
@@ -212,6 +216,7 @@ namespace UnityEngine
 				mb.m_engineCreated = engineCreated;
 				s_behaviours.Add(mb);
 				if (engineCreated && depth < FillDepth) FillInspector(mb, depth);
+				if (engineCreated) ApplyPrefabValues(mb);
 			}
 			return c;
 		}
@@ -529,15 +534,24 @@ namespace UnityEngine
 			return c;
 		}
 
-		// after the shallow copy: the copy gets its own arrays/lists/dictionaries (same elements) and no delegates (Unity does not copy them)
+		// after the shallow copy: the copy gets its own arrays/lists/dictionaries (same elements), and the delegates that a new
+		// instance of its class holds (Unity does not copy them: the field initialisers' values stay)
+		static readonly Dictionary<Type, object> s_newInstances = new Dictionary<Type, object>();
 		static void OwnCollections(MonoBehaviour mb)
 		{
 			for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+					if (f.IsInitOnly) continue;
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+					{
+						object fresh;
+						if (!s_newInstances.TryGetValue(mb.GetType(), out fresh)) s_newInstances[mb.GetType()] = fresh = Activator.CreateInstance(mb.GetType(), true);
+						f.SetValue(mb, f.GetValue(fresh));
+						continue;
+					}
 					object v = f.GetValue(mb);
-					if (v == null || f.IsInitOnly) continue;
-					if (v is Delegate) { f.SetValue(mb, null); continue; }
+					if (v == null) continue;
 					if (v is Array) { f.SetValue(mb, ((Array)v).Clone()); continue; }
 					Type vt = v.GetType();
 					if (!vt.IsGenericType) continue;
@@ -606,9 +620,11 @@ namespace UnityEngine
 						Type et = ft.GetElementType();
 						Object first = MakePlaceholder(mb, et, f.Name + "0", depth);
 						if (first == null) continue;
-						Array a = Array.CreateInstance(et, FillArrayCount);
+						object length;
+						int count = s_prefabValues.TryGetValue(t.Name + "." + f.Name, out length) ? (int)length : FillArrayCount;
+						Array a = Array.CreateInstance(et, count);
 						a.SetValue(first, 0);
-						for (int i = 1; i < FillArrayCount; i++) a.SetValue(MakePlaceholder(mb, et, f.Name + i, depth), i);
+						for (int i = 1; i < count; i++) a.SetValue(MakePlaceholder(mb, et, f.Name + i, depth), i);
 						f.SetValue(mb, a);
 					}
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && ft.GetElementType().IsDefined(typeof(SerializableAttribute), false)
@@ -654,6 +670,18 @@ namespace UnityEngine
 						if (v != null) f.SetValue(mb, v);
 					}
 				}
+			}
+		}
+
+		static void ApplyPrefabValues(MonoBehaviour mb)
+		{
+			string obj = mb.m_gameObject.m_name.Replace("(Clone)", "");
+			foreach (KeyValuePair<string, object> v in s_prefabValues)
+			{
+				int slash = v.Key.IndexOf('/'), dot = v.Key.LastIndexOf('.');
+				if ((slash >= 0 && v.Key.Substring(0, slash) != obj) || v.Key.Substring(slash + 1, dot - slash - 1) != mb.GetType().Name) continue;
+				FieldInfo f = mb.GetType().GetField(v.Key.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (f != null && f.FieldType.IsInstanceOfType(v.Value)) f.SetValue(mb, v.Value);
 			}
 		}
 
