@@ -54,6 +54,26 @@ public class EventMenuTests
 	}
 
 	[Fact]
+	public void PauseDuringACast_ShowsTheMenu_WithoutTheButtonsThatLeaveTheCast()
+	{
+		GameServer server = FishingTests.EnterMap(true);
+		InGameProc proc = Singleton<InGameProc>.Instance;
+		Assert.True(TestHost.Frames(() => proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 5f), "ready");
+		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
+		proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
+		Assert.True(TestHost.Frames(() => proc.m_eFishingState == FISHING_STATE.Waiting, 10f), "cast: " + proc.m_eFishingState);
+
+		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");
+		PopupInGamePauseCamera pause = PopupInGamePauseCamera.Instance;
+		Assert.True(PopupCameraManager.StackSize == 1, "pause shown: stack " + PopupCameraManager.StackSize + ", state " + proc.m_eFishingState);
+		TestHost.Frames(() => false, 1f);
+		Assert.True(pause.m_buttons[8].gameObject.activeSelf);
+		Assert.Equal(13, pause.m_buttons[8].gameObject.layer);		// achievements: not while the line is out
+		Assert.Equal(8, pause.m_buttons[1].gameObject.layer);		// the world map: yes
+		server.Stop();
+	}
+
+	[Fact]
 	public void BackKey_ClosesTheTopPopupFirst_ThenAsksToQuitOnTheMainTitle()
 	{
 		TestHost.Login();

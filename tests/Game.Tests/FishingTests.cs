@@ -232,12 +232,16 @@ public class FishingTests
 			Assert.Equal(TargetFishInfo.currentFish.m_strID, popup.m_strSetFishID);
 			Assert.True(popup.m_iSetGold > 0);
 			Assert.Equal(TargetFishInfo.m_fFishLength, popup.m_fSetFishLen);
+			Assert.True(Frames(() => UserInfo.GetFirstEnter(PopupLandingSuccessCamera.str_showLandingGuide) != null, 15f), "landing guide");
+			Frames(() => false, 3f);
+			Assert.Same(popup, PopupLandingSuccessCamera.Instance);
 
-			// selling sends FishReward: the server adds the gold, the popup closes, and it is Ready again
+			// selling sends FishReward: the server adds the gold, the popup closes, and it is Ready again for a second catch
 			int reward = popup.m_iSetGold;
 			popup.gameObject.SendMessage("OnSell");
 			Assert.True(Frames(() => server.User.gold == goldBefore + reward, 10f), "gold " + server.User.gold + " expected " + (goldBefore + reward));
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
+			Assert.NotNull(Land(proc));
 		}
 		finally { server.Stop(); }
 	}
