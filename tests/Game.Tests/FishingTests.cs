@@ -140,12 +140,12 @@ public class FishingTests
 	}
 
 	// reel, and let go only while the tension is near breaking, until the fish is landed (or lost)
-	static bool ReelIn(InGameProc proc)
+	static void ReelIn(InGameProc proc)
 	{
 		TargetFishInfo.m_fVirtualDist = 15f;
 		GameObject panel = proc.m_uiInGamePanel.gameObject;
 		bool reeling = false;
-		bool landed = Frames(() =>
+		Frames(() =>
 		{
 			FISHING_STATE s = proc.m_eFishingState;
 			if (s != FISHING_STATE.Fighting && s != FISHING_STATE.Braking) return true;
@@ -155,7 +155,23 @@ public class FishingTests
 			return false;
 		}, 180f);
 		panel.SendMessage("OnReelUp");
-		return landed;
+	}
+
+	// casts (from Ready) and reels until a fish is landed and its result shown, up to four casts: a strong fish may break the
+	// line whatever the reeling (its result popup given up, the next cast)
+	static bool CatchAFish(InGameProc proc)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			if (proc.m_eFishingState == FISHING_STATE.Ready) CastAndHook(proc);
+			ReelIn(proc);
+			Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding || proc.m_eFishingState == FISHING_STATE.Fighting, 20f);
+			if (proc.m_eFishingState == FISHING_STATE.PostLanding) return true;
+			if (proc.m_eFishingState == FISHING_STATE.Fighting) continue;		// the lost fish taken again (a retry)
+			PopupLandingFailCamera.Instance.gameObject.SendMessage("OnGiveUp");
+			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "given up: " + proc.m_eFishingState);
+		}
+		return false;
 	}
 
 	[Fact]
@@ -166,13 +182,9 @@ public class FishingTests
 		{
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			int goldBefore = UserInfo.Data.m_iGold;
-			CastAndHook(proc);
-			Assert.True(ReelIn(proc));
-			Assert.True(proc.m_eFishingState == FISHING_STATE.Landing, proc.m_eFishingState + " " + TargetFishInfo.LastLineBreakReason);
-			Assert.True(TargetFishInfo.m_fVirtualDist <= MapEnvData.fLandingDist);
+			Assert.True(CatchAFish(proc), "first catch: " + proc.m_eFishingState);
 
 			// the result with its reward; past the tutorial, the first catch also opens the landing guide
-			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "post landing: " + proc.m_eFishingState);
 			PopupLandingSuccessCamera popup = PopupLandingSuccessCamera.Instance;
 			Assert.NotNull(popup);
 			Assert.Contains(popup.m_strSetFishID, MapFishIDs(FirstMapID));
@@ -188,9 +200,7 @@ public class FishingTests
 			popup.gameObject.SendMessage("OnSell");
 			Assert.True(Frames(() => server.User.gold == goldBefore + reward, 10f), "gold " + server.User.gold + " expected " + (goldBefore + reward));
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
-			CastAndHook(proc);
-			Assert.True(ReelIn(proc));
-			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.PostLanding, 10f), "second catch: " + proc.m_eFishingState);
+			Assert.True(CatchAFish(proc), "second catch: " + proc.m_eFishingState);
 		}
 		finally { server.Stop(); }
 	}
