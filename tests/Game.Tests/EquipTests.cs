@@ -27,12 +27,18 @@ public class EquipTests
 	static void Upgrade(bool gold)
 	{
 		TestHost.Send(Detail, "OnUpgrade");
-		Wait(1f);
-		// the first upgrade explains itself first (an NPC dialog); its text missing here, it closes by itself,
-		// and twice (NPC_Dialog's Hide from SetNextDesc and after): the popup may be there twice, the top one is used
+		// the first upgrade explains itself first (an NPC dialog, its lines touched through), then the upgrade popup
 		PopupUpgradeCamera popup = null;
-		foreach (GameObject root in Engine.Roots)
-			if (root != null && root.GetComponents<PopupUpgradeCamera>().Length > 0) popup = root.GetComponents<PopupUpgradeCamera>()[0];
+		float sinceTap = 0f;
+		TestHost.Frames(() =>
+		{
+			foreach (GameObject root in Engine.Roots)
+				if (root != null && root.GetComponents<PopupUpgradeCamera>().Length > 0) popup = root.GetComponents<PopupUpgradeCamera>()[0];
+			NPC_Dialog npc = NPC_Dialog.Instance;
+			if (npc != null && npc.gameObject.activeInHierarchy && (sinceTap += 0.05f) > 1.6f) { npc.gameObject.SendMessage("OnYes"); sinceTap = 0f; }
+			return popup != null && (npc == null || !npc.gameObject.activeInHierarchy);
+		}, 15f);
+		Wait(0.5f);
 		Assert.NotNull(popup);
 		popup.gameObject.SendMessage(gold ? "OnBuyGold" : "OnBuyCash");
 		Wait(0.5f);

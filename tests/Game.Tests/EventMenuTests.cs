@@ -29,16 +29,8 @@ public class EventMenuTests
 	[Fact]
 	public void PauseMenu_LeavesTheGameForTheChosenScene()
 	{
-		GameServer server = TestHost.Login();
-		TestHost.InstallPatch(server);
-		MapInfo.m_strMapID = "M_0001_01";
-		FishingKeyValue entered = new FishingKeyValue();
-		entered.m_strID = "M_0001_01";
-		UserInfo.Data.m_listFirstEnter.Add(entered);
-		TestHost.Load("InGameScene");
+		GameServer server = FishingTests.EnterMap(true);
 		InGameProc proc = Singleton<InGameProc>.Instance;
-		Assert.True(TestHost.Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 60f), "ready");
-
 		TestHost.Frames(() => !UIManager.instance.blockInput, 5f);
 		TopbarV2UI.Instance.gameObject.SendMessage("OnPause");	// the top bar's pause button (the bar hangs under the UI camera)
 		PopupInGamePauseCamera pause = PopupInGamePauseCamera.Instance;

@@ -40,6 +40,13 @@ public class FishingTests
 		InGameProc proc = Singleton<InGameProc>.Instance;
 		Assert.True(Frames(() => proc.m_eLoadingState == LOADING_STATE.PostLoadComplete && proc.m_eFishingState == FISHING_STATE.Ready, 30f),
 			"ready: " + proc.m_eLoadingState + " " + proc.m_eFishingState);
+		// the map's main quest shows itself at the first Ready: the user reads it and closes it
+		if (TestHost.Frames(() => QuestTests.Shown() != null, 2f))
+		{
+			TestHost.Frames(() => false, 1f);
+			QuestTests.Shown().SendMessage("OnHide");
+			Assert.True(TestHost.Frames(() => QuestTests.Shown() == null && PopupCameraManager.StackSize == 0, 5f), "quest closed");
+		}
 		return server;
 	}
 

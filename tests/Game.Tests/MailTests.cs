@@ -83,7 +83,7 @@ public class MailTests
 		Assert.False(Program.FindPath(Item + "[0]").GetComponent<MailBoxV2ListItem>().m_btnTakeItem.controlIsEnabled);
 
 		Assert.Null(Program.FindPath(Detail));						// taken, the detail closes and says so
-		Assert.Equal("#MAIL_ITEM_GET", PopupText());
+		Assert.Equal(ShopTests.Shown("#MAIL_ITEM_GET"), PopupText());
 	}
 
 	[Fact]

@@ -42,7 +42,7 @@ public class QuestTests
 	}
 
 	// the quest popup shown now (on the popup stack: its camera named by PopupCameraManager), or null
-	static PopupQuestDescCamera Shown()
+	internal static PopupQuestDescCamera Shown()
 	{
 		return FriendTests.All<PopupQuestDescCamera>().Find(p =>
 		{
