@@ -27,7 +27,7 @@ public class LevelEnergyTests
 	[Fact]
 	public void ACatchPastALevel_ShowsTheLevelUp_ThenItsReward_WhichTheServerHolds()
 	{
-		GameServer server = FishingTests.EnterMap(true);
+		GameServer server = FishingTests.EnterMap();				// a map with no main quest to complete over the result
 		server.User.exp = GameData.GetMaxExp(5) - 1;			// one exp short of level 6
 		int energy = server.User.energy;
 		InGameProc proc = Singleton<InGameProc>.Instance;
