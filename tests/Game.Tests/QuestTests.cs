@@ -77,8 +77,7 @@ public class QuestTests
 			Assert.Equal(FISHING_STATE.Landing, Singleton<InGameProc>.Instance.m_eFishingState);
 			Assert.True(popup.m_btnReward.gameObject.activeSelf);
 			popup.SendMessage("OnReward");
-			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold != gold, 5f), "reward");
-			Assert.Equal(gold + q.m_data.m_iRewardGold, UserInfo.Data.m_iGold);
+			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold == gold + q.m_data.m_iRewardGold, 5f), "reward: " + gold + " -> " + UserInfo.Data.m_iGold);
 			Assert.Equal(exp + q.m_data.m_iRewardExp, UserInfo.Data.m_iExp);
 			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
 			Assert.Equal(QuestInfo.CompleteFlag, q.m_param.m_strParam);
