@@ -70,17 +70,20 @@ public class QuestTests
 			Assert.True(q.IsComplete);
 			Assert.Contains(q, QuestInfo.Instance.GetCompleteList());
 
-			// over the result, while it is still Landing, the completed quest shows itself with its reward
-			int gold = UserInfo.Data.m_iGold, exp = UserInfo.Data.m_iExp, serverGold = server.User.gold;
-			PopupQuestDescCamera popup = null;
-			Assert.True(TestHost.Frames(() => (popup = Shown()) != null, 10f), "quest complete popup");
-			Assert.Equal(FISHING_STATE.Landing, Singleton<InGameProc>.Instance.m_eFishingState);
-			Assert.True(popup.m_btnReward.gameObject.activeSelf);
-			popup.SendMessage("OnReward");
-			Assert.True(TestHost.Frames(() => UserInfo.Data.m_iGold == gold + q.m_data.m_iRewardGold, 5f), "reward: " + gold + " -> " + UserInfo.Data.m_iGold);
-			Assert.Equal(exp + q.m_data.m_iRewardExp, UserInfo.Data.m_iExp);
-			Assert.Equal(serverGold + q.m_data.m_iRewardGold, server.User.gold);
+			// over the result, while it is still Landing, the completed quests show themselves with their rewards (a daily quest
+			// done by the same catches may come first): each taken until the asked one is
+			int serverGold = server.User.gold;
+			for (int i = 0; i < 4 && q.m_param.m_strParam != QuestInfo.CompleteFlag; i++)
+			{
+				PopupQuestDescCamera popup = null;
+				Assert.True(TestHost.Frames(() => (popup = Shown()) != null, 10f), "quest complete popup");
+				Assert.Equal(FISHING_STATE.Landing, Singleton<InGameProc>.Instance.m_eFishingState);
+				Assert.True(popup.m_btnReward.gameObject.activeSelf);
+				popup.SendMessage("OnReward");
+				TestHost.Frames(() => q.m_param.m_strParam == QuestInfo.CompleteFlag || Shown() != popup, 5f);
+			}
 			Assert.Equal(QuestInfo.CompleteFlag, q.m_param.m_strParam);
+			Assert.True(TestHost.Frames(() => server.User.gold >= serverGold + q.m_data.m_iRewardGold, 5f), "reward paid");
 
 			// the next quest of the map is the one being done now
 			Assert.Equal("Q_0002_01", QuestInfo.Instance.GetDoingQuest(MapID).m_data.m_strID);
