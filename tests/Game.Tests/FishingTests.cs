@@ -74,6 +74,15 @@ public class FishingTests
 		{
 			TestHost.Send("InGameEquipUI3", "OnTapShopIcon");
 			Assert.True(Frames(() => ShopInfo.Instance.IsShow, 5f));
+
+			// closed again (the top bar's back): the casting gauge is back and a cast goes through
+			TestHost.Frames(() => false, 1f);
+			LevelEnergyTests.Find<TopbarCommonUI>().gameObject.SendMessage("OnTopbarBack");
+			Assert.True(Frames(() => !ShopInfo.Instance.IsShow, 5f));
+			InGameProc proc = Singleton<InGameProc>.Instance;
+			Assert.True(Frames(() => proc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Show, 5f), "gauge: " + proc.m_InGameCastingUI.GetCastingUIState());
+			proc.m_uiInGamePanel.gameObject.SendMessage("OnCasting");
+			Assert.Equal(FISHING_STATE.Casting, proc.m_eFishingState);
 		}
 		finally { server.Stop(); }
 	}

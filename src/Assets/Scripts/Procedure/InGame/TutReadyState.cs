@@ -69,11 +69,7 @@ public sealed class TutReadyState : FSMState<FishingState>
 
 	public override void Execute(FishingState fishingState)
 	{
-		// 상점에서 돌아왔다 (상점이 멈춘 캐스팅 UI): 다시 던질 수 있게
 		InGameProc inGameProc = Singleton<InGameProc>.Instance;
-		if (ShopInfo.Instance.IsShow == false && inGameProc.m_InGameCastingUI.GetCastingUIState() == CASTING_STATE.Hide)
-			inGameProc.ResumeInGameCastingUI();
-
 		// 게이지 안내 중 릴 버튼을 누르면: 지금 던지세요 (캐스팅 게이지)
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting && UserInfo.eCurrInGameCastingTut == UserInfo.InGameCastingTutorial.HitGage
 			&& inGameProc.m_uiInGamePanel.m_bReelBtnDn)

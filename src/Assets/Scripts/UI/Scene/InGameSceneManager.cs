@@ -531,6 +531,7 @@ public class InGameSceneManager : MonoBehaviour
 		}
 
 		InGameEquipUI3.Refresh();
+		m_InGameProc.ResumeInGameCastingUI();
 
 		UIManager.instance.LockInput();
 		if (UserInfo.eCurrInGameTutorial != UserInfo.InGameTutorialV2.InGameTutorialEnd)
