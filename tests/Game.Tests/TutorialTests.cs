@@ -300,8 +300,13 @@ public class TutorialTests : System.IDisposable
 		// stun
 		Tap("Tut_Stun_01_ComboIntroduce");
 		Tap("Tut_Stun_01_ComboSummary");
+		Tap("Tut_Stun_01_Introduce");
+		// the line to relax closes itself (input locked meanwhile), then the nudge to a combo and the first combo
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_Relax") && InGameData.bInputLock, 5f), "relax: " + UserInfo.eCurrInGameStunTut);
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_InduceCombo"), 10f), "induce: " + UserInfo.eCurrInGameStunTut);
+		Assert.True(TestHost.Frames(() => UserInfo.eCurrInGameStunTut == UserInfo.InGameStunTutorial.FirstExConsecutiveSpins, 5f), "first combo: " + UserInfo.eCurrInGameStunTut);
 		// reeled on and on: the combo fills the stun gauge
-		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_UseCombo"), 10f), "combo: " + UserInfo.eCurrInGameStunTut);
+		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_UseCombo") && UserInfo.eCurrInGameStunTut == UserInfo.InGameStunTutorial.ExConsecutiveSpins, 10f), "combo: " + UserInfo.eCurrInGameStunTut);
 		panel.SendMessage("OnReelDown");
 		Assert.True(TestHost.Frames(() => Says("Tut_Stun_01_ComboSuccess"), 60f), "combo stun: " + UserInfo.eCurrInGameStunTut + " " + FightingInfo.m_fCurrStunDamage);
 		panel.SendMessage("OnReelUp");

@@ -339,11 +339,17 @@ public sealed class TutFightingState : FSMState<FishingState>
 		return false;
 	}
 
-	// 실제 상황 전 대화 시간 (초): InGameStunTutorial 주석
+	// 실제 상황 전 대화 시간, 기본 상황과 콤보 유도의 시간 (초): InGameStunTutorial 주석
 	public const float fPreRealFightingTime = 0.5f;
+	const float fRelaxTime = 5f;
+	const float fPostRelaxTime = 0.7f;
+	const float fPreExConsecutiveSpinsTime = 0.82f;
+	const float fInduceConsecutiveSpinsTime = 0.62f;
+	const float fFirstExConsecutiveSpinsTime = 3f;
 
 	/// <summary>
-	/// 스턴 장 (파워존 장의 파이팅에 이어서): 소개, 콤보 설명 (탭) -> 감아서 콤보 스턴 (게이지가 차면 InGameTension 이 성공, 설명, 사용으로)
+	/// 스턴 장 (파워존 장의 파이팅에 이어서): 소개, 콤보 설명 (탭) -> 약식설명 (탭) -> 기본 상황 (5 초, 스스로 닫힌다) -> 0.7 초 -> 0.82 초
+	/// -> 콤보 유도 0.62 초 -> 첫 콤보 3 초 -> 감아서 콤보 스턴 (게이지가 차면 InGameTension 이 성공, 설명, 사용으로)
 	/// -> 밀어 올려 스턴 -> 스턴 동안 감기 -> 스턴이 끝나면 실제 상황 -> 랜딩.
 	/// </summary>
 	static bool UpdateStunTutorial(InGameProc inGameProc, bool bReeling)
@@ -354,17 +360,42 @@ public sealed class TutFightingState : FSMState<FishingState>
 		{
 			case UserInfo.InGameStunTutorial.Introduce:
 			case UserInfo.InGameStunTutorial.ComboSummary:
+			case UserInfo.InGameStunTutorial.PreSummary:
 			case UserInfo.InGameStunTutorial.PostExConsecutiveSpins:
 			case UserInfo.InGameStunTutorial.Summary:
 				return true;
-			// 콤보 안내는 한 번 (물고기 정보의 대리자가 이 단계로 넘겼다): 빈 게이지를 콤보로 채운다
+			// 콤보 안내는 한 번 (물고기 정보의 대리자가 이 단계로 넘겼다): 약식설명, 기본 상황 (입력 잠김, 자동으로 닫힌다)
 			case UserInfo.InGameStunTutorial.ExConsecutiveSpins:
 				if (IsFishInfoAnimation(inGameProc))
 				{
 					inGameProc.m_InGameFishingInfo.m_delChangeTutFishStateUI = null;
 					FightingInfo.m_fCurrStunDamage = 0f;
 					inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+					SetStep(UserInfo.InGameStunTutorial.PreSummary);
+					OnTapHide(() =>
+					{
+						SetStep(UserInfo.InGameStunTutorial.Relax);
+						inGameProc.m_npcDialog.AutoHide(fRelaxTime);
+						OnTapHide(() => UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.PostRelax);
+					});
+					return true;
 				}
+				break;
+			case UserInfo.InGameStunTutorial.PostRelax:
+				if (fStepTime >= fPostRelaxTime) UserInfo.eCurrInGameStunTut = UserInfo.InGameStunTutorial.PreExConsecutiveSpins;
+				break;
+			case UserInfo.InGameStunTutorial.PreExConsecutiveSpins:
+				if (fStepTime >= fPreExConsecutiveSpinsTime) SetStep(UserInfo.InGameStunTutorial.InduceConsecutiveSpins);
+				break;
+			case UserInfo.InGameStunTutorial.InduceConsecutiveSpins:
+				if (fStepTime >= fInduceConsecutiveSpinsTime) SetStep(UserInfo.InGameStunTutorial.FirstExConsecutiveSpins);
+				break;
+			// 첫 콤보 뒤: 빈 게이지를 콤보로 채운다
+			case UserInfo.InGameStunTutorial.FirstExConsecutiveSpins:
+				if (fStepTime < fFirstExConsecutiveSpinsTime) break;
+				FightingInfo.m_fCurrStunDamage = 0f;
+				inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+				SetStep(UserInfo.InGameStunTutorial.ExConsecutiveSpins);
 				break;
 			// 스턴 중에 감았다: 스턴이 풀리면 InGameTension 이 실제 상황 전으로
 			case UserInfo.InGameStunTutorial.Reeling:
