@@ -121,8 +121,8 @@ public class FishingTests
 			InGameProc proc = Singleton<InGameProc>.Instance;
 			CastAndHook(proc);
 
-			// never reeling: the tension falls to 0 and stays there, the fish gets away
-			Assert.True(Frames(() => proc.m_eFishingState != FISHING_STATE.Fighting, FightingUtil.fLooseTensionTime + 5f));
+			// never reeling: the tension falls to 0 and stays there (a jump left unanswered raises it a while), the fish gets away
+			Assert.True(Frames(() => proc.m_eFishingState != FISHING_STATE.Fighting, FightingUtil.fLooseTensionTime + 60f));
 			Assert.Equal(FISHING_STATE.LooseTension, proc.m_eFishingState);
 			Assert.Equal(TargetFishInfo.LineBreakReason.TensionLow, TargetFishInfo.LastLineBreakReason);
 		}
