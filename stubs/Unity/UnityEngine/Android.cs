@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaClass / AndroidJavaObject (Unity engine): there is no Java VM headless; calls are logged and give default values, but for the in-app billing module's class, which its stand-in answers (Plugins/InAppUnityPlugin).
+// Stand-in for UnityEngine.AndroidJavaClass / AndroidJavaObject (Unity engine): there is no Java VM headless; calls are logged and give default values, but for the in-app billing module's class, which its stand-in answers (Plugins/InAppUnityPlugin), and the game's main activity's GetLanguage, which answers this device's language.
 using System;
 
 namespace UnityEngine
@@ -16,7 +16,12 @@ namespace UnityEngine
 			return default(T);
 		}
 		public T GetStatic<T>(string fieldName) { return default(T); }
-		public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("AndroidJavaClass " + m_className + "." + methodName + " (no Java VM)"); return default(T); }
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			System.Globalization.CultureInfo c = System.Globalization.CultureInfo.CurrentUICulture;	// the device's language (invariant: English)
+			if (methodName == "GetLanguage" && typeof(T) == typeof(string)) return (T)(object)(c.Name.Length == 0 ? "en" : c.TwoLetterISOLanguageName);
+			Debug.Log("AndroidJavaClass " + m_className + "." + methodName + " (no Java VM)"); return default(T);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
