@@ -347,6 +347,13 @@ public sealed class TutFightingState : FSMState<FishingState>
 	const float fInduceConsecutiveSpinsTime = 0.62f;
 	const float fFirstExConsecutiveSpinsTime = 3f;
 
+	// 스턴 게이지를 비운다: 콤보로 다시 채운다
+	static void EmptyStunGauge(InGameProc inGameProc)
+	{
+		FightingInfo.m_fCurrStunDamage = 0f;
+		inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+	}
+
 	/// <summary>
 	/// 스턴 장 (파워존 장의 파이팅에 이어서): 소개, 콤보 설명 (탭) -> 약식설명 (탭) -> 기본 상황 (5 초, 스스로 닫힌다) -> 0.7 초 -> 0.82 초
 	/// -> 콤보 유도 0.62 초 -> 첫 콤보 3 초 -> 감아서 콤보 스턴 (게이지가 차면 InGameTension 이 성공, 설명, 사용으로)
@@ -369,8 +376,7 @@ public sealed class TutFightingState : FSMState<FishingState>
 				if (IsFishInfoAnimation(inGameProc))
 				{
 					inGameProc.m_InGameFishingInfo.m_delChangeTutFishStateUI = null;
-					FightingInfo.m_fCurrStunDamage = 0f;
-					inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+					EmptyStunGauge(inGameProc);
 					SetStep(UserInfo.InGameStunTutorial.PreSummary);
 					OnTapHide(() =>
 					{
@@ -393,8 +399,7 @@ public sealed class TutFightingState : FSMState<FishingState>
 			// 첫 콤보 뒤: 빈 게이지를 콤보로 채운다
 			case UserInfo.InGameStunTutorial.FirstExConsecutiveSpins:
 				if (fStepTime < fFirstExConsecutiveSpinsTime) break;
-				FightingInfo.m_fCurrStunDamage = 0f;
-				inGameProc.m_InGameTension.SetStunDamageState(STUN_DAMAGE_STATE.Idle);
+				EmptyStunGauge(inGameProc);
 				SetStep(UserInfo.InGameStunTutorial.ExConsecutiveSpins);
 				break;
 			// 스턴 중에 감았다: 스턴이 풀리면 InGameTension 이 실제 상황 전으로
@@ -432,14 +437,12 @@ public sealed class TutFightingState : FSMState<FishingState>
 	/// </summary>
 	public static void StartReelingTutorial()
 	{
-		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		TutReadyState.NextTutStep();
-		inGameProc.m_npcDialog.m_delHide = () =>
+		OnTapHide(() =>
 		{
-			inGameProc.m_npcDialog.m_delHide = null;
 			TutReadyState.NextTutStep();
-			inGameProc.ChangeFishingState(FISHING_STATE.TutFighting);
-		};
+			Singleton<InGameProc>.Instance.ChangeFishingState(FISHING_STATE.TutFighting);
+		});
 	}
 
 	public override void Exit(FishingState fishingState)

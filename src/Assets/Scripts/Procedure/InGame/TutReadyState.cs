@@ -69,10 +69,9 @@ public sealed class TutReadyState : FSMState<FishingState>
 
 	public override void Execute(FishingState fishingState)
 	{
-		InGameProc inGameProc = Singleton<InGameProc>.Instance;
 		// 게이지 안내 중 릴 버튼을 누르면: 지금 던지세요 (캐스팅 게이지)
 		if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameCasting && UserInfo.eCurrInGameCastingTut == UserInfo.InGameCastingTutorial.HitGage
-			&& inGameProc.m_uiInGamePanel.m_bReelBtnDn)
+			&& Singleton<InGameProc>.Instance.m_uiInGamePanel.m_bReelBtnDn)
 			NextTutStep();
 	}
 
