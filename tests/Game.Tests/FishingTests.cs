@@ -257,6 +257,7 @@ public class FishingTests
 			popup.gameObject.SendMessage("OnSell");
 			Assert.True(Frames(() => server.User.gold == goldBefore + reward, 10f), "gold " + server.User.gold + " expected " + (goldBefore + reward));
 			Assert.True(Frames(() => proc.m_eFishingState == FISHING_STATE.Ready, 15f), "after result: " + proc.m_eFishingState);
+			Assert.True(Frames(() => TopbarV2UI.Instance.m_textGold.Text == string.Format("{0:n0}", UserInfo.Data.m_iGold), 3f), "top bar gold");
 			Assert.NotNull(Land(proc));
 		}
 		finally { server.Stop(); }

@@ -81,6 +81,7 @@ public class MailTests
 		Assert.DoesNotContain(server.User.mail, m => m.uid == 3003);
 		Assert.Equal(5, server.User.GetItemByID("Ba_0003_01").count);
 		Assert.False(Program.FindPath(Item + "[0]").GetComponent<MailBoxV2ListItem>().m_btnTakeItem.controlIsEnabled);
+		Assert.Equal("2", Text(Popup + "/m_textMailCount").Text);		// the box counts it as a take from the list
 
 		Assert.Null(Program.FindPath(Detail));						// taken, the detail closes and says so
 		Assert.Equal(ShopTests.Shown("#MAIL_ITEM_GET"), PopupText());

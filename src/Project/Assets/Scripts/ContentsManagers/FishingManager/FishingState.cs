@@ -237,7 +237,7 @@ public class FishingState
 
 		case LandingSuccessEvent.ContestTimeover:
 		case LandingSuccessEvent.Hide:
-			if (TopbarV2UI.Instance != null) TopbarV2UI.Instance.SetExp();	// the reward's answer set the exp: the top bar fills, a new level shows its popup
+			if (TopbarV2UI.Instance != null) { TopbarV2UI.Instance.SetExp(); TopbarV2UI.Instance.SetGold(); }	// the reward's answer set the exp and gold: the top bar fills and counts, a new level shows its popup
 			m_bResultShown = false;
 			inGameProc.ChangeFishingState(InGameInfo.IsTutorialMode ? FISHING_STATE.TutReady : FISHING_STATE.Ready);
 			break;
