@@ -128,6 +128,18 @@ public class MailTests
 		Assert.Contains(UserInfo.Mail, m => m.m_nMailUID == 3003);
 		Assert.Contains(server.User.mail, m => m.uid == 3003);
 		Assert.Null(server.User.GetItemByID("Ba_0003_01"));
+
+		// the same refusal met in the mail's detail: its OK opens the shop's bag, as the list's does
+		TestHost.Send("popup 1 PopupCamera", "OnEscape");
+		TestHost.Send(Item + "[0]", "OnSelectItem");
+		Wait(1f);
+		UserInfo.Data.m_iSlotRod = UserInfo.Data.m_listItem.Count;
+		TestHost.Send(Detail, "OnBtnTake");
+		Wait(1f);
+		UserInfo.Data.m_iSlotRod = slots;
+		Assert.Equal(Localization.Get("#GachaFullSlotMsg"), PopupText());
+		TestHost.Send("popup 2 PopupCamera", "OnYes");
+		Assert.True(TestHost.Frames(() => ShopInfo.Instance.IsShow));
 	}
 
 	[Fact]

@@ -606,6 +606,7 @@ public class MailBoxV2ListItem : MonoBehaviour
         PopupMailDetailCamera popup = PopupMailDetailCamera.Instantiate();
         popup.Init(m_fishingMail, this);
         popup.m_delReceive = delegate { if (m_delReceive != null) m_delReceive(this); };
+        popup.m_delGoMyInven = delegate { if (m_delGoMyInven != null) m_delGoMyInven(); };
 
         popup.Show();
     }
