@@ -218,7 +218,10 @@ public class AssetBundleManager : MonoBehaviour
         foreach (string url in DicAssetBundle.Keys)
         {
             AssetBundleRef abRef = DicAssetBundle[url];
-			abRef.Priority = priority;
+			if (listURL.Contains(abRef.URL))
+			{
+				abRef.Priority = priority;
+			}
 			
             if (abRef.State == LoadState.Unload)
             {
