@@ -44,21 +44,21 @@ public class JustRotate : MonoBehaviour {
         fDistance /= m_tmShopPanel.localScale.x;
         if (fDistance > fFarDist)
         { 
-            m_model.active = false;
+            if (null != m_model) m_model.active = false;
             m_tmThis.localScale = Vector3.zero;
         }
         else if (fDistance < fNearDist)
         {
             float fScale = m_fFirstScale;
             m_tmThis.localScale = new Vector3(fScale, fScale, fScale);
-            m_model.active = true;
+            if (null != m_model) m_model.active = true;
         }
         else
         {
             float fUpScale = (fFarDist - fDistance) / fDeltaDist;
             float fScale = m_fFirstScale * fUpScale;
             m_tmThis.localScale = new Vector3(fScale, fScale, fScale);
-            m_model.active = true;
+            if (null != m_model) m_model.active = true;
         }
     }
 }
