@@ -141,7 +141,7 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 		if(ListRandomUser.Count == 0)
 		{
 			if (D.L) Debug.Log ("random_friend request");
-			List<Hub2UserInfo> listTempRandomUser = new List<Hub2UserInfo>();
+			List<Hub2UserInfo> listTempRandomUser = ListRandomUser;
 
 			PhpManager.Instance.SendSimple(new SReqRandomUser(), 
 				(bool success, SResRandomUser res) => 
@@ -533,7 +533,9 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 			if (D.L) Debug.LogError("m_bFriendLoading : " + m_bFriendLoading);
 			m_bFriendLoading = false;
 			StopCoroutine("SetFriendListItemAfter");
-			return;
+			++m_iFriendLoadId;
+			PluginManager.Instance.HideLoading();
+			m_iPrevPageNo = -1;
 		}
 		
 		if(m_iPrevPageNo != iPageNo)
@@ -596,10 +598,14 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 	private int m_iResPacketFailCnt = 0;
 	
 	private bool m_bFriendLoading = false;
+	private int m_iFriendLoadId = 0;
 
 	private IEnumerator SetFriendListItemAfter(int iPageNo, int iStartIdx, int iEndIdx, int iLoadOffset)
 	{
+		int iLoadId = m_iFriendLoadId;
 		yield return null;
+		if (iLoadId != m_iFriendLoadId)
+			yield break;
 		
 		Hub2Friend myFriend = null;
 		int iIdxOffset = iPageNo * m_iItemCntPerPage;
@@ -655,6 +661,8 @@ public class PopupFriendV3Camera : MonoBehaviour, IPopupCamera
 			m_list.ScrollPosition = 0f;
 		
 			yield return null;
+			if (iLoadId != m_iFriendLoadId)
+				yield break;
 			
 			PluginManager.Instance.HideLoading();
 			m_bFriendLoading = false;
