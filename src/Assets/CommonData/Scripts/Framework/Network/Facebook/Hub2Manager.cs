@@ -465,7 +465,7 @@ public class Hub2Manager : MonoBehaviour
 	
 	public delegate void Response_DialogClose();
 	public delegate void Response_DialogCloseRes(bool res);
-	Response_DialogClose m_func_dialog_close = null;
+	Response_DialogClose m_func_dialog_close = delegate(){};
 	Response_DialogCloseRes m_func_edtiFBDialog_close = null;
 
 	private void DialogCloseCallback(string strJSON)
@@ -1454,6 +1454,7 @@ public class Hub2Manager : MonoBehaviour
 			if(ret!=0)
 			{
 				if(D.L) Debug.Log("Update_Reserve_userinfo fail: "+ret+", "+req);
+				m_dicWorkingUserInfo.Clear();
 			}
 			else
 			{
