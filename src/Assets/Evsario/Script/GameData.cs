@@ -1528,6 +1528,7 @@ public class GameData
 		GameData.dicQuest.Clear();
 		GameData.dicQuestPrev.Clear();
 		GameData.ListQuest.Clear();
+		GameData.ListMainQuest.Clear();
 		foreach (Json.Value jsonQuest in json.GetList("QuestData"))
 		{
 			QuestData data = new QuestData(jsonQuest);
@@ -1685,6 +1686,7 @@ public class GameData
 		}
 
 		GameData.dicBattle.Clear();
+		GameData.ListBattleData.Clear();
 		foreach (Json.Value jsonBattle in json.GetList("BattleData"))
 		{
 			BattleData data = new BattleData(jsonBattle);
@@ -1899,6 +1901,10 @@ public class GameData
 			filterList.Add(quest);
 		}
 		
+		if (filterList.Count == 0)
+		{
+			return string.Empty;
+		}
 		int index = UnityEngine.Random.Range(0, filterList.Count);
 		return filterList[index].m_strID;
 	}
