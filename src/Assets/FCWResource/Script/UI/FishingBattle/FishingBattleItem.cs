@@ -261,6 +261,8 @@ public class FishingBattleItem : MonoBehaviour
 
 		PluginManager.LockInputTimer(0.5f);
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
+		if(m_data==null)
+			return;
 		BattleInfo.Instance.SetFriendHubUID(m_data.hub_uid);
 
 		if(m_infoData==null)
@@ -281,7 +283,8 @@ public class FishingBattleItem : MonoBehaviour
 	private void OnWaiting()
 	{
 		PluginManager.LockInputTimer(0.5f);
-		BattleInfo.Instance.SetFriendHubUID(m_data.hub_uid);
+		if(m_data!=null)
+			BattleInfo.Instance.SetFriendHubUID(m_data.hub_uid);
 
 		if(D.L) Debug.Log("OnWaiting");
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
@@ -293,6 +296,8 @@ public class FishingBattleItem : MonoBehaviour
 		if(D.L) Debug.Log("OnReward");
 		SoundManager.Instance.PlayUISound(UI_SOUND.ButtonPress);
 
+		if(m_data==null)
+			return;
 		BattleInfo.Instance.SetFriendHubUID(m_data.hub_uid);
 		BattleInfo.Instance.SetBattleInfo(m_infoData);
 
