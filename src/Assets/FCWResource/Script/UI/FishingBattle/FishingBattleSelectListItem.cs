@@ -25,7 +25,7 @@ public class FishingBattleSelectListItem : MonoBehaviour
 
 	public void Init(int iPage)
 	{
-		for(int i = 0; i < ROW_FISH_COUNT ; i++)
+		for(int i = 0; i < PAGE_FISH_COUNT / ROW_FISH_COUNT ; i++)
 			Update(iPage, i);
 	}
 
