@@ -643,13 +643,16 @@ public class QuestInfo : QuestAndAchievementCommon
 			m_bRefreshDaily = false;
 			
 			QuestDataAndParam qp = GetRandomDailyQuest(11);
-			m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
+			if (qp != null)
+				m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
 			
 			qp = GetRandomDailyQuest(12);
-			m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
+			if (qp != null)
+				m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
 			
 			qp = GetRandomDailyQuest(13);
-			m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
+			if (qp != null)
+				m_dicCurrDailyQuest.Add(qp.m_param.m_strQuestID, qp);
 			
 			UserInfo.Data.m_listQuestDailyParam.Clear();
 			FishingQuestParam param = null;
