@@ -35,9 +35,13 @@ public class PopupShopV7Detail : MonoBehaviour
 	[HideInInspector] public Category m_category;
 	public ShopItemData m_data = null;
 	PopupShopV7Contents2 m_contents;
+	float m_fCashPosX;
+	float m_fGoldPosX;
 	void Awake()
 	{
 		m_tm = transform;
+		m_fCashPosX = m_btnCash.transform.localPosition.x;
+		m_fGoldPosX = m_btnGold.transform.localPosition.x;
 		m_btnClose.transitions = UnityUtil.DefaultButtonAnimation();
 		m_btnBuyMore.transitions = UnityUtil.DefaultButtonAnimation();
 		m_btnGold.transitions = UnityUtil.DefaultButtonAnimation();
@@ -517,12 +521,11 @@ public class PopupShopV7Detail : MonoBehaviour
 			m_btnCash.Text = string.Format("{0:n0}", m_data.m_iCashPrice);
 			UnityUtil.SetLayerRecursively(m_btnCash, 8);
 			
+			Vector3 vPos = m_btnCash.transform.localPosition;
+			vPos.x = m_fCashPosX;
 			if(!isGold) // 골드 비활성시 위치를 가운데로
-			{
-				Vector3 vPos = m_btnCash.transform.localPosition;
 				vPos.x = 0;
-				m_btnCash.transform.localPosition = vPos;
-			}
+			m_btnCash.transform.localPosition = vPos;
 		}
 		else
 		{
@@ -535,12 +538,11 @@ public class PopupShopV7Detail : MonoBehaviour
 			m_btnGold.spriteText.Color = ShopInfo.colorGold_TopBar;
 			m_btnGold.Text = string.Format("{0:n0}", m_data.m_iGoldPrice);
 			
+			Vector3 vPos = m_btnGold.transform.localPosition;
+			vPos.x = m_fGoldPosX;
 			if(!isCash)
-			{
-				Vector3 vPos = m_btnGold.transform.localPosition;
 				vPos.x = 0;
-				m_btnGold.transform.localPosition = vPos;
-			}
+			m_btnGold.transform.localPosition = vPos;
 			
 			if(m_data.m_iLevel > UserInfo.Data.m_iLevel)
 			{
