@@ -741,7 +741,7 @@ public class GachaV2UICamera : MonoBehaviour
 		}
 		else
 		{
-			iItemCount = Random.Range(resultItem.m_iMinCount, resultItem.m_iMaxCount);
+			iItemCount = Random.Range(resultItem.m_iMinCount, resultItem.m_iMaxCount + 1);
 		}
 
 		m_reqGacha.m_strItemID		= strItemID;
@@ -822,11 +822,11 @@ public class GachaV2UICamera : MonoBehaviour
 					m_btnPlayGacha.controlIsEnabled = true;
 				};
 				
+				string strKeyId = GetBoxOpenKeyId(m_reqGacha);
+
 				m_reqGacha = null;
 
 				UpdateKeyInfoUI();
-
-				string strKeyId = GetBoxOpenKeyId(m_reqGacha);
 				if (UserInfo.eCurrInGameTutorial == UserInfo.InGameTutorialV2.InGameTutorialEnd)				
 					UserInfo.UpdateQuestGacha(strKeyId);
 			}
