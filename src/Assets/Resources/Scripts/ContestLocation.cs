@@ -200,6 +200,7 @@ public class ContestLocation : MonoBehaviour
 	// 대회 종료시간 지남..
 	public void UpdateContestData()
 	{
+		transform.localPosition = m_vOrgPos;
 		Init( m_idx );
 	}
 
