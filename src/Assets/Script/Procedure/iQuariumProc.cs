@@ -304,7 +304,7 @@ public sealed class iQuariumProc : FSMState<SceneProcedure>
             m_funcLoadComplete = func;
             m_iLoadCount = listFish.Count;
 
-            m_dicLoadedFish.Clear();
+            UnloadFishes();
 
             foreach(FishingAquaFish data in listFish)
             {
