@@ -487,7 +487,7 @@ public class QuestDataAndParam
                 else
                 {
                     int nGrade = 0;
-                    int.TryParse(strParam, out nGrade);
+                    int.TryParse(strTarget, out nGrade);
                     string strGradeKey = string.Format("#S7_ItemGrade_{0:0}", nGrade);
                     strTargetName = Localization.Get(strGradeKey);
                     rgResult[0] = Localization.Get("#QuestConditionEquipGrade", strTargetName);
