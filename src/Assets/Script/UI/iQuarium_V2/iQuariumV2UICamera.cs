@@ -140,7 +140,7 @@ public class iQuariumV2UICamera : MonoBehaviour
 		{
 			if (!m_isShowSocialPopup)
 			{
-				if (m_isShowSocialPopup && m_listSocialPopup.Count > 0)
+				if (m_listSocialPopup.Count > 0)
 				{
 					StartCoroutine(ShowSocialPopup(m_listSocialPopup[0], 0.5f));
 				}
@@ -432,7 +432,7 @@ public class iQuariumV2UICamera : MonoBehaviour
 			
 			TimeSpan remaindt = dtResult - curDt;
 
-			return remaindt.Milliseconds;
+			return (int)Math.Max(int.MinValue, Math.Min(int.MaxValue, remaindt.TotalMilliseconds));
 		}
 		
 		return 0;
@@ -884,11 +884,6 @@ public class iQuariumV2UICamera : MonoBehaviour
 
 
 		bool bStampBoss = m_selectedFish.m_data.m_bStampBoss;
-		m_selectedFish.m_data.m_bStampBoss = false;
-		m_selectedFish.m_data.m_bStampNewRecord = false;
-		m_selectedFish.m_data.m_bStampSpecial = false;
-		m_selectedFish.m_data.m_bStampNewFish = false;
-		m_selectedFish.m_data.m_bStampBigFish = false;
 
 
 		// 보스
@@ -920,6 +915,12 @@ public class iQuariumV2UICamera : MonoBehaviour
 		{
 			m_listStampInfo.Add(m_tmStampBig);
 		}
+
+		m_selectedFish.m_data.m_bStampBoss = false;
+		m_selectedFish.m_data.m_bStampNewRecord = false;
+		m_selectedFish.m_data.m_bStampSpecial = false;
+		m_selectedFish.m_data.m_bStampNewFish = false;
+		m_selectedFish.m_data.m_bStampBigFish = false;
 
 		UnityUtil.SetLayerRecursively(m_tmStampBoss, 14);
 		UnityUtil.SetLayerRecursively(m_tmStampNewRec, 14);
