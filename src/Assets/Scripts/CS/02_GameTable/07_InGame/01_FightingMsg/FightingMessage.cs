@@ -394,6 +394,7 @@ public class FightingMessage : MonoBehaviour
 			case FIGHTING_MSG.GrabOK :
 											return;
 			case FIGHTING_MSG.JustMissedOne :
+											m_TextEffect[nIdx].m_textMainMsg.LocalizedText	= Localization.Get( FightingMsgData.m_strMsg[ (int)eMessage ] );
 											break;
 			case FIGHTING_MSG.Groggy :
 											eImgEffectType		= IMAGE_EFFECT_TYPE.Twinkle;
