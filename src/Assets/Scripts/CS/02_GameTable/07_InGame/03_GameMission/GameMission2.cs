@@ -112,6 +112,8 @@ public class GameMission2 : MonoBehaviour
 	private void UpdateComplete()
 	{
 		m_panelGameMission.Dismiss();
+		
+		m_eMissionState = GAME_MISSION_STATE.Idle;
 	}
 	
 /////
