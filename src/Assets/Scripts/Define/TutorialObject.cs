@@ -328,6 +328,7 @@ public class TutorialObject : MonoBehaviour
 		Quaternion quat = Quaternion.identity;
 		quat.eulerAngles = new Vector3(0f, 0f, fRot);
 		
+		if (tmParent != null) m_tmArrow2.parent = tmParent;
 		m_tmArrow2.localScale = Vector3.one;
 		m_tmArrow2.rotation = quat;
 		m_tmArrow2.localPosition = vStartPos;
