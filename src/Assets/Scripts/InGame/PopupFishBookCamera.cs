@@ -385,7 +385,7 @@ public class PopupFishBookCamera : MonoBehaviour, IPopupCamera
 
         // set progress
         // m_sliderSubFishBook는 참조 해제가 아니므로 setProgress 사용 할 수 없음
-        float fElementHeight = script.m_imgBGItem.height;
+        float fElementHeight = (script != null) ? script.m_imgBGItem.height : 0.0f;
         float fSpacing = m_sclListSubFishBook.itemSpacing * (count - 1);
         float fTotalHeight = (fElementHeight * (count - 1)) + fSpacing;
 
