@@ -468,6 +468,8 @@ public class IntroRodObject : MonoBehaviour
 				
 				this.PlayEffectSound(INTRO_EFFECT_SOUND.RodCasting);
 				
+				this.m_qRodObjectRot = this.m_tmThis.rotation;
+				
 				this.SetRodState(ROD_STATE.Casting);
 			}
 		}
