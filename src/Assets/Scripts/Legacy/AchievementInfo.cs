@@ -212,9 +212,9 @@ public class AchievementInfo : QuestAndAchievementCommon
 				{
 					return UserInfo.PlayData.m_iAchieve100ThousandG;
 				}
-				else if ( UserInfo.PlayData.m_iAchieveMillionG == data.m_iTargetParam )
+				else if ( UserInfo.PlayData.m_iAchieveMillionG == 1 && data.m_iTargetParam == 1000000 )
 				{
-					return UserInfo.PlayData.m_iAchieveMillionG;
+					return data.m_iTargetParam;
 				}
 				else if ( UserInfo.PlayData.m_iAchieve500ThousandG == data.m_iTargetParam )
 				{
