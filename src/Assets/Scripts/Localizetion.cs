@@ -111,7 +111,7 @@ public class Localization
 	{
 		// Check to see the the dictionary has been loaded.
 		
-		if (LocalizationInEditorMode.IsEmpty) SetLocale(currentLanguage);
+		if (LocalizationInEditorMode.IsEmpty) SetLocale(currentLanguage, true);
 		
 		// Set the value
 		LocalizationInEditorMode.SetSpriteText(spr, key, args);
@@ -119,7 +119,7 @@ public class Localization
 
 	public static void SetSpriteText(UIButton btn, string key, params object[] args)
 	{
-		if (LocalizationInEditorMode.IsEmpty) SetLocale(currentLanguage);
+		if (LocalizationInEditorMode.IsEmpty) SetLocale(currentLanguage, true);
 
 		LocalizationInEditorMode.SetSpriteText(btn.spriteText, key, args);
 	}
@@ -295,7 +295,7 @@ public class Localization
 	public static string Get(string key, params object[] args)
 	{
 		if (LocalizationInEditorMode.IsEmpty)
-			SetLocale(currentLanguage);
+			SetLocale(currentLanguage, true);
 		
 		return LocalizationInEditorMode.Get(key, args);
 	}
