@@ -125,9 +125,9 @@ public partial class PluginManager : MonoBehaviour
 
 	public void Init()
 	{
-		pluginInitialized = false;
 		if (Application.isEditor == true) return;
 		if (init == true) return;
+		pluginInitialized = false;
 
 		StartCoroutine(InitAfter());
 	}
@@ -175,7 +175,7 @@ public partial class PluginManager : MonoBehaviour
 		offerwallPlugin.createPlugin();
 		offerwallPlugin.setLogged(PluginCommonSetting.IsShowPluginLog);
 
-		bool isTest = PluginInfo.PluginAppID == PluginInfo.ANDROID_REAL ? true : false;
+		bool isTest = PluginInfo.PluginAppID == PluginInfo.ANDROID_REAL ? false : true;
 		offerwallPlugin.initialize(UserInfo.UserUID.ToString(), isTest, offerwallCallback);
 		if (D.L) Debug.Log("=== Offerwall" + offerwallPlugin.getVersion());
 
