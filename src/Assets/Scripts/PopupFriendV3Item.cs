@@ -183,6 +183,7 @@ public class PopupFriendV3Item : MonoBehaviour {
 		DateTime now = DateTime.Now;
 		TimeSpan elapsedTime = now - prevDate;
 		TimeSpan elapsedLastLoginTime = now - prevLastLoginDate;
+		m_bUpdateRemainTime = false;
 
 		//하루 지났음
 		if (elapsedTime.Days > 0)
