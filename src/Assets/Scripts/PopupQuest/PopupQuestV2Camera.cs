@@ -1077,7 +1077,8 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
 		if(m_isShowPopup)
 		{
 			if(D.L)	Debug.LogWarning("Already show");
-			yield return null;
+			UIManager.instance.UnlockInput();
+			yield break;
 		}
 		
 		m_isShowPopup = true;
@@ -1314,7 +1315,10 @@ public class PopupQuestV2Camera : MonoBehaviour, IPopupCamera
 		
 		Object loadObj = Resources.Load(strIconPath);
 		if(loadObj == null)
+		{
 			if(D.L) Debug.LogError("Load fail. "+strIconPath);
+			return;
+		}
 		
 		m_objLoadItem = Instantiate(loadObj) as GameObject;
 		m_objLoadItem.transform.parent = m_tmRewardItem;
