@@ -432,6 +432,9 @@ public class PopupUpgradeReset : MonoBehaviour, IPopupCamera
 		while (timer.IsLive);
 
 		UIManager.instance.UnlockInput();
+
+		if (null != func)
+			func();
 	}
 
 	IEnumerator DiffAfter()
