@@ -37,7 +37,7 @@ public class EventInfo
 				continue;
 
 			long ticks;
-			if (long.TryParse(kv.m_strValue, out ticks))
+			if (long.TryParse(kv.m_strValue, out ticks) && !(s_dicEvent.ContainsKey(kv.m_strID) && s_dicEvent[kv.m_strID] == ENDED))
 				s_dicEvent[kv.m_strID] = kv.m_strValue;
 			else if (!s_dicEvent.ContainsKey(kv.m_strID))
 				s_dicEvent[kv.m_strID] = ENDED;
