@@ -313,6 +313,13 @@ public class PopupEventCamera : MonoBehaviour, IPopupCamera
 		GameObject.DestroyImmediate( m_cameraShopModelNormal.gameObject );
 		GameObject.DestroyImmediate( m_renderTopShopModelNormal.gameObject );
 		
+		if ( m_texShopModelNormal != null )
+		{
+			m_texShopModelNormal.Release();
+			Destroy( m_texShopModelNormal );
+			m_texShopModelNormal = null;
+		}
+		
 		GameObject.DestroyImmediate( gameObject );
 		
 		if ( m_delClose != null )
