@@ -745,10 +745,10 @@ public class WorldMapUI : MonoBehaviour
 				}
 				
 				FishBookDataParam fDBParam = FishBookInfo.Instance.GetDataParam(strMapId);
-				if (fDBParam != null)
+				if (fDBParam != null && map != null)
 				{
 					int TotalCount = FishBookInfo.Instance.
-							GetFishBookData(MapInfo.currentMap.m_strMainFishBookID).m_iFishCount;
+							GetFishBookData(map.m_strMainFishBookID).m_iFishCount;
 					int GotCount = fDBParam.m_iGotFishCount;
 					
 					if (GotCount >= TotalCount)
@@ -984,8 +984,12 @@ public class WorldMapUI : MonoBehaviour
 							{	// Konkur Map Location Init
 								if (UnityUtil.GetChild(tmMap, m_strMapLocation[i], out tmChild))
 								{
-									m_objContestLoc = tmChild.GetComponent<ContestLocation>();
-									m_objContestLoc.Init(iPage);
+									ContestLocation contestLoc = tmChild.GetComponent<ContestLocation>();
+									contestLoc.Init(iPage);
+									if (j == 1)
+									{	// current page
+										m_objContestLoc = contestLoc;
+									}
 								}
 							}
 							else
