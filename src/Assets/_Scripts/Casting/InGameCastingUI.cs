@@ -497,7 +497,7 @@ public class InGameCastingUI : MonoBehaviour
 			                       m_tmCastingBarDummy.rotation.y,
 			                       m_tmCastingBarDummy.rotation.z,
 			                       m_tmCastingBarDummy.rotation.w);
-			quatTemp.z = Mathf.Clamp(quatTemp.z, m_qtnCastingBarTo.z, m_qtnCastingBarFrom.z );
+			quatTemp.z = Mathf.Clamp(quatTemp.z, Mathf.Min(m_qtnCastingBarTo.z, m_qtnCastingBarFrom.z), Mathf.Max(m_qtnCastingBarTo.z, m_qtnCastingBarFrom.z) );
 			
 			
 			m_tmCastingBarDummy.rotation = quatTemp;
