@@ -76,7 +76,8 @@ public class InGameBuffUI : MonoBehaviour
 		m_vBuffCtrlPt[2] = m_objCtrlPt02.transform.position;
 		m_vBuffCtrlPt[3] = m_objEndPos.transform.position;
 
-		m_objInGameBuffUI.SetActive(false);
+		if (m_objInGameBuffUI != null)
+			m_objInGameBuffUI.SetActive(false);
 		
 		try
 		{
@@ -123,7 +124,7 @@ public class InGameBuffUI : MonoBehaviour
 			UserInfo.Data.m_fBuffAmount++;
 			if (InGameData.bBuffActive == true)
 				m_dateBuffEnd = m_dateBuffEnd.AddSeconds(InGameData.fSecPerBuff);
-			if (UserInfo.Data.m_fBuffAmount > InGameData.fBuffMax)
+			if (UserInfo.Data.m_fBuffAmount >= InGameData.fBuffMax)
 			{
 				if (InGameData.bBuffActive == false)
 					InGameData.bBuffActive = true;
