@@ -190,6 +190,10 @@ public class PopupFriendV2Item : MonoBehaviour
 			{
 				text = text + hours + "h";
 			}
+			else
+			{
+				text += "1h";
+			}
 		}
 		else
 		{
