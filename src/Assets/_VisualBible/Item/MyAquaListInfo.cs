@@ -213,7 +213,7 @@ public class MyAquaListInfo : MonoBehaviour {
 	}
 	
 	void SetMoveFishUI() {
-		m_goBtnAquaShop.SetActive(false);
+		UnityUtil.SetLayerRecursively(m_goBtnAquaShop, 14);
 		
 		if(m_bCurrentAqua) {
 			m_spriteBtnColor.PlayAnim((int)ButtonColor.Gray);
