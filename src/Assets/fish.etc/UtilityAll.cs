@@ -917,7 +917,7 @@ public class UnityUtil {
 		for(int i = 0; i < arr.Length; i++) {
 			T t = arr[i];
 			if(i+1 < arr.Length) {
-				int r = Random.Range( i+1, arr.Length ); 
+				int r = Random.Range( i, arr.Length ); 
 				arr[i] = arr[r];
 				arr[r] = t;
 			}
