@@ -60,9 +60,12 @@ public class NightTexAniObject : MonoBehaviour
             {
                 m_mtrlSpriteAni = null;
             }
+            m_tmNeonObject.gameObject.SetActive(false);
         }
-
-        m_tmNeonObject.gameObject.SetActive(false);
+        else
+        {
+            enabled = false;
+        }
     }
 
     private void SetSpriteTexture()
