@@ -568,13 +568,13 @@ public class MainCamObject : MonoBehaviour
             {
                 m_fLiftRotZ = FishDefData.fCamRotLongMinZ + ((FishDefData.fCamRotLongMaxZ - FishDefData.fCamRotLongMinZ) * fSakuraNorm);
                 m_fLiftRotZSpeed = FishDefData.fCamRotSpeedLongMinZ + ((FishDefData.fCamRotSpeedLongMaxZ - FishDefData.fCamRotSpeedLongMinZ) * fSakuraNorm);
-                m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMax + ((FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * fSakuraNorm);
+                m_fLiftSpeed = FishDefData.fLiftCamSpeedLongMin + ((FishDefData.fLiftCamSpeedLongMax - FishDefData.fLiftCamSpeedLongMin) * fSakuraNorm);
             }
             else
             {
                 m_fLiftRotZ = FishDefData.fCamRotShortMinZ + ((FishDefData.fCamRotShortMaxZ - FishDefData.fCamRotShortMinZ) * fSakuraNorm);
                 m_fLiftRotZSpeed = FishDefData.fCamRotSpeedShortMinZ + ((FishDefData.fCamRotSpeedShortMaxZ - FishDefData.fCamRotSpeedShortMinZ) * fSakuraNorm);
-                m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMax + ((FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * fSakuraNorm);
+                m_fLiftSpeed = FishDefData.fLiftCamSpeedShortMin + ((FishDefData.fLiftCamSpeedShortMax - FishDefData.fLiftCamSpeedShortMin) * fSakuraNorm);
             }
 
             SetCamState(MAIN_CAM_STATE.LandingLookUp);
