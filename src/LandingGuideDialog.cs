@@ -358,7 +358,7 @@ public class LandingGuideDialog : MonoBehaviour
         SetEmphasizeObject(m_guideState);
         if (m_tmSclaeUp != null)
         {
-            if (m_listGuideInfo[(int)m_guideState].m_listGuideContentsText.Count - 1 == m_iDescNum || m_guideState == 0)
+            if (m_listGuideInfo[(int)m_guideState].m_listGuideContentsText.Count == m_iDescNum || m_guideState == 0)
             {
                 Vector3 vscale = new Vector3(1,1,1);
                 do
@@ -414,7 +414,10 @@ public class LandingGuideDialog : MonoBehaviour
             if (m_guideState != (int)(GUIDE_STATE.MAX))
             {
                 if (m_listGuideInfo[(int)m_guideState].m_listGuideContentsText.Count - 1 >= m_iDescNum)
+                {
                     m_textContents.Text = m_listGuideInfo[(int)m_guideState].m_listGuideContentsText[m_iDescNum];
+                    m_iDescNum++;
+                }
             }
 
             if (m_guideState >= (int)GUIDE_STATE.LANDING)
