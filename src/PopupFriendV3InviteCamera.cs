@@ -902,6 +902,7 @@ public class PopupFriendV3InviteCamera : MonoBehaviour, IPopupCamera
 		}
 		
 		AddMoreFriendBtn(iValue);
+		m_listInvite.m_delegateMove = DelegateInviteListMove;
 		
 		
 		m_listInvite.ScrollPosition = 1f;
