@@ -239,6 +239,7 @@ public class FishBookInfo
                     {
                         param.m_bBookComplete = true;
                         IsNewComplete = true;
+                        m_dicFishBookInfo[strCurMainBookId].m_iCompleteCnt++;
                     }
 
                     addedCount += (currCount - gotCount);
