@@ -140,14 +140,14 @@ public class TopbarV2UI : MonoBehaviour, ITopbar
 	public void SetGold()		// start coroutine
 	{
 		string strReplace = m_textGold.Text.Replace( ",", string.Empty );
-		int start = int.Parse( strReplace );
+		int start = int.Parse( strReplace, System.Globalization.NumberStyles.AllowThousands );
 		StartCoroutine(SetGoldAfter(start, UserInfo.Data.m_iGold));
 	}
 
 	public void SetCash()		// start coroutine
 	{
 		string strReplace = m_textCash.Text.Replace( ",", string.Empty );
-		int start = int.Parse( strReplace );
+		int start = int.Parse( strReplace, System.Globalization.NumberStyles.AllowThousands );
 		StartCoroutine(SetCashAfter(start, UserInfo.Data.m_iCash));
 	}
 
