@@ -148,7 +148,8 @@ public class PatchLoader2 : MonoBehaviour
             func(src);
             yield break;
         }
-        while (m_fish == null) yield return null;
+        while (!m_loaded) yield return null;
+        if (m_fish == null) { func(null); yield break; }
         if (Application.HasProLicense())
         {
             AssetBundleRequest req = m_fish.LoadAsync(fish_model, typeof(GameObject));
@@ -184,7 +185,8 @@ public class PatchLoader2 : MonoBehaviour
             func(loadOrder, src);
             yield break;
         }
-        while (m_fish == null) yield return null;
+        while (!m_loaded) yield return null;
+        if (m_fish == null) { func(loadOrder, null); yield break; }
         if (Application.HasProLicense())
         {
             AssetBundleRequest req = m_fish.LoadAsync(fish_model, typeof(GameObject));
@@ -241,7 +243,12 @@ public class PatchLoader2 : MonoBehaviour
             else url = PatchInfo.WWWFilePatchWater4;
             WWW web = new WWW(url);
             yield return web;
-            if (web.error != null) if (D.L) Debug.LogError("PATCH FILE NOT FOUND, " + url);
+            if (web.error != null)
+            {
+                if (D.L) Debug.LogError("PATCH FILE NOT FOUND, " + url);
+                func(list.ToArray());
+                yield break;
+            }
             AssetBundle ab = web.assetBundle;
             for (int i = 1; i < 10; ++i)
             {
