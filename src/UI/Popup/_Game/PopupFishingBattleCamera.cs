@@ -39,6 +39,7 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 	private int m_iCurrPageNo = -1;
 	private int m_iItemCntPerPage = 50;
 	private bool m_bFriendLoading = false;
+	private int m_iFriendLoadId = 0;
 	
 	private List<FishingBattleItem> m_realitems = new List<FishingBattleItem>();
 	private List<FishingBattleItem> m_showitems = new List<FishingBattleItem>();
@@ -287,7 +288,9 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 			{Debug.LogError("m_bFriendLoading : " + m_bFriendLoading);}
 			m_bFriendLoading = false;
 			StopCoroutine("SetFriendListItemAfter");
-			return;
+			++m_iFriendLoadId;
+			PluginManager.Instance.HideLoading();
+			m_iPrevPageNo = -1;
 		}
 		//-------
 		
@@ -350,8 +353,11 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 	
 	private IEnumerator SetFriendListItemAfter(int iPageNo, int iStartIdx, int iEndIdx, int iLoadOffset)
 	{
+		int iLoadId = m_iFriendLoadId;
 		PluginManager.Instance.ShowLoading();
 		yield return null;
+		if (iLoadId != m_iFriendLoadId)
+			yield break;
 		
 		FriendBattleData myFriendInfo = null;
 
@@ -392,6 +398,8 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 		}
 
 		yield return null;
+		if (iLoadId != m_iFriendLoadId)
+			yield break;
 		m_bFriendLoading = false;
 		PluginManager.Instance.HideLoading();
 	}
@@ -461,6 +469,7 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 			addItem.Init(title, log.date.Date.ToString("yyyy-MM-dd"));
 		}
 		
+		m_sclLastInfo.ClearList(true);
 		foreach(FishingBattleLog log in UserInfo.ListFishingBattleLog)
 		{
 			obj						= m_sclLastInfo.CreateItem(m_prefabLastInfo);
