@@ -143,7 +143,7 @@ public class PopupLevelUpRewardCamera : MonoBehaviour, IPopupCamera
             Debug.Log("OnEscape");
         }
 
-        Hide();
+        OnClose();
     }
 
     /// <summary> 첫 Update() 전에 호출 </summary>
