@@ -322,6 +322,7 @@ public class PopupWorldmapCamera: MonoBehaviour,
 		if(objBossFish == null)
 		{
 			if(D.L) Debug.LogError("Asset is not exists: " + m_data.m_strModel);
+			StartCoroutine(ShowAfter());
 			yield break;
 		}
 		
