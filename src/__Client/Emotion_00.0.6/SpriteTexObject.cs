@@ -39,6 +39,10 @@ public class SpriteTexObject : MonoBehaviour
 	{
 		float fRatio = (m_fTotTexSize > 0f) ? m_fUnitTexSize / m_fTotTexSize : 1f;
 		m_vUVScale = new Vector2(fRatio, fRatio);
+		if (renderer != null && renderer.material != null)
+		{
+			renderer.material.SetTextureScale("_MainTex", m_vUVScale);
+		}
 		UpdateOffset();
 	}
 

@@ -210,6 +210,7 @@ namespace UnityEngine
 		public Texture GetTexture(string name) { object v; return m_props.TryGetValue(name, out v) ? v as Texture : null; }
 		public void SetTextureOffset(string name, Vector2 o) { m_props[name + "_Offset"] = o; }
 		public Vector2 GetTextureOffset(string name) { object v; return m_props.TryGetValue(name + "_Offset", out v) ? (Vector2)v : Vector2.zero; }
+		public void SetTextureScale(string name, Vector2 s) { m_props[name + "_Scale"] = s; }
 		public bool SetPass(int pass) { return true; }
 	}
 
