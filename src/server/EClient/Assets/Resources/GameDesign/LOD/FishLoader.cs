@@ -40,7 +40,7 @@ public class FishLoader : MonoBehaviour {
 			if (D.L) {
 				Debug.LogError("FishLoader: loaded from Resources, " + path);
 			}
-			func(obj);
+			func(GameObject.Instantiate(obj) as GameObject);
 			yield break;
 		}
 
