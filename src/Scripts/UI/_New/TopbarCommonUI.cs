@@ -83,7 +83,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 	public void SetGold()
 	{
 		string s = m_textGold.Text.Replace( ",", string.Empty );
-		int start = int.Parse(s);
+		int start = int.Parse(s, System.Globalization.NumberStyles.AllowThousands);
 		StartCoroutine( SetGoldAfter(start, UserInfo.Data.m_iGold) );
 	}
 
@@ -102,7 +102,7 @@ public class TopbarCommonUI : MonoBehaviour, ITopbar
 	public void SetCash()
 	{
 		string s = m_textCash.Text.Replace( ",", string.Empty );
-		int start = int.Parse(s);
+		int start = int.Parse(s, System.Globalization.NumberStyles.AllowThousands);
 		StartCoroutine( SetCashAfter(start, UserInfo.Data.m_iCash) );
 	}
 
