@@ -140,6 +140,9 @@ public class BattleTests
 			Assert.True(TestHost.Frames(() => !server.User.battles.Exists(b => b.hub_uid == 5002), 5f), "given up");
 			Assert.Equal(mails, server.User.mail.Count);				// under 5 relays: no reward
 			Assert.Equal(2, server.User.battle_log[server.User.battle_log.Count - 1].type);
+			PopupFishingBattleCamera battles = OpenBattles();
+			Assert.NotEmpty(UserInfo.ListFishingBattleLog);
+			Assert.True(TestHost.Frames(() => battles.m_sclLastInfo.Count == UserInfo.ListFishingBattleLog.Count, 3f), "each entry of the log listed once");
 
 			// a battle waiting for the friend's turn can't be fought now
 			server.User.battles.Add(new StoredBattle { hub_uid = 5002, target_hubuid = 5001, state = 1, fish_id = "Fi_0004_01", count = 3 });

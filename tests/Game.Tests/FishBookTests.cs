@@ -155,6 +155,8 @@ public class FishBookTests
 		FishingRecord other = new FishingRecord();
 		other.m_strFishID = "Fi_0006_01"; other.m_fFishLength = 0.7f; other.m_strDate = "20170603";
 		UserInfo.Instance.AppendFish(other);
+		FishBookInfo.Instance.UpdateFishBook("Fi_0006_01");		// as the landing does: the main book has a new complete page
+		Assert.True(FishBookInfo.Instance.IsExistNewComplete("FB_0001"));
 		FishBookInfo.Instance.Init();
 		Assert.True(FishBookInfo.Instance.IsComplete("FB_0001_02"));
 		Assert.True(FishBookInfo.Instance.IsExistNewComplete("FB_0001"));

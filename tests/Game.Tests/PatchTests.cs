@@ -44,6 +44,7 @@ public class PatchTests
 		{
 			Assert.True(RunToMainTitle(), "first start reached " + Application.loadedLevelName);
 			Assert.Equal("1.0.0", UserInfo.DataVersion);		// the tables came from data.unity3d
+			Assert.Equal(new HashSet<string>(GameData.ListBattleData.ConvertAll(b => b.m_strFishID)).Count, GameData.ListBattleData.Count);	// loaded from Resources, then from the patch: once each
 			Assert.Equal(server.Patch.Version, File.ReadAllText(PatchDir + "ver.txt"));
 			string hash = System.Text.Encoding.UTF8.GetString(server.Patch.Get(server.Patch.Version, "android", "hash.txt"));
 			Dictionary<string, PatchInfo> listed = PatchInfo.Decode(hash);
