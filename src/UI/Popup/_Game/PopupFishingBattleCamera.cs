@@ -468,48 +468,6 @@ public class PopupFishingBattleCamera : MonoBehaviour, IPopupCamera
 			
 			addItem.Init(title, log.date.Date.ToString("yyyy-MM-dd"));
 		}
-		
-		m_sclLastInfo.ClearList(true);
-		foreach(FishingBattleLog log in UserInfo.ListFishingBattleLog)
-		{
-			obj						= m_sclLastInfo.CreateItem(m_prefabLastInfo);
-			addItem					= obj.gameObject.GetComponent<FishingBattleLastInfoItem>();
-			
-			hub2UserInfo = Hub2Manager.Instance.GetHub2UserInfo(log.hub_uid);
-			if(hub2UserInfo != null)
-			{
-				strHubID = hub2UserInfo.hub_id;
-			}
-			else
-			{
-				strHubID = "None";
-			}
-
-			if(log.type < 1 || log.type > 3)
-				continue;
-			
-			curData			= GameData.GetBattleData(log.fish_id);
-			
-			if(D.L)
-			{Debug.LogError("log.fish_id:"+log.fish_id);}
-			
-			strFishName		= Localization.Get(log.fish_id);
-			
-			
-			if(curData != null)
-			{
-				strLength		= Localization.GetLengthOfFish(curData.m_fBaseLength +  curData.m_fIncreaseLength*log.count);
-			}
-			else
-			{
-				strLength		= Localization.GetLengthOfFish(0.5f);
-			}
-			
-			title			= Localization.Get("#BattleLastInfoType" + log.type.ToString(), strHubID, strFishName, strLength);
-			
-			
-			addItem.Init(title, log.date.Date.ToString("yyyy-MM-dd"));
-		}
 	}
 
 	void Update()
