@@ -135,6 +135,21 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ABoughtReel_IsComparedWithTheEquippedReelAndItsUpgrade()
+	{
+		// equipped: the same reel at upgrade 5 (damage 2), beside the rod at upgrade 0; the new one has damage 1
+		long uid = 0;
+		GameServer server = OpenShop("OnReel", u => uid = u.AddItem("Re_0002_01", 100, "", 5).uid);
+		try
+		{
+			UserInfo.Instance.Equip(uid);
+			Buy("Re_0002_01", "OnBuyGold");
+			Assert.Equal("-1\n", Showing<PopupRodOptionCamera>().m_textItemAttrValue[1].Text);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
 	public void TheWorldMapTopBar_ShowsTheMoney_AndTheCashLeftAfterBuyingEnergy()
 	{
 		GameServer server = TestHost.Login();

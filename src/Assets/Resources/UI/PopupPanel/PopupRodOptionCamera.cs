@@ -201,7 +201,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera
 		
 		else if (bIsReel)
 		{
-			FishingItem item = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nRodUID);
+			FishingItem item = UserInfo.Instance.GetItem(UserInfo.Data.m_equipment.m_nReelUID);
 			EquipAbilityInfo _current = new EquipAbilityInfo();
 			_current.SetReel(EquipInfo.currentReel,item.m_strAttr, item.m_iUpgrade);
 			EquipAbilityInfo _tooltip = new EquipAbilityInfo();
@@ -211,7 +211,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera
 			string anim_attr_content = string.Empty;
 			string origin_attr_content = string.Empty;
 			
-			int fDamage = _tooltip.BaseRodDamage - _current.BaseRodDamage;
+			int fDamage = _tooltip.BaseReelDamage - _current.BaseReelDamage;
 			if(fDamage > 0)
 			{
 				anim_attr_content += "[#68fe3f]";
@@ -227,7 +227,7 @@ public class PopupRodOptionCamera : MonoBehaviour, IPopupCamera
 			anim_attr_content += "\n";
 			origin_attr_content += "\n";
 			
-			int fTension = _tooltip.BaseRodTension - _current.BaseRodTension;
+			int fTension = _tooltip.BaseReelTension - _current.BaseReelTension;
 			if(fTension > 0)
 			{
 				anim_attr_content += "[#68fe3f]";
