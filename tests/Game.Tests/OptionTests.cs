@@ -30,6 +30,9 @@ public class OptionTests
 		Assert.Equal(LANGUAGE_OPTION.GERMANY, Localization.currentLanguage);
 		Assert.Equal(5.2f, popup.m_textTerms.characterSize);		// the German terms button takes a smaller font
 
+		TestHost.Send(Popup, "OnSpain");
+		Assert.Equal("Options", popup.m_textSceneTitle.Text);		// no Spanish strings: the English ones
+
 		TestHost.Send(Popup, "OnEnglish");
 		Assert.Equal(LANGUAGE_OPTION.USA, Localization.currentLanguage);
 		Assert.Equal("Options", popup.m_textSceneTitle.Text);

@@ -63,7 +63,7 @@ public class Localization
 			foreach (var item in lstStr) { dic.Add(item.m_strKey, item.m_strDE); }
         } else if(language == LANGUAGE_OPTION.SPANISH) {
 			strFont = "bm_en";
-			foreach (var item in lstStr) { dic.Add(item.m_strKey, item.m_strJP); } // 스페인 한테 일본어 잘림 현상..
+			foreach (var item in lstStr) { dic.Add(item.m_strKey, item.m_strEN); } // no Spanish strings: the English ones, which bm_en draws
         } else if(language == LANGUAGE_OPTION.JAPAN) {
             strFont = "bm_jp";
             foreach (var item in lstStr) { dic.Add(item.m_strKey, item.m_strJP); }
