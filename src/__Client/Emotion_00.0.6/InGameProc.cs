@@ -961,14 +961,13 @@ public sealed class InGameProc : FSMState<SceneProcedure> {
 	private void InitUI() {
 		Transform	tfTemp;
 		GameObject	objUiCamera			= GameObject.FindWithTag("UICamera");
+		GameObject objCtrl = GameObject.FindWithTag("InGamePanelCtrl");
+		m_uiInGamePanel = objCtrl.GetComponent<InGamePanel>();
 		if ( UnityUtil.GetChild(objUiCamera.transform, "NPC_DialogUI", out tfTemp) ) {
 			if (D.L) Debug.LogWarning("InitUI");
 			InitNpcDialog();
 		}
 
-		GameObject objCtrl = GameObject.FindWithTag("InGamePanelCtrl");
-		m_uiInGamePanel = objCtrl.GetComponent<InGamePanel>();
-		
 		GameObject objMisc = GameObject.FindWithTag("InGameMiscUI");
 		m_InGameMiscUI = objMisc.GetComponent<InGameMiscUI2>();
 		
